@@ -1,0 +1,41 @@
+#pragma warning disable CS8600, CS8602 // Dereference of a possibly null reference.
+using Application.Constants;
+using Application.Interfaces.Services;
+using Application.Models;
+using Application.Models.Identity;
+using Fleet.Helper;
+using Fleet.Models;
+using Fleet.Resources.Bookings;
+using Fleet.Resources.Common;
+using Fleet.Services;
+using Infrastructure.Models.Identity;
+using Infrastructure.Services.Interfaces;
+using Microsoft.AspNetCore.Authorization;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.WebUtilities;
+using Microsoft.Extensions.Localization;
+using System.ComponentModel.DataAnnotations;
+using Telerik.Blazor.Components;
+
+using Application.Constants.Bookings;
+using Application.Settings;
+using Fleet.Extensions;
+using Fleet.Settings;
+using Fleet.Environments;
+using Application.Exceptions;
+
+
+namespace Fleet.Pages.FleetBookings
+{
+    [Route("/booking-details-withoutconcierge/{BookingId}/{BookingType}")]
+    [Route("/booking-details-withoutconcierge/{BookingId}/")]
+    [Authorize]
+    public partial class BookingDetailsWithoutConcierge
+    {
+        [Inject]
+        private IStringLocalizer<ResourceCommon> locCommon { get; set; }
+        [Inject]
+        private IStringLocalizer<ResourceMainBookings> localizer { get; set; }
+        [Inject] private IProductEnvironment ProductEnvironment { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fleet.Pages.FleetBookings
+{
+    public partial class TierHotel
+    {
+    }
+}

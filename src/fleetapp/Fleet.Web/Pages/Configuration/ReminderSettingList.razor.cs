@@ -1,0 +1,6 @@
+namespace Fleet.Pages.Configuration
+{
+    public partial class ReminderSettingList 
+    {
+    }
+}
