@@ -1,4 +1,5 @@
 using Application.Models;
+using Fleet.Authentication;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using Fleet.Constants;

@@ -1,9 +1,7 @@
-using Fleet.Resources.Pages;
 using Fleet.Resources.Shared;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
-using R = Fleet.Resources.Pages.ResourceManageVehicles;
 using Fleet.Environments;
 
 namespace Fleet.Shared

@@ -3,10 +3,10 @@ using AntDesign;
 using Blazored.SessionStorage;
 using Fleet.Environments;
 using Fleet.Pages;
-using Fleet.Resources.Pages;
 using Fleet.Resources.Shared;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
+using GlobalValues;
 using Infrastructure.Managers;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
@@ -207,7 +207,7 @@ namespace Fleet.Shared
 
                     }
                 }
-                
+                ExpandAndColapseMenu(uri);
 
                 return menus;
             }

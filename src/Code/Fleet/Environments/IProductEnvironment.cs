@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Services.Interface;
 
 namespace Fleet.Environments
 {

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class BaseModel
+    {
+        public string PageName { get; set; }
+        public string ActionName { get; set; }
+    }
+}

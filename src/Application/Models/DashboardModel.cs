@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class DashboardModel
+    {
+        public bool? GenerateSingleInvoice { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class LoginRequestModel
+    {
+        public string Email { get; set; }
+        public string Password { get; set; }
+    }
+}

@@ -1,0 +1,34 @@
+namespace Fleet.Constants
+{
+    /// <summary>
+    /// The platform API's routes, relative to IProductEnvironment.BaseAPIAddress.
+    /// </summary>
+    public static class ApiConstants
+    {
+        public static class AspNetUsers
+        {
+            public const string Login = "api/identity/login";
+        }
+
+        public static class AppConfiguration
+        {
+            public const string FileUploadOnBlob = "api/blob/upload";
+        }
+
+        public static class Logs
+        {
+            public const string Get = "api/logs";
+        }
+
+        public static class Setting
+        {
+            public const string GetSettingValue = "api/setting";
+        }
+
+        public static class Booking
+        {
+            public const string Base = "api/booking";
+            public const string Dashboard = "api/booking/dashboard";
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fleet.Services.Interface
+{
+    /// <summary>
+    /// Marks a service of the platform's API.
+    /// </summary>
+    public interface IService
+    {
+    }
+}
