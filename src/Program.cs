@@ -51,6 +51,7 @@ namespace Fleet
             services.AddScoped<CompanyStateManagement>();
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -141,6 +141,54 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// Bookings list: the manager's company's bookings in the chosen tab, then the grid's filters, paged.
+static bool Archived(JsonObject b) => Store.Text(b["status"]) is "Completed" or "Cancelled";
+app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
+{
+    var q = request.Query;
+    lock (store.Gate)
+    {
+        var companyId = store.Find("users", Query(q, "managerAspnetUserId"))?["companyId"];
+        var rows = store.Items("booking").Where(b => SameText(b["companyId"], companyId)).Where(b => Query(q, "bookingType") switch
+        {
+            "Archive" => Archived(b),
+            "All" => true,
+            "ToDo" => !Archived(b) && !string.IsNullOrEmpty(Store.Text(b["approvalType"])),
+            "PendingApprovals" => Store.Text(b["status"]) == "Pending Approval",
+            "InProgressBookings" => Store.Text(b["status"]) == "In Progress",
+            "InCart" => Store.Text(b["status"]) == "InCart",
+            _ => !Archived(b) && Store.Text(b["status"]) != "InCart",
+        });
+        foreach (var (name, field) in new[] { ("bookingNumber", "bookingNo"), ("carPlaateNumber", "licensePlateNumber"), ("employeeName", "employeeName"), ("clientId", "clientId") })
+            if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
+        if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
+            rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
+        var all = rows.ToList();
+        var size = int.TryParse(Query(q, "pageSize"), out var s) && s > 0 ? s : Math.Max(all.Count, 1);
+        var number = int.TryParse(Query(q, "pageNumber"), out var n) && n > 0 ? n : 1;
+        return Answer(new JsonObject
+        {
+            ["succeeded"] = true, ["messages"] = new JsonArray(), ["currentPage"] = number, ["totalCount"] = all.Count, ["pageSize"] = size,
+            ["totalPages"] = (all.Count + size - 1) / size,
+            ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).Select(b => (JsonNode)b.DeepClone()).ToArray()),
+        });
+    }
+});
+
+// Approving to-dos: each booking named leaves the to-do list as confirmed.
+app.MapPost("/api/booking/approve", async (HttpRequest request) =>
+{
+    var list = (await ReadBody(request))?["toDoBookingList"] as JsonArray;
+    lock (store.Gate)
+        foreach (var item in list ?? new JsonArray())
+            if (store.Find("booking", Store.Text(item?["bookingId"])) is { } booking && item?["isApproved"]?.GetValue<bool>() == true)
+            {
+                booking["status"] = "Confirmed";
+                booking["approvalType"] = null;
+            }
+    return list == null ? Fail("No bookings to approve.", 400) : Ok(true);
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

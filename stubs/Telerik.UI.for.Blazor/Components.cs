@@ -566,3 +566,11 @@ namespace Telerik.Blazor.Components.Common.Icon
         }
     }
 }
+
+namespace Telerik.Blazor.Components
+{
+    /// <summary>The predefined dialogs a TelerikRootComponent cascades; the project only receives it.</summary>
+    public class DialogFactory
+    {
+    }
+}

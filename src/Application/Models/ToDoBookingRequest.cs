@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class ToDoBookingRequest
+    public class ToDoBookingRequest : BaseModel
     {
+        public List<ToDoBooking> ToDoBookingList { get; set; }
     }
 }

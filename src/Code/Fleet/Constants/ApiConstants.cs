@@ -30,5 +30,12 @@ namespace Fleet.Constants
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
         }
+
+        public static class Company
+        {
+            public const string Base = "api/company";
+            public const string Clients = "api/companyclient";
+            public const string ClientInvoices = "api/companyclientinvoice";
+        }
     }
 }

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Application.Interfaces.Services;
-using Application.Interfaces.Services.Identity;
 using Application.Models;
 using Microsoft.AspNetCore.Components;
 using Telerik.Blazor.Components;

@@ -60,7 +60,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> CompleteCollection<T>(ForceCompleteModel ForceComplete) => _apiServices.Post<T>($"{Route}/completecollection", ForceComplete);
         public Task<IResult<T>> CompleteDelivery<T>(ForceCompleteModel ForceComplete) => _apiServices.Post<T>($"{Route}/completedelivery", ForceComplete);
         public Task<PaginatedResult<T>> GetByFleetManagerId<T>(GetBookingGridModel getBookingGridModel)
-            => _apiServices.GetPaginatedResult<T>(Route, null, null, getBookingGridModel);
+            => _apiServices.GetPaginatedResult<T>($"{Route}/fleetmanager", null, null, getBookingGridModel);
         public Task<IResult<T>> SendBookingLink<T>(SendBookingLinkModel sendBookingLinkModel) => _apiServices.Post<T>($"{Route}/sendlink", sendBookingLinkModel);
         public Task<IResult<T>> GetById<T>(BaseModel baseModel, string AspNetUserId)
             => _apiServices.GetResult<T>(ApiConstants.Booking.Dashboard, baseModel.PageName, baseModel.ActionName, AspNetUserId);

@@ -1,12 +1,5 @@
-using Application.Helper.Constants;
-using Application.IServices;
 using Application.Models;
-using Application.Models.FilterModel;
-using Application.Models.RequestModel;
-using Application.Models.ResponseModel;
 using Azure;
-using Fleet.Pages.BookingPage.BookService;
-using Infrastructure.Data.Migrations;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -19,7 +12,6 @@ using System.Globalization;
 using System.Linq.Expressions;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.Grid;
 
 namespace Fleet.Pages.FleetBookings
 {

@@ -6,7 +6,6 @@ using AntDesign;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using CoreLibrary.Helper;
-using CoreLibrary.Helper.Common;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;

@@ -1,0 +1,15 @@
+using System.Globalization;
+
+namespace Fleet.Helper
+{
+    public static class ConvertToDatetime
+    {
+        private static DateTime? Local(DateTime? utc) => utc.HasValue ? DateTime.SpecifyKind(utc.Value, DateTimeKind.Utc).ToLocalTime() : null;
+
+        public static string ConvertUtcToLocalDateInLongStringWithoutWeekday(DateTime? date) => Local(date)?.ToString("dd MMMM yyyy, HH:mm");
+        public static string ConvertUtcToLocalDateInLongStringWithoutYear(DateTime? date) => Local(date)?.ToString("dddd, dd MMMM, HH:mm");
+        public static string ConvertUtcToLocalDateInLongString(DateTime? date) => Local(date)?.ToString("dddd, dd MMMM yyyy");
+        public static string ConvertUtcToLocalDateInString(DateTime? date) => Local(date)?.ToString("dd.MM.yyyy HH:mm");
+        public static string ConvertDateToCulture(DateTime date, string culture) => date.ToString("d", new CultureInfo(culture));
+    }
+}

@@ -1,0 +1,102 @@
+extern alias FleetApi;
+using Bunit;
+using Blazored.SessionStorage;
+using Fleet.Pages.FleetBookings;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
+using Xunit;
+
+namespace Fleet.Tests
+{
+    public class BookingsTests
+    {
+        private static async Task<FleetTestContext> SignedIn(string manager, string userId, string pricingModel)
+        {
+            var context = new FleetTestContext();
+            await await context.SignIn(manager);
+            // What the side menu stores on sign-in.
+            var session = context.Services.GetRequiredService<ISessionStorageService>();
+            await session.SetItemAsync("AspNetUserId", userId);
+            await session.SetItemAsync("PricingModel", pricingModel);
+            return context;
+        }
+
+        private static async Task<FleetTestContext> Fixed() => await SignedIn(FleetTestContext.FixedManager, "5343804f-2b9c-494a-9652-6e72f67b4f9d", "Fixed");
+        private static async Task<FleetTestContext> Dynamic() => await SignedIn(FleetTestContext.DynamicManager, "e74717dc-8593-4bce-8fe0-0cd14440bc1f", "Dynamic");
+
+        private static IRenderedComponent<Bookings> Open(FleetTestContext context, string uri = "/bookings")
+        {
+            context.Services.GetRequiredService<NavigationManager>().NavigateTo(uri);
+            var page = context.Render<Bookings>();
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count > 0, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        private static string Rows(IRenderedComponent<Bookings> page) => string.Join("|", page.FindAll("tr.k-master-row").Select(r => r.TextContent));
+
+        [Fact]
+        public async Task ActiveTabListsTheCompanysOpenBookingsAndArchiveTheClosedOnes()
+        {
+            using var context = await Fixed();
+            var page = Open(context);
+
+            Assert.Contains("FB-2001", Rows(page));
+            Assert.Contains("FB-2003", Rows(page));
+            Assert.DoesNotContain("FB-2004", Rows(page));
+            Assert.DoesNotContain("FB-1001", Rows(page));
+
+            page.FindAll("li.nav-item")[1].Click();
+            page.WaitForState(() => Rows(page).Contains("FB-2004"), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("FB-2001", Rows(page));
+        }
+
+        [Fact]
+        public async Task ApprovingASelectedToDoConfirmsItsBooking()
+        {
+            using var context = await Fixed();
+            var page = Open(context, "/bookings?type=ToDo");
+            Assert.DoesNotContain("FB-2002", Rows(page));
+
+            page.Find("tr.k-master-row input[type=checkbox]").Change(true);
+            page.Find("input[type=button]").Click();
+
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 0, TimeSpan.FromSeconds(10));
+            var booking = await context.Services.GetRequiredService<HttpClient>().GetStringAsync("api/booking/4");
+            Assert.Contains("\"status\":\"Confirmed\"", booking);
+        }
+
+        [Fact]
+        public async Task EachKindOfBookingOpensItsOwnDetailsPage()
+        {
+            async Task<List<string>> Targets(FleetTestContext context)
+            {
+                var page = Open(context);
+                var navigation = context.Services.GetRequiredService<NavigationManager>();
+                var targets = new List<string>();
+                for (var i = 0; i < page.FindAll("tr.k-master-row button").Count; i++)
+                {
+                    page.FindAll("tr.k-master-row button")[i].Click();
+                    targets.Add(Uri.UnescapeDataString(navigation.ToBaseRelativePath(navigation.Uri)));
+                }
+                return targets;
+            }
+            using var dynamicContext = await Dynamic();
+            using var fixedContext = await Fixed();
+
+            Assert.Equal(new[] { "booking-details-dynamic/1/Active", "accidental-damage-tab/2/1" }, await Targets(dynamicContext));
+            Assert.Equal(new[] { "booking-details/4/Active", "booking-details-withoutconcierge/5/Active", "leasingreturn-booking-details/6/Leasing Return" }, await Targets(fixedContext));
+        }
+
+        [Fact]
+        public async Task ApprovingWithNothingSelectedAsksForABooking()
+        {
+            using var context = await Fixed();
+            var page = Open(context, "/bookings?type=ToDo");
+
+            page.Find("input[type=button]").Click();
+
+            page.WaitForState(() => page.FindAll(".k-notification").Count > 0);
+            Assert.Contains("pleaseSelectBooking", page.Find(".k-notification").TextContent);
+        }
+    }
+}
