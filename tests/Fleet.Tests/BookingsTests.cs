@@ -28,7 +28,7 @@ namespace Fleet.Tests
         {
             context.Services.GetRequiredService<NavigationManager>().NavigateTo(uri);
             var page = context.Render<Bookings>();
-            page.WaitForState(() => page.FindAll("tr.k-master-row").Count > 0, TimeSpan.FromSeconds(10));
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count > 0 && page.FindAll(".loading-panel-wrapper").Count == 0, TimeSpan.FromSeconds(10));
             return page;
         }
 
@@ -45,7 +45,7 @@ namespace Fleet.Tests
             Assert.DoesNotContain("FB-2004", Rows(page));
             Assert.DoesNotContain("FB-1001", Rows(page));
 
-            page.FindAll("li.nav-item")[1].Click();
+            await page.InvokeAsync(() => page.FindAll("li.nav-item")[1].Click());
             page.WaitForState(() => Rows(page).Contains("FB-2004"), TimeSpan.FromSeconds(10));
             Assert.DoesNotContain("FB-2001", Rows(page));
         }
@@ -57,8 +57,8 @@ namespace Fleet.Tests
             var page = Open(context, "/bookings?type=ToDo");
             Assert.DoesNotContain("FB-2002", Rows(page));
 
-            page.Find("tr.k-master-row input[type=checkbox]").Change(true);
-            page.Find("input[type=button]").Click();
+            await page.InvokeAsync(() => page.Find("tr.k-master-row input[type=checkbox]").Change(true));
+            await page.InvokeAsync(() => page.Find("input[type=button]").Click());
 
             page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 0, TimeSpan.FromSeconds(10));
             var booking = await context.Services.GetRequiredService<HttpClient>().GetStringAsync("api/booking/4");
@@ -75,7 +75,7 @@ namespace Fleet.Tests
                 var targets = new List<string>();
                 for (var i = 0; i < page.FindAll("tr.k-master-row button").Count; i++)
                 {
-                    page.FindAll("tr.k-master-row button")[i].Click();
+                    await page.InvokeAsync(() => page.FindAll("tr.k-master-row button")[i].Click());
                     targets.Add(Uri.UnescapeDataString(navigation.ToBaseRelativePath(navigation.Uri)));
                 }
                 return targets;
@@ -93,7 +93,7 @@ namespace Fleet.Tests
             using var context = await Fixed();
             var page = Open(context, "/bookings?type=ToDo");
 
-            page.Find("input[type=button]").Click();
+            await page.InvokeAsync(() => page.Find("input[type=button]").Click());
 
             page.WaitForState(() => page.FindAll(".k-notification").Count > 0);
             Assert.Contains("pleaseSelectBooking", page.Find(".k-notification").TextContent);
