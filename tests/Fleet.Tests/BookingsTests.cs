@@ -1,7 +1,9 @@
 extern alias FleetApi;
 using Bunit;
 using Blazored.SessionStorage;
+using Application.Models;
 using Fleet.Pages.FleetBookings;
+using Fleet.Services.Interface;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
 using Xunit;
@@ -97,6 +99,18 @@ namespace Fleet.Tests
 
             page.WaitForState(() => page.FindAll(".k-notification").Count > 0);
             Assert.Contains("pleaseSelectBooking", page.Find(".k-notification").TextContent);
+        }
+            [Fact]
+        public async Task BookingInfoShowsTheStoredMileageErpNumberAndRemarks()
+        {
+            using var context = await Dynamic();
+            var booking = await context.Services.GetRequiredService<IBookingService>().GetByBookingId<BookingModel>(new BaseModel(), 1);
+
+            var info = context.Render<Fleet.Pages.Bookings.BookingInfo>(p => p.Add(i => i.BookingId, 1).Add(i => i.GetBookingByIdResponse, booking.Data));
+
+            Assert.Contains("45000", info.Markup);
+            Assert.Contains("ERP-1001", info.Markup);
+            Assert.Contains("Customer waits on site", info.Markup);
         }
     }
 }

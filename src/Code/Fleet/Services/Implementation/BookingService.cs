@@ -3,6 +3,7 @@ using Fleet.Constants;
 using Fleet.Services.Interface;
 using Infrastructure.Managers;
 using Infrastructure.Wrapper;
+using Newtonsoft.Json.Linq;
 
 namespace Fleet.Services.Implementation
 {
@@ -46,7 +47,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.Post<T>($"{Route}/documentanditem", vehicleDocumentAndItemsRequestModel);
         public Task<IResult<T>> AddDPInspectionAdditionalTaskOE<T>(BaseModel basemodel) => _apiServices.Post<T>($"{Route}/inspectiontaskoe", basemodel);
         public Task<IResult<T>> GarageAppointmentDateTime<T>(PatchBaseModel patchBaseModel, int BookingId)
-            => _apiServices.Patch<T>(Route, patchBaseModel, BookingId.ToString());
+            => _apiServices.Patch<T>(Route, JArray.Parse(patchBaseModel.PatchRequestBody), BookingId.ToString());
         public Task<IResult<T>> GetOperationsPartsFluidsByBookingId<T>(BaseModel baseModel)
             => _apiServices.GetResult<T>($"{Route}/operationspartsfluids", baseModel.PageName, baseModel.ActionName);
         public Task<IResult<T>> GetCarDeliveryDetails<T>(BaseModel baseModel, int BookingId, string Param)
@@ -56,7 +57,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GetByVehicleId<T>(BaseModel baseModel, string VehicleId)
             => _apiServices.GetResult<T>($"{Route}/vehicle", baseModel.PageName, baseModel.ActionName, VehicleId);
         public Task<IResult<T>> PatchBookedService<T>(PatchBaseModel patchBaseModel, int BookingId, bool param, string CommonMethod)
-            => _apiServices.Patch<T>(Route, patchBaseModel, BookingId.ToString());
+            => _apiServices.Patch<T>(Route, JArray.Parse(patchBaseModel.PatchRequestBody), BookingId.ToString());
         public Task<IResult<T>> CompleteCollection<T>(ForceCompleteModel ForceComplete) => _apiServices.Post<T>($"{Route}/completecollection", ForceComplete);
         public Task<IResult<T>> CompleteDelivery<T>(ForceCompleteModel ForceComplete) => _apiServices.Post<T>($"{Route}/completedelivery", ForceComplete);
         public Task<PaginatedResult<T>> GetByFleetManagerId<T>(GetBookingGridModel getBookingGridModel)

@@ -1,4 +1,4 @@
-namespace Fleet.Constants.CommonProperty
+namespace Fleet.Constants
 {
     public static class LoggerErrorMessageConstant
     {

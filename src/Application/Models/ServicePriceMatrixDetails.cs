@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class ServicePriceMatrixDetails
+    {
+        public string SubComponentName { get; set; }
+    }
+}
