@@ -52,6 +52,7 @@ namespace Fleet
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
             services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<IBookingAdditionalService, BookingAdditionalService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -189,6 +189,20 @@ app.MapPost("/api/booking/approve", async (HttpRequest request) =>
     return list == null ? Fail("No bookings to approve.", 400) : Ok(true);
 });
 
+// Approving by package: each additional work named keeps its approval or rejection and the reason.
+app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+        foreach (var item in body["additionalServiceApprovalRejection"] as JsonArray ?? new JsonArray())
+            if (store.Find("bookingadditionalservice", Store.Text(item?["id"])) is { } work)
+            {
+                work["isApproved"] = item["isApproved"]?.DeepClone();
+                work["approveRejectComment"] = item["approveRejectComment"]?.DeepClone();
+            }
+    return Ok(true);
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

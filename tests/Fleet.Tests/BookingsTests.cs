@@ -112,5 +112,18 @@ namespace Fleet.Tests
             Assert.Contains("ERP-1001", info.Markup);
             Assert.Contains("Customer waits on site", info.Markup);
         }
+            [Fact]
+        public async Task AdditionalWorkIsListedAndAnApprovalIsStored()
+        {
+            using var context = await Fixed();
+            var list = context.Render<Fleet.Pages.AdditionalService.AdditionalServicesList>(p => p.Add(l => l.BookingId, 4));
+            list.WaitForState(() => list.FindAll("tr.k-master-row").Count == 2, TimeSpan.FromSeconds(10));
+            Assert.Contains("Brake fluid change", list.Markup);
+
+            await list.InvokeAsync(() => list.FindAll("tr.k-master-row")[0].QuerySelector("input[type=radio]").Change(true));
+
+            var stored = await context.Services.GetRequiredService<HttpClient>().GetStringAsync("api/bookingadditionalservice/1");
+            Assert.Contains("\"isApproved\":true", stored);
+        }
     }
 }

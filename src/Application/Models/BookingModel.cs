@@ -3,6 +3,7 @@ namespace Application.Models
     public class BookingModel
     {
         public string BookingNo { get; set; }
+        public string Status { get; set; }
         public string PricingModel { get; set; }
         public string CompanyName { get; set; }
         public string VehichleManufactureName { get; set; }

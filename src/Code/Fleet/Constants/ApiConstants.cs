@@ -37,5 +37,10 @@ namespace Fleet.Constants
             public const string Clients = "api/companyclient";
             public const string ClientInvoices = "api/companyclientinvoice";
         }
+
+        public static class BookingAdditionalService
+        {
+            public const string Base = "api/bookingadditionalservice";
+        }
     }
 }
