@@ -53,6 +53,8 @@ namespace Fleet
             services.AddScoped<IBookingService, BookingService>();
             services.AddScoped<ICompanyService, CompanyService>();
             services.AddScoped<IBookingAdditionalService, BookingAdditionalService>();
+            services.AddScoped<ISharedBookingLinkService, SharedBookingLinkService>();
+            services.AddScoped<IGarageService, GarageService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -203,6 +203,21 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
     return Ok(true);
 });
 
+// Shared booking links of a company, shared within the date window when one is given.
+app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
+{
+    var q = request.Query;
+    DateTime? Day(string name) => DateTime.TryParse(Query(q, name), CultureInfo.InvariantCulture, out var d) ? d.Date : null;
+    var (from, to) = (Day("fromDate"), Day("toDate"));
+    lock (store.Gate)
+    {
+        var rows = store.Items("sharedbookinglink").Where(l => SameText(l["companyId"], JsonValue.Create(Query(q, "companyId"))) && (from == null || to == null
+            || DateTime.TryParse(Store.Text(l["linkSharedDate"]), CultureInfo.InvariantCulture, out var d) && d.Date >= from && d.Date <= to)).ToList();
+        return Answer(new JsonObject { ["succeeded"] = true, ["messages"] = new JsonArray(), ["totalCount"] = rows.Count,
+            ["data"] = new JsonArray(rows.Select(l => (JsonNode)l.DeepClone()).ToArray()) });
+    }
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

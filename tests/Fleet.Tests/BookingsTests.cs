@@ -122,8 +122,33 @@ namespace Fleet.Tests
 
             await list.InvokeAsync(() => list.FindAll("tr.k-master-row")[0].QuerySelector("input[type=radio]").Change(true));
 
-            var stored = await context.Services.GetRequiredService<HttpClient>().GetStringAsync("api/bookingadditionalservice/1");
-            Assert.Contains("\"isApproved\":true", stored);
+            var http = context.Services.GetRequiredService<HttpClient>();
+            await WaitFor(async () => (await http.GetStringAsync("api/bookingadditionalservice/1")).Contains("\"isApproved\":true"));
+        }
+            [Fact]
+        public async Task SharedLinksAreListedByDateAndAResendMarksTheLinkReshared()
+        {
+            using var context = await Fixed();
+            await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("CompanyId", 2);
+            var page = context.Render<BookingLinkSharedDetail>();
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 2, TimeSpan.FromSeconds(10));
+
+            await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-10-25"));
+            await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[1].Change("2026-11-05"));
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 1, TimeSpan.FromSeconds(10));
+            Assert.Contains("FB-2001", page.Find("tr.k-master-row").TextContent);
+
+            await page.InvokeAsync(() => page.Find("tr.k-master-row button.send-booking").Click());
+            var http = context.Services.GetRequiredService<HttpClient>();
+            await WaitFor(async () => (await http.GetStringAsync("api/booking/sendlink")).Contains("frieda@fixed-fleet.test"));
+            Assert.Contains("\"linkStatus\":\"Reshared\"", await http.GetStringAsync("api/sharedbookinglink/1"));
+        }
+
+        private static async Task WaitFor(Func<Task<bool>> condition)
+        {
+            for (var i = 0; i < 50 && !await condition(); i++) await Task.Delay(100);
+            Assert.True(await condition());
         }
     }
 }

@@ -2,5 +2,9 @@ namespace Application.Models
 {
     public class SendBookingLinkModel
     {
+        public string LicensePlateNumber { get; set; }
+        public string UserName { get; set; }
+        public string Email { get; set; }
+        public string AspNetUserId { get; set; }
     }
 }

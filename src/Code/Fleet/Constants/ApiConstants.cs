@@ -42,5 +42,16 @@ namespace Fleet.Constants
         {
             public const string Base = "api/bookingadditionalservice";
         }
+
+        public static class SharedBookingLink
+        {
+            public const string Base = "api/sharedbookinglink";
+            public const string ByDate = "api/sharedbookinglink/bydate";
+        }
+
+        public static class Garage
+        {
+            public const string SendBookingLink = "api/garage/sendbookinglink";
+        }
     }
 }

@@ -210,7 +210,7 @@ namespace Fleet.Pages.FleetBookings
                 Loader = true;
                 BookingLinkSharedDetailModel statusModel = new BookingLinkSharedDetailModel
                 {
-                    Id = model.Id,
+                    BookingLinkSharedDetailId = model.Id,
                     LinkStatus = "Reshared",
                     PageName = pageName,
                     ActionName = "Post",

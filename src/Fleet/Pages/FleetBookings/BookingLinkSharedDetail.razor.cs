@@ -1,11 +1,7 @@
-using Application.Interfaces.Services;
 using Application.Models;
 using Blazored.LocalStorage;
-using CoreLibrary.Helpers;
 using Fleet.Helper;
 using Fleet.Shared;
-using Infrastructure.Models.Utils;
-using Infrastructure.Services.FleetBooking;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -1,0 +1,10 @@
+namespace Application.Models
+{
+    public class SendBookingLinkGarageModel : BaseModel
+    {
+        public string LicensePlateNumber { get; set; }
+        public string GarageName { get; set; }
+        public string Email { get; set; }
+        public string AspNetUserId { get; set; }
+    }
+}

@@ -1,0 +1,21 @@
+using Application.Models;
+using Fleet.Constants;
+using Fleet.Services.Interface;
+using Infrastructure.Managers;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Implementation
+{
+    public class GarageService : IGarageService
+    {
+        private readonly IServices _apiServices;
+
+        public GarageService(IServices apiServices)
+        {
+            _apiServices = apiServices;
+        }
+
+        public Task<IResult<T>> SendBookingLinkToGarage<T>(SendBookingLinkGarageModel sendBookingLinkGarageModel)
+            => _apiServices.Post<T>(ApiConstants.Garage.SendBookingLink, sendBookingLinkGarageModel);
+    }
+}
