@@ -51,6 +51,10 @@ namespace Fleet
             services.AddScoped<CompanyStateManagement>();
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<IBookingAdditionalService, BookingAdditionalService>();
+            services.AddScoped<ISharedBookingLinkService, SharedBookingLinkService>();
+            services.AddScoped<IGarageService, GarageService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -141,6 +141,83 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// Bookings list: the manager's company's bookings in the chosen tab, then the grid's filters, paged.
+static bool Archived(JsonObject b) => Store.Text(b["status"]) is "Completed" or "Cancelled";
+app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
+{
+    var q = request.Query;
+    lock (store.Gate)
+    {
+        var companyId = store.Find("users", Query(q, "managerAspnetUserId"))?["companyId"];
+        var rows = store.Items("booking").Where(b => SameText(b["companyId"], companyId)).Where(b => Query(q, "bookingType") switch
+        {
+            "Archive" => Archived(b),
+            "All" => true,
+            "ToDo" => !Archived(b) && !string.IsNullOrEmpty(Store.Text(b["approvalType"])),
+            "PendingApprovals" => Store.Text(b["status"]) == "Pending Approval",
+            "InProgressBookings" => Store.Text(b["status"]) == "In Progress",
+            "InCart" => Store.Text(b["status"]) == "InCart",
+            _ => !Archived(b) && Store.Text(b["status"]) != "InCart",
+        });
+        foreach (var (name, field) in new[] { ("bookingNumber", "bookingNo"), ("carPlaateNumber", "licensePlateNumber"), ("employeeName", "employeeName"), ("clientId", "clientId") })
+            if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
+        if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
+            rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
+        var all = rows.ToList();
+        var size = int.TryParse(Query(q, "pageSize"), out var s) && s > 0 ? s : Math.Max(all.Count, 1);
+        var number = int.TryParse(Query(q, "pageNumber"), out var n) && n > 0 ? n : 1;
+        return Answer(new JsonObject
+        {
+            ["succeeded"] = true, ["messages"] = new JsonArray(), ["currentPage"] = number, ["totalCount"] = all.Count, ["pageSize"] = size,
+            ["totalPages"] = (all.Count + size - 1) / size,
+            ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).Select(b => (JsonNode)b.DeepClone()).ToArray()),
+        });
+    }
+});
+
+// Approving to-dos: each booking named leaves the to-do list as confirmed.
+app.MapPost("/api/booking/approve", async (HttpRequest request) =>
+{
+    var list = (await ReadBody(request))?["toDoBookingList"] as JsonArray;
+    lock (store.Gate)
+        foreach (var item in list ?? new JsonArray())
+            if (store.Find("booking", Store.Text(item?["bookingId"])) is { } booking && item?["isApproved"]?.GetValue<bool>() == true)
+            {
+                booking["status"] = "Confirmed";
+                booking["approvalType"] = null;
+            }
+    return list == null ? Fail("No bookings to approve.", 400) : Ok(true);
+});
+
+// Approving by package: each additional work named keeps its approval or rejection and the reason.
+app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+        foreach (var item in body["additionalServiceApprovalRejection"] as JsonArray ?? new JsonArray())
+            if (store.Find("bookingadditionalservice", Store.Text(item?["id"])) is { } work)
+            {
+                work["isApproved"] = item["isApproved"]?.DeepClone();
+                work["approveRejectComment"] = item["approveRejectComment"]?.DeepClone();
+            }
+    return Ok(true);
+});
+
+// Shared booking links of a company, shared within the date window when one is given.
+app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
+{
+    var q = request.Query;
+    DateTime? Day(string name) => DateTime.TryParse(Query(q, name), CultureInfo.InvariantCulture, out var d) ? d.Date : null;
+    var (from, to) = (Day("fromDate"), Day("toDate"));
+    lock (store.Gate)
+    {
+        var rows = store.Items("sharedbookinglink").Where(l => SameText(l["companyId"], JsonValue.Create(Query(q, "companyId"))) && (from == null || to == null
+            || DateTime.TryParse(Store.Text(l["linkSharedDate"]), CultureInfo.InvariantCulture, out var d) && d.Date >= from && d.Date <= to)).ToList();
+        return Answer(new JsonObject { ["succeeded"] = true, ["messages"] = new JsonArray(), ["totalCount"] = rows.Count,
+            ["data"] = new JsonArray(rows.Select(l => (JsonNode)l.DeepClone()).ToArray()) });
+    }
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

@@ -30,5 +30,28 @@ namespace Fleet.Constants
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
         }
+
+        public static class Company
+        {
+            public const string Base = "api/company";
+            public const string Clients = "api/companyclient";
+            public const string ClientInvoices = "api/companyclientinvoice";
+        }
+
+        public static class BookingAdditionalService
+        {
+            public const string Base = "api/bookingadditionalservice";
+        }
+
+        public static class SharedBookingLink
+        {
+            public const string Base = "api/sharedbookinglink";
+            public const string ByDate = "api/sharedbookinglink/bydate";
+        }
+
+        public static class Garage
+        {
+            public const string SendBookingLink = "api/garage/sendbookinglink";
+        }
     }
 }
