@@ -51,6 +51,11 @@ namespace Fleet
             services.AddScoped<CompanyStateManagement>();
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
+            services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();
+            services.AddScoped<IEmployeeService, EmployeeService>();
+            services.AddScoped<IManagerService, ManagerService>();
+            services.AddScoped<ICompanySettingService, CompanySettingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -141,6 +141,133 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// ---- Dashboard reports: rows selected from the stored vehicles and employees of the manager's company ----
+
+const int ReportDays = 90; // the window ahead in which a contract end, a service or a licence check counts as upcoming
+
+DateTime? Day(JsonNode node) =>
+    DateTime.TryParse(Store.Text(node), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d.Date : null;
+
+string Prop(JsonObject o, string name) => o == null ? null : Store.Text(Store.Prop(o, name));
+
+bool Matches(string text, IQueryCollection q, string name) =>
+    string.IsNullOrWhiteSpace(Query(q, name)) || (text ?? "").Contains(Query(q, name).Trim(), StringComparison.OrdinalIgnoreCase);
+
+// The asked company (CompanyId), else the manager's; a client (ClientId) narrows it.
+IEnumerable<JsonObject> OfCompany(string collection, IQueryCollection q)
+{
+    var company = Query(q, "companyId") is { Length: > 0 } c && c != "0" ? c : Prop(store.Find("users", Query(q, "managerAspNetUserId")), "companyId");
+    return store.Items(collection).Where(i => Prop(i, "companyId") == company
+        && (string.IsNullOrEmpty(Query(q, "clientId")) || Prop(i, "clientId") == Query(q, "clientId")));
+}
+
+// A report row: the vehicle and its driver (or the employee and the vehicle assigned), plus the report's own columns.
+JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
+{
+    var id = (vehicle ?? employee)["id"]?.DeepClone();
+    employee ??= store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
+    vehicle ??= store.Items("companyvehicle").FirstOrDefault(v => employee != null && Prop(v, "aspnetUserId") == (Prop(employee, "aspnetUserId") ?? Prop(employee, "id")));
+    var client = Prop(vehicle ?? employee, "clientId");
+    row["id"] = id;
+    row["vehicleId"] = vehicle?["id"]?.DeepClone();
+    row["aspnetUserId"] = employee == null ? Prop(vehicle, "aspnetUserId") : Prop(employee, "aspnetUserId") ?? Prop(employee, "id");
+    row["name"] = employee == null ? null : $"{Prop(employee, "firstName")} {Prop(employee, "lastName")}".Trim();
+    row["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
+    row["model"] = Prop(vehicle, "model");
+    row["variant"] = Prop(vehicle, "variant");
+    row["clientName"] = client == null ? null : Prop(store.Find("company", client), "companyName");
+    return row;
+}
+
+IResult Page(IEnumerable<JsonObject> rows, IQueryCollection query)
+{
+    var all = rows.ToList();
+    var number = int.TryParse(Query(query, "pageNumber"), out var n) && n > 0 ? n : 1;
+    var size = int.TryParse(Query(query, "pageSize"), out var s) && s > 0 ? s : Math.Max(all.Count, 1);
+    return Answer(new JsonObject
+    {
+        ["succeeded"] = true,
+        ["messages"] = new JsonArray(),
+        ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).ToArray<JsonNode>()),
+        ["currentPage"] = number,
+        ["totalPages"] = (all.Count + size - 1) / size,
+        ["totalCount"] = all.Count,
+        ["pageSize"] = size,
+    });
+}
+
+// A service falls due a number of years after it was last done.
+var reminderServices = new (string Code, string Name, string Last, int Years)[] { ("UVV", "UVV", "lastUvvDate", 1), ("MOT", "HU/AU", "lastMOTDate", 2), ("Inspection", "Inspection", "lastInspectionDate", 1) };
+
+IEnumerable<JsonObject> ServiceReminders(IQueryCollection q) =>
+    from vehicle in OfCompany("companyvehicle", q)
+    from service in reminderServices
+    let last = Day(Store.Prop(vehicle, service.Last))
+    where last != null && last.Value.AddYears(service.Years) <= DateTime.Today.AddDays(ReportDays)
+        && (string.IsNullOrEmpty(Query(q, "serviceCode")) || Query(q, "serviceCode") == service.Code)
+        && Matches(Prop(vehicle, "licensePlateNumber"), q, "carPlaateNumber")
+    orderby last.Value.AddYears(service.Years)
+    select Row(vehicle, null, new JsonObject
+    {
+        ["serviceName"] = service.Name,
+        ["firstRegistrationDate"] = Prop(vehicle, "vehicleRegistrationDate"),
+        ["lastServiceDate"] = last.Value.ToString("yyyy-MM-dd"),
+        ["dueDate"] = last.Value.AddYears(service.Years).ToString("yyyy-MM-dd"),
+        ["lastServiceMileage"] = service.Code == "Inspection" ? Store.Prop(vehicle, "lastInspectionMileage")?.DeepClone() : null,
+    });
+
+app.MapGet("/api/companyvehicle/upcomingservicereminder", (HttpRequest r) => { lock (store.Gate) return Page(ServiceReminders(r.Query), r.Query); });
+app.MapGet("/api/companyvehicle/upcominginspection", (HttpRequest r) =>
+{
+    lock (store.Gate) return Page(ServiceReminders(r.Query).Where(row => Prop(row, "serviceName") == "Inspection"), r.Query);
+});
+
+app.MapGet("/api/companyvehicle/contractexpiry", (HttpRequest r) =>
+{
+    lock (store.Gate)
+        return Page(
+            from vehicle in OfCompany("companyvehicle", r.Query)
+            let end = Day(Store.Prop(vehicle, "contractEndDate"))
+            where end >= DateTime.Today && end <= DateTime.Today.AddDays(ReportDays) && Matches(Prop(vehicle, "licensePlateNumber"), r.Query, "licensePlateNumber")
+            orderby end
+            select Row(vehicle, null, new JsonObject
+            {
+                ["contractStart"] = Prop(vehicle, "contractStartDate"),
+                ["contractEnd"] = Prop(vehicle, "contractEndDate"),
+                ["remainingContractDay"] = (end.Value - DateTime.Today).Days,
+            }), r.Query);
+});
+
+app.MapGet("/api/employee/licenseexpiry", (HttpRequest r) =>
+{
+    lock (store.Gate)
+        return Page(
+            from employee in OfCompany("employee", r.Query)
+            let check = Day(Store.Prop(employee, "licenseControlDate"))
+            where check <= DateTime.Today.AddDays(ReportDays)
+            orderby check
+            let row = Row(null, employee, new JsonObject
+            {
+                ["drivingLicenceNumber"] = Prop(employee, "drivingLicenceNumber"),
+                ["licenseControlDate"] = Prop(employee, "licenseControlDate"),
+                ["mobile"] = Prop(employee, "mobile"),
+                ["email"] = Prop(employee, "email"),
+            })
+            where Matches(Prop(row, "name"), r.Query, "employeeName")
+            select row, r.Query);
+});
+
+// Pending actions: the bookings of the manager's company that wait for an approval.
+app.MapGet("/api/manager/actionboardcount/{aspNetUserId}", (string aspNetUserId) =>
+{
+    lock (store.Gate)
+    {
+        var company = Prop(store.Find("users", aspNetUserId), "companyId");
+        return Ok(store.Items("booking").Count(b => company != null && Prop(b, "companyId") == company
+            && !string.IsNullOrEmpty(Prop(b, "approvalType")) && Prop(b, "isApproved") != "true"));
+    }
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

@@ -30,5 +30,32 @@ namespace Fleet.Constants
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
         }
+
+        public static class CompanyVehicle
+        {
+            public const string UpcomingServiceReminder = "api/companyvehicle/upcomingservicereminder";
+            public const string ContractExpiry = "api/companyvehicle/contractexpiry";
+            public const string UpcomingInspection = "api/companyvehicle/upcominginspection";
+        }
+
+        public static class Employee
+        {
+            public const string LicenseExpiry = "api/employee/licenseexpiry";
+        }
+
+        public static class Manager
+        {
+            public const string ActionBoardCount = "api/manager/actionboardcount";
+        }
+
+        public static class CompanySetting
+        {
+            public const string Base = "api/companysetting";
+        }
+
+        public static class Company
+        {
+            public const string Base = "api/company";
+        }
     }
 }

@@ -2,7 +2,6 @@ using Application.Models;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Services.Interface;
-using Infrastructure.Implementation.EmployeeServices;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -1,4 +1,3 @@
-using Application.Constants.Communication;
 using Application.Models;
 using Blazored.SessionStorage;
 using CoreLibrary.Helper;
@@ -128,10 +127,10 @@ namespace Fleet.Pages.Dashboard
             Loader = true;
             Filters?.AddRange(new List<MetaDataModel>() { new MetaDataModel{ DisplayValue = Localizer["all"],
             MetadataValue = null, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["uvv"],
-            MetadataValue =CommonProperty.ReminderServiceCode.Uvv, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["huau"],
+            MetadataValue =ReminderServiceCode.Uvv, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["huau"],
             MetadataValue ="MOT", MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["winterTyre"],
-            MetadataValue = CommonProperty.ReminderServiceCode.WinterTyre, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["summerTyre"],
-            MetadataValue = CommonProperty.ReminderServiceCode.SummerTyre, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["inspection"],
+            MetadataValue = ReminderServiceCode.WinterTyre, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["summerTyre"],
+            MetadataValue = ReminderServiceCode.SummerTyre, MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["inspection"],
             MetadataValue = "Inspection", MetadataName = "ReminderServiceCode"}, new MetaDataModel{ DisplayValue = Localizer["allWeatherTyre"],
             MetadataValue = "AllWeatherTyre", MetadataName = "ReminderServiceCode"} });
             StateHasChanged();

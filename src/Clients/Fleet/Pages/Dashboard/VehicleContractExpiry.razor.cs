@@ -16,11 +16,7 @@ namespace Fleet.Pages.Dashboard
     using Fleet.Environments;
     using Microsoft.AspNetCore.Components.WebAssembly.Services;
 
-    using Fleet.HttpRepository;
-    using Domain.Models;
     using Application.Models;
-    using Domain.CustomEntities;
-    using Domain.DTOs;
     using Fleet.Services;
     using Fleet.Shared;
     using Fleet.Helper;

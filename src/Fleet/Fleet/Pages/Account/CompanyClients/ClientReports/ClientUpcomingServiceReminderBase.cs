@@ -5,7 +5,6 @@ using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Resources.Dashboard;
 using Fleet.Services.Interface;
-using Infrastructure.Logger;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Web;
@@ -57,7 +56,7 @@ public class ClientUpcomingServiceReminderBase: ComponentBase
     /// <summary>
     /// Get and Set Page Size
     /// </summary>
-    public int PageSize { get; set; } = CommonProperty.ConstantVariables.PageSize;
+    public int PageSize { get; set; } = Fleet.Constants.CommonProperty.ConstantVariables.PageSize;
     #endregion
 
     BaseModel baseModel = new();
@@ -158,10 +157,10 @@ public class ClientUpcomingServiceReminderBase: ComponentBase
         Filters?.AddRange(new List<MetaDataModel>()
         {
             new() { DisplayValue=Localizer["all"],MetadataValue=null,MetadataName="ReminderServiceCode"},
-            new() { DisplayValue=Localizer["uvv"] ,MetadataValue=CommonProperty.ReminderServiceCode.Uvv,MetadataName="ReminderServiceCode"},
+            new() { DisplayValue=Localizer["uvv"] ,MetadataValue=Fleet.Constants.CommonProperty.ReminderServiceCode.Uvv,MetadataName="ReminderServiceCode"},
             new() { DisplayValue=Localizer["huau"],MetadataValue="MOT",MetadataName="ReminderServiceCode" },
-            new() { DisplayValue=Localizer["winterTyre"],MetadataValue=CommonProperty.ReminderServiceCode.WinterTyre,MetadataName="ReminderServiceCode" },
-            new() { DisplayValue=Localizer["summerTyre"],MetadataValue=CommonProperty.ReminderServiceCode.SummerTyre,MetadataName="ReminderServiceCode" },
+            new() { DisplayValue=Localizer["winterTyre"],MetadataValue=Fleet.Constants.CommonProperty.ReminderServiceCode.WinterTyre,MetadataName="ReminderServiceCode" },
+            new() { DisplayValue=Localizer["summerTyre"],MetadataValue=Fleet.Constants.CommonProperty.ReminderServiceCode.SummerTyre,MetadataName="ReminderServiceCode" },
             new() { DisplayValue=Localizer["inspection"],MetadataValue="Inspection" ,MetadataName="ReminderServiceCode"},
             new() { DisplayValue=Localizer["allWeatherTyre"] ,MetadataValue="AllWeatherTyre",MetadataName="ReminderServiceCode"},
 

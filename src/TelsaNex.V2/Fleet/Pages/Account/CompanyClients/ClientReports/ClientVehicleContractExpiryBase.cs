@@ -2,7 +2,6 @@ using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;
 using Fleet.Resources.Common;
-using Fleet.Resources.Components;
 using Fleet.Services.Interface;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -12,15 +11,12 @@ using Microsoft.Extensions.Logging;
 using System.Security.Claims;
 using Telerik.Blazor.Components;
 using Telerik.DataSource;
-using static Infrastructure.Helper.EnvironmentHelper;
 using Telerik.DataSource.Extensions;
 using Blazored.SessionStorage;
 using Convert = System.Convert;
 using Application.Models;
-using Fleet.Helper.DataAnnotationPropertyHelper;
 using CoreLibrary.Helper;
 using static Fleet.Helper.JsonHelper;
-using static Fleet.Pages.Modules.Services.VehicleIssue.VehicleIssueBase;
 
 namespace Fleet.Pages.Account.CompanyClients.ClientReports
 {

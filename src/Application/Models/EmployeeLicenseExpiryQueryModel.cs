@@ -1,0 +1,12 @@
+namespace Application.Models
+{
+    public class EmployeeLicenseExpiryQueryModel
+    {
+        public string PageName { get; set; }
+        public string ActionName { get; set; }
+        public string ManagerAspNetUserId { get; set; }
+        public int PageNumber { get; set; }
+        public int PageSize { get; set; }
+        public string EmployeeName { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Application.Models
+{
+    public class MetaDataModel
+    {
+        public string MetadataName { get; set; }
+        public string MetadataValue { get; set; }
+        public string DisplayValue { get; set; }
+    }
+}

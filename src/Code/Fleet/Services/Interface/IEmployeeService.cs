@@ -1,0 +1,11 @@
+using Application.Models;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Interface
+{
+    public interface IEmployeeService : IService
+    {
+        Task<PaginatedResult<T>> LicenseExpiry<T>(EmployeeLicenseExpiryQueryModel employeeLicenseExpiryQuery);
+        Task<PaginatedResult<T>> LicenseExpiryForDynamic<T>(GetEmployeeLicenseExpiryForDynamicQueryRequestModel employeeLicenseExpiryForDynamicQuery);
+    }
+}

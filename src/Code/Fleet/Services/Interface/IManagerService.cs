@@ -1,0 +1,10 @@
+using Application.Models;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Interface
+{
+    public interface IManagerService : IService
+    {
+        Task<IResult<T>> GetActionBoardCount<T>(BaseModel baseModel, string AspNetUserId);
+    }
+}

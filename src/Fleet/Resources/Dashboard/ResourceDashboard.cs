@@ -1,0 +1,9 @@
+namespace Fleet.Resources.Dashboard
+{
+    /// <summary>
+    /// Names the ResourceDashboard resources for IStringLocalizer&lt;ResourceDashboard&gt;.
+    /// </summary>
+    public class ResourceDashboard
+    {
+    }
+}
