@@ -89,6 +89,18 @@ namespace Fleet.Tests
         }
 
         [Fact]
+        public async Task DashboardShowsOnlyTheReportsTheCompanySettingsEnable()
+        {
+            await SignInWithFleet();
+            await Api.Put<int>("api/companysetting", new { IsUpcomingServicesWidgetEnabled = true, IsEmployeeLicenceExpiryWidgetEnabled = false }, "1");
+
+            var page = context.Render<Dashboard>(parameters => parameters.AddCascadingValue(authenticationState));
+            page.WaitForState(() => page.FindAll(".card-header").Count > 0, Wait);
+
+            Assert.Equal(new[] { "UpcomingServiceReminder" }, page.FindAll(".card-header h6").Select(title => title.TextContent));
+        }
+
+        [Fact]
         public async Task UpcomingServiceRemindersSearchByPlateAndServiceThenClear()
         {
             await SignInWithFleet();
