@@ -55,6 +55,11 @@ namespace Fleet
             services.AddScoped<IBookingAdditionalService, BookingAdditionalService>();
             services.AddScoped<ISharedBookingLinkService, SharedBookingLinkService>();
             services.AddScoped<IGarageService, GarageService>();
+            services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();
+            services.AddScoped<IEmployeeService, EmployeeService>();
+            services.AddScoped<IManagerService, ManagerService>();
+            services.AddScoped<ICompanySettingService, CompanySettingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

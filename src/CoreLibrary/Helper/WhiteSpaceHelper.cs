@@ -3,12 +3,12 @@ namespace CoreLibrary.Helper
     public static class WhiteSpaceHelper
     {
         /// <summary>
-        /// Trims every public string property of the model.
+        /// Trims the spaces around every text property of the model.
         /// </summary>
-        public static T RtrimLtrim<T>(T model)
+        public static T RtrimLtrim<T>(this T model)
         {
             foreach (var property in typeof(T).GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanRead && p.CanWrite))
-                property.SetValue(model, ((string)property.GetValue(model))?.Trim());
+                property.SetValue(model, (property.GetValue(model) as string)?.Trim());
             return model;
         }
     }

@@ -31,13 +31,6 @@ namespace Fleet.Constants
             public const string Dashboard = "api/booking/dashboard";
         }
 
-        public static class Company
-        {
-            public const string Base = "api/company";
-            public const string Clients = "api/companyclient";
-            public const string ClientInvoices = "api/companyclientinvoice";
-        }
-
         public static class BookingAdditionalService
         {
             public const string Base = "api/bookingadditionalservice";
@@ -52,6 +45,33 @@ namespace Fleet.Constants
         public static class Garage
         {
             public const string SendBookingLink = "api/garage/sendbookinglink";
+        }
+
+        public static class CompanyVehicle
+        {
+            public const string UpcomingServiceReminder = "api/companyvehicle/upcomingservicereminder";
+            public const string ContractExpiry = "api/companyvehicle/contractexpiry";
+            public const string UpcomingInspection = "api/companyvehicle/upcominginspection";
+        }
+
+        public static class Employee
+        {
+            public const string LicenseExpiry = "api/employee/licenseexpiry";
+        }
+
+        public static class Manager
+        {
+            public const string ActionBoardCount = "api/manager/actionboardcount";
+        }
+
+        public static class CompanySetting
+        {
+            public const string Base = "api/companysetting";
+        }
+
+        public static class Company
+        {
+            public const string Base = "api/company";
         }
     }
 }

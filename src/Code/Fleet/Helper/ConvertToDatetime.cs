@@ -2,11 +2,16 @@ using System.Globalization;
 
 namespace Fleet.Helper
 {
+    /// <summary>
+    /// Dates as the pages show them.
+    /// </summary>
     public static class ConvertToDatetime
     {
         private static DateTime? Local(DateTime? utc) => utc.HasValue ? DateTime.SpecifyKind(utc.Value, DateTimeKind.Utc).ToLocalTime() : null;
 
+        public static string ConvertToString(DateTime? date) => date?.ToString("dd.MM.yyyy");
         public static string ConvertUtcToLocalDateInLongStringWithoutWeekday(DateTime? date) => Local(date)?.ToString("dd MMMM yyyy, HH:mm");
+        public static string ConvertUtcToLocalDateInLongStringWithoutWeekdayAndTime(DateTime? date) => Local(date)?.ToString("dd MMMM yyyy");
         public static string ConvertUtcToLocalDateInLongStringWithoutYear(DateTime? date) => Local(date)?.ToString("dddd, dd MMMM, HH:mm");
         public static string ConvertUtcToLocalDateInLongString(DateTime? date) => Local(date)?.ToString("dddd, dd MMMM yyyy");
         public static string ConvertUtcToLocalDateInString(DateTime? date) => Local(date)?.ToString("dd.MM.yyyy HH:mm");
