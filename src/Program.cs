@@ -52,6 +52,17 @@ namespace Fleet
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<ICompanySettingService, CompanySettingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<ICommunicationPreferencesService, CommunicationPreferencesService>();
+            services.AddScoped<ICompanyReminderSettingService, CompanyReminderSettingService>();
+            services.AddScoped<IReminderAndAlertLogService, ReminderAndAlertLogService>();
+            services.AddScoped<ILogsService, LogsService>();
+            services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
+                policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             return services;
         }
     }

@@ -79,6 +79,7 @@ app.MapPost("/api/identity/login", async (HttpRequest request) =>
         ["http://schemas.microsoft.com/ws/2008/06/identity/claims/role"] = Store.Text(user["role"]),
         ["CompanyPricingModel"] = Store.Text(company?["pricingModel"]),
         ["CompanyId"] = Store.Text(user["companyId"]),
+        ["Permission"] = user["permission"]?.DeepClone(),
         ["exp"] = DateTimeOffset.UtcNow.AddHours(8).ToUnixTimeSeconds(),
     };
     return Ok(new JsonObject
@@ -141,6 +142,85 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// ---- Configuration: cost centres, communication preferences, reminders, the e-mail and reminder logs -------
+
+// A company's addresses of one type (cost centres), each with the name, owner and address its list shows.
+app.MapGet("/api/companyaddress/addresstype", (HttpRequest request) =>
+{
+    static string T(JsonObject o, string name) => Store.Text(Store.Prop(o, name)) ?? "";
+    lock (store.Gate)
+        return List("companyaddress", request.Query, store.Items("companyaddress").Select(a =>
+        {
+            var row = a.DeepClone().AsObject();
+            row["costCenterNameNumber"] = string.Join(" - ", new[] { T(a, "costCenterName"), T(a, "costCenterNumber") }.Where(t => t != ""));
+            row["costCenterOwner"] = $"{T(a, "costCenterOwnerTitle")} {T(a, "costCenterOwnerName")}".Trim();
+            row["fulladdress"] = $"{T(a, "street")} {T(a, "house")}, {T(a, "postCode")} {T(a, "city")}";
+            return row;
+        }).ToList());
+});
+
+// A manager's communication preferences: the channels last saved as selected.
+app.MapGet("/api/communicationpreference/{id}", (string id) =>
+{
+    lock (store.Gate)
+    {
+        var saved = store.Find("communicationpreference", id)?["communicationPrefrences"] as JsonArray ?? new JsonArray();
+        return Ok(new JsonObject { ["communicationPreferences"] = new JsonArray(saved.Where(p => Store.Text(p?["isSelected"]) == "true").Select(p => p.DeepClone()).ToArray()) });
+    }
+});
+
+// A company's service reminders: saving a service's reminders replaces those saved before for it.
+app.MapPost("/api/companyremindersetting", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body || body["reminderSettings"] is not JsonArray reminders) return Fail("Reminder settings are expected.", 400);
+    lock (store.Gate)
+        foreach (var reminder in reminders.OfType<JsonObject>())
+        {
+            store.Items("companyremindersetting").RemoveAll(r => SameText(r["companyId"], reminder["companyId"])
+                && SameText(r["serviceCode"], reminder["serviceCode"]) && SameText(r["reminderType"], reminder["reminderType"]));
+            var row = reminder.DeepClone().AsObject();
+            row["modifiedDate"] = DateTime.UtcNow;
+            store.Add("companyremindersetting", row);
+        }
+    return Ok(true);
+});
+
+app.MapDelete("/api/companyremindersetting/{companyId}/{serviceCode}", (string companyId, string serviceCode) =>
+{
+    lock (store.Gate)
+        return store.Items("companyremindersetting").RemoveAll(r => Store.Text(r["companyId"]) == companyId
+            && SameText(r["serviceCode"], JsonValue.Create(serviceCode))) > 0 ? Ok(serviceCode) : Fail("Not found");
+});
+
+// ... listed each with its service's name and data source.
+app.MapGet("/api/companyremindersetting/service", (HttpRequest request) =>
+{
+    lock (store.Gate)
+        return List("companyremindersetting", request.Query, store.Items("companyremindersetting").Select(r =>
+        {
+            var row = r.DeepClone().AsObject();
+            var code = store.Items("reminderservicecode").FirstOrDefault(c => SameText(c["serviceCode"], r["serviceCode"]));
+            row["serviceName"] = code?["serviceName"]?.DeepClone();
+            row["dataSource"] = code?["dataSource"]?.DeepClone();
+            return row;
+        }).ToList());
+});
+
+// The e-mail log and the reminder and alert log, searched by their filters: text by part, dates by day.
+foreach (var (log, filters) in new[] { ("emaillog", new[] { "companyId", "clientId", "bookingNo", "subject", "createdDate" }),
+    ("reminderandalertlog", new[] { "companyId", "clientId", "serviceName", "employeeName", "templateKeyName", "createdDate" }) })
+    app.MapGet("/api/" + log, (HttpRequest request) =>
+    {
+        static bool Like(JsonNode value, string wanted) => string.IsNullOrWhiteSpace(wanted)
+            || (DateTime.TryParse(wanted, CultureInfo.InvariantCulture, DateTimeStyles.None, out var day)
+                && DateTime.TryParse(Store.Text(value), CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal, out var at) ? at.Date == day.Date
+                : value is JsonValue v && v.GetValueKind() == JsonValueKind.String ? Store.Text(value).Contains(wanted.Trim(), StringComparison.OrdinalIgnoreCase)
+                : Store.Text(value) == wanted.Trim());
+        lock (store.Gate)
+            return List(log, new QueryCollection(request.Query.Where(q => q.Key.StartsWith("page", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)),
+                store.Items(log).Where(row => filters.All(f => Like(Store.Prop(row, f), Query(request.Query, f)))).ToList());
+    });
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>
@@ -195,9 +275,9 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
     }
 });
 
-IResult List(string collection, IQueryCollection query)
+IResult List(string collection, IQueryCollection query, IEnumerable<JsonObject> rows = null)
 {
-    IEnumerable<JsonObject> items = store.Items(collection);
+    IEnumerable<JsonObject> items = rows ?? store.Items(collection);
     foreach (var (name, values) in query)
     {
         var wanted = values.ToString();

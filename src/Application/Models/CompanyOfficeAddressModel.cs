@@ -1,6 +1,9 @@
 namespace Application.Models
 {
-    public class CompanyOfficeAddressModel
+    public class CompanyOfficeAddressModel : BaseModel
     {
+        public string CostCenterNameNumber { get; set; }
+        public string CostCenterOwner { get; set; }
+        public string Fulladdress { get; set; }
     }
 }

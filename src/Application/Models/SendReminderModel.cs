@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class SendReminderModel
+    public class SendReminderModel : BaseModel
     {
+        public List<ReminderModel> ReminderSettings { get; set; }
     }
 }

@@ -1,6 +1,8 @@
 namespace Application.Models
 {
-    public class UpdateCommunicationPreference
+    public class UpdateCommunicationPreference : BaseModel
     {
+        public string ManagerId { get; set; }
+        public List<GetCommunicationPreference> CommunicationPrefrences { get; set; }
     }
 }

@@ -23,6 +23,9 @@ namespace Fleet.Helper
         public NotificationModel DisplayMessageForCreate<T>(IResult<T> result, string featureName) => ForResult(result, featureName, "createdsuccessfully");
         public NotificationModel DisplayMessageForDelete<T>(IResult<T> result, string featureName) => ForResult(result, featureName, "deletedsuccessfully");
 
+        public NotificationModel DisplayMessageForUpdate(bool result, string featureName)
+            => result ? Notify($"{featureName} {_localizer["updatedsuccessfully"]}", "success") : DisplayMessageForExeception();
+
         public NotificationModel DisplayMessage(bool result, string featureName)
             => result ? Notify($"{featureName} {_localizer["savedsuccessfully"]}", "success") : DisplayMessageForExeception();
 

@@ -4,7 +4,6 @@ using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
-using Infrastructure.Clients;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;

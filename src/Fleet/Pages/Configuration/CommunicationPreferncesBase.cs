@@ -3,9 +3,7 @@ using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Configuration;
-using Fleet.Resources.Login;
 using Fleet.Services.Interface;
-using Infrastructure.Clients;
 using Infrastructure.Managers;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
@@ -36,7 +34,7 @@ namespace Fleet.Pages.Configuration
         [Inject]
         public IServices ApiServices { get; set; }
         [Inject]
-        public ILogger<CommunicationPrefernces> Logger { get; set; }
+        public ILogger<CommunicationPreferences> Logger { get; set; }
 
         [Inject]
         private IStringLocalizer<ResourceMainConfiguration> Localizer { get; set; }

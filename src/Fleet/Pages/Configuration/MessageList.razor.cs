@@ -1,17 +1,11 @@
-using Application.DTOs;
 using Application.Models;
-using Fleet.AppState;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.EmailDetail;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
 using Fleet.Resources.Configuration;
-using Fleet.Services.Account;
-using Fleet.Services.Configuration;
 using Fleet.Shared;
-using Infrastructure.LocalStorage;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

@@ -1,4 +1,3 @@
-using Application.Extentions;
 using Application.Models;
 using Blazored.SessionStorage;
 using Fleet.Constants;
@@ -16,7 +15,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.Notification;
 
 namespace Fleet.Pages.Configuration
 {

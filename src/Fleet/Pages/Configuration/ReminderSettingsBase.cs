@@ -3,16 +3,10 @@ using Application.Models;
 using Blazored.SessionStorage;
 
 using Fleet.Constants;
-using Fleet.Constants.CommonViewModelProperty;
-using Fleet.Constants.CssClassStyling;
-using Fleet.Constants.Masters;
-using Fleet.Constants.Masters.Employee;
-using Fleet.Constants.Masters.Validators;
 using Fleet.Helper;
+using CommonProperty = Fleet.Constants.CommonProperty;
 using Fleet.Resources.Configuration;
 using Fleet.Resources.Common;
-using Fleet.Resources.Masters;
-using Fleet.Resources.Masters.Employee;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
 

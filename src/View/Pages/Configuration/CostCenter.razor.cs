@@ -1,6 +1,4 @@
-using Application.Dto;
 using Application.Models;
-using Application.Services;
 using Fleet.Resources.Common;
 using Fleet.Resources.Configuration;
 using Fleet.Resources.Shared;

@@ -1,16 +1,8 @@
-using Application.Constants.Session;
-using Application.Constants.Web;
-using Application.Interfaces.Repositories;
 using Application.Models;
-using Application.Models.Request;
-using Application.Models.Response;
-using Application.Models.Response.ServiceModel;
-using Application.Services;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using CoreLibrary;
 using Fleet.Environments;
-using Fleet.Pages.MaintenanceCategories;
 using Fleet.Resources.Common;
 using Fleet.Resources.Configuration;
 using Fleet.Shared;

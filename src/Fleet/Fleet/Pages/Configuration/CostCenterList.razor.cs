@@ -1,14 +1,10 @@
-using Application.Constants.Communication;
-using Application.Features.Queries.GetList;
 using Application.Models;
-using Application.Responses.Expenses;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
-using Fleet.Utilities;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;

@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Models.AddModels;
 using Fleet.Security;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -17,7 +17,6 @@ using Telerik.SvgIcons;
 using Telerik.FontIcons;
 using static Telerik.FontIcons.FontIcon;
 using System.Threading.Tasks;
-using Fleet.Resources.RESTAPI;
 using Infrastructure.Wrapper;
 using Fleet.Constants;
 using Fleet.Resources.Configuration;

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class CommuncationPreference
+    {
+        public List<GetCommunicationPreference> CommunicationPreferences { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Fleet.Constants;
+
+public static class CompanyConstants
+{
+    public const string SetPreApprovedPricesBy = nameof(SetPreApprovedPricesBy);
+}

@@ -1,0 +1,31 @@
+using Application.Models;
+using Fleet.Constants;
+using Fleet.Services.Interface;
+using Infrastructure.Managers;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Implementation
+{
+    public class CompanySettingService : ICompanySettingService
+    {
+        private readonly IServices _apiServices;
+
+        public CompanySettingService(IServices apiServices)
+        {
+            _apiServices = apiServices;
+        }
+
+        public Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.GetById, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> PatchById<T>(PatchBaseModel patchBaseModel, int CompanyId)
+            => _apiServices.Patch<T>(ApiConstants.CompanySetting.PatchById, patchBaseModel, CompanyId.ToString(), patchBaseModel.PageName, patchBaseModel.ActionName);
+        public Task<IResult<T>> ApproveSettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ApproveSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.ApproveSetting, approveSettingsModel, approveSettingsModel.CompanyId.ToString());
+        public Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ContractSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.ContractSetting, contractSettingModel, contractSettingModel.CompanyId.ToString());
+    }
+}

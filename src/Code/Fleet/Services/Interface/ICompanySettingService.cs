@@ -1,0 +1,15 @@
+using Application.Models;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Interface
+{
+    public interface ICompanySettingService : IService
+    {
+        Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> PatchById<T>(PatchBaseModel patchBaseModel, int CompanyId);
+        Task<IResult<T>> ApproveSettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel);
+        Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel);
+    }
+}
