@@ -92,7 +92,11 @@ namespace Fleet.Tests
         public async Task DashboardShowsOnlyTheReportsTheCompanySettingsEnable()
         {
             await SignInWithFleet();
-            await Api.Put<int>("api/companysetting", new { IsUpcomingServicesWidgetEnabled = true, IsEmployeeLicenceExpiryWidgetEnabled = false }, "1");
+            await Api.Patch<int>("api/company", new[]
+            {
+                new { op = "replace", path = "/isEmployeeLicenceExpiryWidgetEnabled", value = false },
+                new { op = "replace", path = "/isVehicleContractExpiryWidgetEnabled", value = false },
+            }, "1");
 
             var page = context.Render<Dashboard>(parameters => parameters.AddCascadingValue(authenticationState));
             page.WaitForState(() => page.FindAll(".card-header").Count > 0, Wait);

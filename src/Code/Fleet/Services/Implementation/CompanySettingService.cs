@@ -15,7 +15,17 @@ namespace Fleet.Services.Implementation
             _apiServices = apiServices;
         }
 
-        public Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int companyId)
-            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.Base, baseModel.PageName, baseModel.ActionName, companyId);
+        public Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.GetById, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> PatchById<T>(PatchBaseModel patchBaseModel, int CompanyId)
+            => _apiServices.Patch<T>(ApiConstants.CompanySetting.PatchById, patchBaseModel, CompanyId.ToString(), patchBaseModel.PageName, patchBaseModel.ActionName);
+        public Task<IResult<T>> ApproveSettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ApproveSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.ApproveSetting, approveSettingsModel, approveSettingsModel.CompanyId.ToString());
+        public Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ContractSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
+        public Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.ContractSetting, contractSettingModel, contractSettingModel.CompanyId.ToString());
     }
 }

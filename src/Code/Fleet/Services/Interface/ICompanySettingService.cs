@@ -5,6 +5,11 @@ namespace Fleet.Services.Interface
 {
     public interface ICompanySettingService : IService
     {
-        Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int companyId);
+        Task<IResult<T>> CompanySettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> PatchById<T>(PatchBaseModel patchBaseModel, int CompanyId);
+        Task<IResult<T>> ApproveSettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel);
+        Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId);
+        Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel);
     }
 }
