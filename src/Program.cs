@@ -51,6 +51,18 @@ namespace Fleet
             services.AddScoped<CompanyStateManagement>();
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
+            services.AddScoped<IEmployeeService, EmployeeService>();
+            services.AddScoped<IManagerService, ManagerService>();
+            services.AddScoped<IManagerAddressService, ManagerAddressService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IEmailService, EmailService>();
+            services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();
+            services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<IAspNetRolesService, AspNetRolesService>();
+            services.AddScoped<IAspNetUsersService, AspNetUsersService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

@@ -141,6 +141,72 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// Employees and managers are platform users: each gets a new AspNetUser id, by which the pages then address it.
+foreach (var users in new[] { "employee", "manager" })
+    app.MapPost("/api/" + users, async (HttpRequest request) =>
+    {
+        if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+        body["aspnetUserId"] = Guid.NewGuid().ToString();
+        lock (store.Gate) store.Add(users, body);
+        return Ok(body["aspnetUserId"].DeepClone());
+    });
+
+// The employees of the signed-in manager's company, each with its client (its manager's company) and designation,
+// found by the employee pages' search fields.
+app.MapGet("/api/employee/search", (HttpRequest request) =>
+{
+    string Q(string name) => Query(request.Query, name);
+    static string T(JsonObject o, string name) => o == null ? "" : Store.Text(Store.Prop(o, name)) ?? "";
+    static bool Like(string text, string wanted) => string.IsNullOrWhiteSpace(wanted) || text.Contains(wanted.Trim(), StringComparison.OrdinalIgnoreCase);
+    var date = DateTime.TryParse(Q("licenseControlDate"), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d.ToString("yyyy-MM-dd") : "";
+    var rows = new List<JsonObject>();
+    lock (store.Gate)
+    {
+        var companyId = T(store.Find("manager", Q("managerAspnetUserId")), "companyId");
+        foreach (var e in store.Items("employee").Where(e => T(e, "companyId") == companyId))
+        {
+            var client = store.Find("company", T(store.Find("manager", T(e, "managerId")), "companyId"));
+            var row = e.DeepClone().AsObject();
+            row["clientName"] = client?["companyName"]?.DeepClone();
+            row["designationTitle"] = store.Find("companydesignation", T(e, "companyDesignationId"))?["designationTitle"]?.DeepClone();
+            if (Like(T(e, "firstName") + " " + T(e, "lastName"), Q("employeeName")) && Like(T(e, "email"), Q("employeeEmail"))
+                && Like(T(e, "licensePlateNumber"), Q("carPlateNumber")) && Like(T(e, "drivingLicenceNumber"), Q("drivingLicenceNumber"))
+                && T(e, "licenseControlDate").StartsWith(date) && (Q("clientId") == "" || Q("clientId") == T(client, "id")))
+                rows.Add(row);
+        }
+        return List("employee", new QueryCollection(request.Query.Where(q => q.Key.StartsWith("page", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)), rows);
+    }
+});
+
+// A company's managers, each with the full name the lists show.
+app.MapGet("/api/manager/company/{companyId}", (string companyId, HttpRequest request) =>
+{
+    lock (store.Gate)
+        return List("manager", request.Query, store.Items("manager").Where(m => Store.Text(m["companyId"]) == companyId).Select(m =>
+        {
+            var row = m.DeepClone().AsObject();
+            row["managerFullName"] = $"{Store.Text(m["firstName"])} {Store.Text(m["lastName"])}";
+            row["name"] = row["managerFullName"].DeepClone();
+            return row;
+        }).ToList());
+});
+
+// A company with its clients, for the drop-downs that choose either.
+app.MapGet("/api/company/withclients/{id}", (string id, HttpRequest request) =>
+{
+    lock (store.Gate)
+        return List("company", request.Query, store.Items("company").Where(c => Store.Text(c["id"]) == id || Store.Text(c["parentCompanyId"]) == id).ToList());
+});
+
+// A company's vehicles that no employee drives, or that this employee drives.
+app.MapGet("/api/companyvehicle/unassigned/{companyId}", (string companyId, HttpRequest request) =>
+{
+    var user = Query(request.Query, "aspnetUserId");
+    lock (store.Gate)
+        return List("companyvehicle", new QueryCollection(), store.Items("companyvehicle").Where(v => Store.Text(v["companyId"]) == companyId
+            && (string.IsNullOrEmpty(Store.Text(Store.Prop(v, "aspnetUserId"))) || Store.Text(Store.Prop(v, "aspnetUserId")) == user)).ToList());
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>
@@ -195,9 +261,9 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
     }
 });
 
-IResult List(string collection, IQueryCollection query)
+IResult List(string collection, IQueryCollection query, IEnumerable<JsonObject> rows = null)
 {
-    IEnumerable<JsonObject> items = store.Items(collection);
+    IEnumerable<JsonObject> items = rows ?? store.Items(collection);
     foreach (var (name, values) in query)
     {
         var wanted = values.ToString();

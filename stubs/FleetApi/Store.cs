@@ -31,8 +31,10 @@ public class Store
         return list;
     }
 
+    // An item by its id, else (users: employees, managers) by its AspNetUser id.
     public JsonObject Find(string collection, string key) =>
-        Items(collection).FirstOrDefault(i => string.Equals(Text(i["id"]), key, StringComparison.OrdinalIgnoreCase));
+        Items(collection).FirstOrDefault(i => string.Equals(Text(i["id"]), key, StringComparison.OrdinalIgnoreCase))
+        ?? Items(collection).FirstOrDefault(i => key != null && string.Equals(Text(Prop(i, "aspnetUserId")), key, StringComparison.OrdinalIgnoreCase));
 
     // Adds an item, giving it a new integer id unless it carries a string id of its own.
     public JsonNode Add(string collection, JsonObject item)

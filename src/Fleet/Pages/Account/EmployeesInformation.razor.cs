@@ -1,19 +1,13 @@
-using Application.Interface.IEventViewer;
 using Application.Models;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Cookies;
-using Fleet.Constants.Database;
-using Fleet.Constants.Filter;
-using Fleet.Constants.PropertyConstants;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.Shared;
 using Fleet.StateManagement;
-using Infrastructure.Helper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
@@ -25,7 +19,6 @@ using Telerik.Blazor.Components;
 using Telerik.DataSource;
 using Telerik.DataSource.Extensions;
 using Newtonsoft.Json;
-using Application.Models.ContainerSu;
 using Microsoft.Extensions.Primitives;
 using System.Web;
 namespace Fleet.Pages.Account

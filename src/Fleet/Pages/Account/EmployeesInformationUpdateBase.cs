@@ -1,11 +1,8 @@
 using Application.Models;
-using Application.Models.Filters;
-using Application.Responses;
 using Azure;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using CoreLibrary.Helper;
-using Fleet.Connectivity;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;

@@ -1,6 +1,5 @@
 using Application.Models;
 using Blazored.LocalStorage;
-using CoreLibrary.Constants;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;

@@ -1,8 +1,6 @@
 using AntDesign;
 using Blazored.SessionStorage;
 using CoreLibrary;
-using Fleet.Data;
-using Fleet.Tools;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.AspNetCore.JsonPatch;

@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Responses.v1;
 using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Helper;

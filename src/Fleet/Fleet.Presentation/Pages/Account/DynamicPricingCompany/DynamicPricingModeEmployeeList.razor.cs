@@ -1,15 +1,7 @@
-using Application.Constants;
-using Application.Constants.Communication;
-using Application.Constants.Database;
-using Application.Constants.DbTable;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Constants.Common;
-using CoreLibrary.CustomException;
 using Fleet.Constants;
-using Fleet.Constants.BreadcrumConstant;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.DbTables;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
@@ -18,7 +10,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Telerik.Blazor.Components;
-using Constant = Fleet.Constants.Constants;
 
 
 namespace Fleet.Pages.Account.CompanyClients

@@ -1,0 +1,28 @@
+namespace Application.Models
+{
+    public class EmployeeModel : BaseModel
+    {
+        public string AspnetUserId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string Email { get; set; }
+        public string Mobile { get; set; }
+        public string Gender { get; set; }
+        public int? CompanyId { get; set; }
+        public string ManagerId { get; set; }
+        public int? CompanyDesignationId { get; set; }
+        public string PricingModel { get; set; }
+        public string IDtype { get; set; }
+        public string IDcardNumber { get; set; }
+        public string PlaceOfIssue { get; set; }
+        public DateTime? DateOfIdissue { get; set; }
+        public DateTime? IDvalidUntilDate { get; set; }
+        public string DrivingLicenceNumber { get; set; }
+        public DateTime? DateOfLicenseIssue { get; set; }
+        public string LicenseClass { get; set; }
+        public DateTime? LicenseControlDate { get; set; }
+        public string EmployeeTypeValue { get; set; }
+        public string LicensePlateNumber { get; set; }
+        public DateTime? LastModifiedDate { get; set; }
+    }
+}

@@ -1,0 +1,28 @@
+namespace Application.Models
+{
+    public class FleetManagerModel : BaseModel
+    {
+        public string AspnetUserId { get; set; }
+        public string FirstName { get; set; }
+        public string LastName { get; set; }
+        public string ManagerFullName { get; set; }
+        public string Email { get; set; }
+        public string CountryCode { get; set; }
+        public string Mobile { get; set; }
+        public string PhoneCountryCode { get; set; }
+        public string AdditionalPhoneNumber { get; set; }
+        public int CompanyId { get; set; }
+        public int? CustomerClientId { get; set; }
+        public string Role { get; set; }
+        public List<string> Roles { get; set; }
+        public string IDtype { get; set; }
+        public string IDcardNumber { get; set; }
+        public string PlaceOfIssue { get; set; }
+        public DateTime? DateOfIdissue { get; set; }
+        public DateTime? IDvalidUntilDate { get; set; }
+        public string DrivingLicenceNumber { get; set; }
+        public DateTime? DateOfLicenseIssue { get; set; }
+        public string LicenseClass { get; set; }
+        public DateTime? LicenseControlDate { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class ManagerRolesModel
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class OfficeAddresses
+    {
+        public string AddressType { get; set; }
+    }
+}
