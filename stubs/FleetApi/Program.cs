@@ -174,7 +174,7 @@ app.MapGet("/api/employee/search", (HttpRequest request) =>
                 && T(e, "licenseControlDate").StartsWith(date) && (Q("clientId") == "" || Q("clientId") == T(client, "id")))
                 rows.Add(row);
         }
-        return List("employee", new QueryCollection(request.Query.Where(q => q.Key.StartsWith("page", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)), rows);
+        return List("employee", new QueryCollection(request.Query.Where(q => q.Key.ToLowerInvariant() is "pagenumber" or "pagesize").ToDictionary(q => q.Key, q => q.Value)), rows);
     }
 });
 
