@@ -33,9 +33,9 @@ namespace Fleet.Tests
         private async Task SignInWithFleet()
         {
             authenticationState = await context.SignIn(FleetTestContext.DynamicManager);
-            await Api.Post<int>("api/employee", new { CompanyId = 1, AspnetUserId = "erika", FirstName = "Erika", LastName = "Muster", LicenseControlDate = Today.AddDays(5), DrivingLicenceNumber = "B072" });
-            await Api.Post<int>("api/employee", new { CompanyId = 1, AspnetUserId = "max", FirstName = "Max", LastName = "Mann", LicenseControlDate = Today.AddYears(1) });
-            await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, AspnetUserId = "erika", LicensePlateNumber = "B-EM 100", ContractStartDate = Today.AddYears(-3), ContractEndDate = Today.AddDays(30), LastUvvDate = Today.AddYears(-1).AddDays(10) });
+            var erika = (await Api.Post<string>("api/employee", new { CompanyId = 1, FirstName = "Erika", LastName = "Muster", LicenseControlDate = Today.AddDays(5), DrivingLicenceNumber = "B072" })).Data;
+            await Api.Post<string>("api/employee", new { CompanyId = 1, FirstName = "Max", LastName = "Mann", LicenseControlDate = Today.AddYears(1) });
+            await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, AspnetUserId = erika, LicensePlateNumber = "B-EM 100", ContractStartDate = Today.AddYears(-3), ContractEndDate = Today.AddDays(30), LastUvvDate = Today.AddYears(-1).AddDays(10) });
             await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, LicensePlateNumber = "B-XY 200", ContractEndDate = Today.AddYears(2), LastInspectionDate = Today.AddYears(-2), LastInspectionMileage = 40000 });
             await Api.Post<int>("api/companyvehicle", new { CompanyId = 2, LicensePlateNumber = "W-OT 300", ContractEndDate = Today.AddDays(3), LastUvvDate = Today.AddYears(-1) });
         }
@@ -131,7 +131,7 @@ namespace Fleet.Tests
         public async Task EmployeeLicenceExpirySearchesByNameAndClears()
         {
             await SignInWithFleet();
-            await Api.Post<int>("api/employee", new { CompanyId = 1, AspnetUserId = "jana", FirstName = "Jana", LastName = "Jung", LicenseControlDate = Today.AddDays(-3) });
+            var jana = (await Api.Post<string>("api/employee", new { CompanyId = 1, FirstName = "Jana", LastName = "Jung", LicenseControlDate = Today.AddDays(-3) })).Data;
             var page = await Open<EmployeeLicenceExpiry>();
             Assert.Contains("Erika Muster", Text(page));
             Assert.Contains("B-EM 100", Text(page));
@@ -145,7 +145,7 @@ namespace Fleet.Tests
             await Press(page, "clear");
             page.WaitForAssertion(() => Assert.Contains("Erika Muster", Text(page)), Wait);
             await Click(page, "li.k-menu-item button", 1);
-            Assert.EndsWith("/employee-information-update/jana", context.Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.EndsWith("/employee-information-update/" + jana, context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
         [Fact]

@@ -52,16 +52,22 @@ namespace Fleet.Constants
             public const string UpcomingServiceReminder = "api/companyvehicle/upcomingservicereminder";
             public const string ContractExpiry = "api/companyvehicle/contractexpiry";
             public const string UpcomingInspection = "api/companyvehicle/upcominginspection";
+            public const string Base = "api/companyvehicle";
+            public const string Unassigned = "api/companyvehicle/unassigned";
         }
 
         public static class Employee
         {
             public const string LicenseExpiry = "api/employee/licenseexpiry";
+            public const string Base = "api/employee";
+            public const string Search = "api/employee/search";
         }
 
         public static class Manager
         {
             public const string ActionBoardCount = "api/manager/actionboardcount";
+            public const string Base = "api/manager";
+            public const string Company = "api/manager/company";
         }
 
         public static class MetaData
@@ -90,6 +96,7 @@ namespace Fleet.Constants
         {
             public const string Base = "api/company";
             public const string Invoice = "api/companyinvoice";
+            public const string WithClients = "api/company/withclients";
         }
 
         public static class CompanyAddress
@@ -121,5 +128,32 @@ namespace Fleet.Constants
         {
             public const string Base = "api/emaillog";
         }
+
+        public static class ManagerAddress
+        {
+            public const string Base = "api/manageraddress";
+        }
+
+        public static class AspNetRoles
+        {
+            public const string Base = "api/roles";
+        }
+
+        public static class Password
+        {
+            public const string Reset = "api/identity/resetpassword";
+            public const string Set = "api/identity/password";
+        }
+
+        public static class Email
+        {
+            public const string Welcome = "api/email/welcome";
+        }
+
+        public static class CompanyDesignation
+        {
+            public const string Base = "api/companydesignation";
+        }
+
     }
 }

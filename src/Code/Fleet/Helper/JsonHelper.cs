@@ -6,7 +6,8 @@ namespace Fleet.Helper
     {
         private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings { ReferenceLoopHandling = ReferenceLoopHandling.Ignore };
 
-        public static string ToJson(object value) => JsonConvert.SerializeObject(value, Settings);
-        public static string ToJson<T>(this T value) => JsonConvert.SerializeObject(value, Settings);
+        public static string ToJson(this object other) => JsonConvert.SerializeObject(other, Settings);
+
+        public static string ToJson<T>(T value) => JsonConvert.SerializeObject(value, Settings);
     }
 }

@@ -25,5 +25,11 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.ContractExpiry, vehicleContractExpiryForDynamicQuery.PageName, vehicleContractExpiryForDynamicQuery.ActionName, vehicleContractExpiryForDynamicQuery);
         public Task<PaginatedResult<T>> GetUpcomingInspection<T>(GetUpcomingInspectionModel upcomingInspectionQuery)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.UpcomingInspection, upcomingInspectionQuery.PageName, upcomingInspectionQuery.ActionName, upcomingInspectionQuery);
+
+        public Task<PaginatedResult<T>> GetUnassigned<T>(BaseModel baseModel, string CompanyId, string AspnetUserId)
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.CompanyVehicle.Unassigned}/{CompanyId}", baseModel.PageName, baseModel.ActionName, new { AspnetUserId });
+
+        public Task<PaginatedResult<T>> GetUnassignedVehicle<T>(BaseModel baseModel, int CompanyId)
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.CompanyVehicle.Unassigned}/{CompanyId}", baseModel.PageName, baseModel.ActionName);
     }
 }

@@ -10,5 +10,7 @@ namespace Fleet.Services.Interface
         Task<PaginatedResult<T>> GetUpcomingContractExpiryVehicle<T>(VehicleContractExpiryQueryModel vehicleContractExpiryQuery, string AspNetUserId);
         Task<PaginatedResult<T>> ContractExpiryForDynamic<T>(GetVehicleContractExpiryForDynamicQueryRequestModel vehicleContractExpiryForDynamicQuery, string AspNetUserId);
         Task<PaginatedResult<T>> GetUpcomingInspection<T>(GetUpcomingInspectionModel upcomingInspectionQuery);
+        Task<PaginatedResult<T>> GetUnassigned<T>(BaseModel baseModel, string CompanyId, string AspnetUserId);
+        Task<PaginatedResult<T>> GetUnassignedVehicle<T>(BaseModel baseModel, int CompanyId);
     }
 }
