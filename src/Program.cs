@@ -52,6 +52,22 @@ namespace Fleet
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
+            services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();
+            services.AddScoped<IManagerService, ManagerService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IVehicleModelService, VehicleModelService>();
+            services.AddScoped<IVehicleManufactureService, VehicleManufactureService>();
+            services.AddScoped<IVehicleModelVariantService, VehicleModelVariantService>();
+            services.AddScoped<IWheelHotelService, WheelHotelService>();
+            services.AddScoped<ILeasingCompanyService, LeasingCompanyService>();
+            services.AddScoped<IEmployeeService, EmployeeService>();
+            services.AddScoped<IVehicleDocumentService, VehicleDocumentService>();
+            services.AddScoped<IImportUserVehicleService, ImportUserVehicleService>();
+            services.AddScoped<IProductOwnerService, ProductOwnerService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<IBookingCheckListDocumentService, BookingCheckListDocumentService>();
+            services.AddScoped<ISchwackeApiServices, SchwackeApiServices>();
             return services;
         }
     }

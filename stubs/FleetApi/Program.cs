@@ -141,6 +141,204 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// ---- Vehicles (area A2): look-ups and lists shaped from stored rows -----------------------------
+
+app.MapGet("/api/metadata/name/{names}", (string names) =>
+{
+    var keys = names.Split(',', StringSplitOptions.TrimEntries);
+    lock (store.Gate)
+        return Ok(new JsonArray(store.Items("metadata").Where(m => keys.Contains(Store.Text(m["keyName"]), StringComparer.OrdinalIgnoreCase))
+            .Select(m => (JsonNode)new JsonObject { ["id"] = m["id"]?.DeepClone(), ["metadataValue"] = m["value"]?.DeepClone(), ["displayValue"] = m["displayText"]?.DeepClone() }).ToArray()));
+});
+
+app.MapGet("/api/company/clients/{companyId}", (string companyId) =>
+{
+    lock (store.Gate)
+        return Ok(new JsonArray(store.Items("company").Where(c => Store.Text(c["parentCompanyId"]) == companyId).Select(c => c.DeepClone()).ToArray()));
+});
+
+// A person by AspNetUserId: a manager (users) or an employee.
+JsonObject Person(JsonNode aspNetUserId) => aspNetUserId == null ? null : store.Find("users", Store.Text(aspNetUserId))
+    ?? store.Items("employee").FirstOrDefault(e => SameText(Store.Prop(e, "aspNetUserId") ?? e["id"], aspNetUserId));
+string FullName(JsonObject person) => person == null ? null : $"{Store.Text(person["firstName"])} {Store.Text(person["lastName"])}".Trim();
+string Name(string collection, JsonNode id, string property) => id == null ? null : Store.Text(store.Find(collection, Store.Text(id))?[property]);
+
+// The vehicles of the manager's company and of its clients, joined with the names the lists show.
+List<JsonObject> ManagerVehicles(string aspNetUserId)
+{
+    var companyId = Store.Text(store.Find("users", aspNetUserId ?? "")?["companyId"]);
+    return store.Items("companyvehicle")
+        .Where(v => companyId != null && (Store.Text(v["companyId"]) == companyId || Name("company", v["companyId"], "parentCompanyId") == companyId))
+        .Select(v =>
+        {
+            var row = v.DeepClone().AsObject();
+            var person = Person(v["aspnetUserId"]);
+            row["vehicleManufactureName"] = Name("vehiclemanufacture", v["vehicleManufactureId"], "name");
+            row["vehicleModelName"] = Name("vehiclemodel", v["vehicleModelId"], "modelName");
+            row["assignVehicleName"] = row["employeeName"] = FullName(person);
+            row["employeeEmail"] = Store.Text(person?["email"]);
+            row["managerName"] = FullName(Person(v["managerAspnetUserId"]));
+            row["clientName"] = Name("company", v["companyId"], "companyName");
+            return row;
+        }).ToList();
+}
+
+static bool Contains(JsonNode value, string wanted) => string.IsNullOrEmpty(wanted) || (Store.Text(value)?.Contains(wanted, StringComparison.OrdinalIgnoreCase) ?? false);
+static bool Same(JsonNode value, string wanted) => string.IsNullOrEmpty(wanted) || wanted == "0" || string.Equals(Store.Text(value), wanted, StringComparison.OrdinalIgnoreCase);
+
+app.MapGet("/api/companyvehicle/manager", (HttpRequest request) =>
+{
+    var q = request.Query;
+    lock (store.Gate)
+    {
+        var rows = ManagerVehicles(Query(q, "managerAspnetUserId")).Where(r => Contains(r["licensePlateNumber"], Query(q, "carPlateNumber"))
+            && Contains(r["employeeName"], Query(q, "employeeName")) && Contains(r["employeeEmail"], Query(q, "employeeEmail"))
+            && Same(r["carStatusValue"], Query(q, "carStatus")) && Same(r["companyId"], Query(q, "clientId"))).ToList();
+        var size = int.TryParse(Query(q, "pageSize"), out var s) && s > 0 ? s : Math.Max(rows.Count, 1);
+        var number = int.TryParse(Query(q, "pageNumber"), out var n) && n > 0 ? n : 1;
+        return Answer(new JsonObject
+        {
+            ["succeeded"] = true, ["messages"] = new JsonArray(), ["currentPage"] = number, ["pageSize"] = size,
+            ["data"] = new JsonArray(rows.Skip((number - 1) * size).Take(size).ToArray()),
+            ["totalPages"] = (rows.Count + size - 1) / size, ["totalCount"] = rows.Count,
+        });
+    }
+});
+
+app.MapGet("/api/companyvehicle/export/{aspNetUserId}", (string aspNetUserId) =>
+{
+    List<Dictionary<string, object>> rows;
+    lock (store.Gate)
+        rows = ManagerVehicles(aspNetUserId).Select(r => new[] { "licensePlateNumber", "vin", "vehicleManufactureName", "vehicleModelName", "carStatusValue", "contractEndDate", "assignVehicleName", "clientName" }
+            .ToDictionary(k => k, k => (object)Store.Text(r[k]))).ToList();
+    var file = new MemoryStream();
+    MiniExcelLibs.MiniExcel.SaveAs(file, rows);
+    return Results.File(file.ToArray(), "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet", "vehicles.xlsx");
+});
+
+// A vehicle starts Active.
+app.MapPost("/api/companyvehicle", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject vehicle) return Fail("A JSON object is expected.", 400);
+    vehicle["carStatusValue"] ??= "Active";
+    lock (store.Gate) return Ok(store.Add("companyvehicle", vehicle));
+});
+
+// The vehicle-data look-up: the cars known for the KBA numbers (HSN / TSN) typed.
+app.MapPost("/api/schwacke/caridentification", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject query) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+        return Ok(new JsonObject
+        {
+            ["carIdentificationDetails"] = new JsonArray(store.Items("caridentification")
+                .Where(c => SameText(c["hsn"], query["hsn"]) && SameText(c["tsn"], query["tsn"])).Select(c => c.DeepClone()).ToArray()),
+        });
+});
+
+// The people a vehicle can be assigned to: managers of a company, employees of a company or of a manager's company.
+app.MapGet("/api/vehicleusers/{kind}/{key}", (string kind, string key) =>
+{
+    lock (store.Gate)
+    {
+        var companyId = kind == "employeebymanager" ? Store.Text(store.Find("users", key)?["companyId"]) : key;
+        var people = kind == "manager" ? store.Items("users") : store.Items("employee");
+        return Ok(new JsonArray(people.Where(p => Store.Text(p["companyId"]) == companyId).Select((p, i) => (JsonNode)new JsonObject
+        {
+            ["id"] = kind == "manager" ? i + 1 : p["id"]?.DeepClone(),
+            ["name"] = FullName(p),
+            ["aspnetUserId"] = (kind == "manager" ? p["id"] : Store.Prop(p, "aspNetUserId") ?? p["id"])?.DeepClone(),
+            ["userType"] = kind == "manager" ? "Manager" : "Employee",
+        }).ToArray()));
+    }
+});
+
+app.MapGet("/api/booking/vehicle/{vehicleId}", (string vehicleId) =>
+{
+    static bool Past(JsonObject booking) => new[] { "completed", "cancelled", "bookingcancel", "booking rejected" }.Contains(Store.Text(booking["status"])?.ToLowerInvariant());
+    lock (store.Gate)
+    {
+        var rows = store.Items("booking").Where(b => Store.Text(b["vehicleId"]) == vehicleId).Select(b =>
+        {
+            var row = b.DeepClone().AsObject();
+            row["bookingId"] = b["id"].DeepClone();
+            return row;
+        }).ToList();
+        return Ok(new JsonObject
+        {
+            ["activeBooking"] = new JsonArray(rows.Where(r => !Past(r)).ToArray()),
+            ["pastBooking"] = new JsonArray(rows.Where(Past).ToArray()),
+        });
+    }
+});
+
+// Keeps an uploaded file in memory and answers the URL it is served back at.
+string Keep(HttpRequest request, byte[] bytes, string fileName)
+{
+    var id = Guid.NewGuid();
+    store.Files[id] = bytes;
+    return $"{request.Scheme}://{request.Host}/blob/{id}/{Uri.EscapeDataString(string.IsNullOrWhiteSpace(fileName) ? "file" : fileName)}";
+}
+
+static byte[] Bytes(JsonNode base64)
+{
+    try { return Convert.FromBase64String(Store.Text(base64) ?? ""); }
+    catch (FormatException) { return null; }
+}
+
+app.MapPost("/api/vehicledocument", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject upload) return Fail("A JSON object is expected.", 400);
+    var details = (upload["uploadDetails"] as JsonArray ?? new JsonArray()).OfType<JsonObject>().ToList();
+    if (details.Count == 0 || details.Any(d => Bytes(d["chunkData"]) is not { Length: > 0 })) return Fail("The upload carries no file.");
+    lock (store.Gate)
+        foreach (var detail in details)
+            store.Add("vehicledocument", new JsonObject
+            {
+                ["vehicleId"] = upload["vehicleId"]?.DeepClone(),
+                ["documentName"] = detail["documentName"]?.DeepClone(),
+                ["documentUrl"] = Keep(request, Bytes(detail["chunkData"]), Store.Text(detail["documentName"])),
+                ["uploadedDate"] = DateTime.UtcNow,
+            });
+    return Ok(details.Count);
+});
+
+// An imported spreadsheet: each row with a licence plate becomes a vehicle of the client (or company); the rest are its issues.
+app.MapPost("/api/importuservehicle", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject import) return Fail("A JSON object is expected.", 400);
+    List<IDictionary<string, object>> rows;
+    var bytes = Bytes(import["chunkData"]) ?? Array.Empty<byte>();
+    try { rows = MiniExcelLibs.MiniExcel.Query(new MemoryStream(bytes), useHeaderRow: true).Cast<IDictionary<string, object>>().ToList(); }
+    catch (Exception e) when (e is not OutOfMemoryException) { return Fail("The file is not a readable .xlsx spreadsheet."); }
+    var issues = rows.Where(r => string.IsNullOrWhiteSpace(r.TryGetValue("LicensePlateNumber", out var plate) ? plate?.ToString() : null)).ToList();
+    var clientId = Store.Text(import["clientId"]);
+    var owner = clientId is null or "0" ? import["companyId"] : import["clientId"];
+    var token = request.Headers.Authorization.ToString().Split('.');
+    var uploadedBy = token.Length == 3 ? Store.Text(JsonNode.Parse(Base64Url.DecodeFromChars(token[1]))?["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/givenname"]) : null;
+    var errorFile = new MemoryStream();
+    if (issues.Count > 0) MiniExcelLibs.MiniExcel.SaveAs(errorFile, issues.Select(r => r.ToDictionary(p => p.Key, p => p.Value)).ToList());
+    lock (store.Gate)
+    {
+        foreach (var row in rows.Except(issues))
+        {
+            var vehicle = new JsonObject { ["companyId"] = owner?.DeepClone(), ["carStatusValue"] = "Active" };
+            foreach (var (column, value) in row.Where(p => p.Value != null)) vehicle[Store.Camel(column)] = JsonSerializer.SerializeToNode(value);
+            store.Add("companyvehicle", vehicle);
+        }
+        var fileName = Store.Text(import["fileName"]);
+        store.Add("importuservehicle", new JsonObject
+        {
+            ["companyId"] = import["companyId"]?.DeepClone(), ["clientId"] = import["clientId"]?.DeepClone(), ["fileName"] = fileName,
+            ["status"] = "Completed", ["uploadedBy"] = uploadedBy, ["uploadedDate"] = DateTime.UtcNow,
+            ["issueFound"] = issues.Count, ["totalRecords"] = rows.Count,
+            ["excelUrl"] = Keep(request, bytes, fileName),
+            ["errorUrl"] = issues.Count > 0 ? Keep(request, errorFile.ToArray(), "errors-" + fileName) : null,
+        });
+    }
+    return Ok(true);
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

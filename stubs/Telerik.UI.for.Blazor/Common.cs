@@ -18,6 +18,9 @@ namespace Telerik.Blazor
     public enum DialogButtonsLayout { End, Stretched }
     public enum GridFilterMode { None, FilterRow, FilterMenu }
     public enum GridSelectionMode { None, Single, Multiple }
+
+    // The dialogs a TelerikRootComponent cascades; the project only receives it.
+    public class DialogFactory { }
 }
 
 namespace Telerik.SvgIcons

@@ -1,5 +1,4 @@
 using Fleet.Environments;
-using Fleet.Pages.Masters;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;

@@ -11,11 +11,8 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using Telerik.FontIcons;
 using Application.Models;
-using CoreLibrary.Services.Payloads;
 using Fleet.Environments;
-using Application.Repositories;
 using Microsoft.AspNetCore.Components.Rendering;
-using Infrastructure.Authentication;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Fleet.Pages.Account;

@@ -1,7 +1,6 @@
 using System.Text.RegularExpressions;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;

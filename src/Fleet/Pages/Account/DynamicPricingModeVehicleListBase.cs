@@ -1,4 +1,3 @@
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;
@@ -13,7 +12,6 @@ using Microsoft.Extensions.Logging;
 using Telerik.Blazor.Components;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Service;
 using Fleet.Environments;
 using Infrastructure.Managers;
 using Telerik.DataSource.Extensions;

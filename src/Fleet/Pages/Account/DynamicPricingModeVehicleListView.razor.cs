@@ -1,16 +1,7 @@
 using System.Collections.Generic;
-using Application.Constants;
 using Application.Models;
-using Application.ServiceCalls.Lk.GetAllCompany;
-using Application.ServiceCalls.Lk.GetSpecificMetaData;
-using Application.ServiceCalls.Lk.SendEmailForCommunicationPreference;
-using Application.ServiceCalls.Vehicle.GetCompanyVehiclesByManger;
-using Application.ServiceCalls.Vehicle.SingleSelectedVehicleDetail;
-using Application.ServiceCalls.Vehicle.UserMappingWithCompany;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
-using CoreLibrary.Configuration;
-using Fleet.CommonComponents;
 using Microsoft.AspNetCore.Components;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;

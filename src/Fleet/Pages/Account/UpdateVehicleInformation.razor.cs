@@ -1,9 +1,5 @@
 using Application.Models;
 using Azure;
-using CoreLibrary.Portal.Models;
-using Fleet.Classes.DAL;
-using Fleet.Classes.Managers;
-using Fleet.Classes.Utils;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
 using Microsoft.AspNetCore.Components;

@@ -1,18 +1,9 @@
-using Application.Features.Queries.Employees.Models;
 using Application.Models;
-using Application.Validators.Employees;
 using Azure;
 using Fleet.Constants;
-using Fleet.Constants.CircleProperties;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;
-using Fleet.Pages.Account.CompanyClients;
-using Fleet.Pages.Account.ManageEmployees;
-using Fleet.Pages.Configuration;
-using Fleet.Pages.Configuration.MetaData;
 using Fleet.Shared;
-using Fleet.Validations;
-using Infrastructure.Repositories.Interface;
 
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

@@ -1,5 +1,4 @@
 using AntDesign;
-using Application.Features.Queries.Employees.Models;
 using Application.Models;
 using Azure;
 using Fleet.Constants;

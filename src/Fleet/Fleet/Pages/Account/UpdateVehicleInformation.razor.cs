@@ -1,7 +1,6 @@
 using Application.Models;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;

@@ -1,7 +1,6 @@
 using System.Resources;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
 using Fleet.Environments;
@@ -45,7 +44,7 @@ public class VehicleInformationBase : ComponentBase
   protected int TotalRecord { get; set; }
   protected string ExportVehicles { get; set; }
   protected int PageNumber { get; set; } = 1;
-  protected int PageSize { get; set; } = CommonProperty.ConstantVariables.PageSize;
+  protected int PageSize { get; set; } = Constants.CommonProperty.ConstantVariables.PageSize;
   public string carPlateNumber { get; set; }
   public string CarStatus { get; set; }
   public int CompanyId { get; set; }

@@ -1,12 +1,10 @@
 using Application.Models;
 using Blazored.SessionStorage;
 using Fleet.Constants;
-using Fleet.Extensions;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
-using Infrastructure.Models;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;

@@ -1,13 +1,10 @@
 using Application.Models;
-using Application.Requests.Admin;
-using Application.Requests.Identity;
 using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
-using Infrastructure.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;

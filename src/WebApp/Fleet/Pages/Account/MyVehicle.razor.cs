@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Responses.v1;
 using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Helper;
@@ -30,7 +29,7 @@ namespace Fleet.Pages.Account
         public IServices ApiServices { get; set; }
 
         [Inject]
-        public ILogger<PersonalProfile> Logger { get; set; }
+        public ILogger<MyVehicleBase> Logger { get; set; }
 
         [Inject]
         private ISessionStorageService SessionStorage { get; set; }

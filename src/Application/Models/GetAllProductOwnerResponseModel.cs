@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetAllProductOwnerResponseModel
+    {
+        public string HotLineEmail { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetCarIdentificationModel
+    {
+        public List<CarIdentificationDetail> CarIdentificationDetails { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class VehicleModelDetailByNatcodeRequestModel
+    {
+        public string Natcode { get; set; }
+        public DateTime RegistrationDate { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Application.Models
+{
+    public class VehicleUsers
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+        public string AspnetUserId { get; set; }
+        public string UserType { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fleet.Constants
+{
+    public static class HeaderConstants
+    {
+        public const string ImportUserAndVehicle = "ImportUserVehicle";
+    }
+}

@@ -1,0 +1,13 @@
+namespace Fleet.Constants
+{
+    public static class LoggerErrorMessageConstant
+    {
+        public const string ActionNameWithViewModel = "Action: {ActionName}, ViewModel: {ViewModel}";
+        public const string OnInitializedAsync = "OnInitializedAsync";
+        public const string Load = "Load";
+        public const string Save = "Save";
+        public const string ReadItems = "ReadItems";
+        public const string UploadJobSheet = "UploadJobSheet";
+        public const string Download = "Download";
+    }
+}

@@ -1,0 +1,43 @@
+using Application.Models;
+using Fleet.Constants;
+using Fleet.Services.Interface;
+using Infrastructure.Managers;
+using Infrastructure.Wrapper;
+
+namespace Fleet.Services.Implementation
+{
+    public class CompanyVehicleService : ICompanyVehicleService
+    {
+        private readonly IServices _apiServices;
+
+        public CompanyVehicleService(IServices apiServices)
+        {
+            _apiServices = apiServices;
+        }
+
+        public Task<PaginatedResult<T>> GetById<T>(SearchEmployeeVehicleQuery searchEmployeeVehicleQuery)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Manager, searchEmployeeVehicleQuery.PageName, searchEmployeeVehicleQuery.ActionName, searchEmployeeVehicleQuery);
+        public Task<PaginatedResult<T>> GetClientCompanyVehiclesByManagerAspnetId<T>(GetClientCompanyVehiclesQueryRequestModel getClientCompanyVehiclesQueryRequest)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Manager, getClientCompanyVehiclesQueryRequest.PageName, getClientCompanyVehiclesQueryRequest.ActionName, getClientCompanyVehiclesQueryRequest);
+        public Task<IResult<T>> ExportVehicle<T>(BaseModel baseModel, string AspNetUserId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanyVehicle.ExportVehicle, baseModel.PageName, baseModel.ActionName, AspNetUserId);
+        public Task<IResult<T>> UnassignedEmployee<T>(EmployeeModel employeeModel)
+            => _apiServices.Post<T>(ApiConstants.CompanyVehicle.UnassignedEmployee, employeeModel);
+        public Task<IResult<T>> AddToManagerVehicle<T>(AssignVehicleToManagerModel assignVehicleToManagerModel)
+            => _apiServices.Post<T>(ApiConstants.CompanyVehicle.AddToManagerVehicle, assignVehicleToManagerModel);
+        public Task<IResult<T>> RemoveFromManagerVehicle<T>(AssignVehicleToManagerModel assignVehicleToManagerModel)
+            => _apiServices.Post<T>(ApiConstants.CompanyVehicle.RemoveFromManagerVehicle, assignVehicleToManagerModel);
+        public Task<IResult<T>> ById<T>(BaseModel baseModel, int VehicleId)
+            => _apiServices.GetResult<T>(ApiConstants.CompanyVehicle.Base, baseModel.PageName, baseModel.ActionName, VehicleId);
+        public Task<IResult<T>> Post<T>(VehicleModel vehicleModel)
+            => _apiServices.Post<T>(ApiConstants.CompanyVehicle.Base, vehicleModel);
+        public Task<IResult<T>> Put<T>(VehicleModel vehicleModel, int VehicleId)
+            => _apiServices.Put<T>(ApiConstants.CompanyVehicle.Base, vehicleModel, VehicleId.ToString());
+        public Task<IResult<T>> DeleteVehicleWheelSize<T>(BaseModel baseModel, string WheelSizeId)
+            => _apiServices.Delete<T>(ApiConstants.CompanyVehicle.WheelSize, WheelSizeId);
+        public Task<PaginatedResult<T>> GetBookingInvoiceHistory<T>(BaseModel baseModel, string VehicleId, int PageNumber, int PageSize)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.BookingInvoiceHistory, baseModel.PageName, baseModel.ActionName, new { VehicleId, PageNumber, PageSize });
+        public Task<PaginatedResult<T>> GetBookingRefuelInvoiceHistory<T>(BaseModel baseModel, string VehicleId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.BookingRefuelInvoiceHistory, baseModel.PageName, baseModel.ActionName, new { VehicleId });
+    }
+}
