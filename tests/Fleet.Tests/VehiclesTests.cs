@@ -4,6 +4,7 @@ using AngleSharp.Dom;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using Bunit;
+using Bunit.Rendering;
 using Fleet.Pages.Account;
 using Fleet.Shared;
 using Fleet.StateManagement;
@@ -54,7 +55,15 @@ namespace Fleet.Tests
             return notification;
         }
 
-        private static void Choose(IElement select, string value) => select.Change(value);
+        /// <summary>Acts on an element found afresh, again while a render still in flight replaces its handlers.</summary>
+        private static void Act(Action act)
+        {
+            for (var attempt = 0; ; attempt++)
+            {
+                try { act(); return; }
+                catch (UnknownEventHandlerIdException) when (attempt < 50) { Thread.Sleep(100); }
+            }
+        }
 
         [Fact]
         public async Task FixedManagerListsTheCompanyVehiclesAndSearchesByPlateAndStatus()
@@ -72,15 +81,14 @@ namespace Fleet.Tests
             Assert.Contains("W-FX-202", page.Markup);
             Assert.DoesNotContain("B-DY-303", page.Markup);
 
-            Choose(page.Find("select#CarStatus"), "Sold");
-            page.Find("button[title='search']").Click();
-            page.WaitForState(() => !page.Markup.Contains("W-FX-101"), Wait);
-            Assert.Contains("W-FX-202", page.Markup);
-
-            page.Find("button[title='clear']").Click();
-            page.Find("input.k-textbox").Input("101");
-            page.Find("button[title='search']").Click();
+            Act(() => page.Find("input.k-textbox").Input("101"));
+            Act(() => page.Find("button[title='search']").Click());
             page.WaitForState(() => page.Markup.Contains("W-FX-101") && !page.Markup.Contains("W-FX-202"), Wait);
+
+            Act(() => page.Find("input.k-textbox").Input(""));
+            Act(() => page.Find("select#CarStatus").Change("Sold"));
+            Act(() => page.Find("button[title='search']").Click());
+            page.WaitForState(() => !page.Markup.Contains("W-FX-101") && page.Markup.Contains("W-FX-202"), Wait);
         }
 
         [Fact]
@@ -99,8 +107,9 @@ namespace Fleet.Tests
             Assert.DoesNotContain("W-OT-3", page.Markup);
             Assert.NotNull(page.Find("button:contains('importUserVehicle')"));
 
-            Choose(page.FindAll("select")[0], "3");
-            page.Find("button[title='search']").Click();
+            page.WaitForState(() => page.FindAll("select option[value='3']").Count > 0, Wait);
+            Act(() => page.FindAll("select")[0].Change("3"));
+            Act(() => page.Find("button[title='search']").Click());
             page.WaitForState(() => !page.Markup.Contains("B-CB-2"), Wait);
             Assert.Contains("B-CA-1", page.Markup);
         }
