@@ -175,7 +175,8 @@ List<JsonObject> ManagerVehicles(string aspNetUserId)
             var person = Person(v["aspnetUserId"]);
             row["vehicleManufactureName"] = Name("vehiclemanufacture", v["vehicleManufactureId"], "name");
             row["vehicleModelName"] = Name("vehiclemodel", v["vehicleModelId"], "modelName");
-            row["assignVehicleName"] = row["employeeName"] = FullName(person);
+            row["assignVehicleName"] = FullName(person);
+            row["employeeName"] = FullName(person);
             row["employeeEmail"] = Store.Text(person?["email"]);
             row["managerName"] = FullName(Person(v["managerAspnetUserId"]));
             row["clientName"] = Name("company", v["companyId"], "companyName");

@@ -11,6 +11,7 @@ using Fleet.StateManagement;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Components.Forms;
+using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.DependencyInjection;
 using Telerik.Blazor.Components;
 using Xunit;
@@ -56,11 +57,11 @@ namespace Fleet.Tests
         }
 
         /// <summary>Acts on an element found afresh, again while a render still in flight replaces its handlers.</summary>
-        private static void Act(Action act)
+        private static void Act(Func<Task> act)
         {
             for (var attempt = 0; ; attempt++)
             {
-                try { act(); return; }
+                try { act().GetAwaiter().GetResult(); return; }
                 catch (UnknownEventHandlerIdException) when (attempt < 50) { Thread.Sleep(100); }
             }
         }
@@ -81,13 +82,13 @@ namespace Fleet.Tests
             Assert.Contains("W-FX-202", page.Markup);
             Assert.DoesNotContain("B-DY-303", page.Markup);
 
-            Act(() => page.Find("input.k-textbox").Input("101"));
-            Act(() => page.Find("button[title='search']").Click());
+            Act(() => page.Find("input.k-textbox").InputAsync(new ChangeEventArgs { Value = "101" }));
+            Act(() => page.Find("button[title='search']").ClickAsync(new MouseEventArgs()));
             page.WaitForState(() => page.Markup.Contains("W-FX-101") && !page.Markup.Contains("W-FX-202"), Wait);
 
-            Act(() => page.Find("input.k-textbox").Input(""));
-            Act(() => page.Find("select#CarStatus").Change("Sold"));
-            Act(() => page.Find("button[title='search']").Click());
+            Act(() => page.Find("input.k-textbox").InputAsync(new ChangeEventArgs { Value = "" }));
+            Act(() => page.Find("select#CarStatus").ChangeAsync(new ChangeEventArgs { Value = "Sold" }));
+            Act(() => page.Find("button[title='search']").ClickAsync(new MouseEventArgs()));
             page.WaitForState(() => !page.Markup.Contains("W-FX-101") && page.Markup.Contains("W-FX-202"), Wait);
         }
 
@@ -108,10 +109,243 @@ namespace Fleet.Tests
             Assert.NotNull(page.Find("button:contains('importUserVehicle')"));
 
             page.WaitForState(() => page.FindAll("select option[value='3']").Count > 0, Wait);
-            Act(() => page.FindAll("select")[0].Change("3"));
-            Act(() => page.Find("button[title='search']").Click());
+            Act(() => page.FindAll("select")[0].ChangeAsync(new ChangeEventArgs { Value = "3" }));
+            Act(() => page.Find("button[title='search']").ClickAsync(new MouseEventArgs()));
             page.WaitForState(() => !page.Markup.Contains("B-CB-2"), Wait);
             Assert.Contains("B-CA-1", page.Markup);
+        }
+
+        [Fact]
+        public async Task AddingAVehicleIdentifiesItByKbaAndStoresTheDataEntered()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+            var managerId = await ManagerId(context);
+
+            var search = context.Render<AddVehicle>(parameters => parameters.AddCascadingValue(auth));
+            search.WaitForState(() => search.FindAll("input.k-textbox").Count == 2, Wait);
+            Act(() => search.FindAll("input.k-textbox")[0].InputAsync(new ChangeEventArgs { Value = "0603" }));
+            Act(() => search.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "BJM" }));
+            Act(() => search.Find("input#RegDate").ChangeAsync(new ChangeEventArgs { Value = DateTime.Today.ToString("yyyy-MM-dd") }));
+            Act(() => search.Find("form").SubmitAsync());
+            search.WaitForState(() => search.FindAll("button.select").Count == 2, Wait);
+            Assert.Contains("Passat 1.5 TSI", search.Markup);
+            Act(() => search.FindAll("button.select")[0].ClickAsync(new MouseEventArgs()));
+            search.WaitForState(() => context.Services.GetRequiredService<NavigationManager>().Uri.EndsWith("/AddUpdateVehicleInformation"), Wait);
+
+            var page = context.Render<AddUpdateVehicleInformation>(parameters => parameters.AddCascadingValue(auth));
+            page.WaitForState(() => page.FindAll("input#contractStartDate").Count == 1 && page.Markup.Contains("Golf 2.0 TDI"), Wait);
+            Assert.Equal("0603", page.FindAll("input.k-textbox")[4].GetAttribute("value"));
+            Act(() => page.FindAll("input.k-textbox")[0].InputAsync(new ChangeEventArgs { Value = "WVWZZZ1KZAW000001" }));
+            Act(() => page.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "m" }));
+            Act(() => page.FindAll("input.k-textbox")[2].InputAsync(new ChangeEventArgs { Value = "ab" }));
+            Act(() => page.FindAll("input.k-textbox")[3].InputAsync(new ChangeEventArgs { Value = "1234" }));
+            Act(() => page.Find("input#contractStartDate").ChangeAsync(new ChangeEventArgs { Value = "2026-01-01" }));
+            Act(() => page.Find("input#contractEndDate").ChangeAsync(new ChangeEventArgs { Value = "2029-12-31" }));
+            Act(() => page.FindAll("input[type=number]")[3].ChangeAsync(new ChangeEventArgs { Value = "90000" }));
+            Act(() => page.FindAll("input[type=number]")[5].ChangeAsync(new ChangeEventArgs { Value = "12000" }));
+            Act(() => page.FindAll("select")[4].ChangeAsync(new ChangeEventArgs { Value = "Summer" }));
+            Act(() => page.FindAll("select")[6].ChangeAsync(new ChangeEventArgs { Value = "Winter" }));
+            Act(() => page.FindAll("select")[7].ChangeAsync(new ChangeEventArgs { Value = "17" }));
+            Act(() => page.Find("a[title='add']").ClickAsync(new MouseEventArgs()));
+            Act(() => page.Find("input[type=radio][value='Owned']").ChangeAsync(new ChangeEventArgs { Value = true }));
+            Act(() => page.FindAll("select")[8].ChangeAsync(new ChangeEventArgs { Value = "2" }));
+            Act(() => page.FindAll("select")[9].ChangeAsync(new ChangeEventArgs { Value = "Owned" }));
+            page.WaitForState(() => page.FindAll($"select option[value='{managerId}']").Count == 1, Wait);
+            Act(() => page.FindAll("select")[10].ChangeAsync(new ChangeEventArgs { Value = managerId }));
+            Act(() => page.Find("form").SubmitAsync());
+
+            page.WaitForState(() => context.Services.GetRequiredService<NavigationManager>().Uri.EndsWith("/vehicles-tab"), Wait);
+            var stored = (await Get(context, "api/companyvehicle?vin=WVWZZZ1KZAW000001")).AsArray().Single();
+            Assert.Equal("M-AB-1234", (string)stored["licensePlateNumber"]);
+            Assert.Equal(2, (int)stored["companyId"]);
+            Assert.Equal(1, (int)stored["vehicleModelId"]);
+            Assert.Equal(managerId, (string)stored["aspnetUserId"]);
+            Assert.Equal(17, (int)stored["vehicleWheelSizes"][0]["wheelSize"]);
+
+            var list = context.Render<VehicleListTab>(parameters => parameters.AddCascadingValue(auth));
+            list.WaitForState(() => list.Markup.Contains("M-AB-1234") && list.Markup.Contains("Golf"), Wait);
+        }
+
+        private static object DetailedVehicle(int companyId, string aspnetUserId) => new
+        {
+            companyId, aspnetUserId, vin = "WBA000TEST", licensePlateNumber = "W-AB-77", kbaField21 = "0005", kbaField22 = "CKV",
+            fuelType = "Diesel", vehicleManufactureId = 2, vehicleModelId = 3, vehicleModelVariantId = 3, contractStartDate = "2025-01-01T00:00:00",
+            contractEndDate = "2028-01-01T00:00:00", totalMileageInContract = 60000, currentMilleage = 5000, tyreProfile = "Summer", costCenter = "Owned",
+            costCenterId = 2, vehicleManageBy = "Owned", insuranceName = "Old insurance",
+            vehicleWheelSizes = new[] { new { season = "Summer", wheelSize = 17 }, new { season = "Winter", wheelSize = 16 } },
+        };
+
+        [Fact]
+        public async Task VehicleDetailsShowTheStoredVehicleAndSaveItsChanges()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+            var managerId = await ManagerId(context);
+            var id = await StoreVehicle(context, DetailedVehicle(2, managerId));
+
+            var page = context.Render<VehicleDetailsTab>(parameters => parameters.Add(p => p.VehicleId, id.ToString()).AddCascadingValue(auth));
+
+            page.WaitForState(() => page.FindAll("input[value='WBA000TEST']").Count == 1, Wait);
+            Assert.Equal("77", page.FindAll("input.k-textbox")[3].GetAttribute("value"));
+            Act(() => page.Find("input[placeholder='insuranceName']").InputAsync(new ChangeEventArgs { Value = "New insurance" }));
+            Act(() => page.FindAll("a[title='delete']")[1].ClickAsync(new MouseEventArgs()));
+            Act(() => page.FindAll("select").Last().ChangeAsync(new ChangeEventArgs { Value = managerId }));
+            Act(() => page.Find("form").SubmitAsync());
+
+            page.WaitForState(() => context.Services.GetRequiredService<NavigationManager>().Uri.EndsWith("/vehicles-tab"), Wait);
+            var stored = await Get(context, $"api/companyvehicle/{id}");
+            Assert.Equal("New insurance", (string)stored["insuranceName"]);
+            Assert.Equal("Summer", (string)stored["vehicleWheelSizes"].AsArray().Single()["season"]);
+        }
+
+        private static IRenderedComponent<VehicleDetailsTab> DetailsTab(FleetTestContext context, Task<AuthenticationState> auth, int id, int tab)
+        {
+            var page = context.Render<VehicleDetailsTab>(parameters => parameters.Add(p => p.VehicleId, id.ToString()).AddCascadingValue(auth));
+            Act(() => page.FindAll("ul.k-tabstrip-items button, .k-tabstrip-items button, button.k-link")[tab].ClickAsync(new MouseEventArgs()));
+            return page;
+        }
+
+        [Fact]
+        public async Task ADocumentUploadedIsListedServedAndDeleted()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+            var id = await StoreVehicle(context, DetailedVehicle(2, null));
+
+            var page = DetailsTab(context, auth, id, 1);
+            page.WaitForState(() => page.FindAll("input[type=file]").Count == 1, Wait);
+            page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("service report", "service.pdf"));
+            Act(() => page.Find("button.btn-green").ClickAsync(new MouseEventArgs()));
+
+            page.WaitForState(() => page.FindAll("button.fill-red-icon").Count == 1, Wait);
+            var document = (await Get(context, $"api/vehicledocument?vehicleId={id}")).AsArray().Single();
+            Assert.Equal("service report", await Api(context).GetStringAsync((string)document["documentUrl"]));
+
+            Act(() => page.Find("button.fill-red-icon").ClickAsync(new MouseEventArgs()));
+            Act(() => page.FindAll(".delete-pop button").Last().ClickAsync(new MouseEventArgs()));
+            page.WaitForState(() => page.FindAll("button.fill-red-icon").Count == 0, Wait);
+            Assert.Empty((await Get(context, $"api/vehicledocument?vehicleId={id}")).AsArray());
+        }
+
+        [Fact]
+        public async Task BookingHistoryListsTheVehicleBookingsWithLinksToTheirDetails()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+            var id = await StoreVehicle(context, DetailedVehicle(2, null));
+            var open = (int)(await (await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-OPEN", status = "Booked" })).Content.ReadFromJsonAsync<JsonObject>())["data"];
+            await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-DONE", status = "Completed", withOutConcierge = true });
+
+            var page = DetailsTab(context, auth, id, 2);
+
+            page.WaitForState(() => page.Markup.Contains("BK-OPEN") && page.Markup.Contains("BK-DONE"), Wait);
+            Assert.NotNull(page.Find($"a[href='/booking-details/{open}/Active']"));
+            Assert.Single(page.FindAll("a[href$='/Archive']"));
+        }
+
+        [Fact]
+        public async Task ImportedSpreadsheetRowsBecomeClientVehiclesAndTheImportIsListed()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.DynamicManager, 1);
+            using var _ = context;
+            var sheet = new MemoryStream();
+            MiniExcelLibs.MiniExcel.SaveAs(sheet, new[]
+            {
+                new Dictionary<string, object> { ["LicensePlateNumber"] = "B-IM-1", ["Vin"] = "VIN-IM-1" },
+                new Dictionary<string, object> { ["LicensePlateNumber"] = "B-IM-2", ["Vin"] = "VIN-IM-2" },
+                new Dictionary<string, object> { ["LicensePlateNumber"] = null, ["Vin"] = "VIN-IM-3" },
+            });
+
+            var page = context.Render<ImportUserVehicle>(parameters => parameters.Add(p => p.CompanyId, 1).AddCascadingValue(auth));
+            page.WaitForState(() => page.FindAll("select option[value='3']").Count == 1, Wait);
+            Act(() => page.Find("select").ChangeAsync(new ChangeEventArgs { Value = "3" }));
+            page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromBinary(sheet.ToArray(), "fleet.xlsx"));
+            Act(() => page.Find("form").SubmitAsync());
+
+            page.WaitForState(() => page.FindAll("a[title='DownloadOriginalFile']").Count == 1, Wait);
+            var import = (await Get(context, "api/importuservehicle?clientId=3")).AsArray().Single();
+            Assert.Equal(3, (int)import["totalRecords"]);
+            Assert.Equal(1, (int)import["issueFound"]);
+            Assert.NotNull(page.Find($"a[href='{(string)import["excelUrl"]}']"));
+            Assert.Equal(new[] { "B-IM-1", "B-IM-2" }, (await Get(context, "api/companyvehicle?companyId=3")).AsArray().Select(v => (string)v["licensePlateNumber"]));
+        }
+
+        [Fact]
+        public async Task MyVehiclesListsTheManagersOwnVehiclesAndOpensOne()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+            var mine = await StoreVehicle(context, new { companyId = 2, aspnetUserId = await ManagerId(context), licensePlateNumber = "W-MY-1" });
+            await StoreVehicle(context, new { companyId = 2, aspnetUserId = "someone-else", licensePlateNumber = "W-NOT-2" });
+
+            var page = context.Render<MyVehicle>(parameters => parameters.AddCascadingValue(auth));
+
+            page.WaitForState(() => page.Markup.Contains("W-MY-1"), Wait);
+            Assert.DoesNotContain("W-NOT-2", page.Markup);
+            Act(() => page.Find("button.btn-border").ClickAsync(new MouseEventArgs()));
+            Assert.EndsWith($"/vehicledetailstab/{mine}/vehicles-tab", context.Services.GetRequiredService<NavigationManager>().Uri);
+        }
+
+        [Fact]
+        public async Task RequiredFieldsAreRefusedOnSearchAndSave()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+
+            var search = context.Render<AddVehicle>(parameters => parameters.AddCascadingValue(auth));
+            search.WaitForState(() => search.FindAll("form").Count == 1, Wait);
+            Act(() => search.Find("form").SubmitAsync());
+            Assert.Contains("The KbaField21 field is required.", search.Markup);
+            Assert.Empty(search.FindAll("button.select"));
+
+            var page = context.Render<AddUpdateVehicleInformation>(parameters => parameters.AddCascadingValue(auth));
+            page.WaitForState(() => page.FindAll("input#contractStartDate").Count == 1, Wait);
+            Act(() => page.Find("form").SubmitAsync());
+            Assert.Contains("The Vin field is required.", page.Markup);
+            Assert.Contains("The CostCenterId field is required.", page.Markup);
+            Assert.Empty((await Get(context, "api/companyvehicle")).AsArray());
+        }
+
+        [Fact]
+        public async Task AnUnknownKbaNumberFindsNoVehicle()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            using var _ = context;
+
+            var search = context.Render<AddVehicle>(parameters => parameters.AddCascadingValue(auth));
+            search.WaitForState(() => search.FindAll("input.k-textbox").Count == 2, Wait);
+            Act(() => search.FindAll("input.k-textbox")[0].InputAsync(new ChangeEventArgs { Value = "9999" }));
+            Act(() => search.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "ZZZ" }));
+            Act(() => search.Find("input#RegDate").ChangeAsync(new ChangeEventArgs { Value = DateTime.Today.ToString("yyyy-MM-dd") }));
+            Act(() => search.Find("form").SubmitAsync());
+
+            search.WaitForState(() => search.Markup.Contains("VehicleNotFoundMsg") && search.Markup.Contains("hotline@fleet.test"), Wait);
+            Assert.Empty(search.FindAll("button.select"));
+        }
+
+        [Fact]
+        public async Task FailedUploadsShowTheirMessageAndStoreNothing()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.DynamicManager, 1);
+            using var _ = context;
+            var notifications = Notifications(context);
+            var id = await StoreVehicle(context, DetailedVehicle(3, null));
+
+            var page = DetailsTab(context, auth, id, 1);
+            page.WaitForState(() => page.FindAll("input[type=file]").Count == 1, Wait);
+            page.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("MZ", "tool.exe"));
+            Act(() => page.Find("button.btn-green").ClickAsync(new MouseEventArgs()));
+            notifications.WaitForState(() => notifications.Markup.Contains("OnlydocxJpgPngPdfExcelFormatAllowed"), Wait);
+            Assert.Empty((await Get(context, $"api/vehicledocument?vehicleId={id}")).AsArray());
+
+            var import = context.Render<ImportUserVehicle>(parameters => parameters.Add(p => p.CompanyId, 1).AddCascadingValue(auth));
+            import.WaitForState(() => import.FindAll("select option[value='3']").Count == 1, Wait);
+            Act(() => import.Find("select").ChangeAsync(new ChangeEventArgs { Value = "3" }));
+            import.FindComponent<InputFile>().UploadFiles(InputFileContent.CreateFromText("not a spreadsheet", "fleet.xlsx"));
+            Act(() => import.Find("form").SubmitAsync());
+            notifications.WaitForState(() => notifications.Markup.Contains("not a readable .xlsx spreadsheet"), Wait);
+            Assert.Empty((await Get(context, "api/importuservehicle?clientId=3")).AsArray());
         }
     }
 }

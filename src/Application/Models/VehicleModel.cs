@@ -51,7 +51,7 @@ namespace Application.Models
         public int? LeasingCompanyId { get; set; }
         public string ContractNumber { get; set; }
         [Required] public int? CostCenterId { get; set; }
-        [Required] public string SelectedValue { get; set; }
+        public string SelectedValue { get; set; }
         public string SelectedUser { get; set; }
         public string VehicleManageBy { get; set; }
         public string AspnetUserId { get; set; }

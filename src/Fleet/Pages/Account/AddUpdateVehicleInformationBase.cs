@@ -306,6 +306,7 @@ namespace Fleet.Pages.Account
                 vehicleModel.CompanyId = default(int?);
                 vehicleModel.SelectedUser = null;
                 vehicleUsers = new List<VehicleUsers>();
+                if (PricingModel != "Dynamic") await OnClientsByCompanyChange(CompanyId);
             }
             catch (Exception e)
             {

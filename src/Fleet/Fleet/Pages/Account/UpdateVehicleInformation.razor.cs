@@ -354,6 +354,7 @@ namespace Fleet.Pages.Account
                 vehicleModel.CompanyId = null;
                 vehicleModel.SelectedUser = null;
                 vehicleUsers = new();
+                if (PricingModel != "Dynamic") await OnClientsByCompanyChange(CompanyId);
             }
             catch (Exception ex)
             {
