@@ -23,6 +23,13 @@ store.LoadSeed(seedFile);
 builder.Services.AddSingleton(store);
 
 var app = builder.Build();
+// Links built as base address + "/" + route (the vehicle export) arrive with a doubled slash.
+app.Use((context, next) =>
+{
+    if (context.Request.Path.Value?.StartsWith("//") == true) context.Request.Path = context.Request.Path.Value[1..];
+    return next();
+});
+app.UseRouting();
 app.UseCors();
 
 // ---- Envelope ------------------------------------------------------------------------------------
@@ -312,7 +319,7 @@ app.MapPost("/api/importuservehicle", async (HttpRequest request) =>
     var bytes = Bytes(import["chunkData"]) ?? Array.Empty<byte>();
     try { rows = MiniExcelLibs.MiniExcel.Query(new MemoryStream(bytes), useHeaderRow: true).Cast<IDictionary<string, object>>().ToList(); }
     catch (Exception e) when (e is not OutOfMemoryException) { return Fail("The file is not a readable .xlsx spreadsheet."); }
-    var issues = rows.Where(r => string.IsNullOrWhiteSpace(r.TryGetValue("LicensePlateNumber", out var plate) ? plate?.ToString() : null)).ToList();
+    var issues = rows.Where(r => string.IsNullOrWhiteSpace(r.FirstOrDefault(p => p.Key.Equals("LicensePlateNumber", StringComparison.OrdinalIgnoreCase)).Value?.ToString())).ToList();
     var clientId = Store.Text(import["clientId"]);
     var owner = clientId is null or "0" ? import["companyId"] : import["clientId"];
     var token = request.Headers.Authorization.ToString().Split('.');
