@@ -84,6 +84,22 @@ namespace Fleet
             services.AddScoped<ILogsService, LogsService>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
+            services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();
+            services.AddScoped<IManagerService, ManagerService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IVehicleModelService, VehicleModelService>();
+            services.AddScoped<IVehicleManufactureService, VehicleManufactureService>();
+            services.AddScoped<IVehicleModelVariantService, VehicleModelVariantService>();
+            services.AddScoped<IWheelHotelService, WheelHotelService>();
+            services.AddScoped<ILeasingCompanyService, LeasingCompanyService>();
+            services.AddScoped<IEmployeeService, EmployeeService>();
+            services.AddScoped<IVehicleDocumentService, VehicleDocumentService>();
+            services.AddScoped<IImportUserVehicleService, ImportUserVehicleService>();
+            services.AddScoped<IProductOwnerService, ProductOwnerService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<IBookingCheckListDocumentService, BookingCheckListDocumentService>();
+            services.AddScoped<ISchwackeApiServices, SchwackeApiServices>();
             return services;
         }
     }

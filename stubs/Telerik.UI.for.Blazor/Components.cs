@@ -566,11 +566,3 @@ namespace Telerik.Blazor.Components.Common.Icon
         }
     }
 }
-
-namespace Telerik.Blazor.Components
-{
-    /// <summary>The predefined dialogs a TelerikRootComponent cascades; the project only receives it.</summary>
-    public class DialogFactory
-    {
-    }
-}

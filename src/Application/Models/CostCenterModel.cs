@@ -30,5 +30,7 @@ namespace Application.Models
         [Required]
         public string Country { get; set; }
         public bool IsDefaultInvoiceAddress { get; set; }
+
+        public int Id { get; set; }
     }
 }

@@ -24,5 +24,11 @@ namespace Application.Models
         public string EmployeeTypeValue { get; set; }
         public string LicensePlateNumber { get; set; }
         public DateTime? LastModifiedDate { get; set; }
+
+        public int Id { get; set; }
+
+        public string PageName { get; set; }
+
+        public string ActionName { get; set; }
     }
 }

@@ -9,5 +9,9 @@ namespace Application.Models
         public string carPlateNumber { get; set; }
         public string drivingLicenceNumber { get; set; }
         public DateTime? licensecontrolDate { get; set; }
+
+        public string PageName { get; set; }
+
+        public string ActionName { get; set; }
     }
 }

@@ -4,5 +4,9 @@ namespace Application.Models
     {
         public string Name { get; set; }
         public string AspnetUserId { get; set; }
+
+        public int Id { get; set; }
+
+        public string UserType { get; set; }
     }
 }

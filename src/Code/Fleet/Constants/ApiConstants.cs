@@ -54,6 +54,14 @@ namespace Fleet.Constants
             public const string UpcomingInspection = "api/companyvehicle/upcominginspection";
             public const string Base = "api/companyvehicle";
             public const string Unassigned = "api/companyvehicle/unassigned";
+            public const string Manager = "api/companyvehicle/manager";
+            public const string ExportVehicle = "api/companyvehicle/export";
+            public const string UnassignedEmployee = "api/companyvehicle/unassign";
+            public const string AddToManagerVehicle = "api/companyvehicle/addtomanager";
+            public const string RemoveFromManagerVehicle = "api/companyvehicle/removefrommanager";
+            public const string WheelSize = "api/companyvehicle/wheelsize";
+            public const string BookingInvoiceHistory = "api/bookinginvoice";
+            public const string BookingRefuelInvoiceHistory = "api/refuelinvoice";
         }
 
         public static class Employee
@@ -72,7 +80,8 @@ namespace Fleet.Constants
 
         public static class MetaData
         {
-            public const string Base = "api/metadata";
+            public const string Base = "api/metadata/name";
+            public const string CarStatus = "api/metadata/name/CarStatus";
         }
 
         public static class Address
@@ -97,6 +106,7 @@ namespace Fleet.Constants
             public const string Base = "api/company";
             public const string Invoice = "api/companyinvoice";
             public const string WithClients = "api/company/withclients";
+            public const string Clients = "api/company/clients";
         }
 
         public static class CompanyAddress
@@ -155,5 +165,61 @@ namespace Fleet.Constants
             public const string Base = "api/companydesignation";
         }
 
+        public static class DynamicPriceCalculator
+        {
+            public const string GetCarIdentification = "api/schwacke/caridentification";
+        }
+
+        public static class VehicleManufacture
+        {
+            public const string Base = "api/vehiclemanufacture";
+        }
+
+        public static class VehicleModel
+        {
+            public const string Base = "api/vehiclemodel";
+        }
+
+        public static class VehicleModelVariant
+        {
+            public const string Base = "api/vehiclemodelvariant";
+            public const string ByNatcode = "api/vehicledetail";
+        }
+
+        public static class VehicleUsers
+        {
+            public const string Base = "api/vehicleusers";
+        }
+
+        public static class LeasingCompany
+        {
+            public const string Base = "api/leasingcompany";
+        }
+
+        public static class WheelHotel
+        {
+            public const string Base = "api/wheelhotel";
+        }
+
+        public static class ProductOwner
+        {
+            public const string Base = "api/productowner";
+        }
+
+        public static class VehicleDocument
+        {
+            public const string Base = "api/vehicledocument";
+            public const string BookingDocuments = "api/vehicledocument/booking";
+        }
+
+        public static class BookingCheckListDocument
+        {
+            public const string Base = "api/bookingchecklistdocument";
+        }
+
+        public static class ImportUserVehicle
+        {
+            public const string Base = "api/importuservehicle";
+        }
     }
 }

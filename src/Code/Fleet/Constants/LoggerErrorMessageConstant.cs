@@ -6,5 +6,11 @@ namespace Fleet.Constants
     public static class LoggerErrorMessageConstant
     {
         public const string ActionNameWithViewModel = "Action: {ActionName}, view model: {ViewModel}";
+        public const string OnInitializedAsync = "OnInitializedAsync";
+        public const string Load = "Load";
+        public const string Save = "Save";
+        public const string ReadItems = "ReadItems";
+        public const string UploadJobSheet = "UploadJobSheet";
+        public const string Download = "Download";
     }
 }

@@ -18,5 +18,8 @@ namespace Fleet.Helper
         public static string ConvertDateToCulture(DateTime date, string culture) => date.ToString("d", new CultureInfo(culture));
         public static DateTime? ConvertUtcToLocalDateOnly(DateTime? utc) => Local(utc)?.Date;
         public static DateTime ConvertLocalDateTimeToUtc(DateTime local) => DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();
+
+        public static string ConvertUtcToLocalDateTimeInString(DateTime? utc)
+            => utc?.ToLocalTime().ToString("dd-MM-yyyy HH:mm") ?? string.Empty;
     }
 }

@@ -1,9 +1,9 @@
 using System.Text.RegularExpressions;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
+using CoreLibrary.Helper;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
@@ -307,6 +307,7 @@ namespace Fleet.Pages.Account
                 vehicleModel.CompanyId = default(int?);
                 vehicleModel.SelectedUser = null;
                 vehicleUsers = new List<VehicleUsers>();
+                if (PricingModel != "Dynamic") await OnClientsByCompanyChange(CompanyId);
             }
             catch (Exception e)
             {

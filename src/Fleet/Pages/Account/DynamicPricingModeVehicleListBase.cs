@@ -1,6 +1,6 @@
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
+using CoreLibrary.Helper;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
@@ -13,7 +13,6 @@ using Microsoft.Extensions.Logging;
 using Telerik.Blazor.Components;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Service;
 using Fleet.Environments;
 using Infrastructure.Managers;
 using Telerik.DataSource.Extensions;

@@ -28,5 +28,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetPaginatedResult<T>(ApiConstants.Company.Base, baseModel.PageName, baseModel.ActionName);
         public Task<PaginatedResult<T>> GetAllClientsByCompanyIdForDropDown<T>(BaseModel baseModel)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.Company.Base, baseModel.PageName, baseModel.ActionName);
+
+        private const string Route = ApiConstants.CompanyAddress.Base;
     }
 }

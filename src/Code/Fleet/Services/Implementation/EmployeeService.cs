@@ -35,5 +35,11 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> Delete<T>(EmployeeModel employeeModel, string AspnetUserId) => _apiServices.Delete<T>(ApiConstants.Employee.Base, AspnetUserId);
 
         public Task<IResult<T>> DeleteById<T>(GetEmployeeResponseModel employeeModel, string AspnetUserId) => _apiServices.Delete<T>(ApiConstants.Employee.Base, AspnetUserId);
+
+        public Task<PaginatedResult<T>> GetEmployeeByCompanyId<T>(BaseModel baseModel, string CompanyId)
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.VehicleUsers.Base}/employee/{CompanyId}", baseModel.PageName, baseModel.ActionName);
+
+        public Task<PaginatedResult<T>> GetEmployeeByManagerId<T>(BaseModel baseModel, string AspNetUserId)
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.VehicleUsers.Base}/employeebymanager/{AspNetUserId}", baseModel.PageName, baseModel.ActionName);
     }
 }

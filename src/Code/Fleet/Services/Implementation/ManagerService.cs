@@ -35,5 +35,11 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> MyProfileUpdate<T>(MyFleetManagerModel fleetManager, string AspnetUserId) => _apiServices.Put<T>(ApiConstants.Manager.Base, fleetManager, AspnetUserId);
 
         public Task<IResult<T>> Delete<T>(FleetManagerModel fleetManager, string AspnetUserId) => _apiServices.Delete<T>(ApiConstants.Manager.Base, AspnetUserId);
+
+        public Task<PaginatedResult<T>> GetManagersByCompanyId<T>(BaseModel baseModel, string CompanyId)
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.VehicleUsers.Base}/manager/{CompanyId}", baseModel.PageName, baseModel.ActionName);
+
+        public Task<PaginatedResult<T>> GetMyVehicles<T>(BaseModel baseModel, string AspNetUserId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Base, baseModel.PageName, baseModel.ActionName, new { AspnetUserId = AspNetUserId });
     }
 }

@@ -16,6 +16,6 @@ namespace Fleet.Services.Implementation
         }
 
         public Task<PaginatedResult<T>> GetByMetadataName<T>(MetaDataBaseModel metaDataBaseModel)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.MetaData.Base, metaDataBaseModel.PageName, metaDataBaseModel.ActionName, new { KeyName = metaDataBaseModel.MetaDataName });
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.MetaData.Base}/{metaDataBaseModel.MetaDataName}", metaDataBaseModel.PageName, metaDataBaseModel.ActionName);
     }
 }

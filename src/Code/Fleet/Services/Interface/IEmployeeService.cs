@@ -14,5 +14,9 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> Put<T>(EmployeeModel employeeModel, string AspnetUserId);
         Task<IResult<T>> Delete<T>(EmployeeModel employeeModel, string AspnetUserId);
         Task<IResult<T>> DeleteById<T>(GetEmployeeResponseModel employeeModel, string AspnetUserId);
+
+        Task<PaginatedResult<T>> GetEmployeeByCompanyId<T>(BaseModel baseModel, string CompanyId);
+
+        Task<PaginatedResult<T>> GetEmployeeByManagerId<T>(BaseModel baseModel, string AspNetUserId);
     }
 }

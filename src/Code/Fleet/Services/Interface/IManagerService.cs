@@ -14,5 +14,9 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> Put<T>(FleetManagerModel fleetManager, string AspnetUserId);
         Task<IResult<T>> MyProfileUpdate<T>(MyFleetManagerModel fleetManager, string AspnetUserId);
         Task<IResult<T>> Delete<T>(FleetManagerModel fleetManager, string AspnetUserId);
+
+        Task<PaginatedResult<T>> GetManagersByCompanyId<T>(BaseModel baseModel, string CompanyId);
+
+        Task<PaginatedResult<T>> GetMyVehicles<T>(BaseModel baseModel, string AspNetUserId);
     }
 }

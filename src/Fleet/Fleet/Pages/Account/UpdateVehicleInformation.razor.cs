@@ -1,9 +1,9 @@
 using Application.Models;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
+using CoreLibrary.Helper;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
@@ -355,6 +355,7 @@ namespace Fleet.Pages.Account
                 vehicleModel.CompanyId = null;
                 vehicleModel.SelectedUser = null;
                 vehicleUsers = new();
+                if (PricingModel != "Dynamic") await OnClientsByCompanyChange(CompanyId);
             }
             catch (Exception ex)
             {
