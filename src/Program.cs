@@ -52,6 +52,10 @@ namespace Fleet
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<ILeasingCompanyService, LeasingCompanyService>();
+            services.AddScoped<IProductGroupService, ProductGroupService>();
+            services.AddScoped<IAddressService, AddressService>();
             return services;
         }
     }

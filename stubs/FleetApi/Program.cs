@@ -141,6 +141,18 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// Leasing companies listed with their leasing mode's display text (a join with the metadata).
+app.MapGet("/api/leasingcompany", (HttpRequest request) =>
+{
+    lock (store.Gate)
+    {
+        foreach (var item in store.Items("leasingcompany"))
+            item["leasingModeValue"] = store.Items("metadata").FirstOrDefault(m => SameText(m["keyName"], "LeasingCompanyMode")
+                && SameText(m["metadataValue"], item["leasingMode"]))?["displayValue"]?.DeepClone();
+        return List("leasingcompany", request.Query);
+    }
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

@@ -15,7 +15,6 @@ using Blazored.SessionStorage;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Services.Interface;
-using Application.Constants.Common;
 using Microsoft.AspNetCore.Components.Forms;
 using Fleet.Resources.Common;
 using Infrastructure.Wrapper;
@@ -117,6 +116,8 @@ namespace Fleet.Pages.Account
 
                 CompanyId = await SessionStorage.GetItemAsync<string>("CompanyId");
 
+                searchLeasingCompanyQuery.PageNumber = PageNumber;
+                searchLeasingCompanyQuery.PageSize = PageSize;
                 searchLeasingCompanyQuery = WhiteSpaceHelper.RtrimLtrim(searchLeasingCompanyQuery);
 
                 var data = await LeasingCompanyService.GetByCompanyId<LeasingCompanyModel>(searchLeasingCompanyQuery, CompanyId);

@@ -30,5 +30,28 @@ namespace Fleet.Constants
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
         }
+
+        public static class MetaData
+        {
+            public const string Base = "api/metadata";
+        }
+
+        public static class LeasingCompany
+        {
+            public const string Base = "api/leasingcompany";
+        }
+
+        public static class ProductGroup
+        {
+            public const string Base = "api/productgroup";
+        }
+
+        public static class Address
+        {
+            public const string PostCode = "api/postcode";
+            public const string City = "api/city";
+            public const string State = "api/state";
+            public const string Distance = "api/postcode/distance";
+        }
     }
 }

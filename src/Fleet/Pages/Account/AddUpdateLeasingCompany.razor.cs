@@ -2,8 +2,6 @@ using Application.Models;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Managers.Toast.Interface;
-using Fleet.Pages.BaseComponent;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
@@ -101,6 +99,7 @@ namespace Fleet.Pages.Account
                 DisplayHelper = new DisplayHelper(LocalizerComman);
                 leasingCompanyModels.InvoiceAddress = new LeasingCompanyAddress();
                leasingCompanyModels.CostApprovalAddress = new LeasingCompanyAddress();
+                editCompanyContext= new EditContext(leasingCompanyModels);
                 CompanyId = await SessionStorage.GetItemAsync<string>("CompanyId");
                 contryCodes = new Dictionary<string, string>
                 {
@@ -109,7 +108,6 @@ namespace Fleet.Pages.Account
                 };
                 StaticData.LoadStates(States);
                 StaticData.LoadCountries(Countries);
-                editCompanyContext= new EditContext(leasingCompanyModels);
                 await Load();
             }
             catch (Exception ex)

@@ -1,10 +1,8 @@
 using System;
 using System.Linq.Expressions;
 using Application.Models;
-using Application.Queries;
 using Fleet.Constants;
 using Fleet.Constants.CommonProperty;
-using Fleet.Models;
 using Fleet.Services;
 using Fleet.Shared;
 using Microsoft.AspNetCore.Components;

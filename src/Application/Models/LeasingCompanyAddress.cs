@@ -1,0 +1,29 @@
+using System.ComponentModel.DataAnnotations;
+
+namespace Application.Models
+{
+    public class LeasingCompanyAddress
+    {
+        public int Id { get; set; }
+        [Required]
+        public string BranchName { get; set; }
+        [Required]
+        public string ContactPerson { get; set; }
+        [Required]
+        public string Street { get; set; }
+        [Required]
+        public string House { get; set; }
+        [Required]
+        public string PostCode { get; set; }
+        [Required]
+        public string City { get; set; }
+        [Required]
+        public string State { get; set; }
+        public string Country { get; set; }
+        [Required, EmailAddress]
+        public string Email { get; set; }
+        [Required]
+        public string Phone { get; set; }
+        public bool IsSameAsInvoiceAddress { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class MetaDataModel
+    {
+        public string MetadataValue { get; set; }
+        public string DisplayValue { get; set; }
+    }
+}
