@@ -56,6 +56,10 @@ namespace Fleet
             services.AddScoped<ILeasingCompanyService, LeasingCompanyService>();
             services.AddScoped<IProductGroupService, ProductGroupService>();
             services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<IAccidentDamageService, AccidentDamageService>();
+            services.AddScoped<ICommonService, CommonService>();
+            services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
+            services.AddScoped<IBookingRecommendationService, BookingRecommendationService>();
             return services;
         }
     }

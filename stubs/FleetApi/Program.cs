@@ -153,6 +153,65 @@ app.MapGet("/api/leasingcompany", (HttpRequest request) =>
     }
 });
 
+// Metadata of several keys at once (comma-separated), each item named by its key.
+app.MapGet("/api/metadata/keys/{names}", (string names, HttpRequest request) =>
+{
+    lock (store.Gate)
+        return Ok(new JsonArray(store.Items("metadata").Where(m => names.Split(',').Any(n => SameText(m["keyName"], n)))
+            .Select(m => { var c = m.DeepClone(); c["metadataName"] = m["keyName"]?.DeepClone(); return c; }).ToArray()));
+});
+
+// An accident damage card of a booking: what was stored for it, the booking's vehicle and mileage, its photos by
+// category, and (questions) the seed's questions with the stored answers or (other party) whether another car was involved.
+app.MapGet("/api/accidentdamage/{card}/{bookingId}", (string card, string bookingId) =>
+{
+    lock (store.Gate)
+    {
+        var row = store.Find("accident" + card, bookingId)?.DeepClone().AsObject() ?? new JsonObject { ["bookingId"] = Store.IdNode(bookingId) };
+        var booking = store.Find("booking", bookingId);
+        foreach (var (to, from) in new[] { ("licensePlateNnumber", "licensePlateNumber"), ("make", "vehichleManufactureName"), ("model", "vehicleModelNnumber"), ("mileage", "mileageSelectedForBooking") })
+            row[to] = booking?[from]?.DeepClone();
+        var answers = store.Find("accidentquestions", bookingId);
+        if (card == "otherparty") row["isAnotherCarInvolved"] = answers?["isAnotherCarInvolved"]?.DeepClone();
+        if (card == "questions")
+            row["allQuestionsOptionsList"] = new JsonArray(store.Items("accidentquestion").Select(q => (JsonNode)new JsonObject
+            {
+                ["questionId"] = q["id"]?.DeepClone(),
+                ["questionText"] = q["questionText"]?.DeepClone(),
+                ["questionsOptionsList"] = new JsonArray(q["options"].AsArray().Select(o => (JsonNode)new JsonObject
+                {
+                    ["optionId"] = o["optionId"]?.DeepClone(),
+                    ["optionText"] = o["optionText"]?.DeepClone(),
+                    ["isSelected"] = answers?["accidentalDamageQustionOptionList"]?.AsArray().Any(a => SameText(a["optionId"], o["optionId"])) == true,
+                }).ToArray()),
+            }).ToArray());
+        row["bookingMedias"] = new JsonObject(store.Items("bookingmedia").Where(m => SameText(m["bookingId"], bookingId)).GroupBy(m => Store.Text(m["mediaCategoryKeyName"]) ?? "")
+            .Select(g => KeyValuePair.Create(g.Key, (JsonNode)new JsonArray(g.Select(m => (JsonNode)new JsonObject
+            {
+                ["id"] = m["id"]?.DeepClone(), ["mediaUrl"] = m["filePath"]?.DeepClone(),
+                ["mediaCategoryKeyName"] = m["mediaCategoryKeyName"]?.DeepClone(), ["mediaTakenAtLocation"] = m["mediaTakenAtLocation"]?.DeepClone(),
+            }).ToArray()))));
+        return Ok(row);
+    }
+});
+
+// Saves a card of a booking; the questionnaire's answers also set the reason and damage type their options name.
+app.MapPost("/api/accidentdamage/{card}", async (string card, HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+    {
+        var bookingId = Store.Text(body["bookingId"]);
+        store.Put("accident" + card, bookingId, body);
+        var chosen = store.Items("accidentquestion").SelectMany(q => q["options"].AsArray())
+            .Where(o => body["accidentalDamageQustionOptionList"]?.AsArray().Any(a => SameText(a["optionId"], o["optionId"])) == true && o["accidentReason"] != null).ToList();
+        if (card == "questions" && chosen.Count > 0)
+            store.Put("accidentreason", bookingId, new JsonObject { ["bookingId"] = body["bookingId"]?.DeepClone(),
+                ["accidentReason"] = chosen[^1]["accidentReason"]?.DeepClone(), ["damageType"] = chosen[^1]["damageType"]?.DeepClone() });
+        return Ok(true);
+    }
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

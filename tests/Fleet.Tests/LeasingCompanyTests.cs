@@ -44,7 +44,7 @@ namespace Fleet.Tests
             page.Find("input[placeholder=leasingcompanyname]").Input("Alpha Leasing");
             page.Find("#LeasingCompany").Change("FullServiceLeasing");
             foreach (var (field, value) in new[] { ("addressbranchname", "Main"), ("contactPerson", "Anna"), ("street", "Weg"), ("houseno", "5"), ("postcode", postcode), ("emailAddress", "a@b.de"), ("phonenumber", "301234567") })
-                page.FindAll($"input[placeholder={field}]")[0].Input(value);
+                page.WaitForElements($"input[placeholder={field}]")[0].Input(value);
             page.FindAll("button.verify-btn")[0].Click();
         }
 
@@ -58,7 +58,7 @@ namespace Fleet.Tests
             FillInvoiceAddress(page, "10115");
             page.WaitForAssertion(() => Assert.Equal("Berlin", page.Find("#Country option[selected]").TextContent));
             page.Find("input[type=checkbox]").Change(true);
-            page.Find("form").Submit();
+            page.WaitForElement("form").Submit();
 
             page.WaitForAssertion(() => Assert.Contains("Full service leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
             Assert.Contains("Alpha Leasing", page.Find("table").TextContent);
@@ -69,7 +69,7 @@ namespace Fleet.Tests
             OpenForm(page, p => p.Find("button[title=edit]"));
             Assert.Equal("301234567", page.FindAll("input[placeholder=phonenumber]")[0].GetAttribute("value"));
             page.Find("input[placeholder=leasingcompanyname]").Input("Beta Leasing");
-            page.Find("form").Submit();
+            page.WaitForElement("form").Submit();
 
             page.WaitForAssertion(() => Assert.Contains("Beta Leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
             Assert.Equal("49301234567", (await Stored(context)).Single()["invoiceAddress"]["phone"].GetValue<string>());
@@ -104,12 +104,12 @@ namespace Fleet.Tests
 
             page.Find("input.form-control").Input("Delta Leasing");
             page.Find("button[title=search]").Click();
-            page.WaitForAssertion(() => Assert.DoesNotContain("Gamma", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
-            Assert.Contains("Delta Leasing", page.Find("table").TextContent);
+            page.WaitForAssertion(() => Assert.Contains("Delta Leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("Gamma", page.Find("table").TextContent);
 
             page.Find("button[title=clear]").Click();
             page.WaitForAssertion(() => Assert.Contains("Gamma", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
-            page.Find("select.form-control").Change("FinancialLeasing");
+            page.WaitForElement("select.form-control").Change("FinancialLeasing");
             page.Find("button[title=search]").Click();
             page.WaitForAssertion(() => Assert.DoesNotContain("Delta", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
             Assert.Contains("Gamma Leasing", page.Find("table").TextContent);
@@ -122,7 +122,7 @@ namespace Fleet.Tests
             using var _c = context;
 
             OpenForm(page, p => p.Find("button:contains('addleasingcompany')"));
-            page.Find("form").Submit();
+            page.WaitForElement("form").Submit();
 
             Assert.Contains("The Name field is required.", page.Markup);
             Assert.Contains("The BranchName field is required.", page.Markup);
@@ -138,9 +138,9 @@ namespace Fleet.Tests
             OpenForm(page, p => p.Find("button:contains('addleasingcompany')"));
             FillInvoiceAddress(page, "99999");
             notes.WaitForAssertion(() => Assert.Contains("Not found", notes.Markup));
-            Assert.Equal("", page.FindAll("input[placeholder=postcode]")[0].GetAttribute("value") ?? "");
+            Assert.Equal("", page.WaitForElements("input[placeholder=postcode]")[0].GetAttribute("value") ?? "");
 
-            page.Find("form").Submit();
+            page.WaitForElement("form").Submit();
             Assert.Contains("The City field is required.", page.Markup);
             Assert.Empty(await Stored(context));
         }

@@ -1,6 +1,8 @@
 namespace Application.Models
 {
-    public class ApproveFleetBookingModel
+    public class ApproveFleetBookingModel : BaseModel
     {
+        public int BookingId { get; set; }
+        public List<ServicePackagePriceApprovalRejections> PriceMatrixDynamicServiceApprovalRejectionApprovalRejections { get; set; }
     }
 }

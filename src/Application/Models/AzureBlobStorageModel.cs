@@ -3,5 +3,18 @@ namespace Application.Models
     public class AzureBlobStorageModel
     {
         public string FilePath { get; set; }
+        public int Id { get; set; }
+        public int BookingId { get; set; }
+        public string FileId { get; set; }
+        public string FileName { get; set; }
+        public string FileMimeType { get; set; }
+        public string ImageUrl { get; set; }
+        public bool ImageLoader { get; set; }
+        public bool IfAddNewToExistingKey { get; set; }
+        public string MediaCategoryKeyName { get; set; }
+        public string MediaTakenAtLocation { get; set; }
+        public string MediaUserType { get; set; }
+        public string MetadataDisplyValue { get; set; }
+        public int PhotoNo { get; set; }
     }
 }

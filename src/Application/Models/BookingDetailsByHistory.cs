@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class BookingDetailsByHistory
+    public class BookingDetailsByHistory : BaseModel
     {
+        public int BookingId { get; set; }
     }
 }

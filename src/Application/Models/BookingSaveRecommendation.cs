@@ -1,6 +1,8 @@
 namespace Application.Models
 {
-    public class BookingSaveRecommendation
+    public class BookingSaveRecommendation : BaseModel
     {
+        public int BookingId { get; set; }
+        public List<BookingRecommendationItems> BookingRecommendationItems { get; set; }
     }
 }

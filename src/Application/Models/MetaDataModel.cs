@@ -4,5 +4,6 @@ namespace Application.Models
     {
         public string MetadataValue { get; set; }
         public string DisplayValue { get; set; }
+        public string MetadataName { get; set; }
     }
 }

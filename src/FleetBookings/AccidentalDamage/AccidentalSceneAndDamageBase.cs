@@ -1,7 +1,5 @@
-using Application.Features.FileServices.Queries.GetById;
 using Application.Models;
 using Application.Models.ResponseModel;
-using Domain.Entities;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
@@ -21,11 +19,9 @@ using Telerik.Blazor.Components;
 using Fleet.Constants;
 using Microsoft.AspNetCore.Components.Authorization;
 using Blazored.SessionStorage;
-using Infrastructure.Constants.State;
 using Fleet.Environments;
 using Telerik.SvgIcons;
 using Telerik.FontIcons;
-using Telerik.Blazor.Components.Common.Upload;
 
 namespace Fleet.Pages.FleetBookings.AccidentalDamage
 {

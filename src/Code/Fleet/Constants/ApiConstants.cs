@@ -34,6 +34,7 @@ namespace Fleet.Constants
         public static class MetaData
         {
             public const string Base = "api/metadata";
+            public const string Keys = "api/metadata/keys";
         }
 
         public static class LeasingCompany
@@ -52,6 +53,30 @@ namespace Fleet.Constants
             public const string City = "api/city";
             public const string State = "api/state";
             public const string Distance = "api/postcode/distance";
+        }
+
+        public static class AccidentDamage
+        {
+            public const string Scene = "api/accidentdamage/scene";
+            public const string Questions = "api/accidentdamage/questions";
+            public const string Reason = "api/accidentdamage/reason";
+            public const string PoliceReport = "api/accidentdamage/policereport";
+            public const string OtherParty = "api/accidentdamage/otherparty";
+        }
+
+        public static class BookingMedia
+        {
+            public const string Base = "api/bookingmedia";
+        }
+
+        public static class BookingTracker
+        {
+            public const string Base = "api/bookingtracker";
+        }
+
+        public static class BookingRecommendation
+        {
+            public const string Approve = "api/bookingrecommendation/approve";
         }
     }
 }

@@ -1,21 +1,17 @@
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
-using Fleet.Shared.Modals;
 using Microsoft.Extensions.Localization;
 using System;
-using Infrastructure.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
-using Application.Responses;
 using CoreLibrary;
 using Telerik.Blazor.Components;
 using Microsoft.JSInterop;
 using Microsoft.AspNetCore.Components.Forms;
 using System.IO;
 using System.Linq.Expressions;
-using Infrastructure.Constants;
-using Fleet.Features;
 using Fleet.Environments;
+using Fleet.Pages.FleetBookings;
 
 namespace Fleet.Pages.Bookings
 {

@@ -37,7 +37,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GetAllInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.GetResult<T>($"{Route}/inspectiontask", basemodel.PageName, basemodel.ActionName);
         public Task<IResult<T>> AddInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.Post<T>($"{Route}/inspectiontask", basemodel);
         public Task<IResult<T>> GetBookingDetailsIncludingServiceHistoryflag<T>(BookingDetailsByHistory bookingDetailsByHistory, string BookingId = null)
-            => _apiServices.GetResult<T>(Route, null, null, BookingId);
+            => _apiServices.GetResult<T>(Route, null, null, BookingId ?? bookingDetailsByHistory.BookingId.ToString());
         public Task<PaginatedResult<T>> GetServiceList<T>(BookingServicesList bookingServicesList)
             => _apiServices.GetPaginatedResult<T>($"{Route}/service", null, null, bookingServicesList);
         public Task<IResult<T>> GetSelectedBookingDocumentAndItem<T>(BaseModel basemodel, int BookingId)
@@ -46,7 +46,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.Post<T>($"{Route}/documentanditem", vehicleDocumentAndItemsRequestModel);
         public Task<IResult<T>> AddDPInspectionAdditionalTaskOE<T>(BaseModel basemodel) => _apiServices.Post<T>($"{Route}/inspectiontaskoe", basemodel);
         public Task<IResult<T>> GarageAppointmentDateTime<T>(PatchBaseModel patchBaseModel, int BookingId)
-            => _apiServices.Patch<T>(Route, patchBaseModel, BookingId.ToString());
+            => _apiServices.Patch<T>(Route, Newtonsoft.Json.Linq.JArray.Parse(patchBaseModel.PatchRequestBody), BookingId.ToString());
         public Task<IResult<T>> GetOperationsPartsFluidsByBookingId<T>(BaseModel baseModel)
             => _apiServices.GetResult<T>($"{Route}/operationspartsfluids", baseModel.PageName, baseModel.ActionName);
         public Task<IResult<T>> GetCarDeliveryDetails<T>(BaseModel baseModel, int BookingId, string Param)

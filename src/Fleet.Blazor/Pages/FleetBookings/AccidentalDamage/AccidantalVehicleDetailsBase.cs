@@ -1,7 +1,5 @@
-using Application.Constants.Communication;
 using Application.Models;
 using Application.Models.ResponseModel;
-using CoreLibrary.Application.Models;
 using Fleet.Constants;
 using Fleet.Environments;
 using Fleet.Helper;
@@ -14,7 +12,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.Common.Upload;
 
 namespace Fleet.Pages.FleetBookings.AccidentalDamage
 {

@@ -46,6 +46,12 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
             __builder.AddAttribute(9, "class", "d-flex");
             __builder.AddContent(10, loc["Vehicledata"]);
             __builder.CloseElement();
+            __builder.OpenElement(900, "button");
+            __builder.AddAttribute(901, "type", "button");
+            __builder.AddAttribute(902, "class", "btn btn-border ml-auto");
+            __builder.AddAttribute(903, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ViewModel.IsChangeServices ? Save : OnChangeServices));
+            __builder.AddContent(904, locCommon[ViewModel.IsChangeServices ? "save" : "change"]);
+            __builder.CloseElement();
             __builder.CloseElement();
             __builder.CloseElement();
             __builder.CloseElement();

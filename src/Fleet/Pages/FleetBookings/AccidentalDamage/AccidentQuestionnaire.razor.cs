@@ -1,4 +1,3 @@
-using Application.Common.Constants;
 using Application.Models.ResponseModel;
 using Fleet.Resources.AccidentDamage;
 using Fleet.Resources.Bookings;
@@ -7,7 +6,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Fleet.Environments;
-using Fleet.Extensions;
 
 namespace Fleet.Pages.FleetBookings.AccidentalDamage;
 

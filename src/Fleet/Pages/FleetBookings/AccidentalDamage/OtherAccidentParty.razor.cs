@@ -1,13 +1,9 @@
 using System;
 using System.Linq.Expressions;
-using Application.Common.Constants;
-using Application.Common.ExtensionMethods;
 using Application.Models;
 using Application.Models.RequestModel;
 using Application.Models.ResponseModel;
-using Application.Services;
 using Fleet.Environments;
-using Fleet.Models;
 using Fleet.Resources.AccidentDamage;
 using Fleet.Shared;
 using global::Infrastructure;
@@ -50,6 +46,12 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
             builder.OpenElement(8, "h6");
             builder.AddAttribute(9, "class", "d-flex");
             builder.AddContent(10, loc["OtherParty"].Value);
+            builder.CloseElement();
+            builder.OpenElement(900, "button");
+            builder.AddAttribute(901, "type", "button");
+            builder.AddAttribute(902, "class", "btn btn-border ml-auto");
+            builder.AddAttribute(903, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, ViewModel.IsChangeServices ? Save : OnChangeServices));
+            builder.AddContent(904, locCommon[ViewModel.IsChangeServices ? "save" : "change"]);
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();

@@ -5,15 +5,12 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using Telerik.Blazor.Components;
 using Microsoft.AspNetCore.Components;
-using Infrastructure.Authentication;
 using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Localization;
 using Blazored.LocalStorage;
 
-using Application.Commons;
 using Application.Models;
 using Application.Models.ResponseModel;
-using Application.Models.ViewModels;
 
 using CoreLibrary;
 using Fleet.Helper;

@@ -1,16 +1,10 @@
-using Application.Constants;
-using Application.Interfaces.Services;
 using Application.Models;
-using Application.Requests;
-using Application.Requests.Identity;
 using CoreLibrary;
-using Fleet.Enums.Bookings;
 using Fleet.Environments;
-using Fleet.Pages.FleetBookings.Bookings;
+using Fleet.Pages.Bookings;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
 using Fleet.Services;
-using Fleet.Services.Bookings;
 using Fleet.Shared;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

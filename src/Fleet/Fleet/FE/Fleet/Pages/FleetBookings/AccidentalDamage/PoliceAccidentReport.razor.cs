@@ -10,7 +10,6 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Telerik.Blazor.Components;
-using Application.Models.RequestModels;
 using Fleet.Environments;
 using Fleet.Resources.Common;
 

@@ -1,0 +1,10 @@
+namespace Application.Models
+{
+    public class BookingMedia
+    {
+        public int Id { get; set; }
+        public string MediaUrl { get; set; }
+        public string MediaCategoryKeyName { get; set; }
+        public string MediaTakenAtLocation { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class PendingAdditionalWorkDetails
+    {
+        public List<AdditionalWorkItemDetails> AdditionalWorkItemDetails { get; set; }
+    }
+}

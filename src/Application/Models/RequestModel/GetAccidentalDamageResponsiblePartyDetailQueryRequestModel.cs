@@ -1,0 +1,7 @@
+namespace Application.Models.RequestModel
+{
+    public class GetAccidentalDamageResponsiblePartyDetailQueryRequestModel : BaseModel
+    {
+        public long BookingId { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class ServicePriceMatrixDetail
+    {
+        public string SubComponentName { get; set; }
+    }
+}

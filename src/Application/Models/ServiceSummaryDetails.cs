@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class ServiceSummaryDetails
+    {
+        public List<ServicesDetails> BookingServiceDetails { get; set; }
+    }
+}

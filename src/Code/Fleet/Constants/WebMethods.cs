@@ -1,0 +1,8 @@
+namespace Fleet.Constants
+{
+    public enum WebMethods
+    {
+        Get,
+        Post
+    }
+}
