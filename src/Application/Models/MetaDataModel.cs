@@ -5,5 +5,6 @@ namespace Application.Models
         public string MetadataValue { get; set; }
         public string DisplayValue { get; set; }
         public string MetadataName { get; set; }
+        public int Id { get; set; }
     }
 }

@@ -268,6 +268,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                     item.MediaCategoryKeyName = "AccidentalDamageScene";
                     item.IfAddNewToExistingKey = true;
                     item.ImageLoader = false;
+                    item.FilePath = await ImageHelper.UploadFileToBlobAsync(ViewModel.FolderNameAsBookingNo, item.FileId, item.FileName, buffer, item.FileMimeType, ProductEnvironment);
                     ViewModel.ImageAccidentScenePhotos.Add(new AzureBlobStorageModel { PhotoNo = item.PhotoNo + 1 });
                 }
             }
