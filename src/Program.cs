@@ -100,6 +100,14 @@ namespace Fleet
             services.AddScoped<ICompanyAddressService, CompanyAddressService>();
             services.AddScoped<IBookingCheckListDocumentService, BookingCheckListDocumentService>();
             services.AddScoped<ISchwackeApiServices, SchwackeApiServices>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<ILeasingCompanyService, LeasingCompanyService>();
+            services.AddScoped<IProductGroupService, ProductGroupService>();
+            services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<IAccidentDamageService, AccidentDamageService>();
+            services.AddScoped<ICommonService, CommonService>();
+            services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
+            services.AddScoped<IBookingRecommendationService, BookingRecommendationService>();
             return services;
         }
     }

@@ -1,11 +1,15 @@
 extern alias FleetApi;
 using Bunit;
+using Xunit;
 using Fleet;
 using Fleet.Environments;
 using Microsoft.AspNetCore.Components.Authorization;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.JSInterop;
+
+// The pages wait on renders and the in-process API; run one test at a time so that a busy machine cannot starve them.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Fleet.Tests
 {

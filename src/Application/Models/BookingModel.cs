@@ -1,6 +1,6 @@
 namespace Application.Models
 {
-    public class BookingModel
+    public class BookingModel : BaseModel
     {
         public string BookingNo { get; set; }
         public string Status { get; set; }
@@ -20,5 +20,7 @@ namespace Application.Models
         public string Remarks { get; set; }
         public DateTime? ModifiedDate { get; set; }
         public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; }
+
+        public List<BookingAuthorizedUserModel> AuthorizedUser { get; set; }
     }
 }

@@ -82,6 +82,7 @@ namespace Fleet.Constants
         {
             public const string Base = "api/metadata/name";
             public const string CarStatus = "api/metadata/name/CarStatus";
+            public const string Keys = "api/metadata/keys";
         }
 
         public static class Address
@@ -220,6 +221,35 @@ namespace Fleet.Constants
         public static class ImportUserVehicle
         {
             public const string Base = "api/importuservehicle";
+        }
+
+        public static class ProductGroup
+        {
+            public const string Base = "api/productgroup";
+        }
+
+        public static class AccidentDamage
+        {
+            public const string Scene = "api/accidentdamage/scene";
+            public const string Questions = "api/accidentdamage/questions";
+            public const string Reason = "api/accidentdamage/reason";
+            public const string PoliceReport = "api/accidentdamage/policereport";
+            public const string OtherParty = "api/accidentdamage/otherparty";
+        }
+
+        public static class BookingMedia
+        {
+            public const string Base = "api/bookingmedia";
+        }
+
+        public static class BookingTracker
+        {
+            public const string Base = "api/bookingtracker";
+        }
+
+        public static class BookingRecommendation
+        {
+            public const string Approve = "api/bookingrecommendation/approve";
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GetAllInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.GetResult<T>($"{Route}/inspectiontask", basemodel.PageName, basemodel.ActionName);
         public Task<IResult<T>> AddInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.Post<T>($"{Route}/inspectiontask", basemodel);
         public Task<IResult<T>> GetBookingDetailsIncludingServiceHistoryflag<T>(BookingDetailsByHistory bookingDetailsByHistory, string BookingId = null)
-            => _apiServices.GetResult<T>(Route, null, null, BookingId);
+            => _apiServices.GetResult<T>(Route, null, null, BookingId ?? bookingDetailsByHistory.BookingId.ToString());
         public Task<PaginatedResult<T>> GetServiceList<T>(BookingServicesList bookingServicesList)
             => _apiServices.GetPaginatedResult<T>($"{Route}/service", null, null, bookingServicesList);
         public Task<IResult<T>> GetSelectedBookingDocumentAndItem<T>(BaseModel basemodel, int BookingId)
