@@ -51,6 +51,10 @@ namespace Fleet
             services.AddScoped<CompanyStateManagement>();
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
+            services.AddScoped<ICompanySettingService, CompanySettingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             return services;
         }

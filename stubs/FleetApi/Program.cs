@@ -141,6 +141,57 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// ---- Car policy: rows shaped from the seed's services and product groups and the stored choices ---------
+
+// The seed's services (or only those chosen for the company `pool`), each marked when chosen in `choices`/`owner`.
+JsonArray ServiceChoices(string pool, string choices, string owner)
+{
+    HashSet<string> Chosen(string collection, string key) =>
+        (Store.Prop(store.Find(collection, key ?? "") ?? new JsonObject(), "serviceIdList") as JsonArray ?? new JsonArray()).Select(Store.Text).ToHashSet();
+    var allowed = string.IsNullOrEmpty(pool) || pool == "0" ? null : Chosen("companyservice", pool);
+    var chosen = Chosen(choices, owner);
+    return new JsonArray(store.Items("service").Where(s => allowed?.Contains(Store.Text(s["id"])) != false)
+        .Select(s => (JsonNode)new JsonObject { ["serviceId"] = s["id"]?.DeepClone(), ["serviceName"] = s["serviceName"]?.DeepClone(), ["isSelected"] = chosen.Contains(Store.Text(s["id"])) }).ToArray());
+}
+
+app.MapGet("/api/companyservice/services", (HttpRequest r) =>
+{
+    lock (store.Gate) return Ok(ServiceChoices(Query(r.Query, "parentCompanyId"), "companyservice", Query(r.Query, "companyId")));
+});
+
+app.MapGet("/api/designationservice/services", (HttpRequest r) =>
+{
+    lock (store.Gate) return Ok(ServiceChoices(Query(r.Query, "clientId"), "designationservice", Query(r.Query, "designationId")));
+});
+
+// A company's services with the fixed price stored for each (PUT api/fixedserviceprice/{companyId}-{serviceId}).
+app.MapGet("/api/fixedserviceprice", (HttpRequest r) =>
+{
+    var companyId = Query(r.Query, "companyId");
+    lock (store.Gate)
+        return Ok(new JsonArray(ServiceChoices(companyId, "companyservice", companyId).Select(s =>
+        {
+            var price = store.Find("fixedserviceprice", $"{companyId}-{Store.Text(s["serviceId"])}");
+            return (JsonNode)new JsonObject
+            {
+                ["id"] = s["serviceId"]?.DeepClone(), ["serviceId"] = s["serviceId"]?.DeepClone(), ["serviceName"] = s["serviceName"]?.DeepClone(),
+                ["priceType"] = price?["priceType"]?.DeepClone(), ["price"] = price?["fixedPrice"]?.DeepClone(), ["priceInclMarkup"] = price?["fixedPrice"]?.DeepClone(),
+            };
+        }).ToArray()));
+});
+
+// A company's stored contract setting, or a new one listing the seed's product groups.
+app.MapGet("/api/contractsetting/{companyId}", (string companyId) =>
+{
+    lock (store.Gate)
+        return Ok(store.Find("contractsetting", companyId)?.DeepClone() ?? new JsonObject
+        {
+            ["companyId"] = Store.IdNode(companyId),
+            ["serviceContractSettings"] = new JsonArray(store.Items("productgroup").Select(g => (JsonNode)new JsonObject
+                { ["productGroupId"] = g["id"]?.DeepClone(), ["productGroupName"] = g["productGroupName"]?.DeepClone(), ["isSelected"] = false }).ToArray()),
+        });
+});
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

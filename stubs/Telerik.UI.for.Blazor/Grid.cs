@@ -20,6 +20,11 @@ namespace Telerik.Blazor.Components
         public int Total { get; set; }
     }
 
+    public class GridRowClickEventArgs : EventArgs
+    {
+        public object Item { get; set; }
+    }
+
     /// <summary>A grid's state; SetStateAsync(null) clears paging, sorting and filtering.</summary>
     public class GridState<TItem>
     {
@@ -117,6 +122,7 @@ namespace Telerik.Blazor.Components
         [Parameter] public GridSelectionMode SelectionMode { get; set; }
         [Parameter] public IEnumerable<TItem> SelectedItems { get; set; }
         [Parameter] public EventCallback<IEnumerable<TItem>> SelectedItemsChanged { get; set; }
+        [Parameter] public EventCallback<GridRowClickEventArgs> OnRowClick { get; set; }
         [Parameter] public RenderFragment GridColumns { get; set; }
         [Parameter] public RenderFragment<TItem> DetailTemplate { get; set; }
         [Parameter] public RenderFragment NoDataTemplate { get; set; }
@@ -382,6 +388,7 @@ namespace Telerik.Blazor.Components
         {
             b.OpenElement(70, "tr");
             b.AddAttribute(71, "class", IsSelected(row) ? "k-master-row k-selected" : "k-master-row");
+            if (OnRowClick.HasDelegate) b.AddAttribute(69, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OnRowClick.InvokeAsync(new GridRowClickEventArgs { Item = row })));
             if (DetailTemplate != null)
             {
                 var open = expanded.Contains(row);

@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class PatchBaseModel
+    public class PatchBaseModel : BaseModel
     {
+        public string PatchRequestBody { get; set; }
     }
 }

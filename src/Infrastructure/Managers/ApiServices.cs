@@ -44,7 +44,7 @@ namespace Infrastructure.Managers
         public Task<IResult<T>> Put<T>(string url, object model, string id) => Send<T>(HttpMethod.Put, $"{url}/{id}", model);
 
         public Task<IResult<T>> Patch<T>(string url, object model, string id, string pageName = null, string actionName = null)
-            => Send<T>(HttpMethod.Patch, $"{url}/{id}", model);
+            => Send<T>(HttpMethod.Patch, $"{url}/{id}", model is Application.Models.PatchBaseModel patch ? JToken.Parse(patch.PatchRequestBody) : model);
 
         public Task<IResult<T>> Delete<T>(string url, string id) => Send<T>(HttpMethod.Delete, $"{url}/{id}", null);
 

@@ -16,6 +16,7 @@ namespace Fleet.Helper
         }
 
         public NotificationModel DisplayMessageForExeception() => Notify(_localizer["somethingwentwrong"], "error");
+        public NotificationModel DisplayMessageForExeception(Exception exception) => DisplayMessageForExeception();
         public NotificationModel DisplayMessageForInfo(string message) => Notify(message, "info");
         public NotificationModel DisplayMessageForWarning(string message) => Notify(message, "warning");
         public NotificationModel DisplayMessageForValidation(string message) => Notify(message, "error");

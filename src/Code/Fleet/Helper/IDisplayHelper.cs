@@ -6,6 +6,7 @@ namespace Fleet.Helper
     public interface IDisplayHelper
     {
         NotificationModel DisplayMessageForExeception();
+        NotificationModel DisplayMessageForExeception(Exception exception);
         NotificationModel DisplayMessageForInfo(string message);
         NotificationModel DisplayMessageForWarning(string message);
         NotificationModel DisplayMessageForValidation(string message);

@@ -3,9 +3,7 @@ namespace Fleet.Pages.Account.CarPolicy
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using Application.Interfaces.Services;
     using Application.Models;
-    using CoreLibrary.Configurations.Enumerations;
     using Microsoft.AspNetCore.Components;
     using Telerik.Blazor.Components;
 

@@ -1,6 +1,4 @@
 using Application.Models;
-using Application.Requests.Identity;
-using Application.Responses.Identity;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using Fleet.Constants;

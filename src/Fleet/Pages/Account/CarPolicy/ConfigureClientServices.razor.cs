@@ -1,21 +1,11 @@
-using Application.Extensions;
-using Application.Interfaces.UseCases.Authentications;
-using Application.Interfaces.UseCases.CarPolicies;
-using Application.Interfaces.UseCases.Company;
 using Application.Models;
-using Application.Models.Authentication;
-using Application.Models.CarPolicy;
-using Fleet.Constants.Common;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Session;
 using Fleet.Environments;
-using Fleet.Extensions;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
 using Fleet.Services;
 using Fleet.Shared;
-using Infrastructure.Extensions;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -29,7 +19,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
-using static Application.Models.Common.CommonModel;
 
 namespace Fleet.Pages.Account.CarPolicy;
 

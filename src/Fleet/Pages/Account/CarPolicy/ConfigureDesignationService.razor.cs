@@ -1,14 +1,8 @@
 #nullable enable
 using System.Collections.Generic;
 using System.Linq;
-using Application.Interfaces.Services;
-using Application.Interfaces.Services.AzureMapService;
-using Application.Interfaces.Services.Configuration;
-using Application.Models.Configuration;
 using Application.Models;
-using Application.Responses.Configuration;
 using Fleet.Constants.CommonProperty;
-using Fleet.Pages.Configuration.Utilities;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;

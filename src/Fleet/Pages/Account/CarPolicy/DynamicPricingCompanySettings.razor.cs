@@ -1,11 +1,5 @@
 #nullable enable
-using Application.Interfaces.Services;
-using Application.Interfaces.Services.AzureMapService;
-using Application.Interfaces.Services.Configuration;
-using Application.Models.Configuration;
 using Application.Models;
-using Application.Responses.Configuration;
-using Fleet.Pages.Configuration.Utilities;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;

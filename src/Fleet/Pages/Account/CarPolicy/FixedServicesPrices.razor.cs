@@ -1,19 +1,10 @@
-using Application.Features.Account.Queries.GetFixedServicesPriceList;
-using Application.Features.Account.SendToTranslation;
-using Application.Features.Bookings.Commands.AddBookingStatusDetail;
-using Application.Features.Bookings.Queries.GetVehicleServicingByPlate;
-using Application.Features.FleetVehicles.Queries.GetFilterdBookings;
 using Application.Models;
 using Blazored.LocalStorage;
-using CoreLibrary;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Features.Account;
-using Fleet.Constants.ThirdPartyNotificationModelTypes;
 using Fleet.Environments;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
-using Fleet.Services.LocalStorage;
 using Fleet.Shared;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -25,22 +16,13 @@ using Microsoft.Extensions.Localization;
 using Microsoft.JSInterop;
 using Newtonsoft.Json;
 using System;
-using static Fleet.Constants.ErrorHandlerConstants.ErrorStatus;
-using static Fleet.Constants.ErrorHandlerConstants.StepStatusStatus;
-using static Fleet.Constants.LocalStorageConstant.LsMetadataTypeCodeConstants;
-using static Fleet.Constants.ResourceConstants.ResourceApplicable;
-using static Fleet.Constants.ResourceConstants.ResourceCompany;
 
-using static Fleet.Constants.NavigationConstants.NavigationUrlAccount;
-using static Fleet.Constants.ResourceConstants.ResourceAccount;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
 
 using static System.Net.WebRequestMethods;
-using Fleet.Services.Http;
 using AntDesign;
 using MessageService = AntDesign.MessageService;
-using static Fleet.Constants.Features.ApplicableConstants;
 
 namespace Fleet.Pages.Account.CarPolicy
 {
@@ -147,6 +129,7 @@ namespace Fleet.Pages.Account.CarPolicy
             builder.AddAttribute(43, "Pageable", true);
             builder.AddAttribute(44, "Sortable", false);
             builder.AddAttribute(45, "GridColumns", new RenderFragment(BuildPriceColumns));
+            builder.AddAttribute(45, "OnRowClick", EventCallback.Factory.Create<GridRowClickEventArgs>(this, e => Edit(((FixedServicesPriceListResponce)e.Item).Id)));
             builder.CloseComponent();
 
             builder.CloseElement();

@@ -1,24 +1,10 @@
-using Application.Features.Account.Queries.GetAllServiceCategory;
-using Application.Features.Account.SendToTranslation;
-using Application.Features.ClientGarages.Queries.GetClientGarages;
-using Application.Features.ClientPersonalization.Commands.AddClientPersonalization;
-using Application.Features.ClientPersonalization.Queries.GetClientPersonalization;
-using Application.Features.Companies.Queries.GetCompany;
-using Application.Features.VehicleServicing.Queries.GetServiceTypes;
 using Application.Models;
-using Application.Wrappers;
 using Blazored.LocalStorage;
-using CoreLibrary;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Features.Account;
-using Fleet.Constants.Notifications;
-using Fleet.Constants.Parameters;
-using Fleet.Constants.ThirdPartyNotificationModelTypes;
 using Fleet.Environments;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
-using Fleet.Services.LocalStorage;
 using Fleet.Shared;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
@@ -31,16 +17,6 @@ using Telerik.Blazor.Components;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static Fleet.Constants.ErrorHandlerConstants.ErrorStatus;
-using static Fleet.Constants.ErrorHandlerConstants.StepStatusStatus;
-using static Fleet.Constants.LocalStorageConstant.LsMetadataTypeCodeConstants;
-using static Fleet.Constants.NavigationConstants.NavigationUrlAccount;
-using static Fleet.Constants.ResourceConstants.ResourceApplicable;
-using static Fleet.Constants.ResourceConstants.ResourceCompany;
-using static Fleet.Constants.ResourceConstants.ResourceAccount;
-using Fleet.Constants.Features.Bookings.GetCalenderViewEvent;
-using Fleet.Constants.Features.Bookings.VehicleService;
-using Fleet.Constants.Features.Bookings.Queries.GetClientSettings;
 
 namespace Fleet.Pages.Account.CarPolicy
 {

@@ -1,14 +1,5 @@
-using Application.Features.Account.Queries.GetAllServiceCategory;
-using Application.Features.Account.SendToTranslation;
-using Application.Features.ClientGarages.Queries.GetClientGarages;
-using Application.Features.Companies.Queries.GetCompany;
 using Application.Models;
-using Application.Wrappers;
-using CoreLibrary;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Features.Account;
-using Fleet.Constants.Notifications;
-using Fleet.Constants.ThirdPartyNotificationModelTypes;
 using Fleet.Environments;
 using Fleet.Resources.Account;
 using Fleet.Resources.Bookings;
@@ -21,8 +12,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 using System;
 using Telerik.Blazor.Components;
-using static Fleet.Constants.ErrorHandlerConstants.ErrorStatus;
-using static Fleet.Constants.ErrorHandlerConstants.StepStatusStatus;
 
 namespace Fleet.Pages.Account.CarPolicy
 {

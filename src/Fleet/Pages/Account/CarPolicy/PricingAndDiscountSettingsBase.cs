@@ -1,8 +1,5 @@
 using Application.Models;
-using Application.Models.RequestModel;
-using Fleet.Abstracts;
 using Fleet.Constants;
-using Fleet.Extensions;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Services.Interface;

@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System.Collections.ObjectModel;
-using Application.Global.Constants;
 using static Fleet.StateManagement.GlobalValueState;
 using Telerik.DataSource;
 using Microsoft.Extensions.Localization;

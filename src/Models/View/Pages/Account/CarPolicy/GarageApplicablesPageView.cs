@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Models.RequestModel;
 
 namespace Fleet.Pages.Account.CarPolicy
 {

@@ -1,9 +1,6 @@
-using Application.Constants.Platform;
 using Application.Models;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Managers.Interface.Platform;
-using Fleet.Models;
 using Fleet.Resources.Account;
 using Fleet.Services;
 using Fleet.Services.Interface;
@@ -16,7 +13,6 @@ using Microsoft.Extensions.Logging;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Telerik.Blazor.Components;
-using static Application.Constants.Platform.MetadataConstantsClientWorkshopRepairMethod;
 
 namespace Fleet.Pages.Account.CarPolicy;
 

@@ -1,13 +1,8 @@
 using System.Linq.Expressions;
 using Blazored.SessionStorage;
-using Fleet.Authorization;
-using Fleet.Common;
 using Fleet.Environments;
-using Fleet.Models.Authentication;
-using Fleet.Pages.Common;
 using Fleet.Resources.Account;
 using Fleet.Shared;
-using Infrastructure.HttpUtility;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class GarageApplicablesSettingsPatchRequestModel
+    {
+        public List<string> GarageCategoryCodeList { get; set; }
+        public string GarageCategoryCode { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetAllGlobalServicesQueryRequestModel : BaseModel
+    {
+        public int CompanyId { get; set; }
+    }
+}

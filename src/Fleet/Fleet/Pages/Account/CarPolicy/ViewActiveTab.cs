@@ -1,0 +1,9 @@
+namespace Fleet.Pages.Account.CarPolicy
+{
+    public enum ViewActiveTab
+    {
+        CompanyService,
+        DefineCarPolicy,
+        ConfigureDesignationService
+    }
+}
