@@ -45,11 +45,23 @@ namespace Fleet.Tests
             return (client, await Post("api/companydesignation", new { companyId = client, designationTitle = "Driver" }));
         }
 
-        private static void Click(IRenderedComponent<CarPolicyTab> page, string selector, string text) =>
+        private static Task Click(IRenderedComponent<CarPolicyTab> page, string selector, string text) =>
             page.InvokeAsync(() => page.FindAll(selector).First(e => e.TextContent.Trim() == text).Click());
 
-        private static void Tick(IRenderedComponent<CarPolicyTab> page, string rowText, bool on = true) =>
+        private static Task Tick(IRenderedComponent<CarPolicyTab> page, string rowText, bool on = true) =>
             page.InvokeAsync(() => page.FindAll("tr").First(row => row.TextContent.Contains(rowText)).QuerySelector("input.k-checkbox").Change(on));
+
+        private static Task Set(IRenderedComponent<CarPolicyTab> page, string selector, object value) =>
+            page.InvokeAsync(() => page.Find(selector).Change(value));
+
+        private static Task Submit(IRenderedComponent<CarPolicyTab> page, string form) => page.InvokeAsync(() => page.Find($"form#{form}").Submit());
+
+        // The card whose heading is the given text (a resource key, as the localizer shows it).
+        private static Task InCard(IRenderedComponent<CarPolicyTab> page, string title, string selector, string text) =>
+            page.InvokeAsync(() => page.FindAll("div.card").Last(c => c.QuerySelector("h5, h6")?.TextContent.Trim() == title)
+                .QuerySelectorAll(selector).First(e => e.TextContent.Trim() == text).Click());
+
+        private static string Value(IRenderedComponent<CarPolicyTab> page, string selector) => page.Find(selector).GetAttribute("value");
 
         private static List<int> Ids(JsonNode choice) => choice["serviceIdList"].AsArray().Select(id => id.GetValue<int>()).ToList();
 
@@ -58,10 +70,10 @@ namespace Fleet.Tests
         {
             var page = await Open();
 
-            Click(page, "#company-services a", "Change");
-            Tick(page, "Oil change");
-            Tick(page, "Tyre change");
-            Click(page, "#company-services button", "Confirm");
+            await Click(page, "#company-services a", "Change");
+            await Tick(page, "Oil change");
+            await Tick(page, "Tyre change");
+            await Click(page, "#company-services button", "Confirm");
 
             page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("#company-services tbody tr").Count));
             Assert.Contains("Tyre change", page.Find("#company-services tbody").TextContent);
@@ -73,11 +85,11 @@ namespace Fleet.Tests
         {
             var page = await Open();
 
-            Click(page, "#invoice-setting a", "Change");
+            await Click(page, "#invoice-setting a", "Change");
             page.Find("#generate-single-invoice").Change(true);
-            Click(page, "#invoice-setting button", "Confirm");
+            await Click(page, "#invoice-setting button", "Confirm");
 
-            await Task.Delay(200);
+            page.WaitForAssertion(() => Assert.True(page.Find("#generate-single-invoice").HasAttribute("disabled")));
             Assert.True((await Get("api/company/1"))["generateSingleInvoice"].GetValue<bool>());
         }
 
@@ -88,11 +100,11 @@ namespace Fleet.Tests
             var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
 
             Assert.Contains("Client One", page.Find("select").TextContent);
-            Click(page, "a.btn-green", "change");
+            await Click(page, "a.btn-green", "change");
             Assert.Contains("Tyre change", page.Find("table").TextContent);
             Assert.DoesNotContain("Brake service", page.Find("table").TextContent);
-            Tick(page, "Inspection", false);
-            Click(page, "button", "confirm");
+            await Tick(page, "Inspection", false);
+            await Click(page, "button", "confirm");
 
             page.WaitForAssertion(() => Assert.Equal("Oil change", page.Find("table tbody").TextContent.Trim()));
             Assert.Equal(new List<int> { 2 }, Ids(await Get($"api/companyservice/{client}")));
@@ -105,12 +117,119 @@ namespace Fleet.Tests
             var page = await Open((int)ViewActiveTab.ConfigureDesignationService);
 
             Assert.Contains("Driver", page.FindAll("select")[1].TextContent);
-            Click(page, "a.btn-green", "change");
-            Tick(page, "Inspection");
-            Click(page, "button", "confirm");
+            await Click(page, "a.btn-green", "change");
+            await Tick(page, "Inspection");
+            await Click(page, "button", "confirm");
 
             page.WaitForAssertion(() => Assert.Equal("Inspection", page.Find("table tbody").TextContent.Trim()));
             Assert.Equal(new List<int> { 1 }, Ids(await Get($"api/designationservice/{designation}")));
+        }
+
+        [Fact]
+        public async Task ClientPolicyCardsSaveEachSettingWhichShowsAgainAfterReload()
+        {
+            var (client, _) = await ClientWithServices();
+            var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+
+            await InCard(page, "cart-value-settings", "a", "change");
+            await Set(page, "#MaxAgreedApprovalPriceByCartValue", "450");
+            await Set(page, "#OePriceByCartValue", "120");
+            await Submit(page, "CompanyCartValueSettingPatchRequest");
+            await InCard(page, "inCartBookingPolicy", "a", "change");
+            await Set(page, "#InCartBookingRetentionPeriodValue", "30");
+            await Set(page, "#InCartBookingDeletionReminderPeriodValue", "7");
+            await InCard(page, "inCartBookingPolicy", "button", "confirm");
+            await InCard(page, "Link expiry days", "a", "Change");
+            await Set(page, "#link-expiry-day", "5");
+            await InCard(page, "Link expiry days", "button", "Confirm");
+            await InCard(page, "Show prices", "a", "Change");
+            await Set(page, "#show-prices-to-client-manager", true);
+            await InCard(page, "Show prices", "button", "Confirm");
+            page.WaitForAssertion(() => Assert.True(page.Find("#show-prices-to-client-manager").HasAttribute("disabled")));
+
+            var stored = await Get($"api/company/{client}");
+            Assert.Equal(450m, stored["maxAgreedApprovalPriceByCartValue"].GetValue<decimal>());
+            Assert.Equal(7, stored["cartBookingDelReminderDays"].GetValue<int>());
+            page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+            Assert.Equal(new[] { "450", "120", "30", "7", "5" }, new[] { "#MaxAgreedApprovalPriceByCartValue", "#OePriceByCartValue",
+                "#InCartBookingRetentionPeriodValue", "#InCartBookingDeletionReminderPeriodValue", "#link-expiry-day" }.Select(id => Value(page, id)));
+            Assert.True(page.Find("#show-prices-to-client-manager").HasAttribute("checked"));
+            Assert.False(page.Find("#show-prices-to-employee").HasAttribute("checked"));
+        }
+
+        [Fact]
+        public async Task ContractAndTyreSettingsAreSavedForTheClient()
+        {
+            var (client, _) = await ClientWithServices();
+            var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+
+            await InCard(page, "contractsettings", "a", "change");
+            await Set(page, "form#ContractSetting input[type=number]", "14");
+            await Tick(page, "Brakes");
+            await Submit(page, "ContractSetting");
+            await InCard(page, "tyre-and-wheel-settings", "a", "change");
+            await Set(page, "#MinimumWinterTyreDepth", "4");
+            await Set(page, "form#TyreAndWheelSettingsPatchRequest select:nth-of-type(1)", "1");
+            await page.InvokeAsync(() => page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[2].Change("1"));
+            page.WaitForAssertion(() => Assert.Equal("selectMichelinContinental", page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[3].TextContent));
+            await page.InvokeAsync(() => page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[3].Change("2"));
+            await Submit(page, "TyreAndWheelSettingsPatchRequest");
+            page.WaitForAssertion(() => Assert.True(page.Find("#MinimumWinterTyreDepth").HasAttribute("disabled")));
+
+            var contract = await Get($"api/contractsetting/{client}");
+            Assert.Equal(14, contract["noOfDaysToMandateBookingApproval"].GetValue<int>());
+            Assert.Equal(new[] { "Brakes" }, contract["serviceContractSettings"].AsArray().Where(g => g["isSelected"].GetValue<bool>()).Select(g => g["productGroupName"].GetValue<string>()));
+            var stored = await Get($"api/company/{client}");
+            Assert.Equal(4d, stored["minimumWinterTyreDepth"].GetValue<double>());
+            Assert.Equal(2, stored["tyreBrandId"].GetValue<int>());
+        }
+
+        [Fact]
+        public async Task FixedPriceOfAClientServiceIsEditedFromItsRow()
+        {
+            var (client, _) = await ClientWithServices();
+            var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+
+            await page.InvokeAsync(() => page.FindAll("tr").Last(row => row.TextContent.Contains("Oil change")).Click());
+            await Set(page, "#OePriceByCartValue", "89.5");
+            await InCard(page, "fxiedServicePrices", "button", "confirm");
+
+            page.WaitForAssertion(() => Assert.Contains("Oil change89.5", page.FindAll("div.card").First(c => c.TextContent.Contains("fxiedServicePrices")).TextContent));
+            Assert.Equal(89.5m, (await Get($"api/fixedserviceprice?CompanyId={client}"))[1]["price"].GetValue<decimal>());
+        }
+
+        [Fact]
+        public async Task InCartRetentionShorterThanTheReminderIsRefused()
+        {
+            var (client, _) = await ClientWithServices();
+            var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+
+            await InCard(page, "inCartBookingPolicy", "a", "change");
+            await Set(page, "#InCartBookingRetentionPeriodValue", "5");
+            await Set(page, "#InCartBookingDeletionReminderPeriodValue", "7");
+            await InCard(page, "inCartBookingPolicy", "button", "confirm");
+
+            notification.WaitForAssertion(() => Assert.Contains("notLessThanReminderDays", notification.Markup));
+            Assert.Null((await Get($"api/company/{client}"))["cartBookingDelDays"]);
+        }
+
+        [Fact]
+        public async Task ConfirmWithoutChangeKeepsTheTickedServicesAndConfirmWithNoneIsRefused()
+        {
+            var (client, _) = await ClientWithServices();
+            var page = await Open((int)ViewActiveTab.DefineCarPolicy, "#link-expiry-days-setting");
+
+            await Click(page, "a.btn-green", "change");
+            await Click(page, "button", "confirm");
+            page.WaitForAssertion(() => Assert.Equal("InspectionOil change", page.Find("table tbody").TextContent.Trim()));
+            Assert.Equal(new List<int> { 1, 2 }, Ids(await Get($"api/companyservice/{client}")));
+
+            await Click(page, "a.btn-green", "change");
+            await Tick(page, "Inspection", false);
+            await Tick(page, "Oil change", false);
+            await Click(page, "button", "confirm");
+            notification.WaitForAssertion(() => Assert.Contains("selectService", notification.Markup));
+            Assert.Equal(new List<int> { 1, 2 }, Ids(await Get($"api/companyservice/{client}")));
         }
     }
 }
