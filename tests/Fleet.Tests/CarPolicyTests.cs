@@ -27,16 +27,22 @@ namespace Fleet.Tests
             notification = context.Render<TelerikNotification>();
             context.Services.GetRequiredService<GlobalValueState>().NotificationComponent = notification.Instance;
             var page = context.Render<CarPolicyTab>(parameters => parameters.Add(p => p.ActiveTab, activeTab));
+            Settle(page, ready);
+            return page;
+        }
+
+        // Waits until the page and the cards in it have loaded.
+        private void Settle(IRenderedComponent<CarPolicyTab> page, string ready)
+        {
             var state = context.Services.GetRequiredService<GlobalValueState>();
             page.WaitForState(() => !state.Loader && page.FindAll(ready).Count > 0 && page.FindAll(".small-loading").Count == 0, TimeSpan.FromSeconds(10));
-            return page;
         }
 
         private async Task<int> Post(string path, object item) => (await (await Api.PostAsJsonAsync(path, item)).Content.ReadFromJsonAsync<JsonObject>())["data"].GetValue<int>();
 
         private async Task<JsonNode> Get(string path) => (await Api.GetFromJsonAsync<JsonObject>(path))["data"];
 
-        // A client of the seed company with services 1 and 2 chosen for it, and one designation.
+        // A client of the seed company (which has services 1, 2 and 4) with services 1 and 2, and one designation.
         private async Task<(int Client, int Designation)> ClientWithServices()
         {
             var client = await Post("api/company", new { companyName = "Client One", parentCompanyId = 1 });
@@ -169,7 +175,6 @@ namespace Fleet.Tests
             await Submit(page, "ContractSetting");
             await InCard(page, "tyre-and-wheel-settings", "a", "change");
             await Set(page, "#MinimumWinterTyreDepth", "4");
-            await Set(page, "form#TyreAndWheelSettingsPatchRequest select:nth-of-type(1)", "1");
             await page.InvokeAsync(() => page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[2].Change("1"));
             page.WaitForAssertion(() => Assert.Equal("selectMichelinContinental", page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[3].TextContent));
             await page.InvokeAsync(() => page.FindAll("form#TyreAndWheelSettingsPatchRequest select")[3].Change("2"));
@@ -224,6 +229,7 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Equal("InspectionOil change", page.Find("table tbody").TextContent.Trim()));
             Assert.Equal(new List<int> { 1, 2 }, Ids(await Get($"api/companyservice/{client}")));
 
+            Settle(page, "#link-expiry-days-setting");
             await Click(page, "a.btn-green", "change");
             await Tick(page, "Inspection", false);
             await Tick(page, "Oil change", false);
