@@ -72,6 +72,10 @@ namespace Fleet
             services.AddScoped<ICompanyService, CompanyService>();
             services.AddScoped<ICompanyAddressService, CompanyAddressService>();
             services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
+            services.AddScoped<ICompanySettingService, CompanySettingService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
             services.AddScoped<IMetaDataService, MetaDataService>();
             services.AddScoped<IAddressService, AddressService>();

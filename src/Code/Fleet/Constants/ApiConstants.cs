@@ -83,6 +83,7 @@ namespace Fleet.Constants
             public const string Base = "api/metadata/name";
             public const string CarStatus = "api/metadata/name/CarStatus";
             public const string Keys = "api/metadata/keys";
+            public const string Get = "api/metadata";
         }
 
         public static class Address
@@ -100,6 +101,12 @@ namespace Fleet.Constants
             public const string PatchById = "api/company";
             public const string ContractSetting = "api/contractsetting";
             public const string ApproveSetting = "api/approvesetting";
+            // A company's settings are kept on its own row.
+            public const string Services = "api/companyservice/services";
+            public const string SaveServices = "api/companyservice";
+            public const string DesignationServices = "api/designationservice/services";
+            public const string SaveDesignationServices = "api/designationservice";
+            public const string FixedServicesPrices = "api/fixedserviceprice";
         }
 
         public static class Company
@@ -250,6 +257,12 @@ namespace Fleet.Constants
         public static class BookingRecommendation
         {
             public const string Approve = "api/bookingrecommendation/approve";
+        }
+
+        public static class Tyre
+        {
+            public const string BrandCategory = "api/tyrebrandcategory";
+            public const string Brand = "api/tyrebrand";
         }
     }
 }

@@ -24,5 +24,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> Delete<T>(CreateCompanyDesignationCommandRequestModel CreateCompanyDesignationCommandRequest) => _apiServices.Post<T>($"{ApiConstants.CompanyDesignation.Base}/delete", CreateCompanyDesignationCommandRequest);
         public Task<PaginatedResult<T>> GetByCompanyIdForDropDown<T>(BaseModel baseModel, int CompanyClientId)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyDesignation.Base, baseModel.PageName, baseModel.ActionName, new { CompanyId = CompanyClientId });
+
+        private const string Route = ApiConstants.CompanyDesignation.Base;
     }
 }

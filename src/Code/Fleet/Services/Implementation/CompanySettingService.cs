@@ -27,5 +27,26 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ContractSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
         public Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel)
             => _apiServices.Put<T>(ApiConstants.CompanySetting.ContractSetting, contractSettingModel, contractSettingModel.CompanyId.ToString());
+
+        public Task<PaginatedResult<T>> GetAllGlobalServicesQuery<T>(GetAllGlobalServicesQueryRequestModel getAllGlobalServicesQueryRequest)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Services, getAllGlobalServicesQueryRequest.PageName, getAllGlobalServicesQueryRequest.ActionName, getAllGlobalServicesQueryRequest);
+
+        public Task<PaginatedResult<T>> GetAllServicesByCompanyId<T>(GetAllServicesByCompanyIdQueryRequestModel getAllServicesByCompanyIdQueryRequest)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Services, getAllServicesByCompanyIdQueryRequest.PageName, getAllServicesByCompanyIdQueryRequest.ActionName, getAllServicesByCompanyIdQueryRequest);
+
+        public Task<PaginatedResult<T>> GetAllServicesByDesignationId<T>(GetAllServicesByDesignationIdQueryRequestModel getAllServicesByDesignationIdQueryRequest)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.DesignationServices, getAllServicesByDesignationIdQueryRequest.PageName, getAllServicesByDesignationIdQueryRequest.ActionName, getAllServicesByDesignationIdQueryRequest);
+
+        public Task<IResult<T>> SaveClientServices<T>(SaveClientServicesCommandRequestModel saveClientServicesCommandRequest)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.SaveServices, saveClientServicesCommandRequest, saveClientServicesCommandRequest.CompanyId.ToString());
+
+        public Task<IResult<T>> SaveClientDesignationService<T>(SaveClientDesignationServiceCommandRequestModel saveClientDesignationServiceCommandRequest)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.SaveDesignationServices, saveClientDesignationServiceCommandRequest, saveClientDesignationServiceCommandRequest.DesignationId.ToString());
+
+        public Task<PaginatedResult<T>> GetListFixedServicesPrices<T>(FixedServicesPriceListRequest fixedServicesPriceListRequest)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.FixedServicesPrices, fixedServicesPriceListRequest.PageName, fixedServicesPriceListRequest.ActionName, fixedServicesPriceListRequest);
+
+        public Task<IResult<T>> SendFixedServicesPrice<T>(FixedServicesPriceRequest fixedServicesPriceRequest)
+            => _apiServices.Put<T>(ApiConstants.CompanySetting.FixedServicesPrices, fixedServicesPriceRequest, $"{fixedServicesPriceRequest.CompanyId}-{fixedServicesPriceRequest.ServiceId}");
     }
 }

@@ -11,5 +11,19 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel);
         Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId);
         Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel);
+
+        Task<PaginatedResult<T>> GetAllGlobalServicesQuery<T>(GetAllGlobalServicesQueryRequestModel getAllGlobalServicesQueryRequest);
+
+        Task<PaginatedResult<T>> GetAllServicesByCompanyId<T>(GetAllServicesByCompanyIdQueryRequestModel getAllServicesByCompanyIdQueryRequest);
+
+        Task<PaginatedResult<T>> GetAllServicesByDesignationId<T>(GetAllServicesByDesignationIdQueryRequestModel getAllServicesByDesignationIdQueryRequest);
+
+        Task<IResult<T>> SaveClientServices<T>(SaveClientServicesCommandRequestModel saveClientServicesCommandRequest);
+
+        Task<IResult<T>> SaveClientDesignationService<T>(SaveClientDesignationServiceCommandRequestModel saveClientDesignationServiceCommandRequest);
+
+        Task<PaginatedResult<T>> GetListFixedServicesPrices<T>(FixedServicesPriceListRequest fixedServicesPriceListRequest);
+
+        Task<IResult<T>> SendFixedServicesPrice<T>(FixedServicesPriceRequest fixedServicesPriceRequest);
     }
 }
