@@ -52,6 +52,14 @@ namespace Fleet
             services.AddScoped<ISettingService, SettingService>();
             services.AddScoped<IBookingService, BookingService>();
             services.AddSingleton<ILoggerProvider, ApplicationLoggerProvider>();
+            services.AddScoped<StateContainerService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
+            services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IRecurringFeeService, RecurringFeeService>();
+            services.AddScoped<IDamageServices, DamageServices>();
             return services;
         }
     }

@@ -141,6 +141,97 @@ app.MapGet("/blob/{id:guid}/{fileName}", (Guid id, string fileName) =>
 
 app.MapPost("/api/logs", () => Ok(true));
 
+// ---- Company clients, logos, invoice details, damage portal (area A4) ----------------------------
+
+static bool Has(JsonNode node, string text) =>
+    string.IsNullOrEmpty(text) || (Store.Text(node) ?? "").Contains(text, StringComparison.OrdinalIgnoreCase);
+
+app.MapGet("/api/company/clients", (HttpRequest request) =>
+{
+    lock (store.Gate)
+    {
+        var rows = store.Items("company").Where(c => Store.Text(c["parentCompanyId"]) == Query(request.Query, "ParentCompanyId")
+                && Has(c["companyName"], Query(request.Query, "CompanyName")) && Has(c["companyEmail"], Query(request.Query, "CompanyEmail")))
+            .Select(c =>
+            {
+                var row = c.DeepClone().AsObject();
+                row["totalVehicles"] = store.Items("companyvehicle").Count(v => SameText(v["companyId"], c["id"]));
+                return (JsonNode)row;
+            }).ToArray();
+        return Answer(new JsonObject { ["succeeded"] = true, ["messages"] = new JsonArray(), ["data"] = new JsonArray(rows), ["currentPage"] = 1, ["totalCount"] = rows.Length });
+    }
+});
+
+// A logo's chunks are kept as one file, served by URL and named on the company as its logo or e-mail logo.
+app.MapPost("/api/company/{kind:regex(^upload(client)?logo$)}", async (string kind, HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body || !Guid.TryParse(Store.Text(body["fileId"]), out var fileId)) return Fail("A chunk is expected.", 400);
+    var fileName = Uri.EscapeDataString(Store.Text(body["fileName"]) ?? "logo");
+    var url = $"{request.Scheme}://{request.Host}/blob/{fileId}/{fileName}";
+    lock (store.Gate)
+    {
+        var company = store.Find("company", Store.Text(body["id"]));
+        if (company == null) return Fail("Not found");
+        store.Files[fileId] = (store.Files.GetValueOrDefault(fileId) ?? Array.Empty<byte>()).Concat(Convert.FromBase64String(Store.Text(body["chunkData"]) ?? "")).ToArray();
+        company[kind == "uploadlogo" ? "logoUrl" : "emailLogoUrl"] = url;
+    }
+    return Ok(url);
+});
+
+app.MapDelete("/api/company/clientlogo/{id}", (string id) =>
+{
+    lock (store.Gate)
+    {
+        if (store.Find("company", id) is not { } company) return Fail("Not found");
+        company["emailLogoUrl"] = null;
+        return Ok(company["id"].DeepClone());
+    }
+});
+
+// An invoice's booking rows, filtered as the details page asks (dates window the booking date), with their total.
+List<JsonObject> InvoiceRows(IQueryCollection query)
+{
+    var dates = new[] { "StartDate", "EndDate" }.Select(n => DateTime.TryParse(Query(query, n), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var d) ? d : (DateTime?)null).ToArray();
+    return store.Items("company/invoicedetails").Where(row =>
+        query.All(q => Store.Key(row, q.Key) is not { } key || string.IsNullOrEmpty(q.Value) || SameText(row[key], JsonValue.Create(q.Value.ToString())))
+        && (string.IsNullOrEmpty(Query(query, "ServiceName")) || row["bookedServices"]!.AsArray().Any(s => SameText(s["serviceName"], JsonValue.Create(Query(query, "ServiceName")))))
+        && (DateTime.TryParse(Store.Text(row["bookingDetails"]?["bookingDate"]), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out var booked)
+            ? (dates[0] == null || booked.Date >= dates[0].Value.Date) && (dates[1] == null || booked.Date <= dates[1].Value.Date) : true)).ToList();
+}
+
+app.MapGet("/api/company/invoicedetails", (HttpRequest request) =>
+{
+    lock (store.Gate)
+    {
+        var rows = InvoiceRows(request.Query);
+        return Ok(new JsonObject
+        {
+            ["booking"] = new JsonArray(rows.Select(r => (JsonNode)r.DeepClone()).ToArray()),
+            ["totalPrice"] = rows.Sum(r => r["subTotal"]?.GetValue<decimal>() ?? 0),
+        });
+    }
+});
+
+app.MapGet("/api/company/exportinvoice/{invoiceNo}", (string invoiceNo) =>
+{
+    var csv = new StringBuilder("Booking,Client,Licence plate,Service,Price excl. VAT\n");
+    lock (store.Gate)
+        foreach (var row in store.Items("company/invoicedetails").Where(r => SameText(r["invoiceNo"], JsonValue.Create(invoiceNo))))
+            foreach (var service in row["bookedServices"]!.AsArray())
+                csv.Append($"{Store.Text(row["bookingNo"])},{Store.Text(row["clientName"])},{Store.Text(row["carPlateNo"])},{Store.Text(service["serviceName"])},{Store.Text(service["priceExeVat"])}\n");
+    return Results.File(Encoding.UTF8.GetBytes(csv.ToString()), "text/csv", $"{invoiceNo}.csv");
+});
+
+app.MapPost("/api/damage/portallink", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    body["link"] = $"{request.Scheme}://{request.Host}/damage-portal?user={Uri.EscapeDataString(Store.Text(body["user"]) ?? "")}&page={Uri.EscapeDataString(Store.Text(body["page"]) ?? "")}";
+    return Ok(body);
+});
+
+app.MapGet("/damage-portal", (string user, string page) =>
+    Results.Content($"<!DOCTYPE html><html><body><h1>Damage portal</h1><p>Page: {System.Net.WebUtility.HtmlEncode(page)}</p><p>User: {System.Net.WebUtility.HtmlEncode(user)}</p></body></html>", "text/html"));
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

@@ -4,5 +4,6 @@ namespace Application.Models
     {
         public string PageName { get; set; }
         public string ActionName { get; set; }
+        public int Id { get; set; }
     }
 }

@@ -2,5 +2,6 @@ namespace Application.Models
 {
     public class CostCenterModel
     {
+        public string CostCenterName { get; set; }
     }
 }

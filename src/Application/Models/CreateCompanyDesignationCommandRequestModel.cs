@@ -1,6 +1,11 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
-    public class CreateCompanyDesignationCommandRequestModel
+    public class CreateCompanyDesignationCommandRequestModel : BaseModel
     {
+        public int CompanyId { get; set; }
+        [Required]
+        public string DesignationTitle { get; set; }
     }
 }

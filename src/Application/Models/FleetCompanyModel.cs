@@ -1,6 +1,25 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
-    public class FleetCompanyModel
+    public class FleetCompanyModel : BaseModel
     {
+        [Required]
+        public string companyName { get; set; }
+        [Required]
+        public string PricingModel { get; set; }
+        [Required]
+        public string ContactPersonName { get; set; }
+        [Required]
+        public string companyEmail { get; set; }
+        [Required]
+        public string mobile { get; set; }
+        [Required]
+        public string additionalPhoneNumber { get; set; }
+        public string ModuleType { get; set; }
+        [ValidateComplexType]
+        public OfficeAddresses CompanyOfficeAddressDetails { get; set; }
+        [ValidateComplexType]
+        public CompanyBankDetails CompanyBankDetail { get; set; }
     }
 }

@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class GetCompanyDesignationByCompanyIdQueryRequestModel
+    public class GetCompanyDesignationByCompanyIdQueryRequestModel : BaseModel
     {
+        public int CompanyId { get; set; }
     }
 }

@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Application.Models;
-using Application.RestItems;
 using AntDesign;
-using Application.Features.Products.Queries.GetAllProducts;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using System.Collections.Generic;
@@ -16,18 +14,13 @@ using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Services.Implementation;
 using Application;
-using Fleet.Shared.Loader;
 using Fleet.StateManagement;
 using Fleet.Resources.Common;
 using Fleet.Resources.Account;
 using Telerik.Blazor.Components;
 using Newtonsoft.Json.Linq;
-using Application.RestCalls;
-using Fleet.Pages.Invoices.Invoice;
 using System.Linq.Expressions;
-using Fleet.Helpers;
 using System.Linq;
-using CoreLibrary.Helper;
 using Microsoft.Extensions.Logging;
 
 namespace Fleet.Pages.Account

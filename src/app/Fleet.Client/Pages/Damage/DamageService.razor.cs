@@ -1,11 +1,9 @@
-using Application.Responses.v1;
 using Fleet.Constants;
 using Fleet.Resources.Common;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
-using Fleet.Api.Client;
 using Fleet.Environments;
 using Fleet.Shared;
 

@@ -1,19 +1,15 @@
-using Application.Responses.v1;
 using Fleet.Constants;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
-using Fleet.Stepper;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Blazored.SessionStorage;
-using Fleet.Api.Client;
 using System.Linq;
 using System.Threading.Tasks;
 using Fleet.Helper;
-using Fleet.Activity;
 using Application.Models;
 
 namespace Fleet.Pages.Damage

@@ -1,7 +1,3 @@
-using Application.Features.Queries;
-using Application.Features.Queries.Company.GetAllCompanyForDropDown;
-using CoreLibrary.Features.Bookings.Queries.GetCostCenterForDropdown;
-using CoreLibrary.Models.Bookings;
 using Fleet.Helper;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -1,6 +1,5 @@
 using Application.Models;
 using Fleet.Constants;
-using Fleet.Constants.Account;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;
 using Fleet.Resources.Account;

@@ -1,7 +1,5 @@
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary;
-using Fleet.Components.Authentication.ApplicationAuthentication;
 using Fleet.Constants.CommonProperty;
 using Fleet.Resources.Common;
 using Fleet.Shared;

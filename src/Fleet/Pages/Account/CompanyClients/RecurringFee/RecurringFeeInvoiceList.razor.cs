@@ -1,5 +1,4 @@
 using Fleet.Resources.Account;
-using Fleet.Resources.CompanyClient;
 using Fleet.Resources.Shared;
 using Fleet.Constants.CommonProperty;
 using Microsoft.AspNetCore.Authorization;

@@ -1,9 +1,6 @@
-using Application.Constants.Queries;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
-using Fleet.Constants.Report;
 using Fleet.Environments;
 using Fleet.Helper;
 using Fleet.Resources.Account;

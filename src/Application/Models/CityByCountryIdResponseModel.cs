@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class CityByCountryIdResponseModel
+    {
+        public string Name { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Application.Models
+{
+    public class DefaultPostalCodeModel
+    {
+        public string PostalCode { get; set; }
+        public int? StateId { get; set; }
+        public int? CountryId { get; set; }
+        public string City { get; set; }
+        public string State { get; set; }
+        public string Country { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class GetAllInvoiceInsightResponse
+    {
+        public List<BookingDetail> Booking { get; set; }
+        public decimal? TotalPrice { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetStateByCountryIdResponseModel
+    {
+        public string Name { get; set; }
+    }
+}

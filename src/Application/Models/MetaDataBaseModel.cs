@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class MetaDataBaseModel : BaseModel
+    {
+        public string MetaDataName { get; set; }
+    }
+}

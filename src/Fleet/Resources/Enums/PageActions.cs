@@ -1,0 +1,8 @@
+namespace Fleet.Resources.Enums
+{
+    public enum PageActions
+    {
+        Load,
+        Delete
+    }
+}
