@@ -131,7 +131,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
 
                 await SearchInvoiceDetails(searchInvoiceInsightQueryRequest);
 
-                ExportInvoice = $"{productEnvironment?.BaseAPIAddress}/{ApiConstants.CompanyInformation.ExportInvoices}/{searchInvoiceInsightQueryRequest.InvoiceNo}";
+                ExportInvoice = $"{productEnvironment?.BaseAPIAddress?.TrimEnd('/')}/{ApiConstants.CompanyInformation.ExportInvoices}/{searchInvoiceInsightQueryRequest.InvoiceNo}";
 
             }
             catch (Exception ex)

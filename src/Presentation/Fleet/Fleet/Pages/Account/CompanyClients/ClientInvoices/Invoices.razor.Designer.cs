@@ -189,7 +189,6 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
             builder.CloseElement();
             builder.CloseElement();
             builder.CloseElement();
-            builder.CloseElement();
             builder.AddMarkupContent(100, "\r\n\r\n");
         }
 
