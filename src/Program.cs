@@ -112,6 +112,14 @@ namespace Fleet
             services.AddScoped<ICommonService, CommonService>();
             services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
             services.AddScoped<IBookingRecommendationService, BookingRecommendationService>();
+            services.AddScoped<StateContainerService>();
+            services.AddScoped<ICompanyService, CompanyService>();
+            services.AddScoped<ICompanyDesignationService, CompanyDesignationService>();
+            services.AddScoped<IAddressService, AddressService>();
+            services.AddScoped<ICompanyAddressService, CompanyAddressService>();
+            services.AddScoped<IMetaDataService, MetaDataService>();
+            services.AddScoped<IRecurringFeeService, RecurringFeeService>();
+            services.AddScoped<IDamageServices, DamageServices>();
             return services;
         }
     }

@@ -16,5 +16,21 @@ namespace Application.Models
         public string MediaUserType { get; set; }
         public string MetadataDisplyValue { get; set; }
         public int PhotoNo { get; set; }
+
+        public byte[] ChunkData { get; set; }
+
+        public string OriginalChunkId { get; set; }
+
+        public string ChunkId { get; set; }
+
+        public bool IsCompleted { get; set; }
+
+        public long Size { get; set; }
+
+        public string MediaType { get; set; }
+
+        public string PageName { get; set; }
+
+        public string ActionName { get; set; }
     }
 }

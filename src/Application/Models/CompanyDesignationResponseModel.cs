@@ -2,7 +2,7 @@ namespace Application.Models
 {
     public class CompanyDesignationResponseModel
     {
-        public int? Id { get; set; }
+        public int Id { get; set; }
         public string DesignationTitle { get; set; }
     }
 }

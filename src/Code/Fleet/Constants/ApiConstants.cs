@@ -264,5 +264,27 @@ namespace Fleet.Constants
             public const string BrandCategory = "api/tyrebrandcategory";
             public const string Brand = "api/tyrebrand";
         }
+
+        public static class CompanyInformation
+        {
+            public const string Base = "api/company";
+            public const string Clients = "api/company/clients";
+            public const string UploadLogo = "api/company/uploadlogo";
+            public const string UploadClientLogo = "api/company/uploadclientlogo";
+            public const string ClientLogo = "api/company/clientlogo";
+            public const string Invoices = "api/company/invoices";
+            public const string InvoiceDetails = "api/company/invoicedetails";
+            public const string ExportInvoices = "api/company/exportinvoice";
+        }
+
+        public static class RecurringFee
+        {
+            public const string Invoices = "api/recurringfeeinvoice";
+        }
+
+        public static class Damage
+        {
+            public const string PortalLink = "api/damage/portallink";
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Application.Constants.Communication;
 using Application.Models;
 using Blazored.SessionStorage;
 using CoreLibrary.Helper;
@@ -10,11 +9,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.Grid;
 using Fleet.Resources.Common;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.CommonProperties;
-using CoreLibrary.CustomException;
 using Microsoft.AspNetCore.Components.Web;
 using Telerik.DataSource;
 using Telerik.DataSource.Extensions;

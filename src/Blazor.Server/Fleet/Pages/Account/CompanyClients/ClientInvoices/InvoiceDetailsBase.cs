@@ -1,10 +1,8 @@
-using Application.Constants.Queries;
 using Application.Models;
 using Blazored.SessionStorage;
-using CoreLibrary.Helper;
 using Fleet.Constants;
-using Fleet.Constants.Report;
 using Fleet.Environments;
+using CoreLibrary.Helper;
 using Fleet.Helper;
 using Fleet.Resources.Account;
 using Fleet.Resources.Common;
@@ -134,7 +132,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
 
                 await SearchInvoiceDetails(searchInvoiceInsightQueryRequest);
 
-                ExportInvoice = $"{productEnvironment?.BaseAPIAddress}/{ApiConstants.CompanyInformation.ExportInvoices}/{searchInvoiceInsightQueryRequest.InvoiceNo}";
+                ExportInvoice = $"{productEnvironment?.BaseAPIAddress?.TrimEnd('/')}/{ApiConstants.CompanyInformation.ExportInvoices}/{searchInvoiceInsightQueryRequest.InvoiceNo}";
 
             }
             catch (Exception ex)
