@@ -204,6 +204,18 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
     return Ok(true);
 });
 
+// Leasing return: approving it for smart repair puts the booking in progress; returning it to the leasor completes it.
+app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleasor)$)}", async (string action, HttpRequest request) =>
+{
+    var id = Store.Text((await ReadBody(request))?["bookingId"]);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id) is not { } booking) return Fail("Booking not found.");
+        booking["status"] = action == "smartrepair" ? "In Progress" : "Completed";
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
+
 // Shared booking links of a company, shared within the date window when one is given.
 app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
 {

@@ -121,5 +121,11 @@ namespace Fleet.Constants
         {
             public const string Base = "api/emaillog";
         }
+
+        public static class BookingLeasingReturn
+        {
+            public const string Base = "api/bookingleasingreturn";
+            public const string Booking = "api/booking";
+        }
     }
 }

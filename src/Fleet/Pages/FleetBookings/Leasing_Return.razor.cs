@@ -1,5 +1,4 @@
 using Application.Models;
-using Application.Services;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Bookings;

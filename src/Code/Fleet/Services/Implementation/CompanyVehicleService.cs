@@ -25,5 +25,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.ContractExpiry, vehicleContractExpiryForDynamicQuery.PageName, vehicleContractExpiryForDynamicQuery.ActionName, vehicleContractExpiryForDynamicQuery);
         public Task<PaginatedResult<T>> GetUpcomingInspection<T>(GetUpcomingInspectionModel upcomingInspectionQuery)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.UpcomingInspection, upcomingInspectionQuery.PageName, upcomingInspectionQuery.ActionName, upcomingInspectionQuery);
+        public Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId)
+            => _apiServices.GetResult<T>(ApiConstants.BookingLeasingReturn.Booking, baseModel.PageName, baseModel.ActionName, BookingId, "vehicle");
     }
 }

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class LastInspectionServiceDetail
+    {
+        public DateTime? LastInspectionDate { get; set; }
+        public string LastInspectionServiceName { get; set; }
+    }
+}

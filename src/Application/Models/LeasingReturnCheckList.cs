@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class LeasingReturnCheckList
+    {
+        public string Name { get; set; }
+        public bool IsSelected { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class LeasingReturnResponceModel
+    {
+        public Dictionary<string, List<BookingMedias>> BookingMedias { get; set; }
+    }
+}
