@@ -71,6 +71,15 @@ namespace Fleet
             services.AddScoped<IReminderAndAlertLogService, ReminderAndAlertLogService>();
             services.AddScoped<ILogsService, LogsService>();
             services.AddScoped<IBookingLeasingReturnService, BookingLeasingReturnService>();
+            services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
+            services.AddScoped<IBookingRecommendationService, BookingRecommendationService>();
+            services.AddScoped<IBookingCheckListDocumentService, BookingCheckListDocumentService>();
+            services.AddScoped<ICollectionDeliveryTimeSlotService, CollectionDeliveryTimeSlotService>();
+            services.AddScoped<IBookingAuthorizedUserService, BookingAuthorizedUserService>();
+            services.AddScoped<IGarageBookingService, GarageBookingService>();
+            services.AddScoped<IDocumentsAndItemsService, DocumentsAndItemsService>();
+            services.AddScoped<IReplacementMobilityService, ReplacementMobilityService>();
+            services.AddScoped<IVehicleServiceBooking, VehicleServiceBooking>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             return services;

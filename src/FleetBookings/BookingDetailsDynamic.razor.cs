@@ -1,12 +1,5 @@
-using Application.Interfaces.Services;
 using Application.Models;
-using Fleet.Common;
 using Fleet.Environments;
-using Fleet.Pages.FleetProgressBook;
-using Fleet.Pages.Lookups.Customer;
-using Infrastructure.Implementation.Services;
-using Application.Responses.Identity;
-using Infrastructure.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -19,18 +12,13 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Telerik.Blazor;
 using Telerik.Blazor.Components;
-using Telerik.Blazor.Components.ListView;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Transactions;
 using Telerik.SvgIcons;
 
-using Application.CQS.Users.Queries.GetAllUsersPaged;
-using CoreLibrary.Wrappers;
 using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
-using Telerik.Blazor.Components.FileManager;
-using Transaction = Application.Models.Transaction;
 
 namespace Fleet.Pages.FleetBookings
 {
@@ -263,6 +251,19 @@ namespace Fleet.Pages.FleetBookings
             builder.AddAttribute(931, "Template", reasonTemplate);
             builder.CloseComponent();
         }
+
+        private RenderFragment BuildServiceActionTemplate(object context) => templateBuilder =>
+        {
+            var model = context as ServicesDetails;
+            if (model.DisableApproveRejectButton) return;
+            templateBuilder.OpenComponent<TelerikRadioGroup<KeyValuePair<bool, string>, bool?>>(0);
+            templateBuilder.AddAttribute(1, "Data", ServiceApprove);
+            templateBuilder.AddAttribute(2, "TextField", "Value");
+            templateBuilder.AddAttribute(3, "ValueField", "Key");
+            templateBuilder.AddAttribute(4, "Value", model.IsApproved);
+            templateBuilder.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<bool?>(this, value => model.IsApproved = value));
+            templateBuilder.CloseComponent();
+        };
 
         private void RenderManagerAdditionalWorkColumns(RenderTreeBuilder builder)
         {

@@ -201,8 +201,32 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
                 work["isApproved"] = item["isApproved"]?.DeepClone();
                 work["approveRejectComment"] = item["approveRejectComment"]?.DeepClone();
             }
+    lock (store.Gate)
+        Decide(Store.Text(body["bookingId"]), "serviceDetails", "bookingServiceDetails", "bookingServiceId", body["priceMatrixDynamicServiceApprovalRejectionApprovalRejections"] as JsonArray);
     return Ok(true);
 });
+
+// A booking's service summary: its services (by package) or its recommended work approved or rejected, with the reason.
+void Decide(string bookingId, string part, string list, string key, JsonArray decisions)
+{
+    var items = store.Find("booking/servicesummary", bookingId)?[part]?[list] as JsonArray;
+    foreach (var decision in decisions ?? new JsonArray())
+        if (items?.FirstOrDefault(i => SameText(i?[key], decision?["id"])) is JsonObject item)
+        {
+            item["isApproved"] = decision["isApproved"]?.DeepClone();
+            item["approveRejectComment"] = decision["approveRejectComment"]?.DeepClone();
+            item["disableApproveRejectButton"] = true;
+        }
+}
+
+app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+        Decide(Store.Text(body["bookingId"]), "companyPendingAdditionalWorkDetails", "additionalWorkItemDetails", "id", body["bookingRecommendationItems"] as JsonArray);
+    return Ok(true);
+});
+
 
 // Leasing return: approving it for smart repair puts the booking in progress; returning it to the leasor completes it.
 app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleasor)$)}", async (string action, HttpRequest request) =>
@@ -436,6 +460,44 @@ foreach (var (log, filters) in new[] { ("emaillog", new[] { "companyId", "client
             return List(log, new QueryCollection(request.Query.Where(q => q.Key.StartsWith("page", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)),
                 store.Items(log).Where(row => filters.All(f => Like(Store.Prop(row, f), Query(request.Query, f)))).ToList());
     });
+
+IEnumerable<DateTime> WorkingDays(DateTime from) =>
+    Enumerable.Range(0, 14).Select(i => from.AddDays(i)).Where(d => d.DayOfWeek is not DayOfWeek.Saturday and not DayOfWeek.Sunday);
+
+// Garages near a postcode, nearest first, each with its free slots on the next working days and the booking's price.
+app.MapGet("/api/garage/search", (HttpRequest r) =>
+{
+    lock (store.Gate)
+    {
+        var booking = store.Find("booking", Query(r.Query, "bookingId"));
+        int.TryParse(Query(r.Query, "postCode"), out var postCode);
+        var from = Day(JsonValue.Create(Query(r.Query, "appointmentDate"))) ?? DateTime.Today;
+        var garages = store.Items("garage").Select(g =>
+        {
+            var row = g.DeepClone().AsObject();
+            row["garageAspNetId"] = g["id"]?.DeepClone();
+            row["distance"] = Math.Abs(postCode - (int.TryParse(Prop(g, "postalCode"), out var p) ? p : 0)) / 10.0;
+            row["timeSlot"] = new JsonArray(WorkingDays(from).Take(3).Select(d => (JsonNode)new JsonObject { ["date"] = d.ToString("yyyy-MM-dd"), ["slot"] = g["slots"]?.DeepClone() }).ToArray());
+            row["garageServices"] = booking?["servicePriceMatrixDetails"]?.DeepClone();
+            row["totalPrice"] = booking?["totalPrice"]?.DeepClone();
+            return row;
+        }).Where(g => (double)g["distance"] <= 50).ToList();
+        return garages.Count == 0 ? Fail("No garage is near this postcode.") : Page(garages, new QueryCollection());
+    }
+});
+
+// The garage chosen for a booking.
+app.MapPost("/api/garagebooking", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request) as JsonObject;
+    lock (store.Gate)
+    {
+        if (store.Find("booking", Prop(body, "bookingId")) is not { } booking || store.Find("garage", Prop(body, "aspnetUserId")) is not { } garage) return Fail("Not found");
+        booking["garageDetail"] = new JsonObject { ["aspnetUserId"] = garage["id"]?.DeepClone(), ["garageName"] = garage["companyName"]?.DeepClone(),
+            ["street"] = garage["address"]?.DeepClone(), ["pincode"] = garage["postalCode"]?.DeepClone(), ["city"] = garage["city"]?.DeepClone() };
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
 
 // ---- Generic store -------------------------------------------------------------------------------
 

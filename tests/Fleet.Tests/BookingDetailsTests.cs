@@ -1,3 +1,4 @@
+using Blazored.SessionStorage;
 using Bunit;
 using Fleet.Pages.FleetBookings;
 using Fleet.StateManagement;
@@ -9,12 +10,17 @@ namespace Fleet.Tests
 {
     public class BookingDetailsTests
     {
-        private static async Task<FleetTestContext> Fixed()
+        private static async Task<FleetTestContext> SignedIn(string manager, string userId)
         {
             var context = new FleetTestContext();
-            await await context.SignIn(FleetTestContext.FixedManager);
+            await await context.SignIn(manager);
+            // What the side menu stores on sign-in.
+            await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("AspNetUserId", userId);
             return context;
         }
+
+        private static Task<FleetTestContext> Fixed() => SignedIn(FleetTestContext.FixedManager, "5343804f-2b9c-494a-9652-6e72f67b4f9d");
+        private static Task<FleetTestContext> Dynamic() => SignedIn(FleetTestContext.DynamicManager, "e74717dc-8593-4bce-8fe0-0cd14440bc1f");
 
         // What the layout does: hosts the notification the pages show their messages in.
         private static IRenderedComponent<TelerikNotification> Notification(FleetTestContext context)
@@ -71,6 +77,56 @@ namespace Fleet.Tests
             await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent == "return-to-leasor").Click());
 
             notification.WaitForState(() => notification.Markup.Contains("Booking not found."), TimeSpan.FromSeconds(10));
+        }
+    
+        private static IRenderedComponent<BookingDetailsDynamic> DynamicDetails(FleetTestContext context, string bookingId)
+        {
+            var page = context.Render<BookingDetailsDynamic>(p => p.Add(d => d.BookingId, bookingId).Add(d => d.BookingType, "Active"));
+            page.WaitForState(() => page.Markup.Contains("Booking confirmed") && page.FindAll("input.k-radio").Count == 4, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task DynamicDetailsShowTheBookingItsSummaryAndTracker()
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            Assert.Contains("FB-1001", page.Markup);
+            Assert.Contains("Werkstatt Mitte", page.Markup);
+            Assert.Contains("Front brake pads worn", page.Markup);
+            Assert.Contains("Car at the garage", page.Markup);
+        }
+
+        [Theory]
+        [InlineData(1, "a.btn-green", "serviceDetails")]
+        [InlineData(0, "button.btn-default", "companyPendingAdditionalWorkDetails")]
+        public async Task ApprovingAServiceOrRecommendedWorkIsStoredInTheSummary(int radio, string save, string part)
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=True]")[radio].Change(true));
+            await page.InvokeAsync(() => page.Find(save).Click());
+
+            var summary = "";
+            for (var i = 0; i < 50 && !summary.Contains("\"isApproved\":true"); i++, await Task.Delay(100)) summary = await Stored(context, "api/booking/servicesummary/1");
+            var stored = System.Text.Json.Nodes.JsonNode.Parse(summary)!["data"]![part]!.ToJsonString();
+            Assert.Contains("\"isApproved\":true", stored);
+        }
+
+        [Fact]
+        public async Task RejectingRecommendedWorkWithoutAReasonIsRefused()
+        {
+            using var context = await Dynamic();
+            var notification = Notification(context);
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=False]")[0].Change(true));
+            await page.InvokeAsync(() => page.Find("button.btn-default").Click());
+
+            notification.WaitForState(() => notification.Markup.Contains("rejectReason"), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("isApproved", await Stored(context, "api/booking/servicesummary/1"));
         }
     }
 }

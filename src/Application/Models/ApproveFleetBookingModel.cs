@@ -4,5 +4,6 @@ namespace Application.Models
     {
         public int BookingId { get; set; }
         public List<AdditionalServiceApprovalRejection> AdditionalServiceApprovalRejection { get; set; }
+        public List<ServicePackagePriceApprovalRejections> PriceMatrixDynamicServiceApprovalRejectionApprovalRejections { get; set; }
     }
 }

@@ -20,5 +20,26 @@ namespace Application.Models
         public string Remarks { get; set; }
         public DateTime? ModifiedDate { get; set; }
         public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; }
+        public int Id { get; set; }
+        public string AspnetUserId { get; set; }
+        public string ManagerAspnetUserId { get; set; }
+        public DateTime? BookingDate { get; set; }
+        public DateTime? PickupDate { get; set; }
+        public string PickupTime { get; set; }
+        public string PostCode { get; set; }
+        public int? CompanyVehicleId { get; set; }
+        public string CompanyInvoiceUrl { get; set; }
+        public string GarageDiagnosisText { get; set; }
+        public bool IsChangeAllowedForManager { get; set; }
+        public bool? IsManagerOwnedCar { get; set; }
+        public string TireProtocolDocumentPath { get; set; }
+        public string uvvProtocolDocumentPath { get; set; }
+        public string TyreProfile { get; set; }
+        public int? WheelLocationId { get; set; }
+        public string WheelLocationType { get; set; }
+        public BookingGarageDetail GarageDetail { get; set; }
+        public CompanyCalculationDetails CompanyCalculationDetails { get; set; }
+        public BookingDriverModel CollectionDriver { get; set; }
+        public BookingDriverModel DeliveryDriver { get; set; }
     }
 }

@@ -2,5 +2,9 @@ namespace Application.Models
 {
     public class BookingSaveRecommendation
     {
+        public int BookingId { get; set; }
+        public string PageName { get; set; }
+        public string ActionName { get; set; }
+        public List<BookingRecommendationItems> BookingRecommendationItems { get; set; }
     }
 }

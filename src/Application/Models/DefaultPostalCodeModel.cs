@@ -8,5 +8,6 @@ namespace Application.Models
         public int? StateId { get; set; }
         public string Country { get; set; }
         public int? CountryId { get; set; }
+        public bool? IswithoutConcierge { get; set; }
     }
 }

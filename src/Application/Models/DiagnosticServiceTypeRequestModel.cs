@@ -2,5 +2,6 @@ namespace Application.Models
 {
     public class DiagnosticServiceTypeRequestModel
     {
+        public string AdditionalText { get; set; }
     }
 }

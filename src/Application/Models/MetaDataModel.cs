@@ -5,5 +5,7 @@ namespace Application.Models
         public string MetadataName { get; set; }
         public string MetadataValue { get; set; }
         public string DisplayValue { get; set; }
+        public string ImageUrl { get; set; }
+        public int? SortBy { get; set; }
     }
 }

@@ -1,10 +1,6 @@
-using Application.DTOs.Employee.Request;
-using Application.DTOs.RequestDetailValues.Request;
 using Application.Models;
 using Fleet.Constants;
-using Fleet.Pages.Manager;
 using Fleet.Services.Interface;
-using Infrastructure.Helpers;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;

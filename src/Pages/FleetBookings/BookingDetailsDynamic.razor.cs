@@ -1,10 +1,6 @@
 using AntDesign;
-using Application.Common.Extensions;
 using Application.Models;
 using Fleet.Constants;
-using Fleet.Models;
-using Fleet.Pages.BookingAttachments;
-using Infrastructure.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;

@@ -45,6 +45,7 @@ namespace Fleet.Constants
         public static class Garage
         {
             public const string SendBookingLink = "api/garage/sendbookinglink";
+            public const string Search = "api/garage/search";
         }
 
         public static class CompanyVehicle
@@ -57,11 +58,13 @@ namespace Fleet.Constants
         public static class Employee
         {
             public const string LicenseExpiry = "api/employee/licenseexpiry";
+            public const string Base = "api/employee";
         }
 
         public static class Manager
         {
             public const string ActionBoardCount = "api/manager/actionboardcount";
+            public const string Base = "api/manager";
         }
 
         public static class MetaData
@@ -126,6 +129,47 @@ namespace Fleet.Constants
         {
             public const string Base = "api/bookingleasingreturn";
             public const string Booking = "api/booking";
+        }
+
+        public static class BookingTracker
+        {
+            public const string Base = "api/bookingtracker";
+        }
+
+        public static class BookingRecommendation
+        {
+            public const string Approve = "api/bookingrecommendation/approve";
+        }
+
+        public static class BookingCheckListDocument
+        {
+            public const string Base = "api/bookingchecklistdocument";
+        }
+
+        public static class GarageBooking
+        {
+            public const string Base = "api/garagebooking";
+        }
+
+        public static class DocumentsAndItems
+        {
+            public const string Base = "api/documentsanditems";
+        }
+
+        public static class ReplacementMobility
+        {
+            public const string Base = "api/replacementmobility";
+            public const string Invoice = "api/replacementmobility/invoice";
+        }
+
+        public static class CollectionDeliveryTimeSlot
+        {
+            public const string Base = "api/collectiondeliverytimeslot";
+        }
+
+        public static class BookingAuthorizedUser
+        {
+            public const string Base = "api/bookingauthorizeduser";
         }
     }
 }

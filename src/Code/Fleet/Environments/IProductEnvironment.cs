@@ -18,6 +18,7 @@ namespace Fleet.Environments
         string AzureBlobStorageContainerName { get; set; }
         string PrivayPolicyUrl { get; set; }
         string TermsAndConditionUrl { get; set; }
+        string Concierge { get; set; }
     }
 
 

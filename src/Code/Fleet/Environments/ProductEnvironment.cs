@@ -19,5 +19,6 @@ namespace Fleet.Environments
         public string AzureBlobStorageContainerName { get; set; }
         public string PrivayPolicyUrl { get; set; }
         public string TermsAndConditionUrl { get; set; }
+        public string Concierge { get; set; } = "Concierge";
     }
 }

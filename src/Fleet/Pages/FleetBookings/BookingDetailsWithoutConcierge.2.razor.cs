@@ -1,12 +1,7 @@
-using Application.Interfaces.Repositories;
 using Application.Models;
-using Application.Responses;
-using Application.Wrappers;
 using CoreLibrary;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
-using Fleet.Shared.Modals;
-using Infrastructure.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;

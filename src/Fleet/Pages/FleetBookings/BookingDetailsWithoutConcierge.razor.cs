@@ -1,15 +1,9 @@
 #pragma warning disable CS8600, CS8602 // Dereference of a possibly null reference.
-using Application.Constants;
-using Application.Interfaces.Services;
 using Application.Models;
-using Application.Models.Identity;
 using Fleet.Helper;
-using Fleet.Models;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
 using Fleet.Services;
-using Infrastructure.Models.Identity;
-using Infrastructure.Services.Interfaces;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.WebUtilities;
@@ -17,12 +11,7 @@ using Microsoft.Extensions.Localization;
 using System.ComponentModel.DataAnnotations;
 using Telerik.Blazor.Components;
 
-using Application.Constants.Bookings;
-using Application.Settings;
-using Fleet.Extensions;
-using Fleet.Settings;
 using Fleet.Environments;
-using Application.Exceptions;
 
 
 namespace Fleet.Pages.FleetBookings

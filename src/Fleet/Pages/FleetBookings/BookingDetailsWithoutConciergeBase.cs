@@ -11,7 +11,6 @@ using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
-using Infrastructure.Extension;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;

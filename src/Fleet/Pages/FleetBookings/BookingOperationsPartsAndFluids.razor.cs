@@ -5,7 +5,6 @@ using Fleet.Helper;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
 using Microsoft.AspNetCore.Components;
-using Fleet.Enum;
 using Application.Models;
 using Infrastructure.Wrapper;
 using Microsoft.Extensions.Localization;
@@ -62,7 +61,7 @@ namespace Fleet.Pages.FleetBookings
                 model.PageName = PageName;
                 model.ActionName = "Load";
                 var apiResult = await BookingService.GetOperationsPartsFluidsByBookingId<GetBookingOperationsPartsAndFluidsResponse>(model);
-                BookingOperationsPartsAndFluidsResponse = apiResult.Data;
+                BookingOperationsPartsAndFluidsResponse = apiResult.Data ?? new();
             }
             catch (Exception ex)
             {

@@ -1,4 +1,3 @@
-using Fleet.ApiClient.Interface;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Services.Interface;

@@ -1,7 +1,6 @@
 using Application.Models;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
-using CoreLibrary.Dto;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Services.Interface;

@@ -49,7 +49,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GarageAppointmentDateTime<T>(PatchBaseModel patchBaseModel, int BookingId)
             => _apiServices.Patch<T>(Route, JArray.Parse(patchBaseModel.PatchRequestBody), BookingId.ToString());
         public Task<IResult<T>> GetOperationsPartsFluidsByBookingId<T>(BaseModel baseModel)
-            => _apiServices.GetResult<T>($"{Route}/operationspartsfluids", baseModel.PageName, baseModel.ActionName);
+            => _apiServices.GetResult<T>($"{Route}/operationspartsfluids", baseModel.PageName, baseModel.ActionName, baseModel.Id);
         public Task<IResult<T>> GetCarDeliveryDetails<T>(BaseModel baseModel, int BookingId, string Param)
             => _apiServices.GetResult<T>($"{Route}/cardelivery", baseModel.PageName, baseModel.ActionName, BookingId);
         public Task<IResult<T>> GetBookingServiceSummary<T>(BaseModel baseModel, int BookingId, string Param)

@@ -17,5 +17,7 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> SendBookingLinkToGarage<T>(SendBookingLinkGarageModel sendBookingLinkGarageModel)
             => _apiServices.Post<T>(ApiConstants.Garage.SendBookingLink, sendBookingLinkGarageModel);
+        public Task<PaginatedResult<T>> GetByPostCode<T>(BaseModel baseModel, string PostCode, string AppointmentDate, string Latitude, string Longitude)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.Garage.Search, baseModel.PageName, baseModel.ActionName, new { PostCode, AppointmentDate });
     }
 }

@@ -6,5 +6,6 @@ namespace Fleet.Services.Interface
     public interface IGarageService : IService
     {
         Task<IResult<T>> SendBookingLinkToGarage<T>(SendBookingLinkGarageModel sendBookingLinkGarageModel);
+        Task<PaginatedResult<T>> GetByPostCode<T>(BaseModel baseModel, string PostCode, string AppointmentDate, string Latitude, string Longitude);
     }
 }

@@ -1,6 +1,5 @@
 using System.Linq;
 using Application.Models;
-using Application.Requests.Services;
 using AntDesign;
 using Azure.Core;
 using Fleet.Constants.CommonProperty;

@@ -1,14 +1,8 @@
-using Application.Features.Bookings.Commands;
-using Application.Features.Bookings.Queries;
-using Application.Features.SelectedCompanyDetails.Queries;
-using Application.Features.Vehicles.Queries;
 using Application.Models;
 using Fleet.Constants.CommonProperty;
 using Fleet.Helper;
 using Fleet.Pages.Component;
 using Fleet.Shared;
-using Fleet.Views;
-using Infrastructure.AppSettings;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;

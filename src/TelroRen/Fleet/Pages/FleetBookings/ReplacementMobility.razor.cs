@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using System.Text.RegularExpressions;
 using Application.Models;
-using Application.Resources;
 using Fleet.Constants;
 using Fleet.Helper;
 using Fleet.Resources.Common;

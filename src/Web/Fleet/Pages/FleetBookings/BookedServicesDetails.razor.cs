@@ -1,5 +1,4 @@
 using Fleet.Constants;
-using Fleet.Models.FleetBookings.Base;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
@@ -8,7 +7,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Application.Models;
 using Fleet.Helper;
-using Fleet.Telemetry;
 
 namespace Fleet.Pages.FleetBookings;
 

@@ -1,15 +1,9 @@
-using Application.Configurations;
 using Application.Models;
-using Application.Models.Request;
-using Application.Models.ResponseModel;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
 using Fleet.Constants;
 using Fleet.Services.Interface;
-using Infrastructure.Extensions;
 using Infrastructure.Managers;
-using Infrastructure.Notache;
-using Infrastructure.TableResult;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
@@ -115,7 +109,7 @@ namespace Fleet.Pages.FleetBookings
         public long? Id { get; set; }
 
         [Inject]
-        public ILogger<BookingDetails> Logger { get; set; }
+        public ILogger<BookingDetailsDynamicBase> Logger { get; set; }
 
         [Inject]
         private IStringLocalizer<ResourceMainBookings> Localizer { get; set; }

@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class BookingDriverModel
+    {
+        public string Name { get; set; }
+        public string Mobile { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Application.Models
+{
+    public class BookingMedia
+    {
+        public int Id { get; set; }
+        public string MediaUrl { get; set; }
+        public string MediaTakenAtLocation { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Application.Models
+{
+    public class CompanyVehicleCreateModel
+    {
+        public List<CompanyVehicleWheelSize> VehicleWheelSizes { get; set; }
+        public string CostCenter { get; set; }
+        public string ContractNumber { get; set; }
+    }
+}

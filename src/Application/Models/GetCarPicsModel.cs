@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetCarPicsModel
+    {
+        public Dictionary<string, List<BookingMedia>> BookingMedias { get; set; }
+    }
+}

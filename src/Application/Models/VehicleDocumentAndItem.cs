@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class VehicleDocumentAndItem
+    {
+        public int DocumentAndItemId { get; set; }
+        public bool? IsSelected { get; set; }
+    }
+}

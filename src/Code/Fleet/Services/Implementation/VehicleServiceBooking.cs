@@ -1,0 +1,8 @@
+using Fleet.Services.Interface;
+
+namespace Fleet.Services.Implementation
+{
+    public class VehicleServiceBooking : IVehicleServiceBooking
+    {
+    }
+}
