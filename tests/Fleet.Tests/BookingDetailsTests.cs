@@ -98,6 +98,20 @@ namespace Fleet.Tests
             Assert.Contains("Car at the garage", page.Markup);
         }
 
+        [Fact]
+        public async Task ChangingTheErpOrderNumberIsStoredOnTheBooking()
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("a.btn-default").First(a => a.TextContent == "change").Click());
+            await page.InvokeAsync(() => page.Find("input[placeholder=erpOrderNumber]").Input("ERP-4711"));
+            await page.InvokeAsync(() => page.FindAll("a.btn-green").First(a => a.TextContent == "confirm").Click());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/booking/1")).Contains("ERP-4711"); i++) await Task.Delay(100);
+            Assert.Contains("\"erpOrderId\":\"ERP-4711\"", await Stored(context, "api/booking/1"));
+        }
+
         [Theory]
         [InlineData(1, "a.btn-green", "serviceDetails")]
         [InlineData(0, "button.btn-default", "companyPendingAdditionalWorkDetails")]
