@@ -7,5 +7,11 @@ namespace Application.Models
         public bool? IsApproved { get; set; }
         public string ApproveRejectComment { get; set; }
         public bool ApproveRejectEnable { get; set; }
+
+        public string Service { get; set; }
+
+        public string Priority { get; set; }
+
+        public decimal? Price { get; set; }
     }
 }

@@ -4,5 +4,13 @@ namespace Application.Models
     {
         public bool? PickUp { get; set; }
         public bool? Delivery { get; set; }
+
+        public int Id { get; set; }
+
+        public string UserName { get; set; }
+
+        public string Mobile { get; set; }
+
+        public string UserType { get; set; }
     }
 }

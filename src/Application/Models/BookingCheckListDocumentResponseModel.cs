@@ -4,5 +4,11 @@ namespace Application.Models
     {
         public string DocumentName { get; set; }
         public string DocumentUrl { get; set; }
+
+        public int FinalCheckListId { get; set; }
+
+        public string FinalCheckListName { get; set; }
+
+        public DateTime? JobDate { get; set; }
     }
 }

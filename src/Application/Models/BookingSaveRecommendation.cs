@@ -4,5 +4,9 @@ namespace Application.Models
     {
         public int BookingId { get; set; }
         public List<BookingRecommendationItems> BookingRecommendationItems { get; set; }
+
+        public string PageName { get; set; }
+
+        public string ActionName { get; set; }
     }
 }

@@ -4,5 +4,13 @@ namespace Application.Models
     {
         public ServiceSummaryDetails ServiceDetails { get; set; }
         public PendingAdditionalWorkDetails CompanyPendingAdditionalWorkDetails { get; set; }
+
+        public ServiceSummaryDetails FSLServiceDetails { get; set; }
+
+        public PendingAdditionalWorkDetails AdditionalWorkDetails { get; set; }
+
+        public PendingAdditionalWorkDetails FSLAdditionalWorkDetails { get; set; }
+
+        public PendingAdditionalWorkDetails FSLPendingAdditionalWorkDetails { get; set; }
     }
 }

@@ -7,5 +7,9 @@ namespace Application.Models
         public string DisplayValue { get; set; }
 
         public int Id { get; set; }
+
+        public string ImageUrl { get; set; }
+
+        public int? SortBy { get; set; }
     }
 }

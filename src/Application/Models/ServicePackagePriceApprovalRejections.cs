@@ -5,5 +5,7 @@ namespace Application.Models
         public int Id { get; set; }
         public bool? IsApproved { get; set; }
         public string ApproveRejectComment { get; set; }
+
+        public string ItemType { get; set; }
     }
 }

@@ -8,5 +8,11 @@ namespace Application.Models
         public string ApproveRejectComment { get; set; }
         public bool ApproveRejectEnable { get; set; }
         public bool DisableApproveRejectButton { get; set; }
+
+        public string ItemType { get; set; }
+
+        public decimal? Price { get; set; }
+
+        public bool? ModifyServiceIsApproved { get; set; }
     }
 }

@@ -45,6 +45,7 @@ namespace Fleet.Constants
         public static class Garage
         {
             public const string SendBookingLink = "api/garage/sendbookinglink";
+            public const string Search = "api/garage/search";
         }
 
         public static class CompanyVehicle
@@ -285,6 +286,38 @@ namespace Fleet.Constants
         public static class Damage
         {
             public const string PortalLink = "api/damage/portallink";
+        }
+
+        public static class BookingLeasingReturn
+        {
+            public const string Base = "api/bookingleasingreturn";
+            public const string Booking = "api/booking";
+        }
+
+        public static class GarageBooking
+        {
+            public const string Base = "api/garagebooking";
+        }
+
+        public static class DocumentsAndItems
+        {
+            public const string Base = "api/documentsanditems";
+        }
+
+        public static class ReplacementMobility
+        {
+            public const string Base = "api/replacementmobility";
+            public const string Invoice = "api/replacementmobility/invoice";
+        }
+
+        public static class CollectionDeliveryTimeSlot
+        {
+            public const string Base = "api/collectiondeliverytimeslot";
+        }
+
+        public static class BookingAuthorizedUser
+        {
+            public const string Base = "api/bookingauthorizeduser";
         }
     }
 }

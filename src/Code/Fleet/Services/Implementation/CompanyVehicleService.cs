@@ -67,5 +67,8 @@ namespace Fleet.Services.Implementation
 
         public Task<PaginatedResult<T>> GetBookingRefuelInvoiceHistory<T>(BaseModel baseModel, string VehicleId)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.BookingRefuelInvoiceHistory, baseModel.PageName, baseModel.ActionName, new { VehicleId });
+
+        public Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId)
+            => _apiServices.GetResult<T>(ApiConstants.BookingLeasingReturn.Booking, baseModel.PageName, baseModel.ActionName, BookingId, "vehicle");
     }
 }

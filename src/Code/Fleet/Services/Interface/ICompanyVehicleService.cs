@@ -24,5 +24,7 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> DeleteVehicleWheelSize<T>(BaseModel baseModel, string WheelSizeId);
         Task<PaginatedResult<T>> GetBookingInvoiceHistory<T>(BaseModel baseModel, string VehicleId, int PageNumber, int PageSize);
         Task<PaginatedResult<T>> GetBookingRefuelInvoiceHistory<T>(BaseModel baseModel, string VehicleId);
+
+        Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId);
     }
 }

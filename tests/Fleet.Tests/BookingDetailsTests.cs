@@ -1,0 +1,146 @@
+using Blazored.SessionStorage;
+using Bunit;
+using Fleet.Pages.FleetBookings;
+using Fleet.StateManagement;
+using Microsoft.Extensions.DependencyInjection;
+using Telerik.Blazor.Components;
+using Xunit;
+
+namespace Fleet.Tests
+{
+    public class BookingDetailsTests
+    {
+        private static async Task<FleetTestContext> SignedIn(string manager, string userId)
+        {
+            var context = new FleetTestContext();
+            await await context.SignIn(manager);
+            // What the side menu stores on sign-in.
+            await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("AspNetUserId", userId);
+            return context;
+        }
+
+        private static Task<FleetTestContext> Fixed() => SignedIn(FleetTestContext.FixedManager, "5343804f-2b9c-494a-9652-6e72f67b4f9d");
+        private static Task<FleetTestContext> Dynamic() => SignedIn(FleetTestContext.DynamicManager, "e74717dc-8593-4bce-8fe0-0cd14440bc1f");
+
+        // What the layout does: hosts the notification the pages show their messages in.
+        private static IRenderedComponent<TelerikNotification> Notification(FleetTestContext context)
+        {
+            var notification = context.Render<TelerikNotification>();
+            context.Services.GetRequiredService<GlobalValueState>().NotificationComponent = notification.Instance;
+            return notification;
+        }
+
+        private static IRenderedComponent<LeasingReturn> LeasingReturn(FleetTestContext context, string bookingId)
+        {
+            var page = context.Render<LeasingReturn>(p => p.Add(l => l.BookingId, bookingId));
+            page.WaitForState(() => page.FindAll(".loading-panel-wrapper").Count == 0 && page.Markup.Contains("vehicle-details"), TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        private static async Task<string> Stored(FleetTestContext context, string path) =>
+            await context.Services.GetRequiredService<HttpClient>().GetStringAsync(path);
+
+        [Fact]
+        public async Task LeasingReturnShowsTheBookingsCostingVehicleAndChecklist()
+        {
+            using var context = await Fixed();
+            var page = LeasingReturn(context, "6");
+
+            page.WaitForState(() => page.Markup.Contains("W-FX 203") && page.Markup.Contains("Second key"), TimeSpan.FromSeconds(10));
+            Assert.Contains("18500 €", page.Markup);
+            Assert.Contains("Passat Variant", page.Markup);
+            Assert.Contains("Inspection 60,000 km", page.Markup);
+        }
+
+        [Theory]
+        [InlineData("approve-for-smart-repair", "In Progress")]
+        [InlineData("return-to-leasor", "Completed")]
+        public async Task ApprovingALeasingReturnChangesItsBookingsStatus(string button, string status)
+        {
+            using var context = await Fixed();
+            var page = LeasingReturn(context, "6");
+
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent == button).Click());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/booking/6")).Contains(status); i++) await Task.Delay(100);
+            Assert.Contains($"\"status\":\"{status}\"", await Stored(context, "api/booking/6"));
+        }
+
+        [Fact]
+        public async Task ApprovingAnUnknownLeasingReturnShowsTheRefusal()
+        {
+            using var context = await Fixed();
+            var notification = Notification(context);
+            var page = LeasingReturn(context, "999");
+            Assert.Contains("<p><span>-</span></p>", page.Markup);
+
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent == "return-to-leasor").Click());
+
+            notification.WaitForState(() => notification.Markup.Contains("Booking not found."), TimeSpan.FromSeconds(10));
+        }
+    
+        private static IRenderedComponent<BookingDetailsDynamic> DynamicDetails(FleetTestContext context, string bookingId)
+        {
+            var page = context.Render<BookingDetailsDynamic>(p => p.Add(d => d.BookingId, bookingId).Add(d => d.BookingType, "Active"));
+            page.WaitForState(() => page.Markup.Contains("Booking confirmed") && page.FindAll("input.k-radio").Count == 4, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task DynamicDetailsShowTheBookingItsSummaryAndTracker()
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            Assert.Contains("FB-1001", page.Markup);
+            Assert.Contains("Werkstatt Mitte", page.Markup);
+            Assert.Contains("Front brake pads worn", page.Markup);
+            Assert.Contains("Car at the garage", page.Markup);
+        }
+
+        [Fact]
+        public async Task ChangingTheErpOrderNumberIsStoredOnTheBooking()
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("a.btn-default").First(a => a.TextContent == "change").Click());
+            await page.InvokeAsync(() => page.Find("input[placeholder=erpOrderNumber]").Input("ERP-4711"));
+            await page.InvokeAsync(() => page.FindAll("a.btn-green").First(a => a.TextContent == "confirm").Click());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/booking/1")).Contains("ERP-4711"); i++) await Task.Delay(100);
+            Assert.Contains("\"erpOrderId\":\"ERP-4711\"", await Stored(context, "api/booking/1"));
+        }
+
+        [Theory]
+        [InlineData(1, "a.btn-green", "serviceDetails")]
+        [InlineData(0, "button.btn-default", "companyPendingAdditionalWorkDetails")]
+        public async Task ApprovingAServiceOrRecommendedWorkIsStoredInTheSummary(int radio, string save, string part)
+        {
+            using var context = await Dynamic();
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=True]")[radio].Change(true));
+            await page.InvokeAsync(() => page.Find(save).Click());
+
+            var summary = "";
+            for (var i = 0; i < 50 && !summary.Contains("\"isApproved\":true"); i++, await Task.Delay(100)) summary = await Stored(context, "api/booking/servicesummary/1");
+            var stored = System.Text.Json.Nodes.JsonNode.Parse(summary)!["data"]![part]!.ToJsonString();
+            Assert.Contains("\"isApproved\":true", stored);
+        }
+
+        [Fact]
+        public async Task RejectingRecommendedWorkWithoutAReasonIsRefused()
+        {
+            using var context = await Dynamic();
+            var notification = Notification(context);
+            var page = DynamicDetails(context, "1");
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=False]")[0].Change(true));
+            await page.InvokeAsync(() => page.Find("button.btn-default").Click());
+
+            notification.WaitForState(() => notification.Markup.Contains("rejectReason"), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("isApproved", await Stored(context, "api/booking/servicesummary/1"));
+        }
+    }
+}
