@@ -70,6 +70,14 @@ namespace Fleet
             services.AddScoped<ICompanyReminderSettingService, CompanyReminderSettingService>();
             services.AddScoped<IReminderAndAlertLogService, ReminderAndAlertLogService>();
             services.AddScoped<ILogsService, LogsService>();
+            services.AddScoped<IVehicleServiceBooking, VehicleServiceBooking>();
+            services.AddScoped<IGarageBookingService, GarageBookingService>();
+            services.AddScoped<IOrderService, OrderService>();
+            services.AddScoped<IManagerAddressService, ManagerAddressService>();
+            services.AddScoped<IEmployeeAddressService, EmployeeAddressService>();
+            services.AddScoped<IAuthorizedAddressService, AuthorizedAddressService>();
+            services.AddScoped<IBookingAuthorizedUserService, BookingAuthorizedUserService>();
+            services.AddScoped<IAppConfigurationAPICall, AppConfigurationAPICall>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             return services;

@@ -1,6 +1,17 @@
 namespace Application.Models
 {
-    public class BookingAuthorizedUserModel
+    public class BookingAuthorizedUserModel : BaseModel
     {
+        public int? BookingId { get; set; }
+        public string UserName { get; set; }
+        public string Mobile { get; set; }
+        public string Email { get; set; }
+        public string UserType { get; set; }
+        public bool? PickUp { get; set; }
+        public bool? Delivery { get; set; }
+        public DateTime? DateOfIdissue { get; set; }
+        public DateTime? IDvalidUntilDate { get; set; }
+        public DateTime? DateOfLicenseIssue { get; set; }
+        public DateTime? LicenseControlDate { get; set; }
     }
 }

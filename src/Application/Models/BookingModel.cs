@@ -19,6 +19,27 @@ namespace Application.Models
         public string ModifiedByName { get; set; }
         public string Remarks { get; set; }
         public DateTime? ModifiedDate { get; set; }
-        public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; }
+        public List<ServiceMatixModel> ServicePriceMatrixDetails { get; set; }
+        public int Id { get; set; }
+        public string AspnetUserId { get; set; }
+        public string ManagerAspnetUserId { get; set; }
+        public bool? IsManagerOwnedCar { get; set; }
+        public string EmployeePhone { get; set; }
+        public string EmployeeEmail { get; set; }
+        public string ManagerPhone { get; set; }
+        public string ManagerEmail { get; set; }
+        public List<BookingAuthorizedUserModel> AuthorizedUser { get; set; }
+        public CompanyCalculationDetailsModel CompanyCalculationDetails { get; set; }
+        public DateTime? PickupDate { get; set; }
+        public string PickupTime { get; set; }
+        public DateTime? DropOffDate { get; set; }
+        public string DropOffTime { get; set; }
+        public string PostCode { get; set; }
+        public bool? WithOutConcierge { get; set; }
+        public int? PickupAddressId { get; set; }
+        public int? DeliveryAddressId { get; set; }
+        public GarageDetailModel GarageDetail { get; set; }
+        public UserDetailModel EmployeeDetail { get; set; }
+        public UserDetailModel ManagerDetail { get; set; }
     }
 }

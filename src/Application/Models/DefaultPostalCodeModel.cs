@@ -8,5 +8,8 @@ namespace Application.Models
         public int? StateId { get; set; }
         public string Country { get; set; }
         public int? CountryId { get; set; }
+        public bool? IsConciergeAvailable { get; set; }
+        public bool? IswithConcierge { get; set; }
+        public bool? IswithoutConcierge { get; set; }
     }
 }

@@ -13,6 +13,7 @@ namespace Fleet.Constants
         public static class AppConfiguration
         {
             public const string FileUploadOnBlob = "api/blob/upload";
+            public const string Base = "api/appconfiguration";
         }
 
         public static class Logs
@@ -29,6 +30,8 @@ namespace Fleet.Constants
         {
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
+            public const string Status = "api/booking/status";
+            public const string PatchBooking = "api/booking";
         }
 
         public static class BookingAdditionalService
@@ -45,6 +48,8 @@ namespace Fleet.Constants
         public static class Garage
         {
             public const string SendBookingLink = "api/garage/sendbookinglink";
+            public const string ByEmail = "api/garage/email";
+            public const string Search = "api/garage/search";
         }
 
         public static class CompanyVehicle
@@ -52,16 +57,19 @@ namespace Fleet.Constants
             public const string UpcomingServiceReminder = "api/companyvehicle/upcomingservicereminder";
             public const string ContractExpiry = "api/companyvehicle/contractexpiry";
             public const string UpcomingInspection = "api/companyvehicle/upcominginspection";
+            public const string Search = "api/companyvehicle/search";
         }
 
         public static class Employee
         {
             public const string LicenseExpiry = "api/employee/licenseexpiry";
+            public const string ById = "api/employee/user";
         }
 
         public static class Manager
         {
             public const string ActionBoardCount = "api/manager/actionboardcount";
+            public const string ById = "api/manager/user";
         }
 
         public static class MetaData
@@ -84,6 +92,7 @@ namespace Fleet.Constants
             public const string PatchById = "api/company";
             public const string ContractSetting = "api/contractsetting";
             public const string ApproveSetting = "api/approvesetting";
+            public const string Service = "api/service";
         }
 
         public static class Company
@@ -120,6 +129,47 @@ namespace Fleet.Constants
         public static class EmailLog
         {
             public const string Base = "api/emaillog";
+        }
+
+        public static class Concierge
+        {
+            public const string PickUp = "api/concierge/pickup";
+            public const string DropOff = "api/concierge/dropoff";
+        }
+
+        public static class GarageBooking
+        {
+            public const string Base = "api/garagebooking";
+        }
+
+        public static class Order
+        {
+            public const string Base = "api/order";
+        }
+
+        public static class ManagerAddress
+        {
+            public const string Base = "api/manageraddress";
+        }
+
+        public static class EmployeeAddress
+        {
+            public const string Base = "api/employeeaddress";
+        }
+
+        public static class BookingAddress
+        {
+            public const string Base = "api/bookingaddress";
+        }
+
+        public static class BookingAuthorizedUser
+        {
+            public const string Base = "api/bookingauthorizeduser";
+        }
+
+        public static class MediaAPI
+        {
+            public const string GetByMediaName = "api/booking/media";
         }
     }
 }

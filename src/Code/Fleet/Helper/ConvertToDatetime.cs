@@ -18,5 +18,8 @@ namespace Fleet.Helper
         public static string ConvertDateToCulture(DateTime date, string culture) => date.ToString("d", new CultureInfo(culture));
         public static DateTime? ConvertUtcToLocalDateOnly(DateTime? utc) => Local(utc)?.Date;
         public static DateTime ConvertLocalDateTimeToUtc(DateTime local) => DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();
+        public static DateTime? ConvertStringToDate(string date) => DateTime.TryParse(date, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null;
+        public static string ConvertDayString(string date) => ConvertStringToDate(date)?.ToString("ddd");
+        public static string ConvertDateString(string date) => ConvertStringToDate(date)?.ToString("dd.MM");
     }
 }

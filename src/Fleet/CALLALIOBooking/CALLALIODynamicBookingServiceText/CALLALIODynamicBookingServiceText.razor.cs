@@ -1,15 +1,7 @@
-using Application.Interfaces.Services;
 using Application.Models;
-using Application.Queries;
-using Application.Responses;
-using CoreLibrary.Domain.Utility;
-using Fleet.ModelMapper;
-using Fleet.Pages.Common;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
 using Microsoft.Extensions.Localization;
-using static Domain.Enums.Booking;
-using static Domain.Enums.FleetImage;
 
 namespace Fleet.Pages.CreateBooking;
 

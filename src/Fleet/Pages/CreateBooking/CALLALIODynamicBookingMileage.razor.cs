@@ -1,6 +1,5 @@
 using System;
 using System.Linq.Expressions;
-using Fleet.Data.DoubleData;
 using Fleet.Environments;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
@@ -12,7 +11,6 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.Extensions.Localization;
 
 using Telerik.Blazor.Components;
-using static CoreLibrary.StringUtils;
 
 namespace Fleet.Pages.CreateBooking;
 [Route("/service-mileage")]

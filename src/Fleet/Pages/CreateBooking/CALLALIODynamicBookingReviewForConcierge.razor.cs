@@ -12,7 +12,7 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
-using static Fleet.Constants.CommonProperty;
+using Fleet.Constants.CommonProperty;
 
 namespace Fleet.Pages.CreateBooking;
 
@@ -70,8 +70,8 @@ public class CALLALIODynamicBookingReviewForConciergeBase : ComponentBase
         try
         {
             Loader = true;
-            dynamicBookingPropertyModel = await SessionStorage.GetItemAsync<DynamicBookingPropertyModel>(CommonProperty.DynamicBookingProperty);
-            garageListModel = await SessionStorage.GetItemAsync<GarageListModel>(CommonProperty.TempGarageDetails);
+            dynamicBookingPropertyModel = await SessionStorage.GetItemAsync<DynamicBookingPropertyModel>("DynamicBookingProperty");
+            garageListModel = await SessionStorage.GetItemAsync<GarageListModel>("TempGarageDetails");
 
             BaseModel model = new BaseModel()
             {

@@ -9,10 +9,9 @@ using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Blazored.SessionStorage;
 using Fleet.Services.Interface;
-using Fleet.Tracking;
 using Fleet.Helper;
 using AntDesign;
-using static Fleet.Constants.CommonProperty;
+using Fleet.Constants.CommonProperty;
 
 
 namespace Fleet.Pages.CreateBooking

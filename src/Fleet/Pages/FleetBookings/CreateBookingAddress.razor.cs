@@ -1,10 +1,7 @@
-using Application.Interfaces.Services;
 using Application.Models;
-using Application.Wrappers;
 using Fleet.Environments;
 using Fleet.Resources.Bookings;
 using Fleet.Resources.Common;
-using Fleet.Resources.MasterBatch;
 using Fleet.Services;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -12,7 +9,6 @@ using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
 using System.Diagnostics.Contracts;
-using CustomerCreationModel = Fleet.Services.CustomerCreationModel;
 
 namespace Fleet.Pages.FleetBookings
 {

@@ -1,11 +1,7 @@
 using AntDesign;
 using Application.Models;
 using Fleet.Constants;
-using Fleet.Constants.Endpoint;
-using Fleet.Constants.List;
-using Fleet.Constants.Route;
 using Fleet.Helper;
-using Fleet.Resources.Booking;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
@@ -21,8 +17,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Fleet.Constants.CommonProperty;
-using Fleet.Constants.Common;
-using Fleet.Constants.Values;
+using CommonProperty = Fleet.Constants.CommonProperty;
 
 namespace Fleet.Pages.CreateBooking
 {

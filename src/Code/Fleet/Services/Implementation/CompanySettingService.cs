@@ -27,5 +27,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetResult<T>(ApiConstants.CompanySetting.ContractSetting, baseModel.PageName, baseModel.ActionName, CompanyId);
         public Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel)
             => _apiServices.Put<T>(ApiConstants.CompanySetting.ContractSetting, contractSettingModel, contractSettingModel.CompanyId.ToString());
+        public Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId });
     }
 }

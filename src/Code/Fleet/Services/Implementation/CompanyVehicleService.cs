@@ -25,5 +25,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.ContractExpiry, vehicleContractExpiryForDynamicQuery.PageName, vehicleContractExpiryForDynamicQuery.ActionName, vehicleContractExpiryForDynamicQuery);
         public Task<PaginatedResult<T>> GetUpcomingInspection<T>(GetUpcomingInspectionModel upcomingInspectionQuery)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.UpcomingInspection, upcomingInspectionQuery.PageName, upcomingInspectionQuery.ActionName, upcomingInspectionQuery);
+        public Task<PaginatedResult<T>> GetCompanyVehicleModelList<T>(PaginatedBaseModel paginatedBaseModel, string CarPlateNumber, string CompanyId, string AspNetUserId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Search, paginatedBaseModel.PageName, paginatedBaseModel.ActionName, new { paginatedBaseModel.PageNumber, paginatedBaseModel.PageSize, CarPlateNumber, CompanyId, AspNetUserId });
     }
 }

@@ -19,5 +19,7 @@ namespace Fleet.Services.Implementation
             => _apiServices.GetPaginatedResult<T>(ApiConstants.Employee.LicenseExpiry, employeeLicenseExpiryQuery.PageName, employeeLicenseExpiryQuery.ActionName, employeeLicenseExpiryQuery);
         public Task<PaginatedResult<T>> LicenseExpiryForDynamic<T>(GetEmployeeLicenseExpiryForDynamicQueryRequestModel employeeLicenseExpiryForDynamicQuery)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.Employee.LicenseExpiry, employeeLicenseExpiryForDynamicQuery.PageName, employeeLicenseExpiryForDynamicQuery.ActionName, employeeLicenseExpiryForDynamicQuery);
+        public Task<IResult<T>> ById<T>(BaseModel baseModel, string AspNetUserId)
+            => _apiServices.GetResult<T>(ApiConstants.Employee.ById, baseModel.PageName, baseModel.ActionName, AspNetUserId);
     }
 }

@@ -17,5 +17,7 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> SendBookingLinkToGarage<T>(SendBookingLinkGarageModel sendBookingLinkGarageModel)
             => _apiServices.Post<T>(ApiConstants.Garage.SendBookingLink, sendBookingLinkGarageModel);
+        public Task<IResult<T>> GetGarageDetailsByEmailId<T>(GetGarageDetailsByEmailIdModel getGarageDetailsByEmailIdModel)
+            => _apiServices.GetResult<T>(ApiConstants.Garage.ByEmail, getGarageDetailsByEmailIdModel.PageName, getGarageDetailsByEmailIdModel.ActionName, getGarageDetailsByEmailIdModel.Email);
     }
 }

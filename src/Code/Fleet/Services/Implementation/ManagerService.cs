@@ -17,5 +17,7 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> GetActionBoardCount<T>(BaseModel baseModel, string AspNetUserId)
             => _apiServices.GetResult<T>(ApiConstants.Manager.ActionBoardCount, baseModel.PageName, baseModel.ActionName, AspNetUserId);
+        public Task<IResult<T>> GetById<T>(BaseModel baseModel, string AspNetUserId)
+            => _apiServices.GetResult<T>(ApiConstants.Manager.ById, baseModel.PageName, baseModel.ActionName, AspNetUserId);
     }
 }

@@ -11,5 +11,6 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> SaveApproveSettingById<T>(ApproveSettingsModel approveSettingsModel);
         Task<IResult<T>> ContractSettingById<T>(BaseModel baseModel, int CompanyId);
         Task<IResult<T>> SaveContractSettingById<T>(ContractSettingModel contractSettingModel);
+        Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId);
     }
 }

@@ -7,5 +7,6 @@ namespace Fleet.Services.Interface
     {
         Task<PaginatedResult<T>> LicenseExpiry<T>(EmployeeLicenseExpiryQueryModel employeeLicenseExpiryQuery);
         Task<PaginatedResult<T>> LicenseExpiryForDynamic<T>(GetEmployeeLicenseExpiryForDynamicQueryRequestModel employeeLicenseExpiryForDynamicQuery);
+        Task<IResult<T>> ById<T>(BaseModel baseModel, string AspNetUserId);
     }
 }

@@ -14,12 +14,8 @@ using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
-using Fleet.Helpers;
 using Infrastructure.Managers;
-using Application.Interfaces;
-using Fleet.Enums;
 using Telerik.Blazor.Components;
-using CoreLibrary.Enums;
 
 namespace Fleet.Pages.CreateBooking
 {

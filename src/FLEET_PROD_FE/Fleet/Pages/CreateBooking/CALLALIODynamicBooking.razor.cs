@@ -1,6 +1,7 @@
 using Application.Models;
 using Blazored.SessionStorage;
 using Fleet.Constants;
+using CommonProperty = Fleet.Constants.CommonProperty;
 using Fleet.Helper;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;

@@ -1,11 +1,10 @@
 using Application.Models;
 using Fleet.Constants;
+using CommonProperty = Fleet.Constants.CommonProperty;
 using Fleet.Helper;
-using Fleet.Resources.Application;
 using Fleet.Resources.Common;
 using Fleet.Services;
 using Fleet.Services.Implementation;
-using Fleet.Resources.HeaderLink;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
 using Microsoft.AspNetCore.Components;

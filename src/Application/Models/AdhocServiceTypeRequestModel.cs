@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class AdhocServiceTypeRequestModel : BaseModel
+    {
+        public int? BookingId { get; set; }
+        public string AdditionalText { get; set; }
+    }
+}

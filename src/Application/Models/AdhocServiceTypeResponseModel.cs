@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class AdhocServiceTypeResponseModel
+    {
+        public string AdditionalText { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class CategoryListModel
+    {
+        public List<CategoryModel> CategoryModels { get; set; }
+    }
+}

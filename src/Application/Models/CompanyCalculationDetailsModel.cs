@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class CompanyCalculationDetailsModel
+    {
+        public decimal? TaxPercentage { get; set; }
+        public decimal? TotalAmountIncludingTaxAndDiscount { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class CompanySettingResponseModel
+    {
+        public bool? IfShowPricesToClientManager { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class ConceirgeServiceAvailableResponceModel
+    {
+        public List<DropOffTimeSlots> PickUpTimeSlots { get; set; }
+    }
+}

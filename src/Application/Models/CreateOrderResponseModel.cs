@@ -1,0 +1,6 @@
+namespace Application.Models
+{
+    public class CreateOrderResponseModel
+    {
+    }
+}

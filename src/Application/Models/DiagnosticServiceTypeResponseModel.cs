@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class DiagnosticServiceTypeResponseModel
+    {
+        public string AdditionalText { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class FilesToUpload : BaseModel
+    {
+        public List<FileUploadDetails> Files { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetConfigurationResponseModel
+    {
+        public string ConfigValue { get; set; }
+    }
+}

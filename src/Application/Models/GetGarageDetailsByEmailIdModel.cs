@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class GetGarageDetailsByEmailIdModel : BaseModel
+    {
+        public string Email { get; set; }
+    }
+}

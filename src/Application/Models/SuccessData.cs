@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class SuccessData
+    {
+        public int Id { get; set; }
+    }
+}

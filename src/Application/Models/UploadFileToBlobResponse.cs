@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class UploadFileToBlobResponse
+    {
+        public List<string> UploadedFiles { get; set; }
+    }
+}

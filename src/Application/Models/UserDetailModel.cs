@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class UserDetailModel
+    {
+        public string AspnetUserId { get; set; }
+    }
+}
