@@ -117,6 +117,17 @@ app.MapGet("/api/booking/dashboard/{aspNetUserId}", (string aspNetUserId) =>
 app.MapPost("/api/blob/upload", async (HttpRequest request) =>
 {
     if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    if (body["files"] is JsonArray files) // several files: each kept, their addresses answered
+    {
+        var urls = new JsonArray();
+        foreach (var file in files.OfType<JsonObject>())
+        {
+            var fileId = Guid.NewGuid();
+            lock (store.Gate) store.Files[fileId] = Convert.FromBase64String(Store.Text(file["fileData"]) ?? "");
+            urls.Add($"{request.Scheme}://{request.Host}/blob/{fileId}/{Uri.EscapeDataString(Store.Text(file["fileName"]) ?? "file")}");
+        }
+        return Ok(new JsonObject { ["uploadedFiles"] = urls });
+    }
     byte[] bytes;
     try { bytes = Convert.FromBase64String(Store.Text(body["fileData"]) ?? ""); }
     catch (FormatException) { return Fail("fileData must be base64.", 400); }
@@ -424,6 +435,226 @@ foreach (var (log, filters) in new[] { ("emaillog", new[] { "companyId", "client
             return List(log, new QueryCollection(request.Query.Where(q => q.Key.StartsWith("page", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)),
                 store.Items(log).Where(row => filters.All(f => Like(Store.Prop(row, f), Query(request.Query, f)))).ToList());
     });
+
+// ---- CALLALIO dynamic booking: cars with their in-cart booking, bookings priced from the seed's services, garages and slots ----
+
+const decimal TaxPercentage = 19m;
+
+// A company's cars whose plate holds the text searched, each with its manager and in-cart booking.
+app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
+{
+    lock (store.Gate)
+    {
+        var company = Query(r.Query, "companyId") is { Length: > 0 } c ? c : Prop(store.Find("users", Query(r.Query, "aspNetUserId")), "companyId");
+        var manager = store.Items("users").FirstOrDefault(u => Prop(u, "companyId") == company);
+        return Page(store.Items("companyvehicle").Where(v => Prop(v, "companyId") == company && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
+        {
+            var row = v.DeepClone().AsObject();
+            var inCart = store.Items("booking").FirstOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && Prop(b, "status") == "InCart");
+            row["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
+            row["companyName"] = Prop(store.Find("company", company), "companyName");
+            row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
+            row["bookingStatus"] = inCart == null ? null : new JsonObject { ["bookingId"] = inCart["id"]?.DeepClone(), ["statusCode"] = "InCart" };
+            return row;
+        }), r.Query);
+    }
+});
+
+// A booking's services priced from the seed's service list, its car, driver, manager and totals.
+void PriceBooking(JsonObject booking)
+{
+    var vehicle = store.Find("companyvehicle", Prop(booking, "companyVehicleId"));
+    var employee = store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } u && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == u);
+    var manager = store.Find("users", Prop(booking, "managerAspnetUserId") ?? Prop(booking, "aspnetUserId"));
+    var services = new JsonArray((booking["servicePriceMatrixDetails"] as JsonArray ?? new JsonArray()).Select(s =>
+    {
+        var row = store.Find("service", Prop(s.AsObject(), "priceMatrixId"))?.DeepClone().AsObject() ?? s.DeepClone().AsObject();
+        row["priceMatrixId"] = row["id"]?.DeepClone();
+        return (JsonNode)row;
+    }).ToArray());
+    var total = services.Sum(s => decimal.TryParse(Prop(s.AsObject(), "price"), CultureInfo.InvariantCulture, out var p) ? p : 0);
+    booking["servicePriceMatrixDetails"] = services;
+    booking["services"] = string.Join(", ", services.Select(s => Prop(s.AsObject(), "serviceName")));
+    booking["companyId"] = vehicle?["companyId"]?.DeepClone();
+    booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
+    booking["vehichleManufactureName"] = Prop(vehicle, "make");
+    booking["vehicleModelNnumber"] = Prop(vehicle, "model");
+    booking["vehicleFuelType"] = Prop(vehicle, "fuelType");
+    booking["managerAspnetUserId"] = Prop(manager, "id");
+    booking["aspnetUserId"] = Prop(vehicle, "aspnetUserId");
+    booking["isManagerOwnedCar"] = vehicle?["isManagerOwnedCar"]?.DeepClone() ?? false;
+    booking["employeeName"] = employee == null ? null : $"{Prop(employee, "firstName")} {Prop(employee, "lastName")}".Trim();
+    booking["employeePhone"] = Prop(employee, "mobile");
+    booking["employeeEmail"] = Prop(employee, "email");
+    booking["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
+    booking["managerEmail"] = Prop(manager, "email");
+    booking["employeeDetail"] = new JsonObject { ["aspnetUserId"] = Prop(vehicle, "aspnetUserId") };
+    booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
+    booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber") };
+    booking["taxPercentage"] = TaxPercentage;
+    booking["totalPrice"] = total;
+    booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
+    booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
+    booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone() };
+}
+
+// Putting a car's services in the cart creates an in-cart booking; without a car it is stored as sent.
+app.MapPost("/api/booking", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+    {
+        if (body["companyVehicleId"] == null) return Ok(store.Add("booking", body));
+        if (body["servicePriceMatrixDetails"] is not JsonArray { Count: > 0 }) return Fail("Choose at least one service.");
+        body["managerAspnetUserId"] = body["aspnetUserId"]?.DeepClone();
+        PriceBooking(body);
+        body["status"] = "InCart";
+        var id = store.Add("booking", body);
+        body["bookingNo"] = $"FB-{3000 + int.Parse(Store.Text(id))}";
+        return Ok(new JsonObject { ["id"] = id.DeepClone() });
+    }
+});
+
+// Changing the cart of an in-cart booking.
+app.MapPost("/api/booking/update", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", Prop(body, "id")) is not { } booking) return Fail("Not found");
+        if (body["servicePriceMatrixDetails"] is not JsonArray { Count: > 0 }) return Fail("Choose at least one service.");
+        foreach (var name in new[] { "servicePriceMatrixDetails", "mileageSelectedForBooking", "postCode", "remarks", "withOutConcierge" })
+            booking[name] = body[name]?.DeepClone();
+        PriceBooking(booking);
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
+
+// The steps of a booking, those it has reached marked.
+app.MapGet("/api/booking/status/{id}", (string id) =>
+{
+    lock (store.Gate)
+    {
+        var steps = store.Items("bookingstatus").OrderBy(s => Prop(s, "id")).ToList();
+        var reached = steps.FindIndex(s => Prop(s, "status") == Prop(store.Find("booking", id), "status"));
+        return Page(steps.Select((s, i) => { var row = s.DeepClone().AsObject(); row["isSelected"] = i <= reached; return row; }), new QueryCollection());
+    }
+});
+
+// The next working days from a date, as the slots' dates.
+IEnumerable<DateTime> WorkingDays(DateTime from) =>
+    Enumerable.Range(0, 14).Select(i => from.AddDays(i)).Where(d => d.DayOfWeek is not DayOfWeek.Saturday and not DayOfWeek.Sunday);
+
+// Garages near a postcode, nearest first, each with its free slots on the next working days and the booking's price.
+app.MapGet("/api/garage/search", (HttpRequest r) =>
+{
+    lock (store.Gate)
+    {
+        var booking = store.Find("booking", Query(r.Query, "bookingId"));
+        int.TryParse(Query(r.Query, "postCode"), out var postCode);
+        var from = Day(JsonValue.Create(Query(r.Query, "appointmentDate"))) ?? DateTime.Today;
+        var garages = store.Items("garage").Select(g =>
+        {
+            var row = g.DeepClone().AsObject();
+            row["garageAspNetId"] = g["id"]?.DeepClone();
+            row["distance"] = Math.Abs(postCode - (int.TryParse(Prop(g, "postalCode"), out var p) ? p : 0)) / 10.0;
+            row["timeSlot"] = new JsonArray(WorkingDays(from).Take(3).Select(d => (JsonNode)new JsonObject { ["date"] = d.ToString("yyyy-MM-dd"), ["slot"] = g["slots"]?.DeepClone() }).ToArray());
+            row["garageServices"] = booking?["servicePriceMatrixDetails"]?.DeepClone();
+            row["totalPrice"] = booking?["totalPrice"]?.DeepClone();
+            return row;
+        }).Where(g => (double)g["distance"] <= 50).ToList();
+        return garages.Count == 0 ? Fail("No garage is near this postcode.") : Page(garages, new QueryCollection());
+    }
+});
+
+app.MapGet("/api/garage/email/{email}", (string email) =>
+{
+    lock (store.Gate)
+        return store.Items("garage").FirstOrDefault(g => SameText(g["email"], JsonValue.Create(email))) is { } garage
+            ? Ok(new JsonObject { ["garageName"] = garage["companyName"]?.DeepClone(), ["mobile"] = garage["mobile"]?.DeepClone() }) : Fail("No garage has this e-mail.");
+});
+
+// The garage chosen for a booking.
+app.MapPost("/api/garagebooking", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request) as JsonObject;
+    lock (store.Gate)
+    {
+        if (store.Find("booking", Prop(body, "bookingId")) is not { } booking || store.Find("garage", Prop(body, "aspnetUserId")) is not { } garage) return Fail("Not found");
+        booking["garageDetail"] = new JsonObject { ["aspnetUserId"] = garage["id"]?.DeepClone(), ["garageName"] = garage["companyName"]?.DeepClone(),
+            ["street"] = garage["address"]?.DeepClone(), ["pincode"] = garage["postalCode"]?.DeepClone(), ["city"] = garage["city"]?.DeepClone() };
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
+
+// A driver's pick-up slots on a working day; the drop-off dates and slots after a pick-up.
+app.MapPost("/api/concierge/pickup", async (HttpRequest request) =>
+{
+    var day = Day((await ReadBody(request))?["appointmentDate"]);
+    lock (store.Gate)
+        return Ok(new JsonObject { ["pickUpTimeSlots"] = day is { DayOfWeek: not DayOfWeek.Saturday and not DayOfWeek.Sunday }
+            ? new JsonArray(store.Items("conciergetimeslot").Select(s => s.DeepClone()).ToArray()) : null });
+});
+
+app.MapPost("/api/concierge/dropoff", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request);
+    var pickUp = Day(body?["pickUpDate"]) ?? DateTime.Today;
+    int.TryParse(Store.Text(body?["pickUpTimeSlotId"]), out var slot);
+    lock (store.Gate)
+        return Ok(new JsonArray(WorkingDays(pickUp).Take(2).Select(d => (JsonNode)new JsonObject
+        {
+            ["dropOffDate"] = d.ToString("yyyy-MM-ddT00:00:00"),
+            ["dropOffTimeSlots"] = new JsonArray(store.Items("conciergetimeslot").Where(s => d > pickUp || int.Parse(Prop(s, "id")) > slot).Select(s => s.DeepClone()).ToArray()),
+        }).ToArray()));
+});
+
+// Ordering a reviewed booking: it leaves the cart.
+app.MapPost("/api/order", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", Store.Text(body?["bookingId"])) is not { } booking) return Fail("Not found");
+        if (booking["garageDetail"] == null && booking["pickupAddressId"] == null) return Fail("Choose a garage or the addresses first.");
+        booking["status"] = "Confirmed";
+        booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
+    }
+});
+
+// A driver or manager as a booking's authorized user.
+app.MapGet("/api/{kind:regex(^(employee|manager)$)}/user/{id}", (string kind, string id) =>
+{
+    lock (store.Gate)
+    {
+        var person = kind == "employee" ? store.Items("employee").FirstOrDefault(e => (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == id) : store.Find("users", id);
+        return person == null ? Fail("Not found") : Ok(new JsonObject { ["userName"] = $"{Prop(person, "firstName")} {Prop(person, "lastName")}".Trim(),
+            ["email"] = Prop(person, "email"), ["mobile"] = Prop(person, "mobile"), ["userType"] = kind.ToUpperInvariant() });
+    }
+});
+
+// A booking's diagnosis text and pictures.
+app.MapGet("/api/booking/diagnosisservice/{bookingId}", (string bookingId) =>
+{
+    lock (store.Gate)
+        return store.Items("booking/diagnosisservice").LastOrDefault(d => Prop(d, "bookingId") == bookingId) is { } row ? Ok(row.DeepClone()) : Fail("Not found");
+});
+
+app.MapPost("/api/booking/media", async (HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    body["bookingId"] = Prop(body, "folderName")?.Split('/').Last();
+    body["mediaUrl"] = body["filePath"]?.DeepClone();
+    lock (store.Gate) return Ok(new JsonObject { ["id"] = store.Add("booking/media", body).DeepClone() });
+});
+
+app.MapGet("/api/booking/media", (HttpRequest r) =>
+{
+    lock (store.Gate)
+        return Page(store.Items("booking/media").Where(m => Prop(m, "bookingId") == Query(r.Query, "bookingId")
+            && Prop(m, "mediaUserType") == Query(r.Query, "mediaTakenAtLocation")).Select(m => m.DeepClone().AsObject()), r.Query);
+});
 
 // ---- Generic store -------------------------------------------------------------------------------
 

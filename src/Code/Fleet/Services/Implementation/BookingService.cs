@@ -25,7 +25,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> CancleBooking<T>(BookingModel GetBookingByIdResponse) => _apiServices.Post<T>($"{Route}/cancel", GetBookingByIdResponse);
         public Task<IResult<T>> CancleBooking<T>(BaseModel baseModel) => _apiServices.Post<T>($"{Route}/cancel", baseModel);
         public Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, int? BookingId = null)
-            => _apiServices.GetResult<T>(Route, baseModel.PageName, baseModel.ActionName, BookingId);
+            => _apiServices.GetResult<T>(Route, baseModel.PageName, baseModel.ActionName, BookingId ?? baseModel.Id);
         public Task<IResult<T>> GetByBookingNumber<T>(BaseModel baseModel, string BookingNumber = null)
             => _apiServices.GetResult<T>($"{Route}/number", baseModel.PageName, baseModel.ActionName, BookingNumber);
         public Task<IResult<T>> CreateBooking<T>(DynamicCreateBookingModel createBookingModel) => _apiServices.Post<T>(Route, createBookingModel);
@@ -33,7 +33,7 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> UpdateBooking<T>(DynamicCreateBookingModel createBookingModel) => _apiServices.Post<T>($"{Route}/update", createBookingModel);
         public Task<IResult<T>> UpdateBookingModel<T>(CreateBookingModel createBookingModel, int Id) => _apiServices.Put<T>(Route, createBookingModel, Id.ToString());
         public Task<IResult<T>> PatchBooking<T>(BaseModel baseModel) => _apiServices.Post<T>($"{Route}/patch", baseModel);
-        public Task<IResult<T>> BookingReviewGetById<T>(BaseModel baseModel) => _apiServices.GetResult<T>($"{Route}/review", baseModel.PageName, baseModel.ActionName);
+        public Task<IResult<T>> BookingReviewGetById<T>(BaseModel baseModel) => _apiServices.GetResult<T>(Route, baseModel.PageName, baseModel.ActionName, baseModel.Id);
         public Task<IResult<T>> GetGarageByBookingId<T>(BaseModel basemodel) => _apiServices.GetResult<T>($"{Route}/garage", basemodel.PageName, basemodel.ActionName);
         public Task<IResult<T>> GetAllInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.GetResult<T>($"{Route}/inspectiontask", basemodel.PageName, basemodel.ActionName);
         public Task<IResult<T>> AddInspectionAdditionalTasks<T>(BaseModel basemodel) => _apiServices.Post<T>($"{Route}/inspectiontask", basemodel);
