@@ -490,7 +490,8 @@ void PriceBooking(JsonObject booking)
     booking["managerEmail"] = Prop(manager, "email");
     booking["employeeDetail"] = new JsonObject { ["aspnetUserId"] = Prop(vehicle, "aspnetUserId") };
     booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
-    booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber") };
+    booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber"),
+        ["vehichleManufactureName"] = Prop(vehicle, "make"), ["vehicleModelNnumber"] = Prop(vehicle, "model"), ["vehicleFuelType"] = Prop(vehicle, "fuelType") };
     booking["taxPercentage"] = TaxPercentage;
     booking["totalPrice"] = total;
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
