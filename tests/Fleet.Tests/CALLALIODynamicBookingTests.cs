@@ -192,5 +192,39 @@ namespace Fleet.Tests
             order.WaitForAssertion(() => Assert.Contains($"FB-{3000 + id}", order.Markup));
             Assert.Contains("Concierge pick-up and delivery", order.Markup);
         }
+
+        [Fact]
+        public async Task AnInCartBookingOfTheCarFoundIsDeletedOnConfirmation()
+        {
+            var (plate, carId, managerId) = await SignedInWithCar();
+            var id = await InCart(carId, plate, managerId, 101);
+            var page = context.Render<CALLALIODynamicBooking>();
+            page.Find("#carPlateNumber").Input(plate);
+            page.Find("#btnSearchCar").Click();
+            page.WaitForAssertion(() => page.Find("button.delete-booking").Click());
+
+            page.FindAll("button").First(b => b.TextContent.Trim() == "delete").Click();
+
+            page.WaitForAssertion(() => Assert.Empty(page.FindAll("button.delete-booking")));
+            Assert.False((bool)(await Http.GetFromJsonAsync<JsonObject>($"api/booking/{id}"))["succeeded"]);
+        }
+
+        [Fact]
+        public async Task TheBookingLinkGoesToTheGarageFoundByItsEmail()
+        {
+            var (plate, _, _) = await SignedInWithCar();
+            await Service<ISessionStorageService>().SetItemAsync("CarPlateNumber", plate);
+            var page = context.Render<SendBookingLinkToGarage>();
+            page.WaitForAssertion(() => Assert.Contains(plate.Split('-')[2], page.Markup));
+
+            page.Find("#email").Change("service@werkstatt-mitte.test");
+            page.Find("#email").Blur();
+            page.WaitForAssertion(() => Assert.Equal("Werkstatt Mitte", page.Find("#garageName").GetAttribute("value")));
+            page.Find("#btnSendLink").Click();
+
+            page.WaitForAssertion(() => Assert.EndsWith("/service-book", Uri));
+            var sent = (await Http.GetFromJsonAsync<JsonObject>($"api/garage/sendbookinglink?licensePlateNumber={plate}"))["data"].AsArray().Single();
+            Assert.Equal("Werkstatt Mitte", (string)sent["garageName"]);
+        }
     }
 }
