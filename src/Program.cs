@@ -96,6 +96,14 @@ namespace Fleet
             services.AddScoped<IDocumentsAndItemsService, DocumentsAndItemsService>();
             services.AddScoped<IReplacementMobilityService, ReplacementMobilityService>();
             services.AddScoped<IVehicleServiceBooking, VehicleServiceBooking>();
+            services.AddScoped<IVehicleServiceBooking, VehicleServiceBooking>();
+            services.AddScoped<IGarageBookingService, GarageBookingService>();
+            services.AddScoped<IOrderService, OrderService>();
+            services.AddScoped<IManagerAddressService, ManagerAddressService>();
+            services.AddScoped<IEmployeeAddressService, EmployeeAddressService>();
+            services.AddScoped<IAuthorizedAddressService, AuthorizedAddressService>();
+            services.AddScoped<IBookingAuthorizedUserService, BookingAuthorizedUserService>();
+            services.AddScoped<IAppConfigurationAPICall, AppConfigurationAPICall>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();

@@ -2,5 +2,7 @@ namespace Application.Models
 {
     public class AdhocServiceTypeResponseModel
     {
+
+        public string AdditionalText { get; set; }
     }
 }

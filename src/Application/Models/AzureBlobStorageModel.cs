@@ -32,5 +32,9 @@ namespace Application.Models
         public string PageName { get; set; }
 
         public string ActionName { get; set; }
+
+        public string FolderName { get; set; }
+
+        public byte[] displayImage { get; set; }
     }
 }

@@ -19,7 +19,7 @@ namespace Application.Models
         public string ModifiedByName { get; set; }
         public string Remarks { get; set; }
         public DateTime? ModifiedDate { get; set; }
-        public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; }
+        public List<ServiceMatixModel> ServicePriceMatrixDetails { get; set; }
 
         public List<BookingAuthorizedUserModel> AuthorizedUser { get; set; }
 
@@ -64,5 +64,27 @@ namespace Application.Models
         public BookingDriverModel CollectionDriver { get; set; }
 
         public BookingDriverModel DeliveryDriver { get; set; }
+
+        public string EmployeePhone { get; set; }
+
+        public string EmployeeEmail { get; set; }
+
+        public string ManagerPhone { get; set; }
+
+        public string ManagerEmail { get; set; }
+
+        public DateTime? DropOffDate { get; set; }
+
+        public string DropOffTime { get; set; }
+
+        public bool? WithOutConcierge { get; set; }
+
+        public int? PickupAddressId { get; set; }
+
+        public int? DeliveryAddressId { get; set; }
+
+        public UserDetailModel EmployeeDetail { get; set; }
+
+        public UserDetailModel ManagerDetail { get; set; }
     }
 }

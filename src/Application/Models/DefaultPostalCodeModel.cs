@@ -9,5 +9,9 @@ namespace Application.Models
         public string Country { get; set; }
         public int? CountryId { get; set; }
         public bool? IswithoutConcierge { get; set; }
+
+        public bool? IsConciergeAvailable { get; set; }
+
+        public bool? IswithConcierge { get; set; }
     }
 }

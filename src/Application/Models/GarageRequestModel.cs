@@ -1,9 +1,9 @@
 namespace Application.Models
 {
-    public class GarageRequestModel
+    public class GarageRequestModel : BaseModel
     {
-        public int BookingId { get; set; }
         public string AspnetUserId { get; set; }
+        public int? BookingId { get; set; }
         public string PageName { get; set; }
         public string ActionName { get; set; }
     }

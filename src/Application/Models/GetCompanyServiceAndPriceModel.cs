@@ -8,5 +8,7 @@ namespace Application.Models
         public decimal? Price { get; set; }
         public bool AddToCart { get; set; }
         public bool? IsTyreChangeService { get; set; }
+
+        public GarageLiquidModel GarageLiquid { get; set; }
     }
 }

@@ -3,8 +3,6 @@ namespace Application.Models
     public class ManagerAddressModel : BaseModel
     {
         public int Id { get; set; }
-        public string AspnetUserId { get; set; }
-        public string AddressType { get; set; }
         public string Street { get; set; }
         public string House { get; set; }
         public string PostCode { get; set; }
@@ -12,7 +10,9 @@ namespace Application.Models
         public string State { get; set; }
         public string Country { get; set; }
         public string AdditionalDirections { get; set; }
-        public bool IsPickUpDefault { get; set; }
-        public bool IsDeliveryDefault { get; set; }
+        public bool? IsPickUpDefault { get; set; }
+        public bool? IsDeliveryDefault { get; set; }
+        public string AspnetUserId { get; set; }
+        public string AddressType { get; set; }
     }
 }

@@ -11,5 +11,13 @@ namespace Application.Models
         public string ImageUrl { get; set; }
 
         public int? SortBy { get; set; }
+
+        public string ImageCSSClass { get; set; }
+
+        public string ImageVisible { get; set; }
+
+        public string LayerVisible { get; set; }
+
+        public bool ImageLoader { get; set; }
     }
 }

@@ -13,6 +13,7 @@ namespace Fleet.Constants
         public static class AppConfiguration
         {
             public const string FileUploadOnBlob = "api/blob/upload";
+            public const string Base = "api/appconfiguration";
         }
 
         public static class Logs
@@ -29,6 +30,8 @@ namespace Fleet.Constants
         {
             public const string Base = "api/booking";
             public const string Dashboard = "api/booking/dashboard";
+            public const string Status = "api/booking/status";
+            public const string PatchBooking = "api/booking";
         }
 
         public static class BookingAdditionalService
@@ -46,6 +49,7 @@ namespace Fleet.Constants
         {
             public const string SendBookingLink = "api/garage/sendbookinglink";
             public const string Search = "api/garage/search";
+            public const string ByEmail = "api/garage/email";
         }
 
         public static class CompanyVehicle
@@ -63,6 +67,7 @@ namespace Fleet.Constants
             public const string WheelSize = "api/companyvehicle/wheelsize";
             public const string BookingInvoiceHistory = "api/bookinginvoice";
             public const string BookingRefuelInvoiceHistory = "api/refuelinvoice";
+            public const string Search = "api/companyvehicle/search";
         }
 
         public static class Employee
@@ -70,6 +75,7 @@ namespace Fleet.Constants
             public const string LicenseExpiry = "api/employee/licenseexpiry";
             public const string Base = "api/employee";
             public const string Search = "api/employee/search";
+            public const string ById = "api/employee/user";
         }
 
         public static class Manager
@@ -77,6 +83,7 @@ namespace Fleet.Constants
             public const string ActionBoardCount = "api/manager/actionboardcount";
             public const string Base = "api/manager";
             public const string Company = "api/manager/company";
+            public const string ById = "api/manager/user";
         }
 
         public static class MetaData
@@ -108,6 +115,7 @@ namespace Fleet.Constants
             public const string DesignationServices = "api/designationservice/services";
             public const string SaveDesignationServices = "api/designationservice";
             public const string FixedServicesPrices = "api/fixedserviceprice";
+            public const string Service = "api/service";
         }
 
         public static class Company
@@ -318,6 +326,32 @@ namespace Fleet.Constants
         public static class BookingAuthorizedUser
         {
             public const string Base = "api/bookingauthorizeduser";
+        }
+
+        public static class Concierge
+        {
+            public const string PickUp = "api/concierge/pickup";
+            public const string DropOff = "api/concierge/dropoff";
+        }
+
+        public static class Order
+        {
+            public const string Base = "api/order";
+        }
+
+        public static class EmployeeAddress
+        {
+            public const string Base = "api/employeeaddress";
+        }
+
+        public static class BookingAddress
+        {
+            public const string Base = "api/bookingaddress";
+        }
+
+        public static class MediaAPI
+        {
+            public const string GetByMediaName = "api/booking/media";
         }
     }
 }

@@ -22,5 +22,11 @@ namespace Fleet.Helper
 
         public static string ConvertUtcToLocalDateTimeInString(DateTime? utc)
             => utc?.ToLocalTime().ToString("dd-MM-yyyy HH:mm") ?? string.Empty;
+
+        public static DateTime? ConvertStringToDate(string date) => DateTime.TryParse(date, CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : null;
+
+        public static string ConvertDayString(string date) => ConvertStringToDate(date)?.ToString("ddd");
+
+        public static string ConvertDateString(string date) => ConvertStringToDate(date)?.ToString("dd.MM");
     }
 }

@@ -48,5 +48,8 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> SendFixedServicesPrice<T>(FixedServicesPriceRequest fixedServicesPriceRequest)
             => _apiServices.Put<T>(ApiConstants.CompanySetting.FixedServicesPrices, fixedServicesPriceRequest, $"{fixedServicesPriceRequest.CompanyId}-{fixedServicesPriceRequest.ServiceId}");
+
+        public Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId });
     }
 }

@@ -70,5 +70,8 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId)
             => _apiServices.GetResult<T>(ApiConstants.BookingLeasingReturn.Booking, baseModel.PageName, baseModel.ActionName, BookingId, "vehicle");
+
+        public Task<PaginatedResult<T>> GetCompanyVehicleModelList<T>(PaginatedBaseModel paginatedBaseModel, string CarPlateNumber, string CompanyId, string AspNetUserId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Search, paginatedBaseModel.PageName, paginatedBaseModel.ActionName, new { paginatedBaseModel.PageNumber, paginatedBaseModel.PageSize, CarPlateNumber, CompanyId, AspNetUserId });
     }
 }

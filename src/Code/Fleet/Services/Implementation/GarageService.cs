@@ -19,5 +19,8 @@ namespace Fleet.Services.Implementation
             => _apiServices.Post<T>(ApiConstants.Garage.SendBookingLink, sendBookingLinkGarageModel);
         public Task<PaginatedResult<T>> GetByPostCode<T>(BaseModel baseModel, string PostCode, string AppointmentDate, string Latitude, string Longitude)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.Garage.Search, baseModel.PageName, baseModel.ActionName, new { PostCode, AppointmentDate });
+
+        public Task<IResult<T>> GetGarageDetailsByEmailId<T>(GetGarageDetailsByEmailIdModel getGarageDetailsByEmailIdModel)
+            => _apiServices.GetResult<T>(ApiConstants.Garage.ByEmail, getGarageDetailsByEmailIdModel.PageName, getGarageDetailsByEmailIdModel.ActionName, getGarageDetailsByEmailIdModel.Email);
     }
 }

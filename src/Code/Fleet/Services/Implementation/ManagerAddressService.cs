@@ -23,5 +23,9 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> Delete<T>(CompanyAddressModel address, int Id) => _apiServices.Delete<T>(ApiConstants.ManagerAddress.Base, Id.ToString());
         public Task<IResult<T>> PostManagerAddress<T>(ManagerAddressModel address) => _apiServices.Post<T>(ApiConstants.ManagerAddress.Base, address);
         public Task<IResult<T>> PutManagerAddress<T>(ManagerAddressModel address, int Id) => _apiServices.Put<T>(ApiConstants.ManagerAddress.Base, address, Id.ToString());
+
+        public Task<IResult<T>> PostBookingAddress<T>(BookingAddressModel bookingAddressModel) => _apiServices.Post<T>(ApiConstants.ManagerAddress.Base, bookingAddressModel);
+
+        public Task<IResult<T>> PutBookingAddress<T>(BookingAddressModel bookingAddressModel, int Id) => _apiServices.Put<T>(ApiConstants.ManagerAddress.Base, bookingAddressModel, Id.ToString());
     }
 }

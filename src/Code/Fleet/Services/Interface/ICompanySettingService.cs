@@ -25,5 +25,7 @@ namespace Fleet.Services.Interface
         Task<PaginatedResult<T>> GetListFixedServicesPrices<T>(FixedServicesPriceListRequest fixedServicesPriceListRequest);
 
         Task<IResult<T>> SendFixedServicesPrice<T>(FixedServicesPriceRequest fixedServicesPriceRequest);
+
+        Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId);
     }
 }

@@ -26,5 +26,7 @@ namespace Fleet.Services.Interface
         Task<PaginatedResult<T>> GetBookingRefuelInvoiceHistory<T>(BaseModel baseModel, string VehicleId);
 
         Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId);
+
+        Task<PaginatedResult<T>> GetCompanyVehicleModelList<T>(PaginatedBaseModel paginatedBaseModel, string CarPlateNumber, string CompanyId, string AspNetUserId);
     }
 }

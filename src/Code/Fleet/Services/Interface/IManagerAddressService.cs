@@ -12,5 +12,9 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> Delete<T>(CompanyAddressModel address, int Id);
         Task<IResult<T>> PostManagerAddress<T>(ManagerAddressModel address);
         Task<IResult<T>> PutManagerAddress<T>(ManagerAddressModel address, int Id);
+
+        Task<IResult<T>> PostBookingAddress<T>(BookingAddressModel bookingAddressModel);
+
+        Task<IResult<T>> PutBookingAddress<T>(BookingAddressModel bookingAddressModel, int Id);
     }
 }
