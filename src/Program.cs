@@ -70,6 +70,7 @@ namespace Fleet
             services.AddScoped<ICompanyReminderSettingService, CompanyReminderSettingService>();
             services.AddScoped<IReminderAndAlertLogService, ReminderAndAlertLogService>();
             services.AddScoped<ILogsService, LogsService>();
+            services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             return services;

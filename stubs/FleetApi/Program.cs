@@ -425,6 +425,42 @@ foreach (var (log, filters) in new[] { ("emaillog", new[] { "companyId", "client
                 store.Items(log).Where(row => filters.All(f => Like(Store.Prop(row, f), Query(request.Query, f)))).ToList());
     });
 
+// ---- New booking: its tracker, a booking found by number, its collection and delivery force-completed ----
+
+app.MapGet("/api/bookingcallflowtimelinemaster/tracker", (HttpRequest r) =>
+{
+    lock (store.Gate)
+    {
+        var steps = store.Items("bookingcallflowtimelinemaster").ToList();
+        var reached = steps.FindIndex(s => Prop(s, "statusCode") == Prop(store.Find("booking", Query(r.Query, "bookingId")), "statusCode"));
+        return Page(steps.Select((s, i) => { var row = s.DeepClone().AsObject(); row["isSelected"] = i <= reached; return row; }), r.Query);
+    }
+});
+
+app.MapGet("/api/booking/number/{number}", (string number) =>
+{
+    lock (store.Gate)
+    {
+        if (store.Items("booking").FirstOrDefault(b => Prop(b, "bookingNo") == number)?.DeepClone().AsObject() is not { } row) return Fail("Booking not found");
+        row["carModel"] = $"{Prop(row, "vehichleManufactureName")} {Prop(row, "vehicleModelNnumber")}".Trim();
+        row["servicesBooked"] = Prop(row, "services") ?? string.Join(", ", (row["servicePriceMatrixDetails"] as JsonArray ?? new JsonArray()).Select(d => Prop(d as JsonObject, "serviceName")));
+        return Ok(row);
+    }
+});
+
+foreach (var (step, from, to) in new[] { ("completecollection", new[] { "BookingConfirmed" }, "AtWorkshop"), ("completedelivery", new[] { "AtWorkshop", "AdditionalWork" }, "BookingCompleted") })
+    app.MapPost("/api/booking/" + step, async (HttpRequest r) =>
+    {
+        var number = Store.Text((await ReadBody(r))?["bookingNo"]);
+        lock (store.Gate)
+        {
+            if (store.Items("booking").FirstOrDefault(b => Prop(b, "bookingNo") == number) is not { } booking) return Fail("Booking not found");
+            if (!from.Contains(Prop(booking, "statusCode"))) return Fail("The booking is not at this step.");
+            booking["statusCode"] = to;
+            return Ok(true);
+        }
+    });
+
 // ---- Generic store -------------------------------------------------------------------------------
 
 app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" }, async (string path, HttpRequest request) =>

@@ -1,6 +1,7 @@
 namespace Application.Models
 {
-    public class ForceCompleteModel
+    public class ForceCompleteModel : BaseModel
     {
+        public string BookingNo { get; set; }
     }
 }

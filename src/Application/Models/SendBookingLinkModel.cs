@@ -6,5 +6,6 @@ namespace Application.Models
         public string UserName { get; set; }
         public string Email { get; set; }
         public string AspNetUserId { get; set; }
+        public string ErpOrderId { get; set; }
     }
 }

@@ -1,11 +1,6 @@
-using Application.Commands;
-using Application.ExceptionHanlder;
 using Application.Models;
-using Application.Models.Common;
 using Blazored.LocalStorage;
-using Fleet.Enums;
 using Fleet.Environments;
-using Fleet.Extensions;
 using Fleet.Resources.Bookings;
 using Fleet.Services;
 using Microsoft.AspNetCore.Authorization;

@@ -121,5 +121,10 @@ namespace Fleet.Constants
         {
             public const string Base = "api/emaillog";
         }
+
+        public static class BookingCallFlowTimelineMaster
+        {
+            public const string Tracker = "api/bookingcallflowtimelinemaster/tracker";
+        }
     }
 }

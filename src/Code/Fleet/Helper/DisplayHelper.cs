@@ -29,6 +29,9 @@ namespace Fleet.Helper
         public NotificationModel DisplayMessage(bool result, string featureName)
             => result ? Notify($"{featureName} {_localizer["savedsuccessfully"]}", "success") : DisplayMessageForExeception();
 
+        public NotificationModel DisplayMessageForBookingSearch<T>(IResult<T> result, string notFound)
+            => Notify(result.Messages.FirstOrDefault() ?? notFound, "warning");
+
         private NotificationModel ForResult<T>(IResult<T> result, string featureName, string successKey)
             => result.Succeeded
                 ? Notify($"{featureName} {_localizer[successKey]}", "success")

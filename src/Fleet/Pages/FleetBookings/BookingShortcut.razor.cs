@@ -1,4 +1,3 @@
-using Application.Pages.FleetBookings.BookingShortcut;
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;

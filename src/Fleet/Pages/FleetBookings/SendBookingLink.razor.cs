@@ -1,9 +1,6 @@
-using Application.Features.Commands.AddEdit;
-using Application.Features.Queries.GetAll;
 using Application.Models;
 using Blazored.LocalStorage;
 using Blazored.SessionStorage;
-using CoreLibrary.Dto;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;

@@ -1,14 +1,11 @@
 using Fleet.Constants;
 using Fleet.Helper;
-using Infrastructure.Interfaces;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Authorization;
 using Fleet.Services.Interface;
 using Fleet.Resources.Common;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
-using Fleet.Resources.Fleet.FleetBooking;
-using Application.Validator;
 using Application.Models;
 
 namespace Fleet.Pages.FleetBookings

@@ -1,16 +1,12 @@
-using Application.Interfaces.Services;
 using Application.Models;
-using Fleet.HelperServices.Interfaces;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.Extensions.Localization;
 using Fleet.Resources.Bookings;
 using Microsoft.JSInterop;
-using Fleet.ResourceFiles;
 using Blazored.SessionStorage;
 using Telerik.Blazor.Components;
-using Application.Filters;
 using Fleet.Shared;
 using Blazored.LocalStorage;
 using Fleet.Environments;

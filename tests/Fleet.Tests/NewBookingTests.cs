@@ -1,0 +1,102 @@
+using Application.Models;
+using Blazored.SessionStorage;
+using Bunit;
+using Fleet.Pages.FleetBookings;
+using Infrastructure.Managers;
+using Microsoft.AspNetCore.Components;
+using Microsoft.AspNetCore.Components.Authorization;
+using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace Fleet.Tests
+{
+    public class NewBookingTests : IDisposable
+    {
+        private const string FixedUserId = "5343804f-2b9c-494a-9652-6e72f67b4f9d";
+        private readonly FleetTestContext context = new();
+        private Task<AuthenticationState> state;
+        private IServices Api => context.Services.GetRequiredService<IServices>();
+        private ISessionStorageService Session => context.Services.GetRequiredService<ISessionStorageService>();
+
+        public void Dispose() => context.Dispose();
+
+        private async Task SignIn()
+        {
+            BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+            state = await context.SignIn(FleetTestContext.FixedManager);
+            await Session.SetItemAsync("AspNetUserId", FixedUserId);
+        }
+
+        private async Task<int> StoredBooking(string number, string statusCode) => (await Api.Post<int>("api/booking", new
+        {
+            CompanyId = 2, BookingNo = number, StatusCode = statusCode, LicensePlateNumber = "W-AB-123", EmployeeName = "Erika Muster",
+            VehichleManufactureName = "VW", VehicleModelNnumber = "Golf", Remarks = "Key at the desk",
+            ServicePriceMatrixDetails = new[] { new { ServiceId = 1, ServiceName = "Inspection" } },
+            GarageDetail = new { GarageName = "Werkstatt Wien", Street = "Ring 1", Pincode = "1010", City = "Wien" },
+        })).Data;
+
+        private async Task<JObject> Stored(string path) => JObject.Parse(await context.Services.GetRequiredService<HttpClient>().GetStringAsync(path));
+
+        [Fact]
+        public async Task OrderBookedShowsTheBookingAndHowFarItGot()
+        {
+            await SignIn();
+            var id = await StoredBooking("FB-9001", "BookingConfirmed");
+            var page = context.Render<OrderBooked>(p => p.Add(c => c.BookingId, id.ToString()).AddCascadingValue(state));
+            page.WaitForAssertion(() => Assert.Contains("FB-9001", page.Markup));
+            Assert.Contains("Key at the desk", page.Markup);
+            Assert.Single(page.FindAll(".order-track input[checked]"));
+            Assert.Contains("Booking confirmed", page.Find(".order-track").TextContent);
+            Assert.Equal("/bookings", page.Find(".tracking-order a").GetAttribute("href"));
+        }
+
+        [Fact]
+        public async Task OrderBookedWithoutConciergeShowsTheBooking()
+        {
+            await SignIn();
+            var id = await StoredBooking("FB-9002", "AtWorkshop");
+            var page = context.Render<OrderBookedWithoutConcierge>(p => p.Add(c => c.BookingId, id.ToString()).AddCascadingValue(state));
+            page.WaitForAssertion(() => Assert.Contains("FB-9002", page.Markup));
+            Assert.Contains("W-AB-123", page.Markup);
+            Assert.Contains("Inspection", page.Markup);
+        }
+
+        [Fact]
+        public async Task SendBookingLinkSendsTheLinkForTheCarKeptInSession()
+        {
+            await SignIn();
+            await Session.SetItemAsync("CarPlateNumber", "W-AB-123");
+            var page = context.Render<SendBookingLink>();
+            page.WaitForAssertion(() => Assert.Equal("W", page.FindAll("input")[0].GetAttribute("value")));
+            page.Find("input[placeholder='name']").Change("Erika Muster");
+            page.Find("input[placeholder='emailAddress']").Change("erika@fleet.test");
+            page.Find("form").Submit();
+
+            page.WaitForAssertion(() => Assert.EndsWith("/book-service", context.Services.GetRequiredService<NavigationManager>().Uri));
+            var sent = (JObject)(await Stored("api/booking/sendlink"))["data"]!.Last!;
+            Assert.Equal("W-AB-123", (string)sent["licensePlateNumber"]);
+            Assert.Equal("erika@fleet.test", (string)sent["email"]);
+        }
+
+        [Fact]
+        public async Task ShortcutFindsABookingByNumberAndForceCompletesCollectionThenDelivery()
+        {
+            await SignIn();
+            var id = await StoredBooking("FB-9003", "BookingConfirmed");
+            var page = context.Render<BookingShortcut>();
+            page.WaitForAssertion(() => page.Find("input"));
+            page.FindAll("input")[0].Change("FB-9003");
+            page.FindAll("button")[0].Click();
+            page.WaitForAssertion(() => Assert.Equal("Erika Muster", page.Find("#EmployeeName").GetAttribute("value")));
+            Assert.Equal("VW Golf", page.Find("#CarModel").GetAttribute("value"));
+
+            page.FindAll("input.k-checkbox")[0].Change(true);
+            page.WaitForAssertion(() => Assert.Null(page.FindAll("input.k-checkbox")[1].GetAttribute("disabled")), TimeSpan.FromSeconds(5));
+            Assert.Equal("AtWorkshop", (string)(await Stored($"api/booking/{id}"))["data"]!["statusCode"]);
+            page.FindAll("input.k-checkbox")[1].Change(true);
+            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("input.k-checkbox[checked]").Count), TimeSpan.FromSeconds(5));
+            Assert.Equal("BookingCompleted", (string)(await Stored($"api/booking/{id}"))["data"]!["statusCode"]);
+        }
+    }
+}
