@@ -98,5 +98,28 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("input.k-checkbox[checked]").Count), TimeSpan.FromSeconds(5));
             Assert.Equal("BookingCompleted", (string)(await Stored($"api/booking/{id}"))["data"]!["statusCode"]);
         }
+
+        [Fact]
+        public async Task ShortcutOffersOnlyTheStepTheBookingIsAtAndFindsNoUnknownNumber()
+        {
+            await SignIn();
+            await StoredBooking("FB-9004", "BookingConfirmed");
+            await StoredBooking("FB-9005", "BookingCompleted");
+            var page = context.Render<BookingShortcut>();
+            void Search(string number)
+            {
+                page.FindAll("input")[0].Change(number);
+                page.FindAll("button")[0].Click();
+            }
+            string[] Boxes() => page.FindAll("input.k-checkbox").Select(b => $"{b.HasAttribute("checked")}/{b.HasAttribute("disabled")}").ToArray();
+
+            Search("FB-9004");
+            page.WaitForAssertion(() => Assert.Equal(new[] { "False/False", "False/True" }, Boxes()));
+            Search("FB-9005");
+            page.WaitForAssertion(() => Assert.Equal(new[] { "True/True", "True/True" }, Boxes()));
+            Search("FB-0000");
+            page.WaitForAssertion(() => Assert.Equal(new[] { "True/True", "True/True" }, Boxes()));
+            Assert.Equal("Booking not found", (string)(await Stored("api/booking/number/FB-0000"))["messages"]![0]);
+        }
     }
 }
