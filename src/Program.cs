@@ -104,6 +104,7 @@ namespace Fleet
             services.AddScoped<IAuthorizedAddressService, AuthorizedAddressService>();
             services.AddScoped<IBookingAuthorizedUserService, BookingAuthorizedUserService>();
             services.AddScoped<IAppConfigurationAPICall, AppConfigurationAPICall>();
+            services.AddScoped<IBookingCallFlowTimelineMasterService, BookingCallFlowTimelineMasterService>();
             services.AddAuthorizationCore(options => options.AddPolicy(Fleet.Security.SystemPermissions.ManageConfigurations.Read,
                 policy => policy.RequireClaim("Permission", Fleet.Security.SystemPermissions.ManageConfigurations.Read)));
             services.AddScoped<ICompanyVehicleService, CompanyVehicleService>();

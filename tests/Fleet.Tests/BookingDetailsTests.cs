@@ -95,7 +95,7 @@ namespace Fleet.Tests
             Assert.Contains("FB-1001", page.Markup);
             Assert.Contains("Werkstatt Mitte", page.Markup);
             Assert.Contains("Front brake pads worn", page.Markup);
-            Assert.Contains("Car at the garage", page.Markup);
+            Assert.Contains("Vehicle collected, at the workshop", page.Markup); // a step of its tracker
         }
 
         [Fact]

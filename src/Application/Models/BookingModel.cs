@@ -86,5 +86,20 @@ namespace Application.Models
         public UserDetailModel EmployeeDetail { get; set; }
 
         public UserDetailModel ManagerDetail { get; set; }
+
+
+        public BookingAddressModel PickupAddress { get; set; }
+
+        public BookingAddressModel DropAddress { get; set; }
+
+        public bool? IsWheelServiceAdded { get; set; }
+
+        public string DisplayTyreProfile { get; set; }
+
+        public string DisplayWheelLocationType { get; set; }
+
+        public string DisplayWheelHotelAddress { get; set; }
+
+        public string StorageNumber { get; set; }
     }
 }

@@ -4,5 +4,7 @@ namespace Application.Models
     {
         public decimal? TaxPercentage { get; set; }
         public decimal? TotalAmountIncludingTaxAndDiscount { get; set; }
+
+        public decimal? ServiceAmount { get; set; }
     }
 }

@@ -258,11 +258,6 @@ namespace Fleet.Constants
             public const string Base = "api/bookingmedia";
         }
 
-        public static class BookingTracker
-        {
-            public const string Base = "api/bookingtracker";
-        }
-
         public static class BookingRecommendation
         {
             public const string Approve = "api/bookingrecommendation/approve";
@@ -352,6 +347,11 @@ namespace Fleet.Constants
         public static class MediaAPI
         {
             public const string GetByMediaName = "api/booking/media";
+        }
+
+        public static class BookingCallFlowTimelineMaster
+        {
+            public const string Tracker = "api/bookingcallflowtimelinemaster/tracker";
         }
     }
 }

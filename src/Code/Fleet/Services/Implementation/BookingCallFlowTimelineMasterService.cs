@@ -16,8 +16,8 @@ namespace Fleet.Services.Implementation
         }
 
         public Task<PaginatedResult<T>> GetBookingTracker<T>(BaseModel baseModel, int BookingId)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.BookingTracker.Base, baseModel.PageName, baseModel.ActionName, new { BookingId });
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.BookingCallFlowTimelineMaster.Tracker, baseModel.PageName, baseModel.ActionName, new { BookingId });
         public Task<PaginatedResult<T>> GetBookingCALLALIOTracker<T>(BaseModel baseModel, int BookingId)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.BookingTracker.Base, baseModel.PageName, baseModel.ActionName, new { BookingId });
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.BookingCallFlowTimelineMaster.Tracker, baseModel.PageName, baseModel.ActionName, new { BookingId });
     }
 }
