@@ -104,10 +104,10 @@ namespace Fleet.Tests
             var (context, _) = await SignedIn(FleetTestContext.FixedManager, 2);
             using var _context = context;
             var page = context.Render<CommunicationPreferences>();
-            page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("input[type=checkbox]").Count));
+            page.WaitForAssertion(() => Assert.True(page.FindAll("input[type=checkbox]").Count == 2 && page.FindAll(".loading-panel-wrapper").Count == 0));
 
-            page.FindAll("input[type=checkbox]")[1].Change(true);
-            page.Find("button.btn-green").Click();
+            await page.InvokeAsync(() => page.FindAll("input[type=checkbox]")[1].Change(true));
+            await page.InvokeAsync(() => page.Find("button.btn-green").Click());
             page.WaitForAssertion(() => Assert.Contains("updatedsuccessfully", page.Markup));
 
             var again = context.Render<CommunicationPreferences>();

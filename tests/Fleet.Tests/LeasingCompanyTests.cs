@@ -81,15 +81,15 @@ namespace Fleet.Tests
             var (context, _, page) = await Open();
             using var _c = context;
             await Store(context, "Gamma Leasing", "FinancialLeasing");
-            page.Find("button[title=search]").Click();
+            await page.InvokeAsync(() => page.Find("button[title=search]").Click());
             page.WaitForAssertion(() => Assert.Contains("Financial leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
 
-            page.Find("button[title=delete]").Click();
-            Button(page, "cancel").Click();
+            await page.InvokeAsync(() => page.Find("button[title=delete]").Click());
+            await page.InvokeAsync(() => Button(page, "cancel").Click());
             Assert.Single(await Stored(context));
 
-            page.Find("button[title=delete]").Click();
-            Button(page, "delete").Click();
+            await page.InvokeAsync(() => page.Find("button[title=delete]").Click());
+            await page.InvokeAsync(() => Button(page, "delete").Click());
             page.WaitForAssertion(() => Assert.Contains("noDataDisplay", page.Markup), TimeSpan.FromSeconds(10));
             Assert.Empty(await Stored(context));
         }

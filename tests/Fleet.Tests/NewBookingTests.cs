@@ -106,18 +106,18 @@ namespace Fleet.Tests
             await StoredBooking("FB-9004", "BookingConfirmed");
             await StoredBooking("FB-9005", "BookingCompleted");
             var page = context.Render<BookingShortcut>();
-            void Search(string number)
+            Task Search(string number) => page.InvokeAsync(() =>
             {
                 page.FindAll("input")[0].Change(number);
                 page.FindAll("button")[0].Click();
-            }
+            });
             string[] Boxes() => page.FindAll("input.k-checkbox").Select(b => $"{b.HasAttribute("checked")}/{b.HasAttribute("disabled")}").ToArray();
 
-            Search("FB-9004");
+            await Search("FB-9004");
             page.WaitForAssertion(() => Assert.Equal(new[] { "False/False", "False/True" }, Boxes()));
-            Search("FB-9005");
+            await Search("FB-9005");
             page.WaitForAssertion(() => Assert.Equal(new[] { "True/True", "True/True" }, Boxes()));
-            Search("FB-0000");
+            await Search("FB-0000");
             page.WaitForAssertion(() => Assert.Equal(new[] { "True/True", "True/True" }, Boxes()));
             Assert.Equal("Booking not found", (string)(await Stored("api/booking/number/FB-0000"))["messages"]![0]);
         }
