@@ -2,7 +2,7 @@ namespace Fleet
 {
     public static class StringExtention
     {
-        public static string NullOrEmptyReturnDash(string value) => string.IsNullOrEmpty(value) ? "-" : value;
+        public static string NullOrEmptyReturnDash(string value) => CoreLibrary.Extensions.StringExtention.NullOrEmptyReturnDash(value);
 
         /// <summary>Shows the first letter and the domain of an e-mail address.</summary>
         public static string MaskEmail(string email)
