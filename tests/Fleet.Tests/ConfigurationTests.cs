@@ -50,9 +50,9 @@ namespace Fleet.Tests
             foreach (var (field, value) in new[] { ("costcentername", "Sales"), ("costcenternumber", "4711"), ("addressname", "Sales office"),
                 ("phoneno", "301234567"), ("street", "Ringstraße"), ("buildnumber", "2"), ("postcode", "10115") })
                 Type(add, field, value);
-            add.Find("button.verify-btn").Click();
+            await add.InvokeAsync(() => add.Find("button.verify-btn").ClickAsync(new()));
             add.WaitForAssertion(() => Assert.Equal("Germany", add.Find("input[placeholder='country']").GetAttribute("value")));
-            add.Find("form").Submit();
+            await add.InvokeAsync(() => add.Find("form").SubmitAsync());
 
             var list = context.Render<CostCenterList>();
             list.WaitForAssertion(() => Assert.Contains("Ringstraße 2, 10115 Berlin", list.Markup));
@@ -60,7 +60,7 @@ namespace Fleet.Tests
             var edit = context.Render<CostCenter>(p => p.Add(c => c.AddressId, id.ToString()));
             edit.WaitForAssertion(() => Assert.Equal("Sales", edit.Find("input[placeholder='costcentername']").GetAttribute("value")));
             Type(edit, "costcentername", "Sales North");
-            edit.Find("form").Submit();
+            await edit.InvokeAsync(() => edit.Find("form").SubmitAsync());
 
             list = context.Render<CostCenterList>();
             list.WaitForAssertion(() => Assert.Contains("Sales North - 4711", list.Markup));
@@ -210,11 +210,10 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Contains(left, page.Find("tbody").TextContent));
             page.WaitForAssertion(() => Assert.Empty(page.FindAll(".loading-panel-wrapper")));
 
-            page.FindAll("input")[filter].Change(value);
-            page.Find("button[title='search']").Click();
+            await page.InvokeAsync(() => page.FindAll("input")[filter].Change(value));
+            await page.InvokeAsync(() => page.Find("button[title='search']").ClickAsync(new()));
 
-            page.WaitForAssertion(() => Assert.DoesNotContain(left, page.Find("tbody").TextContent));
-            Assert.Contains(found, page.Find("tbody").TextContent);
+            page.WaitForAssertion(() => Assert.True(!page.Find("tbody").TextContent.Contains(left) && page.Find("tbody").TextContent.Contains(found)));
         }
 
         [Fact]

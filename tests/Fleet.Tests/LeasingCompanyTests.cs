@@ -102,17 +102,15 @@ namespace Fleet.Tests
             await Store(context, "Gamma Leasing", "FinancialLeasing");
             await Store(context, "Delta Leasing", "FullServiceLeasing");
 
-            page.Find("input.form-control").Input("Delta Leasing");
-            page.Find("button[title=search]").Click();
-            page.WaitForAssertion(() => Assert.Contains("Delta Leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
-            Assert.DoesNotContain("Gamma", page.Find("table").TextContent);
+            await page.InvokeAsync(() => page.Find("input.form-control").Input("Delta Leasing"));
+            await page.InvokeAsync(() => page.Find("button[title=search]").Click());
+            page.WaitForAssertion(() => Assert.True(page.Find("table").TextContent.Contains("Delta Leasing") && !page.Find("table").TextContent.Contains("Gamma")), TimeSpan.FromSeconds(10));
 
-            page.Find("button[title=clear]").Click();
+            await page.InvokeAsync(() => page.Find("button[title=clear]").Click());
             page.WaitForAssertion(() => Assert.Contains("Gamma", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
-            page.WaitForElement("select.form-control").Change("FinancialLeasing");
-            page.Find("button[title=search]").Click();
-            page.WaitForAssertion(() => Assert.DoesNotContain("Delta", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
-            Assert.Contains("Gamma Leasing", page.Find("table").TextContent);
+            await page.InvokeAsync(() => page.WaitForElement("select.form-control").Change("FinancialLeasing"));
+            await page.InvokeAsync(() => page.Find("button[title=search]").Click());
+            page.WaitForAssertion(() => Assert.True(!page.Find("table").TextContent.Contains("Delta") && page.Find("table").TextContent.Contains("Gamma Leasing")), TimeSpan.FromSeconds(10));
         }
 
         [Fact]
