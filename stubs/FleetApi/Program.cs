@@ -182,15 +182,7 @@ app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
             if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
         if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
             rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
-        var all = rows.ToList();
-        var size = int.TryParse(Query(q, "pageSize"), out var s) && s > 0 ? s : Math.Max(all.Count, 1);
-        var number = int.TryParse(Query(q, "pageNumber"), out var n) && n > 0 ? n : 1;
-        return Answer(new JsonObject
-        {
-            ["succeeded"] = true, ["messages"] = new JsonArray(), ["currentPage"] = number, ["totalCount"] = all.Count, ["pageSize"] = size,
-            ["totalPages"] = (all.Count + size - 1) / size,
-            ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).Select(b => (JsonNode)b.DeepClone()).ToArray()),
-        });
+        return Page(rows, q);
     }
 });
 
@@ -311,6 +303,7 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
     return row;
 }
 
+// One page of the rows, as the client's PaginatedResult reads it (PageNumber from 1; no PageSize: all).
 IResult Page(IEnumerable<JsonObject> rows, IQueryCollection query)
 {
     var all = rows.ToList();
@@ -320,7 +313,7 @@ IResult Page(IEnumerable<JsonObject> rows, IQueryCollection query)
     {
         ["succeeded"] = true,
         ["messages"] = new JsonArray(),
-        ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).ToArray<JsonNode>()),
+        ["data"] = new JsonArray(all.Skip((number - 1) * size).Take(size).Select(row => row.DeepClone()).ToArray()),
         ["currentPage"] = number,
         ["totalPages"] = (all.Count + size - 1) / size,
         ["totalCount"] = all.Count,
@@ -605,14 +598,7 @@ app.MapGet("/api/companyvehicle/manager", (HttpRequest request) =>
         var rows = ManagerVehicles(Query(q, "managerAspnetUserId")).Where(r => Contains(r["licensePlateNumber"], Query(q, "carPlateNumber"))
             && Contains(r["employeeName"], Query(q, "employeeName")) && Contains(r["employeeEmail"], Query(q, "employeeEmail"))
             && Same(r["carStatusValue"], Query(q, "carStatus")) && Same(r["companyId"], Query(q, "clientId"))).ToList();
-        var size = int.TryParse(Query(q, "pageSize"), out var s) && s > 0 ? s : Math.Max(rows.Count, 1);
-        var number = int.TryParse(Query(q, "pageNumber"), out var n) && n > 0 ? n : 1;
-        return Answer(new JsonObject
-        {
-            ["succeeded"] = true, ["messages"] = new JsonArray(), ["currentPage"] = number, ["pageSize"] = size,
-            ["data"] = new JsonArray(rows.Skip((number - 1) * size).Take(size).ToArray()),
-            ["totalPages"] = (rows.Count + size - 1) / size, ["totalCount"] = rows.Count,
-        });
+        return Page(rows, q);
     }
 });
 
@@ -1285,20 +1271,7 @@ IResult List(string collection, IQueryCollection query, IEnumerable<JsonObject> 
         items = items.Where(i => Store.Key(i, name) is not { } key
             || string.Equals(Store.Text(i[key]), wanted, StringComparison.OrdinalIgnoreCase));
     }
-    var all = items.ToList();
-    var number = int.TryParse(Query(query, "pageNumber"), out var n) && n > 0 ? n : 1;
-    var size = int.TryParse(Query(query, "pageSize"), out var s) && s > 0 ? s : Math.Max(all.Count, 1);
-    var page = all.Skip((number - 1) * size).Take(size).Select(i => (JsonNode)i.DeepClone()).ToArray();
-    return Answer(new JsonObject
-    {
-        ["succeeded"] = true,
-        ["messages"] = new JsonArray(),
-        ["data"] = new JsonArray(page),
-        ["currentPage"] = number,
-        ["totalPages"] = (all.Count + size - 1) / size,
-        ["totalCount"] = all.Count,
-        ["pageSize"] = size,
-    });
+    return Page(items, query);
 }
 
 static string Query(IQueryCollection query, string name) =>
