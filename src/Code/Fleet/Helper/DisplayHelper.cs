@@ -24,11 +24,8 @@ namespace Fleet.Helper
         public NotificationModel DisplayMessageForCreate<T>(IResult<T> result, string featureName) => ForResult(result, featureName, "createdsuccessfully");
         public NotificationModel DisplayMessageForDelete<T>(IResult<T> result, string featureName) => ForResult(result, featureName, "deletedsuccessfully");
 
-        public NotificationModel DisplayMessageForUpdate(bool result, string featureName)
-            => result ? Notify($"{featureName} {_localizer["updatedsuccessfully"]}", "success") : DisplayMessageForExeception();
-
-        public NotificationModel DisplayMessage(bool result, string featureName)
-            => result ? Notify($"{featureName} {_localizer["savedsuccessfully"]}", "success") : DisplayMessageForExeception();
+        public NotificationModel DisplayMessageForUpdate(bool result, string featureName) => ForOutcome(result, featureName, "updatedsuccessfully");
+        public NotificationModel DisplayMessage(bool result, string featureName) => ForOutcome(result, featureName, "savedsuccessfully");
 
         public NotificationModel DisplayMessageForBookingSearch<T>(IResult<T> result, string notFound)
             => Notify(result.Messages.FirstOrDefault() ?? notFound, "warning");
@@ -37,6 +34,9 @@ namespace Fleet.Helper
             => result.Succeeded
                 ? Notify($"{featureName} {_localizer[successKey]}", "success")
                 : Notify(result.Messages.FirstOrDefault() ?? _localizer["somethingwentwrong"], "error");
+
+        private NotificationModel ForOutcome(bool result, string featureName, string successKey)
+            => result ? Notify($"{featureName} {_localizer[successKey]}", "success") : DisplayMessageForExeception();
 
         private static NotificationModel Notify(string text, string themeColor)
             => new NotificationModel { Text = text, ThemeColor = themeColor, CloseAfter = CloseAfter };
