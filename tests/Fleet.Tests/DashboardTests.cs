@@ -115,13 +115,11 @@ namespace Fleet.Tests
 
             await Type(page, "input.k-textbox", "xy");
             await Press(page, "search");
-            page.WaitForAssertion(() => Assert.DoesNotContain("B-EM 100", Text(page)), Wait);
-            Assert.Contains("Inspection", Text(page));
+            page.WaitForAssertion(() => { Assert.DoesNotContain("B-EM 100", Text(page)); Assert.Contains("Inspection", Text(page)); }, Wait);
 
             await Press(page, "clear");
             await Type(page, "select", "UVV");
-            page.WaitForAssertion(() => Assert.DoesNotContain("B-XY 200", Text(page)), Wait);
-            Assert.Contains("Erika Muster", Text(page));
+            page.WaitForAssertion(() => { Assert.DoesNotContain("B-XY 200", Text(page)); Assert.Contains("Erika Muster", Text(page)); }, Wait);
 
             await Click(page, "li.k-menu-item button");
             Assert.EndsWith("/vehicledetailstab/1/upcoming-service-reminder", context.Services.GetRequiredService<NavigationManager>().Uri);

@@ -271,14 +271,17 @@ namespace Fleet.Tests
             await Start(FleetTestContext.DynamicManager, DynamicCompany, "Dynamic");
             var page = Render<Addresses>();
             Settle(page);
-            Click(page, "addNewAddress");
+            await page.InvokeAsync(() => Click(page, "addNewAddress"));
 
-            page.FindAll("input.k-textbox")[2].Change("99999");
-            Click(page, "verify");
-            page.WaitForAssertion(() => Assert.Contains("Not found", notification.Markup));
-            Assert.Equal("", page.FindAll("input.k-textbox")[2].GetAttribute("value") ?? "");
+            await page.InvokeAsync(() => page.FindAll("input.k-textbox")[2].Change("99999"));
+            await page.InvokeAsync(() => Click(page, "verify"));
+            page.WaitForAssertion(() =>
+            {
+                Assert.Contains("Not found", notification.Markup);
+                Assert.Equal("", page.FindAll("input.k-textbox")[2].GetAttribute("value") ?? "");
+            });
 
-            page.Find("form").Submit();
+            await page.InvokeAsync(() => page.Find("form").Submit());
             page.WaitForAssertion(() => Assert.Contains("veryfyPostcode", notification.Markup));
             Assert.Empty((await Service<IManagerAddressService>().GetByManagerId<CompanyAddressModel>(new BaseModel(), userId)).Data);
         }
