@@ -24,5 +24,21 @@ namespace Application.Models
         public DateTime? DateOfLicenseIssue { get; set; }
 
         public DateTime? LicenseControlDate { get; set; }
+
+        public string CountryCode { get; set; }
+
+        public string IDtype { get; set; }
+
+        public string IDcardNumber { get; set; }
+
+        public string PlaceOfIssue { get; set; }
+
+        public string DrivingLicenceNumber { get; set; }
+
+        public string LicenseClass { get; set; }
+
+        public bool SendUpdateNotification { get; set; }
+
+        public string SectionName { get; set; }
     }
 }

@@ -7,6 +7,19 @@ namespace Fleet.Helper
     /// </summary>
     public static class StaticData
     {
+        public static class UserType
+        {
+            public const string EMPLOYEE = "EMPLOYEE";
+            public const string MANAGER = "MANAGER";
+        }
+
+        public static class IDCardTypes
+        {
+            public const string DrivingLicense = "DrivingLicense";
+            public const string IdentityCard = "IdentityCard";
+            public const string Passport = "Passport";
+        }
+
         public static void GetDriverLicenseClasses(List<MetaDataModel> list) => Fill(list, "AM", "A1", "A2", "A", "B", "BE", "C1", "C1E", "C", "CE", "D1", "D1E", "D", "DE", "L", "T");
 
         public static void LoadCountryCodes(List<MetaDataModel> list)

@@ -1,0 +1,7 @@
+namespace Fleet.Constants
+{
+    public static class MetaDataNameConstant
+    {
+        public const string IDType = "IDType";
+    }
+}
