@@ -237,6 +237,13 @@ app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
     return Ok(true);
 });
 
+// A booking's tyre hotel address: the one last stored for it.
+app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingId) =>
+{
+    lock (store.Gate)
+        return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
+});
+
 
 // Leasing return: approving it for smart repair puts the booking in progress; returning it to the leasor completes it.
 app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleasor)$)}", async (string action, HttpRequest request) =>
