@@ -139,6 +139,7 @@ namespace Fleet
             services.AddScoped<IMetaDataService, MetaDataService>();
             services.AddScoped<IRecurringFeeService, RecurringFeeService>();
             services.AddScoped<IDamageServices, DamageServices>();
+            services.AddScoped<IBookingWheelHotelAddressService, BookingWheelHotelAddressService>();
             return services;
         }
     }

@@ -237,6 +237,13 @@ app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
     return Ok(true);
 });
 
+// A booking's tyre hotel address: the one last stored for it.
+app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingId) =>
+{
+    lock (store.Gate)
+        return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
+});
+
 
 // Leasing return: approving it for smart repair puts the booking in progress; returning it to the leasor completes it.
 app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleasor)$)}", async (string action, HttpRequest request) =>
@@ -1009,7 +1016,9 @@ void PriceBooking(JsonObject booking)
     booking["totalPrice"] = total;
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
     booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
-    booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone() };
+    booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone(),
+        ["serviceAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
+    booking["isWheelServiceAdded"] = services.Any(s => s?["isTyreChangeService"]?.GetValue<bool>() == true);
 }
 
 // Putting a car's services in the cart creates an in-cart booking; without a car it is stored as sent.
@@ -1023,9 +1032,24 @@ app.MapPost("/api/booking", async (HttpRequest request) =>
         body["managerAspnetUserId"] = body["aspnetUserId"]?.DeepClone();
         PriceBooking(body);
         body["status"] = "InCart";
+        body["statusCode"] = "InCart";
         var id = store.Add("booking", body);
         body["bookingNo"] = $"FB-{3000 + int.Parse(Store.Text(id))}";
         return Ok(new JsonObject { ["id"] = id.DeepClone() });
+    }
+});
+
+// Saving a booking's form: the fields sent are kept on the booking, its services priced again.
+app.MapPut("/api/booking/{id}", async (string id, HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id) is not { } booking) return Ok(store.Put("booking", id, body));
+        foreach (var (name, value) in body.Where(p => p.Value != null && p.Key != "id").ToList())
+            booking[name] = value.DeepClone();
+        PriceBooking(booking);
+        return Ok(booking["id"]?.DeepClone());
     }
 });
 
@@ -1110,18 +1134,37 @@ app.MapPost("/api/concierge/pickup", async (HttpRequest request) =>
             ? new JsonArray(store.Items("conciergetimeslot").Select(s => s.DeepClone()).ToArray()) : null });
 });
 
-app.MapPost("/api/concierge/dropoff", async (HttpRequest request) =>
+JsonArray DropOffDays(DateTime pickUp, string pickUpSlot)
 {
-    var body = await ReadBody(request);
-    var pickUp = Day(body?["pickUpDate"]) ?? DateTime.Today;
-    int.TryParse(Store.Text(body?["pickUpTimeSlotId"]), out var slot);
+    int.TryParse(pickUpSlot, out var slot);
     lock (store.Gate)
-        return Ok(new JsonArray(WorkingDays(pickUp).Take(2).Select(d => (JsonNode)new JsonObject
+        return new JsonArray(WorkingDays(pickUp).Take(2).Select(d => (JsonNode)new JsonObject
         {
             ["dropOffDate"] = d.ToString("yyyy-MM-ddT00:00:00"),
             ["dropOffTimeSlots"] = new JsonArray(store.Items("conciergetimeslot").Where(s => d > pickUp || int.Parse(Prop(s, "id")) > slot).Select(s => s.DeepClone()).ToArray()),
-        }).ToArray()));
+        }).ToArray());
+}
+
+app.MapPost("/api/concierge/dropoff", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request);
+    return Ok(DropOffDays(Day(body?["pickUpDate"]) ?? DateTime.Today, Store.Text(body?["pickUpTimeSlotId"])));
 });
+
+// The concierge booking's slots: pick-up dates are the next working days from tomorrow, each with the seed's slots.
+app.MapGet("/api/collectiondeliverytimeslot/pickupdate", () =>
+    Ok(new JsonArray(WorkingDays(DateTime.Today.AddDays(1)).Select(d => (JsonNode)d.ToString("yyyy-MM-ddT00:00:00")).ToArray())));
+
+app.MapPost("/api/collectiondeliverytimeslot/pickuptime", async (HttpRequest request) =>
+{
+    var day = Day((await ReadBody(request))?["pickUpDate"]);
+    lock (store.Gate)
+        return Ok(new JsonObject { ["availableTimeSlots"] = new JsonArray(store.Items("conciergetimeslot")
+            .Where(_ => day > DateTime.Today && day?.DayOfWeek is not (DayOfWeek.Saturday or DayOfWeek.Sunday)).Select(s => s.DeepClone()).ToArray()) });
+});
+
+app.MapGet("/api/collectiondeliverytimeslot/dropoff", (HttpRequest r) =>
+    Ok(DropOffDays(Day(JsonValue.Create(Query(r.Query, "pickUpDate"))) ?? DateTime.Today, Query(r.Query, "pickUpTimeSlotId"))));
 
 // Ordering a reviewed booking: it leaves the cart.
 app.MapPost("/api/order", async (HttpRequest request) =>
@@ -1132,6 +1175,8 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         if (store.Find("booking", Store.Text(body?["bookingId"])) is not { } booking) return Fail("Not found");
         if (booking["garageDetail"] == null && booking["pickupAddressId"] == null) return Fail("Choose a garage or the addresses first.");
         booking["status"] = "Confirmed";
+        booking["statusCode"] = "BookingConfirmed";
+        booking["order"] = body.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }

@@ -2,5 +2,6 @@ namespace Application.Models
 {
     public class CreateOrderResponseModel
     {
+        public bool? IsTimeSlotAlreadyTaken { get; set; }
     }
 }

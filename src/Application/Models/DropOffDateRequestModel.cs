@@ -1,6 +1,8 @@
 namespace Application.Models
 {
-    public class DropOffDateRequestModel
+    public class DropOffDateRequestModel : BaseModel
     {
+        public string PickUpDate { get; set; }
+        public int PickUpTimeSlotId { get; set; }
     }
 }

@@ -4,5 +4,6 @@ namespace Application.Models
     {
         public int Id { get; set; }
         public string TimeSlot { get; set; }
+        public int? SortBy { get; set; }
     }
 }

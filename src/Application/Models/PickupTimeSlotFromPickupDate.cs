@@ -1,6 +1,8 @@
 namespace Application.Models
 {
-    public class PickupTimeSlotFromPickupDate
+    public class PickupTimeSlotFromPickupDate : BaseModel
     {
+        public string PickUpDate { get; set; }
+        public string AppName { get; set; }
     }
 }

@@ -1,9 +1,7 @@
-using Application.Interfaces.Services;
 using Application.Models;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Managers;
 using Fleet.Shared;
 using Fleet.StateManagement;
 using Infrastructure.Wrapper;
@@ -17,7 +15,7 @@ using Telerik.Blazor.Components;
 namespace Fleet.Pages.FleetBookings;
 public partial class WithConciergeBookingBase : ComponentBase
 {
-    private async Task SetService()
+    protected async Task SetService()
     {
         try
         {
@@ -41,16 +39,16 @@ public partial class WithConciergeBookingBase : ComponentBase
                 this.LoaderSecond = true;
                 this.createBookingModel.MileageSelectedForBooking = this.VehicleDeatail.EnteredMileage;
                 ((BaseModel)this.createBookingModel).PageName = this.pageName;
-                this.createBookingModel.CompanyVehicleId = new int?(((BaseModel)this.VehicleDeatail).Id);
+                this.createBookingModel.CompanyVehicleId = this.VehicleDeatail.Id;
                 if (this.GetBookingByIdResponse != null && this.GetBookingByIdResponse.StatusCode != null && this.GetBookingByIdResponse.StatusCode.ToLower() == "incart")
                 {
                     this.createBookingModel.AspnetUserId = this.AspNetUserId;
                     this.createBookingModel.ERPOrderId = this.GetBookingByIdResponse.ERPOrderId;
                     this.createBookingModel.Remarks = this.GetBookingByIdResponse.Remarks;
                     ((BaseModel)this.createBookingModel).ActionName = "Update";
-                    ((BaseModel)this.createBookingModel).Id = ((BaseModel)this.GetBookingByIdResponse).Id;
-                    this.BookingId = ((BaseModel)this.GetBookingByIdResponse).Id;
-                    this.createBookingModel.WithOutConcierge = new bool?(false);
+                    ((BaseModel)this.createBookingModel).Id = this.GetBookingByIdResponse.Id;
+                    this.BookingId = this.GetBookingByIdResponse.Id;
+                    this.createBookingModel.WithOutConcierge = false;
                     this.createBookingModel = createBookingModel.RtrimLtrim<CreateBookingModel>();
                     IResult<int> resultServiceType = await this.BookingService.UpdateBookingModel<int>(this.createBookingModel, ((BaseModel)this.createBookingModel).Id);
                     if (resultServiceType.Succeeded)
@@ -98,7 +96,7 @@ public partial class WithConciergeBookingBase : ComponentBase
                 {
                     SuccessData postBookingResponse = new SuccessData();
                     this.createBookingModel.AspnetUserId = this.AspNetUserId;
-                    this.createBookingModel.WithOutConcierge = new bool?(false);
+                    this.createBookingModel.WithOutConcierge = false;
                     ((BaseModel)this.createBookingModel).ActionName = "Create";
                     this.createBookingModel = createBookingModel.RtrimLtrim<CreateBookingModel>();
                     IResult<SuccessData> bookingResult = await this.BookingService.CreateBooking<SuccessData>(this.createBookingModel);
@@ -211,7 +209,7 @@ public partial class WithConciergeBookingBase : ComponentBase
         }
     }
 
-    private async Task SetSlot()
+    protected async Task SetSlot()
     {
         try
         {
@@ -259,7 +257,7 @@ public partial class WithConciergeBookingBase : ComponentBase
         }
     }
 
-    private async Task SetWheelDetails()
+    protected async Task SetWheelDetails()
     {
         PatchBaseModel patchBaseModel = new PatchBaseModel();
         try

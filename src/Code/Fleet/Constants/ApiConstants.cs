@@ -344,6 +344,12 @@ namespace Fleet.Constants
             public const string Base = "api/bookingaddress";
         }
 
+        public static class BookingWheelHotelAddress
+        {
+            public const string Base = "api/bookingwheelhoteladdress";
+            public const string Booking = "api/bookingwheelhoteladdress/booking";
+        }
+
         public static class MediaAPI
         {
             public const string GetByMediaName = "api/booking/media";

@@ -16,6 +16,7 @@ namespace Fleet.Helper
         public static string ConvertUtcToLocalDateInLongString(DateTime? date) => Local(date)?.ToString("dddd, dd MMMM yyyy");
         public static string ConvertUtcToLongDateInString(DateTime? date) => Local(date)?.ToString("dd MMMM yyyy") ?? "-";
         public static string ConvertUtcToLocalDateInString(DateTime? date) => Local(date)?.ToString("dd.MM.yyyy HH:mm");
+        public static string ConvertUtcToLocalDateInStringDropoff(DateTime? date) => Local(date)?.ToString("dd-MM-yyyy");
         public static string ConvertDateToCulture(DateTime date, string culture) => date.ToString("d", new CultureInfo(culture));
         public static DateTime? ConvertUtcToLocalDateOnly(DateTime? utc) => Local(utc)?.Date;
         public static DateTime ConvertLocalDateTimeToUtc(DateTime local) => DateTime.SpecifyKind(local, DateTimeKind.Local).ToUniversalTime();

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;
 using Fleet.Helper;
-using Application.Requests.Identity;
 using Application.Models;
 using AntDesign;
 using Infrastructure.Wrapper;
@@ -13,8 +12,6 @@ using Fleet.Constants.CommonProperty;
 using CoreLibrary.Helper;
 using System.Linq;
 using System;
-using Fleet.Components;
-using Fleet.Constants.Permission;
 
 namespace Fleet.Pages.FleetBookings
 {

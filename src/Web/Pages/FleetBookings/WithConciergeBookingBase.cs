@@ -1,11 +1,7 @@
-using Application.Interfaces.Services;
 using Application.Models;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Pages.Base;
-using Fleet.Pages.FleetBookings.Enum;
-using Fleet.States.ValueStateManagement;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.JsonPatch;

@@ -1,13 +1,7 @@
-using Application.Filters;
 using Application.Models;
-using Application.Requests;
-using Application.Requests.Concierge;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Loader;
-using Fleet.Models;
-using Infrastructure.Models;
 using Infrastructure.Wrapper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Logging;

@@ -1,12 +1,9 @@
 #region <<Using Directives>>
 
-using Application.Constants.Communication;
-using Application.Interfaces.Common;
 using Application.Models;
 using CoreLibrary.Helper;
 using Fleet.Constants;
-using Fleet.Extensions;
-using Fleet.Pages.Stepper;
+using Fleet.Helper;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.JsonPatch;
 using Microsoft.Extensions.Localization;
@@ -147,7 +144,7 @@ namespace Fleet.Pages.FleetBookings
         /// </summary>
         /// <param name="pickupTimeId"></param>
         /// <returns></returns>
-        public async Task SelectPickUpTimeChangedAsync(int pickupTimeId)
+        public async Task SelectPickupTimeChangedAsync(int pickupTimeId)
         {
             try
             {

@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class BindDropDateModel
+    {
+        public string DropOffDate { get; set; }
+    }
+}

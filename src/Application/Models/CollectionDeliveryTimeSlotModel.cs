@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class CollectionDeliveryTimeSlotModel
+    {
+        public List<AvailableTimeSlots> AvailableTimeSlots { get; set; } = new List<AvailableTimeSlots>();
+    }
+}

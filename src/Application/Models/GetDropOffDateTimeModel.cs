@@ -1,0 +1,8 @@
+namespace Application.Models
+{
+    public class GetDropOffDateTimeModel
+    {
+        public DateTime? DropOffDate { get; set; }
+        public List<DropOffTimeSlots> DropOffTimeSlots { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fleet.Constants
+{
+    public enum VehicleType
+    {
+        B2B
+    }
+}
