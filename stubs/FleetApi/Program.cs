@@ -216,7 +216,8 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
     return Ok(true);
 });
 
-// A booking's service summary: its services (by package) or its recommended work approved or rejected, with the reason.
+// A booking's service summary: its services (by package) or its recommended work approved or rejected, with the reason;
+// once all are decided, none is pending.
 void Decide(string bookingId, string part, string list, string key, JsonArray decisions)
 {
     var items = store.Find("booking/servicesummary", bookingId)?[part]?[list] as JsonArray;
@@ -227,6 +228,8 @@ void Decide(string bookingId, string part, string list, string key, JsonArray de
             item["approveRejectComment"] = decision["approveRejectComment"]?.DeepClone();
             item["disableApproveRejectButton"] = true;
         }
+    if (items != null && items.All(i => i?["disableApproveRejectButton"]?.GetValue<bool>() == true))
+        store.Find("booking/servicesummary", bookingId)[part]["isServiceApprovalPending"] = false;
 }
 
 app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>

@@ -142,5 +142,64 @@ namespace Fleet.Tests
             notification.WaitForState(() => notification.Markup.Contains("rejectReason"), TimeSpan.FromSeconds(10));
             Assert.DoesNotContain("isApproved", await Stored(context, "api/booking/servicesummary/1"));
         }
+
+        private static IRenderedComponent<BookingDetailsWithoutConcierge> WithoutConcierge(FleetTestContext context)
+        {
+            var page = context.Render<BookingDetailsWithoutConcierge>(p => p.Add(d => d.BookingId, "5").Add(d => d.BookingType, "Active"));
+            page.WaitForState(() => page.Markup.Contains("FB-2002") && page.FindAll("input.k-radio").Count == 4, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task WithoutConciergeDetailsShowTheBookingAndStoreTheServicesApproval()
+        {
+            using var context = await Fixed();
+            var page = WithoutConcierge(context);
+            Assert.Contains("Autoservice Nord", page.Markup);
+            Assert.Contains("Car pulls to the left", page.Markup);
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=True]")[1].Change(true));
+            await page.InvokeAsync(() => page.Find("button.btn-green").Click());
+
+            var summary = "";
+            for (var i = 0; i < 50 && !summary.Contains("\"isApproved\":true"); i++, await Task.Delay(100)) summary = await Stored(context, "api/booking/servicesummary/5");
+            Assert.Contains("\"isApproved\":true", System.Text.Json.Nodes.JsonNode.Parse(summary)!["data"]!["serviceDetails"]!.ToJsonString());
+        }
+
+        private static async Task<IRenderedComponent<BookingDetailsWithoutConcierge>> GaragesNear(FleetTestContext context)
+        {
+            var page = WithoutConcierge(context);
+            await page.InvokeAsync(() => page.FindAll(".card").Last(c => c.QuerySelector(".card-header")?.TextContent.Contains("appointmentDateAndGarage") == true).QuerySelector("a.btn-default")!.Click());
+            page.WaitForState(() => page.FindAll("div.border.p-3").Count == 2, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task ChangingTheGarageStoresTheChosenGarageOnTheBooking()
+        {
+            using var context = await Fixed();
+            var page = await GaragesNear(context);
+            await page.InvokeAsync(() => page.FindAll("div.border.p-3").Single(g => g.TextContent.Contains("Werkstatt Mitte")).QuerySelector("button")!.Click());
+            await page.InvokeAsync(() => page.FindAll("a.btn-green").First(a => a.TextContent == "confirm").Click());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/booking/5")).Contains("garage-berlin-mitte"); i++) await Task.Delay(100);
+            Assert.Contains("\"aspnetUserId\":\"garage-berlin-mitte\"", await Stored(context, "api/booking/5"));
+            page.WaitForAssertion(() => Assert.Contains("Invalidenstraße 10", page.Markup), TimeSpan.FromSeconds(10));
+        }
+
+        [Fact]
+        public async Task APostcodeWithNoGarageNearShowsTheRefusalInsteadOfTheGarages()
+        {
+            using var context = await Fixed();
+            var page = await GaragesNear(context);
+
+            await page.InvokeAsync(() => page.Find("input.k-textbox[placeholder=postcode]").Change("80331"));
+            await page.InvokeAsync(() => page.FindAll("button.verify-btn")[0].Click());
+            page.WaitForState(() => page.Markup.Contains("München"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => page.FindAll("button.verify-btn")[1].Click());
+
+            page.WaitForAssertion(() => Assert.Contains("No garage is near this postcode.", page.Markup), TimeSpan.FromSeconds(10));
+            Assert.Empty(page.FindAll("div.border.p-3"));
+        }
     }
 }

@@ -105,5 +105,9 @@ namespace Application.Models
         public string StatusCode { get; set; }
 
         public bool? IsUvvAddedAutomatically { get; set; }
+
+        public bool? IsDemoCompany { get; set; }
+
+        public List<BookingServiceHistories> BookingServiceHistories { get; set; }
     }
 }

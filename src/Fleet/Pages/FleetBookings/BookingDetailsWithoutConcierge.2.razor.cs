@@ -73,5 +73,27 @@ namespace Fleet.Pages.FleetBookings
             }));
             builder.CloseComponent();
         }
+
+        private class ServiceActionTemplate
+        {
+            public BookingDetailsWithoutConcierge Page { get; set; }
+            public object Context { get; set; }
+
+            public void Render(RenderTreeBuilder builder)
+            {
+                var model = Context as ServicesDetails;
+                if (model.DisableApproveRejectButton)
+                    return;
+                builder.OpenComponent<TelerikRadioGroup<KeyValuePair<bool, string>, bool?>>(0);
+                builder.AddAttribute(1, "Data", Page.ServiceApprove);
+                builder.AddAttribute(2, "ValueField", "Key");
+                builder.AddAttribute(3, "TextField", "Value");
+                builder.AddAttribute(4, "Layout", RadioGroupLayout.Vertical);
+                builder.AddAttribute(5, "OnChange", EventCallback.Factory.Create<object>(Page, () => Page.OnChangeHandler(model)));
+                builder.AddAttribute(6, "Value", model.IsApproved);
+                builder.AddAttribute(7, "ValueChanged", EventCallback.Factory.Create<bool?>(Page, value => model.IsApproved = value));
+                builder.CloseComponent();
+            }
+        }
     }
 }

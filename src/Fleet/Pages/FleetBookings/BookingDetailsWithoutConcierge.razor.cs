@@ -16,9 +16,6 @@ using Fleet.Environments;
 
 namespace Fleet.Pages.FleetBookings
 {
-    [Route("/booking-details-withoutconcierge/{BookingId}/{BookingType}")]
-    [Route("/booking-details-withoutconcierge/{BookingId}/")]
-    [Authorize]
     public partial class BookingDetailsWithoutConcierge
     {
         [Inject]

@@ -47,7 +47,7 @@ namespace Fleet.Pages.FleetBookings
         [Parameter] public string BookingId { get; set; } = null!;
         [Parameter] public string BookingType { get; set; } = null!;
         [Inject] private NavigationManager NavigationManager { get; set; } = null!;
-        [Inject] public ILogger<BookingDetails> Logger { get; set; } = null!;
+        [Inject] public ILogger<BookingDetailsWithoutConcierge> Logger { get; set; } = null!;
         [Inject] private IStringLocalizer<ResourceMainBookings> Localizer { get; set; }
         [Inject] public GlobalValueState ValueStateManagement { get; set; } = null!;
         protected Dictionary<bool, string> ServiceApprove { get; set; } = null!;
@@ -317,7 +317,7 @@ namespace Fleet.Pages.FleetBookings
                 PageProcessing = false;
                 if (response.Succeeded)
                 {
-                    var countApprove = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Count(), countPendingApproveApi = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Where(x => x.IsApproved == true).Count(), countApprovedFalse = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Where(x => x.IsApproved == false).Count();
+                    int? countApprove = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Count(), countPendingApproveApi = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Where(x => x.IsApproved == true).Count(), countApprovedFalse = ApproveFleetBooking?.PriceMatrixDynamicServiceApprovalRejectionApprovalRejections?.Where(x => x.IsApproved == false).Count();
                     if (countApprove == countPendingApproveApi)
                         ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForInfo(Localizer["Bookinghasbeenapproved"]));
                     else if (countApprove == countApprovedFalse)
@@ -372,7 +372,7 @@ namespace Fleet.Pages.FleetBookings
                 PageProcessing = false;
                 if (response.Succeeded)
                 {
-                    var countApprove = BookingSaveRecommendation?.BookingRecommendationItems?.Count(), countPendingApproveApi = BookingSaveRecommendation?.BookingRecommendationItems?.Where(x => x.IsApproved == true).Count(), countApprovedFalse = BookingSaveRecommendation?.BookingRecommendationItems?.Where(x => x.IsApproved == false).Count();
+                    int? countApprove = BookingSaveRecommendation?.BookingRecommendationItems?.Count(), countPendingApproveApi = BookingSaveRecommendation?.BookingRecommendationItems?.Where(x => x.IsApproved == true).Count(), countApprovedFalse = BookingSaveRecommendation?.BookingRecommendationItems?.Where(x => x.IsApproved == false).Count();
                     if (countApprove == countPendingApproveApi)
                         ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForInfo(Localizer["Additionalworkhasbeenapproved"]));
                     else if (countApprove == countApprovedFalse)
@@ -758,6 +758,7 @@ namespace Fleet.Pages.FleetBookings
                 if (response != null && response.Messages != null && response.Messages.Any())
                 {
                     noRecords = response.Messages[0];
+                    garageIsAvailable = false;
                     return;
                 }
                 if (garageListModels.Count() > 0)
