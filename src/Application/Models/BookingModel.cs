@@ -101,5 +101,11 @@ namespace Application.Models
         public string DisplayWheelHotelAddress { get; set; }
 
         public string StorageNumber { get; set; }
+
+        public string StatusCode { get; set; }
+
+        public bool? IsDemoCompany { get; set; }
+
+        public List<BookingServiceHistories> BookingServiceHistories { get; set; }
     }
 }

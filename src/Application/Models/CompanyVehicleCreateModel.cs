@@ -5,5 +5,8 @@ namespace Application.Models
         public List<CompanyVehicleWheelSize> VehicleWheelSizes { get; set; }
         public string CostCenter { get; set; }
         public string ContractNumber { get; set; }
+        public string AspnetUserId { get; set; }
+        public string ManagerAspnetUserId { get; set; }
+        public string StorageNumber { get; set; }
     }
 }

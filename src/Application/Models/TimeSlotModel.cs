@@ -2,5 +2,6 @@ namespace Application.Models
 {
     public class TimeSlotModel
     {
+        public string TimeSlot { get; set; }
     }
 }

@@ -21,8 +21,6 @@ using Application.Models;
 namespace Fleet.Pages.FleetBookings
 {
     [Authorize]
-    [Route("/booking-details/{BookingId}/{BookingType}")]
-    [Route("/booking-details/{BookingId}/")]
 
     public partial class BookingDetails: BookingDetailsBase
     {

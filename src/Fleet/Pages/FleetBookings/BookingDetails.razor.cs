@@ -809,7 +809,7 @@ public partial class BookingDetails : BookingDetailsBase
                 builder.AddMarkupContent(457, "\n");
                 builder.OpenElement(458, "div");
                 builder.AddAttribute(459, "class", "col-xxl-4 pr-0");
-                if (address.IsPickUpDefault.GetValueOrDefault())
+                if (address.IsPickUpDefault)
                 {
                     builder.OpenElement(460, "span");
                     builder.AddAttribute(461, "class", "d-inline-flex");
@@ -825,7 +825,7 @@ public partial class BookingDetails : BookingDetailsBase
                     builder.AddContent(467, localizer["Collection"]);
                     builder.CloseElement();
                 }
-                if (address.IsDeliveryDefault.GetValueOrDefault())
+                if (address.IsDeliveryDefault)
                 {
                     builder.OpenElement(468, "span");
                     builder.AddAttribute(469, "class", "pl-3 d-inline-flex");
@@ -1754,6 +1754,7 @@ public partial class BookingDetails : BookingDetailsBase
             columns.AddAttribute(1096, "Width", "250px");
             columns.AddAttribute(1097, "Field", "BookingId");
             columns.AddAttribute(1098, "Filterable", false);
+            columns.AddAttribute(1099, "Template", (RenderFragment<object>)(context => cell => RenderServiceApproval(cell, context)));
             columns.CloseComponent();
             columns.AddMarkupContent(1120, "\n");
             columns.OpenComponent<GridColumn>(1121);

@@ -8,5 +8,7 @@ namespace Fleet.Constants.CommonProperty
         public const string AspNetUserId = "AspNetUserId";
         public const string nameidentifier = "nameidentifier";
         public const string givenname = "givenname";
+        public const string TyreProfile = nameof(TyreProfile);
+        public const string WheelLocation = nameof(WheelLocation);
     }
 }

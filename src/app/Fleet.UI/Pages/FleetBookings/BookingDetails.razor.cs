@@ -712,7 +712,7 @@ namespace Fleet.Pages.FleetBookings
             var getAllCDeliveryTimeSlot = await CollectionDeliveryTimeSlotService.GetByTimeSlotType<TimeSlotModel>(baseModel, "Delivery");
             GetAllTimeSlotsDelivery = getAllCDeliveryTimeSlot.Data;
 
-            var getVehicle = await CompanyVehicleService.ById<CompanyVehicleCreateModel>(baseModel, ViewModel.BookingModel.CompanyVehicleId);
+            var getVehicle = await CompanyVehicleService.ById<CompanyVehicleCreateModel>(baseModel, Convert.ToInt32(ViewModel.BookingModel.CompanyVehicleId));
             GetCustomerVehicleByIdResponse = getVehicle.Data;
         }
 
@@ -910,7 +910,7 @@ namespace Fleet.Pages.FleetBookings
         {
             try
             {
-                searchWheelHotelQuery.PageSize = CommonProperty.ConstantVariables.PageSize;
+                searchWheelHotelQuery.PageSize = ConstantVariables.PageSize;
                 searchWheelHotelQuery.PageNumber = PageNumber;
                 var allWheelHotelData = await WheelHotelService.GetAll<WheelHotelModel>(searchWheelHotelQuery);
                 wheelHotelModels = allWheelHotelData.Data;
@@ -952,7 +952,7 @@ namespace Fleet.Pages.FleetBookings
                 ViewModel.BookingModel.WheelLocationType = wheelType;
                 if (!string.IsNullOrEmpty(wheelType) && wheelType.ToLower() == CommonPropertyValue.MetadataMasterWheelLocationTypeEltazaHotel)
                 {
-                    var getVehicle = await CompanyVehicleService.ById<CompanyVehicleCreateModel>(baseModel, ViewModel.BookingModel.CompanyVehicleId);
+                    var getVehicle = await CompanyVehicleService.ById<CompanyVehicleCreateModel>(baseModel, Convert.ToInt32(ViewModel.BookingModel.CompanyVehicleId));
                     GetCustomerVehicleByIdResponse = getVehicle.Data;
                     ViewModel.BookingModel.StorageNumber = GetCustomerVehicleByIdResponse.StorageNumber;
                 }

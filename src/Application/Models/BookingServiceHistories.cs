@@ -1,0 +1,7 @@
+namespace Application.Models
+{
+    public class BookingServiceHistories
+    {
+        public string ServiceName { get; set; }
+    }
+}

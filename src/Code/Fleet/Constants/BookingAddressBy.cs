@@ -1,0 +1,9 @@
+namespace Fleet.Constants
+{
+    public enum BookingAddressBy
+    {
+        Employee,
+        Manager,
+        AuthorizedUser
+    }
+}

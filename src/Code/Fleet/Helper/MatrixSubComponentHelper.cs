@@ -1,0 +1,7 @@
+namespace Fleet.Helper
+{
+    public static class MatrixSubComponentHelper
+    {
+        public const string ReplacementMobility = "ReplacementMobility";
+    }
+}
