@@ -194,6 +194,55 @@ namespace Fleet.Tests
         }
 
         [Fact]
+        public async Task TheGarageReviewOrdersTheBookingWithItsServices()
+        {
+            var (plate, carId, managerId) = await SignedInWithCar();
+            var id = await InCart(carId, plate, managerId, 101);
+            await Http.PostAsJsonAsync("api/garagebooking", new { bookingId = id, aspnetUserId = "garage-berlin-mitte" });
+            var review = context.Render<CALLALIODynamicBookingReview>();
+            review.WaitForAssertion(() => Assert.Contains("Inspection", review.Markup));
+            Assert.Contains("Erik Employee", review.Markup);
+
+            await review.InvokeAsync(() => review.Find("#btnconfirmBooking").Click());
+
+            review.WaitForAssertion(() => Assert.EndsWith("/service-order-booked", Uri));
+            Assert.Equal("Confirmed", (string)(await Booking(id))["status"]);
+            var order = context.Render<CALLALIODynamicBookingOrder>();
+            order.WaitForAssertion(() => Assert.Contains($"FB-{3000 + id}", order.Markup));
+            Assert.Contains("Inspection", order.Markup);
+        }
+
+        [Fact]
+        public async Task WithoutAPickUpUserTheReviewDoesNotOrder_OneAddedInTheUsersFormLetsItOrder()
+        {
+            var (plate, carId, managerId) = await SignedInWithCar();
+            var id = await InCart(carId, plate, managerId, 101);
+            var users = Service<IBookingAuthorizedUserService>();
+            foreach (var user in (await users.GetByBookingId<BookingAuthorizedUserModel>(new BaseModel(), id)).Data) await users.Delete<int>(user);
+            await Http.PostAsJsonAsync("api/garagebooking", new { bookingId = id, aspnetUserId = "garage-berlin-mitte" });
+            var review = context.Render<CALLALIODynamicBookingReview>();
+            review.WaitForAssertion(() => Assert.Contains("Inspection", review.Markup));
+
+            await review.InvokeAsync(() => review.Find("#btnconfirmBooking").Click());
+            notification.WaitForAssertion(() => Assert.Contains("selectPikupuUser", notification.Markup));
+            Assert.Equal("InCart", (string)(await Booking(id))["status"]);
+
+            review.WaitForAssertion(() => Assert.Equal(5, review.FindAll("form input").Count)); // with no user yet, the users form is open
+            var values = new object[] { "Anna Abholer", "15112345678", "anna@fleet.test", true, true }; // name, mobile, e-mail, pick-up, delivery
+            for (var i = 0; i < values.Length; i++)
+            {
+                var n = i;
+                await review.InvokeAsync(() => { var input = review.FindAll("form input")[n]; if (values[n] is string text) input.Input(text); else input.Change(values[n]); });
+            }
+            await review.InvokeAsync(() => review.Find("#saveAuthUser").Click());
+            review.WaitForAssertion(() => Assert.Contains("+4915112345678", review.Markup));
+
+            await review.InvokeAsync(() => review.Find("#btnconfirmBooking").Click());
+            review.WaitForAssertion(() => Assert.EndsWith("/service-order-booked", Uri));
+            Assert.Equal("Confirmed", (string)(await Booking(id))["status"]);
+        }
+
+        [Fact]
         public async Task AnInCartBookingOfTheCarFoundIsDeletedOnConfirmation()
         {
             var (plate, carId, managerId) = await SignedInWithCar();
