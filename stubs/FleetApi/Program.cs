@@ -216,7 +216,8 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
     return Ok(true);
 });
 
-// A booking's service summary: its services (by package) or its recommended work approved or rejected, with the reason.
+// A booking's service summary: its services (by package) or its recommended work approved or rejected, with the reason;
+// once all are decided, none is pending.
 void Decide(string bookingId, string part, string list, string key, JsonArray decisions)
 {
     var items = store.Find("booking/servicesummary", bookingId)?[part]?[list] as JsonArray;
@@ -227,6 +228,8 @@ void Decide(string bookingId, string part, string list, string key, JsonArray de
             item["approveRejectComment"] = decision["approveRejectComment"]?.DeepClone();
             item["disableApproveRejectButton"] = true;
         }
+    if (items != null && items.All(i => i?["disableApproveRejectButton"]?.GetValue<bool>() == true))
+        store.Find("booking/servicesummary", bookingId)[part]["isServiceApprovalPending"] = false;
 }
 
 app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
@@ -242,6 +245,46 @@ app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingI
 {
     lock (store.Gate)
         return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
+});
+
+// A booking with what it refers to: the display texts of its tyre profile and wheel location, its pick-up and delivery addresses.
+app.MapGet("/api/booking/{id:int}", (int id) =>
+{
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id.ToString())?.DeepClone().AsObject() is not { } row) return Fail("Not found");
+        string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
+        if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
+        if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
+        var addresses = Prop(row, "aspnetUserId") is { Length: > 0 } ? "employeeaddress" : Prop(row, "isManagerOwnedCar") == "true" ? "manageraddress" : "bookingaddress";
+        foreach (var (part, key) in new[] { ("pickupAddress", "pickupAddressId"), ("dropAddress", "deliveryAddressId") })
+            if (store.Find(addresses, Prop(row, key)) is { } address) row[part] = address.DeepClone();
+        return Ok(row);
+    }
+});
+
+// The services a booking can be changed to, with their prices; the ones chosen replace the booking's services.
+app.MapGet("/api/booking/bookedservice", (HttpRequest r) =>
+{
+    lock (store.Gate)
+        return Page(store.Items("service").Where(s => s["price"] != null).Select(s => new JsonObject
+        {
+            ["id"] = s["id"]?.DeepClone(), ["serviceId"] = s["serviceId"]?.DeepClone(), ["serviceName"] = s["serviceName"]?.DeepClone(),
+            ["price"] = s["price"]?.DeepClone(), ["isTyreChangeService"] = Prop(s, "subComponentName") == "Tyres",
+        }), r.Query);
+});
+
+app.MapPost("/api/booking/bookedservice", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", Store.Text(body?["bookingId"])) is not { } booking) return Fail("Booking not found.");
+        if (body["servicePriceMatrixDetails"] is not JsonArray { Count: > 0 } services) return Fail("Choose at least one service.");
+        booking["servicePriceMatrixDetails"] = services.DeepClone();
+        booking["services"] = string.Join(", ", services.Select(s => Prop(s as JsonObject, "serviceName")));
+        return Ok(booking["id"]?.DeepClone());
+    }
 });
 
 

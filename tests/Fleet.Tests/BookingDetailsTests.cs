@@ -40,6 +40,63 @@ namespace Fleet.Tests
         private static async Task<string> Stored(FleetTestContext context, string path) =>
             await context.Services.GetRequiredService<HttpClient>().GetStringAsync(path);
 
+        private static IRenderedComponent<BookingDetails> ConciergeDetails(FleetTestContext context, int radios)
+        {
+            var page = context.Render<BookingDetails>(p => p.Add(d => d.BookingId, "4").Add(d => d.BookingType, "Active"));
+            page.WaitForState(() => page.Markup.Contains("FB-2001") && page.FindAll("input.k-radio").Count == radios, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task ApprovingAConciergeBookingsServiceIsStoredAndShownDecidedAfterReload()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+            Assert.Contains("Friedrichstraße", page.Markup);
+            Assert.Contains("Wiper blades streak", page.Markup);
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=True]")[1].Change(true));
+            await page.InvokeAsync(() => page.FindAll("button.btn-green").Last().Click());
+            page.WaitForState(() => page.Markup.Contains("Bookinghasbeenapproved"), TimeSpan.FromSeconds(10));
+
+            var reloaded = ConciergeDetails(context, 2);
+            Assert.DoesNotContain("UVVDiscount", reloaded.Markup);
+            Assert.Contains("\"isApproved\":true", await Stored(context, "api/booking/servicesummary/4"));
+        }
+
+        [Fact]
+        public async Task ANewErpNumberRefusedByTheServerShowsItsMessageAndKeepsTheOldNumber()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+            await context.Services.GetRequiredService<HttpClient>().DeleteAsync("api/booking/4");
+
+            await page.InvokeAsync(() => page.FindAll("a.btn-default").First(a => a.TextContent == "change").Click());
+            await page.InvokeAsync(() => page.Find("input[placeholder=erpOrderNumber]").Input("ERP-4711"));
+            await page.InvokeAsync(() => page.FindAll("a.btn-green").First(a => a.TextContent == "confirm").Click());
+
+            page.WaitForState(() => page.Markup.Contains("Not found") && page.Markup.Contains("ERP-2001"), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("ERP-4711", page.Markup);
+        }
+
+        [Fact]
+        public async Task ATyreHotelAddressIsStoredForTheBookingAndLoadedToEdit()
+        {
+            using var context = await Fixed();
+            var form = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4"));
+            foreach (var (field, value) in new[] { ("businessname", "Reifenhotel Nord"), ("street", "Lagerstraße"), ("Number", "7"), ("postcode", "10115"), ("mobilenumber", "301234567") })
+                await form.InvokeAsync(() => form.Find($"input[placeholder={field}]").Input(value));
+            await form.InvokeAsync(() => form.Find("button.verify-btn").Click());
+            form.WaitForState(() => form.FindAll("#City option[selected]").Any(o => o.TextContent == "Berlin"), TimeSpan.FromSeconds(10));
+            await form.InvokeAsync(() => form.Find("form").Submit());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/bookingwheelhoteladdress/booking/4")).Contains("Reifenhotel"); i++) await Task.Delay(100);
+            Assert.Contains("\"phoneNo\":\"49301234567\"", await Stored(context, "api/bookingwheelhoteladdress/booking/4"));
+            var edit = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4").Add(t => t.EditTier, "Update"));
+            edit.WaitForState(() => edit.FindAll("input[value=Lagerstraße]").Count == 1, TimeSpan.FromSeconds(10));
+            Assert.Single(edit.FindAll("input[value='301234567']"));
+        }
+
         [Fact]
         public async Task LeasingReturnShowsTheBookingsCostingVehicleAndChecklist()
         {

@@ -6,6 +6,6 @@ namespace Application.Models
         public int MileageSelectedForBooking { get; set; }
         public string SectionName { get; set; }
         public bool SendUpdateNotification { get; set; }
-        public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; }
+        public List<ServicePriceMatrixDetails> ServicePriceMatrixDetails { get; set; } = new();
     }
 }
