@@ -20,6 +20,7 @@ namespace Fleet.Tests
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
         private readonly FleetTestContext context = new FleetTestContext();
         private Task<AuthenticationState> authenticationState;
+        private int contractVehicle, inspectionVehicle;
 
         public void Dispose() => context.Dispose();
 
@@ -35,8 +36,8 @@ namespace Fleet.Tests
             authenticationState = await context.SignIn(FleetTestContext.DynamicManager);
             var erika = (await Api.Post<string>("api/employee", new { CompanyId = 1, FirstName = "Erika", LastName = "Muster", LicenseControlDate = Today.AddDays(5), DrivingLicenceNumber = "B072" })).Data;
             await Api.Post<string>("api/employee", new { CompanyId = 1, FirstName = "Max", LastName = "Mann", LicenseControlDate = Today.AddYears(1) });
-            await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, AspnetUserId = erika, LicensePlateNumber = "B-EM 100", ContractStartDate = Today.AddYears(-3), ContractEndDate = Today.AddDays(30), LastUvvDate = Today.AddYears(-1).AddDays(10) });
-            await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, LicensePlateNumber = "B-XY 200", ContractEndDate = Today.AddYears(2), LastInspectionDate = Today.AddYears(-2), LastInspectionMileage = 40000 });
+            contractVehicle = (await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, AspnetUserId = erika, LicensePlateNumber = "B-EM 100", ContractStartDate = Today.AddYears(-3), ContractEndDate = Today.AddDays(30), LastUvvDate = Today.AddYears(-1).AddDays(10) })).Data;
+            inspectionVehicle = (await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, LicensePlateNumber = "B-XY 200", ContractEndDate = Today.AddYears(2), LastInspectionDate = Today.AddYears(-2), LastInspectionMileage = 40000 })).Data;
             await Api.Post<int>("api/companyvehicle", new { CompanyId = 2, LicensePlateNumber = "W-OT 300", ContractEndDate = Today.AddDays(3), LastUvvDate = Today.AddYears(-1) });
         }
 
@@ -85,7 +86,7 @@ namespace Fleet.Tests
             Assert.Contains(page.FindAll("a"), link => link.GetAttribute("href") == "/bookings?type=ToDo");
 
             await page.InvokeAsync(() => Widget("VehicleContractExpiry").QuerySelector("tbody button").Click());
-            Assert.EndsWith("/vehicledetailstab/1/dashboard", context.Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.EndsWith($"/vehicledetailstab/{contractVehicle}/dashboard", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
         [Fact]
@@ -122,7 +123,7 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => { Assert.DoesNotContain("B-XY 200", Text(page)); Assert.Contains("Erika Muster", Text(page)); }, Wait);
 
             await Click(page, "li.k-menu-item button");
-            Assert.EndsWith("/vehicledetailstab/1/upcoming-service-reminder", context.Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.EndsWith($"/vehicledetailstab/{contractVehicle}/upcoming-service-reminder", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
         [Fact]
@@ -176,7 +177,7 @@ namespace Fleet.Tests
             Assert.Contains("40000", Text(page));
             Assert.DoesNotContain("B-EM 100", Text(page));
             await Click(page, "li.k-menu-item button");
-            Assert.EndsWith("/vehicledetailstab/2/upcoming-inspection-service", context.Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.EndsWith($"/vehicledetailstab/{inspectionVehicle}/upcoming-inspection-service", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
         [Fact]

@@ -284,7 +284,7 @@ namespace Fleet.Tests
 
             page.WaitForState(() => page.Markup.Contains("W-MY-1"), Wait);
             Assert.DoesNotContain("W-NOT-2", page.Markup);
-            Act(() => page.Find("button.btn-border").ClickAsync(new MouseEventArgs()));
+            Act(() => page.FindAll("tr").First(row => row.TextContent.Contains("W-MY-1")).QuerySelector("button.btn-border").ClickAsync(new MouseEventArgs()));
             Assert.EndsWith($"/vehicledetailstab/{mine}/vehicles-tab", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
@@ -293,6 +293,7 @@ namespace Fleet.Tests
         {
             var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
             using var _ = context;
+            var stored = (await Get(context, "api/companyvehicle")).AsArray().Count;
 
             var search = context.Render<AddVehicle>(parameters => parameters.AddCascadingValue(auth));
             search.WaitForState(() => search.FindAll("form").Count == 1, Wait);
@@ -305,7 +306,7 @@ namespace Fleet.Tests
             Act(() => page.Find("form").SubmitAsync());
             Assert.Contains("The Vin field is required.", page.Markup);
             Assert.Contains("The CostCenterId field is required.", page.Markup);
-            Assert.Empty((await Get(context, "api/companyvehicle")).AsArray());
+            Assert.Equal(stored, (await Get(context, "api/companyvehicle")).AsArray().Count);
         }
 
         [Fact]
