@@ -182,7 +182,7 @@ app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
             if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
         if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
             rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
-        return Page(rows, q);
+        return Page(rows.Select(Shaped), q);
     }
 });
 
@@ -213,6 +213,15 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
             }
     lock (store.Gate)
         Decide(Store.Text(body["bookingId"]), "serviceDetails", "bookingServiceDetails", "bookingServiceId", body["priceMatrixDynamicServiceApprovalRejectionApprovalRejections"] as JsonArray);
+    // Its services all decided, a booking pending approval is confirmed.
+    lock (store.Gate)
+        if (store.Find("booking", Store.Text(body["bookingId"])) is { } booking && Prop(booking, "status") == "Pending Approval"
+            && store.Find("booking/servicesummary", Prop(booking, "id"))?["serviceDetails"]?["isServiceApprovalPending"]?.GetValue<bool>() == false)
+        {
+            booking["status"] = "Confirmed";
+            booking["statusCode"] = "BookingConfirmed";
+            booking["approvalType"] = null;
+        }
     return Ok(true);
 });
 
@@ -247,20 +256,23 @@ app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingI
         return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
 });
 
-// A booking with what it refers to: the display texts of its tyre profile and wheel location, its pick-up and delivery addresses.
+// A booking as read, with what its values name: the display texts of its tyre profile and wheel location, its pick-up and delivery addresses.
+JsonObject Shaped(JsonObject booking)
+{
+    var row = booking.DeepClone().AsObject();
+    string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
+    if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
+    if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
+    var addresses = Prop(row, "aspnetUserId") is { Length: > 0 } ? "employeeaddress" : Prop(row, "isManagerOwnedCar") == "true" ? "manageraddress" : "bookingaddress";
+    foreach (var (part, key) in new[] { ("pickupAddress", "pickupAddressId"), ("dropAddress", "deliveryAddressId") })
+        if (store.Find(addresses, Prop(row, key)) is { } address) row[part] = address.DeepClone();
+    return row;
+}
+
 app.MapGet("/api/booking/{id:int}", (int id) =>
 {
     lock (store.Gate)
-    {
-        if (store.Find("booking", id.ToString())?.DeepClone().AsObject() is not { } row) return Fail("Not found");
-        string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
-        if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
-        if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
-        var addresses = Prop(row, "aspnetUserId") is { Length: > 0 } ? "employeeaddress" : Prop(row, "isManagerOwnedCar") == "true" ? "manageraddress" : "bookingaddress";
-        foreach (var (part, key) in new[] { ("pickupAddress", "pickupAddressId"), ("dropAddress", "deliveryAddressId") })
-            if (store.Find(addresses, Prop(row, key)) is { } address) row[part] = address.DeepClone();
-        return Ok(row);
-    }
+        return store.Find("booking", id.ToString()) is { } booking ? Ok(Shaped(booking)) : Fail("Not found");
 });
 
 // The services a booking can be changed to, with their prices; the ones chosen replace the booking's services.

@@ -48,7 +48,7 @@ namespace Fleet.Tests
         }
 
         [Fact]
-        public async Task ApprovingAConciergeBookingsServiceIsStoredAndShownDecidedAfterReload()
+        public async Task ApprovingAConciergeBookingsServicesConfirmsItAndShowsThemDecidedAfterReload()
         {
             using var context = await Fixed();
             var page = ConciergeDetails(context, 4);
@@ -61,7 +61,7 @@ namespace Fleet.Tests
 
             var reloaded = ConciergeDetails(context, 2);
             Assert.DoesNotContain("UVVDiscount", reloaded.Markup);
-            Assert.Contains("\"isApproved\":true", await Stored(context, "api/booking/servicesummary/4"));
+            Assert.Contains("\"status\":\"Confirmed\"", await Stored(context, "api/booking/4"));
         }
 
         [Fact]
