@@ -953,7 +953,7 @@ app.MapGet("/damage-portal", (string user, string page) =>
 
 const decimal TaxPercentage = 19m;
 
-// A company's cars whose plate holds the text searched, each with its manager and in-cart booking.
+// A company's cars whose plate holds the text searched, each with its manager and open booking (in the cart, awaiting approval, confirmed, ...).
 app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -963,11 +963,15 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
         return Page(store.Items("companyvehicle").Where(v => Prop(v, "companyId") == company && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
         {
             var row = v.DeepClone().AsObject();
-            var inCart = store.Items("booking").FirstOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && Prop(b, "status") == "InCart");
+            var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
             row["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
+            row["managerEmail"] = Prop(manager, "email");
             row["companyName"] = Prop(store.Find("company", company), "companyName");
+            row["isDemoCompany"] = store.Find("company", company)?["isDemoCompany"]?.DeepClone();
             row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
-            row["bookingStatus"] = inCart == null ? null : new JsonObject { ["bookingId"] = inCart["id"]?.DeepClone(), ["statusCode"] = "InCart" };
+            row["withOutConcierge"] = open?["withOutConcierge"]?.DeepClone();
+            row["bookingStatus"] = open == null ? null : new JsonObject { ["bookingId"] = open["id"]?.DeepClone(),
+                ["statusCode"] = Prop(open, "status") switch { "Confirmed" => "Booking Confirmed", "Pending Approval" => "Awaiting Approval", var status => status } };
             return row;
         }), r.Query);
     }
@@ -1009,7 +1013,8 @@ void PriceBooking(JsonObject booking)
     booking["totalPrice"] = total;
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
     booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
-    booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone() };
+    booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone(),
+        ["serviceAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
 }
 
 // Putting a car's services in the cart creates an in-cart booking; without a car it is stored as sent.
@@ -1023,9 +1028,24 @@ app.MapPost("/api/booking", async (HttpRequest request) =>
         body["managerAspnetUserId"] = body["aspnetUserId"]?.DeepClone();
         PriceBooking(body);
         body["status"] = "InCart";
+        body["statusCode"] = "InCart";
         var id = store.Add("booking", body);
         body["bookingNo"] = $"FB-{3000 + int.Parse(Store.Text(id))}";
         return Ok(new JsonObject { ["id"] = id.DeepClone() });
+    }
+});
+
+// Saving a booking's form: the fields sent are kept on the booking, its services priced again.
+app.MapPut("/api/booking/{id}", async (string id, HttpRequest request) =>
+{
+    if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id) is not { } booking) return Ok(store.Put("booking", id, body));
+        foreach (var (name, value) in body.Where(p => p.Value != null && p.Key != "id").ToList())
+            booking[name] = value.DeepClone();
+        PriceBooking(booking);
+        return Ok(booking["id"]?.DeepClone());
     }
 });
 
@@ -1040,6 +1060,18 @@ app.MapPost("/api/booking/update", async (HttpRequest request) =>
         foreach (var name in new[] { "servicePriceMatrixDetails", "mileageSelectedForBooking", "postCode", "remarks", "withOutConcierge" })
             booking[name] = body[name]?.DeepClone();
         PriceBooking(booking);
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
+
+// Cancelling a booking: it leaves the car's open bookings.
+app.MapPost("/api/booking/cancel", async (HttpRequest request) =>
+{
+    var id = Store.Text((await ReadBody(request))?["id"]);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id) is not { } booking) return Fail("Not found");
+        booking["status"] = "Cancelled";
         return Ok(booking["id"]?.DeepClone());
     }
 });
@@ -1059,7 +1091,7 @@ app.MapGet("/api/booking/status/{id}", (string id) =>
 IEnumerable<DateTime> WorkingDays(DateTime from) =>
     Enumerable.Range(0, 14).Select(i => from.AddDays(i)).Where(d => d.DayOfWeek is not DayOfWeek.Saturday and not DayOfWeek.Sunday);
 
-// Garages near a postcode, nearest first, each with its free slots on the next working days and the booking's price.
+// Garages near a postcode (all of them for a demo company's search, which names none), nearest first, each with its free slots on the next working days and the booking's price.
 app.MapGet("/api/garage/search", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -1076,7 +1108,7 @@ app.MapGet("/api/garage/search", (HttpRequest r) =>
             row["garageServices"] = booking?["servicePriceMatrixDetails"]?.DeepClone();
             row["totalPrice"] = booking?["totalPrice"]?.DeepClone();
             return row;
-        }).Where(g => (double)g["distance"] <= 50).ToList();
+        }).Where(g => (double)g["distance"] <= 50 || string.IsNullOrEmpty(Query(r.Query, "postCode"))).ToList();
         return garages.Count == 0 ? Fail("No garage is near this postcode.") : Page(garages, new QueryCollection());
     }
 });
@@ -1132,7 +1164,10 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         if (store.Find("booking", Store.Text(body?["bookingId"])) is not { } booking) return Fail("Not found");
         if (booking["garageDetail"] == null && booking["pickupAddressId"] == null) return Fail("Choose a garage or the addresses first.");
         booking["status"] = "Confirmed";
+        booking["statusCode"] = "BookingConfirmed";
+        booking["order"] = body.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }
 });

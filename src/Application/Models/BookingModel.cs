@@ -101,5 +101,9 @@ namespace Application.Models
         public string DisplayWheelHotelAddress { get; set; }
 
         public string StorageNumber { get; set; }
+
+        public string StatusCode { get; set; }
+
+        public bool? IsUvvAddedAutomatically { get; set; }
     }
 }

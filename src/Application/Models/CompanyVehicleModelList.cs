@@ -16,5 +16,11 @@ namespace Application.Models
         public string ManagerName { get; set; }
         public DateTime? ContractEndDate { get; set; }
         public BookingStatusModel BookingStatus { get; set; }
+        public string FuelType { get; set; }
+        public string ManagerEmail { get; set; }
+        public bool? IsDemoCompany { get; set; }
+        public bool? WithOutConcierge { get; set; }
+        public string Postcode { get; set; }
+        public int EnteredMileage { get; set; }
     }
 }

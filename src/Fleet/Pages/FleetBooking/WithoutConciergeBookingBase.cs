@@ -1,11 +1,8 @@
-using Application.Constants.Infrastructure;
 using Application.Models;
 using Blazored.SessionStorage;
 using CoreLibrary.Helper;
 using Fleet.Constants;
 using Fleet.Helper;
-using Fleet.Pages.CommonFormBase;
-using Fleet.Pages.SignalRCommonForm;
 using Fleet.Resources.Common;
 using Fleet.Services.Interface;
 using Fleet.StateManagement;
@@ -16,8 +13,6 @@ using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using System.Text.RegularExpressions;
-using Infrastructure.Constants;
-using Infrastructure.Constants.Database;
 
 namespace Fleet.Pages.FleetBookings
 {
@@ -320,7 +315,7 @@ namespace Fleet.Pages.FleetBookings
         {
             baseModel.PageName = pageName;
             baseModel.ActionName = "SetGernalSetting";
-            var result = await SettingService.GetSettingValue<string>(baseModel, SettingEnumList.DiscountEnabled.ToString());
+            var result = await SettingService.GetSettingValue<string>(baseModel, SettingConstant.DiscountEnabled);
             if (result != null)
             {
                 DiscountEnabled = result.Data;

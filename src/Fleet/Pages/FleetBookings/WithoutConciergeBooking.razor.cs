@@ -12,18 +12,13 @@ namespace Fleet.Pages.FleetBookings
     using Microsoft.AspNetCore.WebUtilities;
     using Microsoft.Extensions.Localization;
     using Microsoft.JSInterop;
-    using static Fleet.Common.Constants;
-    using Common;
     using CoreLibrary.Extensions;
     using Shared;
     using Fleet.Environments;
     using Fleet.Helper;
     using Fleet.Resources.Bookings;
     using Fleet.Resources.Common;
-    using Application.Models.Response;
     using System.Linq;
-    using CoreLibrary.Models;
-    using CoreLibrary.Enums;
     using Telerik.Blazor;
     using Telerik.Blazor.Components;
 

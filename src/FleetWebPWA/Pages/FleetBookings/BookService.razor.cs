@@ -1,10 +1,6 @@
-using Application.Contracts.Persistence;
-using Application.DTOs.Account;
 using Application.Models;
 using CoreLibrary;
-using Fleet.CustomAuth;
 using Fleet.Environments;
-using Infrastructure.Identity.Models;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.Localization;

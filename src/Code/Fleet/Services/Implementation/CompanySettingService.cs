@@ -51,5 +51,7 @@ namespace Fleet.Services.Implementation
 
         public Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId });
+        public Task<PaginatedResult<T>> GetCompanyServiceAndPrice<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, string WithOutConcierge)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId = 0 });
     }
 }

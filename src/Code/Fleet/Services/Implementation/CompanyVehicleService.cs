@@ -73,5 +73,7 @@ namespace Fleet.Services.Implementation
 
         public Task<PaginatedResult<T>> GetCompanyVehicleModelList<T>(PaginatedBaseModel paginatedBaseModel, string CarPlateNumber, string CompanyId, string AspNetUserId)
             => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Search, paginatedBaseModel.PageName, paginatedBaseModel.ActionName, new { paginatedBaseModel.PageNumber, paginatedBaseModel.PageSize, CarPlateNumber, CompanyId, AspNetUserId });
+        public Task<PaginatedResult<T>> GetVehicleList<T>(BaseModel baseModel, string CarPlateNumber, string AspNetUserId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanyVehicle.Search, baseModel.PageName, baseModel.ActionName, new { CarPlateNumber, AspNetUserId });
     }
 }

@@ -22,5 +22,8 @@ namespace Fleet.Services.Implementation
 
         public Task<IResult<T>> GetGarageDetailsByEmailId<T>(GetGarageDetailsByEmailIdModel getGarageDetailsByEmailIdModel)
             => _apiServices.GetResult<T>(ApiConstants.Garage.ByEmail, getGarageDetailsByEmailIdModel.PageName, getGarageDetailsByEmailIdModel.ActionName, getGarageDetailsByEmailIdModel.Email);
+
+        public Task<PaginatedResult<T>> GetDemoGarageList<T>(BaseModel baseModel, string BookingId)
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.Garage.Search, baseModel.PageName, baseModel.ActionName, new { BookingId });
     }
 }

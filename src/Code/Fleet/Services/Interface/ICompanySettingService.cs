@@ -27,5 +27,7 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> SendFixedServicesPrice<T>(FixedServicesPriceRequest fixedServicesPriceRequest);
 
         Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId);
+
+        Task<PaginatedResult<T>> GetCompanyServiceAndPrice<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, string WithOutConcierge);
     }
 }

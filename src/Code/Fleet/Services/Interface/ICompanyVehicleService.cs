@@ -28,5 +28,7 @@ namespace Fleet.Services.Interface
         Task<IResult<T>> GetByBookingId<T>(BaseModel baseModel, string BookingId);
 
         Task<PaginatedResult<T>> GetCompanyVehicleModelList<T>(PaginatedBaseModel paginatedBaseModel, string CarPlateNumber, string CompanyId, string AspNetUserId);
+
+        Task<PaginatedResult<T>> GetVehicleList<T>(BaseModel baseModel, string CarPlateNumber, string AspNetUserId);
     }
 }

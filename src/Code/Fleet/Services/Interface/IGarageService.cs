@@ -9,5 +9,7 @@ namespace Fleet.Services.Interface
         Task<PaginatedResult<T>> GetByPostCode<T>(BaseModel baseModel, string PostCode, string AppointmentDate, string Latitude, string Longitude);
 
         Task<IResult<T>> GetGarageDetailsByEmailId<T>(GetGarageDetailsByEmailIdModel getGarageDetailsByEmailIdModel);
+
+        Task<PaginatedResult<T>> GetDemoGarageList<T>(BaseModel baseModel, string BookingId);
     }
 }

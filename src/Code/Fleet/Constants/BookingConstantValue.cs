@@ -1,0 +1,8 @@
+namespace Fleet.Constants
+{
+    public enum BookingConstantValue
+    {
+        Create,
+        Update
+    }
+}
