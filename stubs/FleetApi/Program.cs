@@ -237,6 +237,13 @@ app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
     return Ok(true);
 });
 
+// A booking's tyre hotel address: the one last stored for it.
+app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingId) =>
+{
+    lock (store.Gate)
+        return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
+});
+
 
 // Leasing return: approving it for smart repair puts the booking in progress; returning it to the leasor completes it.
 app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleasor)$)}", async (string action, HttpRequest request) =>
@@ -1015,6 +1022,7 @@ void PriceBooking(JsonObject booking)
     booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
     booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone(),
         ["serviceAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
+    booking["isWheelServiceAdded"] = services.Any(s => s?["isTyreChangeService"]?.GetValue<bool>() == true);
 }
 
 // Putting a car's services in the cart creates an in-cart booking; without a car it is stored as sent.
@@ -1142,18 +1150,37 @@ app.MapPost("/api/concierge/pickup", async (HttpRequest request) =>
             ? new JsonArray(store.Items("conciergetimeslot").Select(s => s.DeepClone()).ToArray()) : null });
 });
 
-app.MapPost("/api/concierge/dropoff", async (HttpRequest request) =>
+JsonArray DropOffDays(DateTime pickUp, string pickUpSlot)
 {
-    var body = await ReadBody(request);
-    var pickUp = Day(body?["pickUpDate"]) ?? DateTime.Today;
-    int.TryParse(Store.Text(body?["pickUpTimeSlotId"]), out var slot);
+    int.TryParse(pickUpSlot, out var slot);
     lock (store.Gate)
-        return Ok(new JsonArray(WorkingDays(pickUp).Take(2).Select(d => (JsonNode)new JsonObject
+        return new JsonArray(WorkingDays(pickUp).Take(2).Select(d => (JsonNode)new JsonObject
         {
             ["dropOffDate"] = d.ToString("yyyy-MM-ddT00:00:00"),
             ["dropOffTimeSlots"] = new JsonArray(store.Items("conciergetimeslot").Where(s => d > pickUp || int.Parse(Prop(s, "id")) > slot).Select(s => s.DeepClone()).ToArray()),
-        }).ToArray()));
+        }).ToArray());
+}
+
+app.MapPost("/api/concierge/dropoff", async (HttpRequest request) =>
+{
+    var body = await ReadBody(request);
+    return Ok(DropOffDays(Day(body?["pickUpDate"]) ?? DateTime.Today, Store.Text(body?["pickUpTimeSlotId"])));
 });
+
+// The concierge booking's slots: pick-up dates are the next working days from tomorrow, each with the seed's slots.
+app.MapGet("/api/collectiondeliverytimeslot/pickupdate", () =>
+    Ok(new JsonArray(WorkingDays(DateTime.Today.AddDays(1)).Select(d => (JsonNode)d.ToString("yyyy-MM-ddT00:00:00")).ToArray())));
+
+app.MapPost("/api/collectiondeliverytimeslot/pickuptime", async (HttpRequest request) =>
+{
+    var day = Day((await ReadBody(request))?["pickUpDate"]);
+    lock (store.Gate)
+        return Ok(new JsonObject { ["availableTimeSlots"] = new JsonArray(store.Items("conciergetimeslot")
+            .Where(_ => day > DateTime.Today && day?.DayOfWeek is not (DayOfWeek.Saturday or DayOfWeek.Sunday)).Select(s => s.DeepClone()).ToArray()) });
+});
+
+app.MapGet("/api/collectiondeliverytimeslot/dropoff", (HttpRequest r) =>
+    Ok(DropOffDays(Day(JsonValue.Create(Query(r.Query, "pickUpDate"))) ?? DateTime.Today, Query(r.Query, "pickUpTimeSlotId"))));
 
 // Ordering a reviewed booking: it leaves the cart.
 app.MapPost("/api/order", async (HttpRequest request) =>
