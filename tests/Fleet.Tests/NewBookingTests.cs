@@ -41,6 +41,40 @@ namespace Fleet.Tests
             GarageDetail = new { GarageName = "Werkstatt Wien", Street = "Ring 1", Pincode = "1010", City = "Wien" },
         })).Data;
 
+        // A car of the fixed company driven by a new employee.
+        private async Task<CompanyVehicleModelList> Car(DateTime? contractEnd = null)
+        {
+            var plate = $"W-T-{Guid.NewGuid().ToString()[..4]}";
+            var employee = (await Api.Post<string>("api/employee", new { CompanyId = 2, FirstName = "Erika", LastName = "Muster", Email = "erika@fleet.test", Mobile = "436601234567" })).Data;
+            var id = (await Api.Post<int>("api/companyvehicle", new { CompanyId = 2, LicensePlateNumber = plate, Make = "VW", Model = "Golf", CurrentMileage = 42000,
+                TotalMileageInContract = 120000, AspnetUserId = employee, ContractEndDate = contractEnd ?? DateTime.Today.AddYears(1) })).Data;
+            return new CompanyVehicleModelList { Id = id, LicensePlateNumber = plate, Make = "VW", Model = "Golf", EnteredMileage = 43000, Postcode = "80331" };
+        }
+
+        private void Notification()
+        {
+            notification = context.Render<TelerikNotification>();
+            context.Services.GetRequiredService<GlobalValueState>().NotificationComponent = notification.Instance;
+        }
+
+        private static Task Press(IRenderedComponent<BookService> page, string text) =>
+            page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == text || b.GetAttribute("title") == text).Click());
+
+        // The book-service page with the postcode entered and checked, and the car searched for.
+        private async Task<IRenderedComponent<BookService>> BookServiceFor(string postcode, CompanyVehicleModelList car)
+        {
+            var page = context.Render<BookService>();
+            await page.InvokeAsync(() => page.FindAll("input")[0].Change(postcode));
+            await Press(page, "verify");
+            page.WaitForState(() => page.FindAll(".bxs-check-circle").Count == 1 || Notified, TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => page.FindAll("input")[1].Change(car.LicensePlateNumber));
+            await Press(page, "searchVehicle");
+            page.WaitForState(() => page.FindAll("tbody tr").Count == 1 || Notified, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        private bool Notified => notification?.FindAll("[role=alert]").Count > 0;
+
         private async Task<JObject> Stored(string path) => JObject.Parse(await context.Services.GetRequiredService<HttpClient>().GetStringAsync(path));
 
         [Fact]
@@ -188,6 +222,132 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Contains("08:00 - 10:00", page.Find("#PickUpTime").TextContent));
             await Click(page, "confirmbooking");
             page.WaitForAssertion(() => Assert.Contains("selectPickupTime", notification.Markup));
+        }
+
+        [Fact]
+        public async Task WithoutConciergeSetsTheGarageAndConfirmsToTheOrderPage()
+        {
+            await SignIn();
+            var car = await Car();
+            var page = context.Render<WithoutConciergeBooking>(p => p.Add(c => c.VehicleDeatail, car));
+            AngleSharp.Dom.IElement Card(int i) => page.FindAll(".bkng-create > .card")[i];
+            page.WaitForAssertion(() => Assert.Contains("Inspection", Card(1).TextContent));
+
+            await page.InvokeAsync(() => page.FindAll("label").First(l => l.TextContent == "Inspection").QuerySelector("input")!.Change(true));
+            await page.InvokeAsync(() => Card(1).QuerySelector("button")!.Click());
+            page.WaitForAssertion(() => Assert.Contains("block", Card(2).QuerySelector(".card-body")!.GetAttribute("style")));
+            await page.InvokeAsync(() => Card(2).QuerySelector("textarea")!.Change("Rattles when braking"));
+            await page.InvokeAsync(() => Card(2).QuerySelector("button")!.Click());
+            page.WaitForAssertion(() => Assert.Contains("Erika Muster", Card(3).TextContent));
+            await page.InvokeAsync(() => Card(3).QuerySelectorAll("button").Last().Click());
+            var day = DateTime.Today.AddDays(7);
+            while (day.DayOfWeek is DayOfWeek.Saturday or DayOfWeek.Sunday) day = day.AddDays(1);
+            await page.InvokeAsync(() => Card(4).QuerySelector("input")!.Change(day.ToString("yyyy-MM-dd")));
+            await page.InvokeAsync(() => Card(4).QuerySelector("button")!.Click());
+            page.WaitForAssertion(() => Assert.Contains("Werkstatt Isartor", Card(4).TextContent));
+            await page.InvokeAsync(() => Card(4).QuerySelectorAll(".table-bookservice button")[0].Click());
+            await page.InvokeAsync(() => Card(4).QuerySelectorAll("button").Last(b => b.TextContent == "confirm").Click());
+            page.WaitForAssertion(() => Assert.Contains("block", Card(5).QuerySelector(".card-body")!.GetAttribute("style")));
+            await page.InvokeAsync(() => Card(5).QuerySelector("input")!.Change("ERP-77"));
+            await page.InvokeAsync(() => Card(5).QuerySelector("button")!.Click());
+            await page.InvokeAsync(() => page.Find("button[type=submit]").Click());
+
+            page.WaitForAssertion(() => Assert.Contains("/order-booked-withoutconcierge/", context.Services.GetRequiredService<NavigationManager>().Uri));
+            var id = context.Services.GetRequiredService<NavigationManager>().Uri.Split('/').Last();
+            var booking = (JObject)(await Stored($"api/booking/{id}"))["data"]!;
+            Assert.Equal("Confirmed", (string)booking["status"]);
+            Assert.Equal("Werkstatt Isartor", (string)booking["garageDetail"]!["garageName"]);
+            Assert.Equal("Rattles when braking", (string)booking["remarks"]);
+            Assert.True((bool)booking["withOutConcierge"]);
+            Assert.Equal(id, (string)booking["order"]!["bookingId"]);
+        }
+
+        [Theory]
+        [InlineData("10115", true)]
+        [InlineData("80331", false)]
+        public async Task BookServiceStartsTheBookingThePostcodeOffers(string postcode, bool concierge)
+        {
+            await SignIn();
+            var car = await Car();
+            var page = await BookServiceFor(postcode, car);
+            await Press(page, "selectContinue");
+            await page.InvokeAsync(() => page.FindAll("input")[2].Change("43000"));
+            Assert.Equal(concierge ? 2 : 0, page.FindAll("input[type=radio]").Count);
+            await Press(page, "useVehicle");
+
+            page.WaitForAssertion(() => Assert.Equal(concierge, page.HasComponent<WithConciergeBooking>()));
+            Assert.Equal(!concierge, page.HasComponent<WithoutConciergeBooking>());
+            Assert.Equal(car.LicensePlateNumber, await Session.GetItemAsync<string>("CarPlateNumber"));
+        }
+
+        [Fact]
+        public async Task BookServiceRefusesAPostcodeWithoutServiceAndSearchesNoCarForIt()
+        {
+            await SignIn();
+            Notification();
+            var page = await BookServiceFor("1010", await Car());
+            notification.WaitForAssertion(() => Assert.Contains("enterVelidPostcode", notification.Markup));
+            Assert.Contains("serviceNotAvailable", notification.Markup);
+            Assert.Empty(page.FindAll("tbody tr"));
+        }
+
+        [Fact]
+        public async Task BookServiceStartsNoBookingForAMileageBelowTheCarsOrAboveTheContracts()
+        {
+            await SignIn();
+            Notification();
+            var page = await BookServiceFor("80331", await Car());
+            await Press(page, "selectContinue");
+            foreach (var (mileage, message) in new[] { ("41000", "mileageLessThan42000 km."), ("130000", "mileageGreaterThan120000 km.") })
+            {
+                await page.InvokeAsync(() => page.FindAll("input")[2].Change(mileage));
+                await Press(page, "useVehicle");
+                notification.WaitForAssertion(() => Assert.Contains(message, notification.Markup));
+            }
+            Assert.False(page.HasComponent<WithoutConciergeBooking>());
+        }
+
+        [Fact]
+        public async Task BookServiceRefusesACarWhoseContractHasEnded()
+        {
+            await SignIn();
+            Notification();
+            var ended = DateTime.Today.AddDays(-1);
+            var page = await BookServiceFor("80331", await Car(ended));
+            await Press(page, "selectContinue");
+            notification.WaitForAssertion(() => Assert.Contains($"endedContractDate{ended:dd-MM-yyyy}.", notification.Markup));
+            Assert.Null(await Session.GetItemAsync<string>("CarPlateNumber"));
+        }
+
+        [Theory]
+        [InlineData("deleteBooking", "delete")]
+        [InlineData("cancelBooking", "yes")]
+        public async Task BookServiceDeletesAnInCartBookingAndCancelsAConfirmedOne(string action, string confirm)
+        {
+            await SignIn();
+            var car = await Car();
+            var id = (await context.Services.GetRequiredService<Fleet.Services.Interface.IBookingService>().CreateBooking<SuccessData>(new CreateBookingModel
+                { CompanyVehicleId = car.Id, AspnetUserId = FixedUserId, ServicePriceMatrixDetails = new() { new ServicePriceMatrixDetails { PriceMatrixId = 1 } } })).Data.Id;
+            if (action == "cancelBooking") await Api.Put<int>("api/booking", new { Status = "Confirmed" }, id.ToString());
+            var page = await BookServiceFor("80331", car);
+
+            await Press(page, action);
+            await Press(page, confirm);
+
+            page.WaitForAssertion(() => Assert.NotNull(page.Find("button[title=selectContinue]")));
+            Assert.Equal(action == "deleteBooking" ? null : "Cancelled", (string)(await Stored($"api/booking/{id}")).SelectToken("data.status"));
+        }
+
+        [Fact]
+        public async Task BookServiceSendsTheBookingLinkForTheCarChosen()
+        {
+            await SignIn();
+            var car = await Car();
+            var page = await BookServiceFor("80331", car);
+            await Press(page, "selectContinue");
+            await Press(page, "sendBookingLink");
+            page.WaitForAssertion(() => Assert.EndsWith("/sendbookinglink", context.Services.GetRequiredService<NavigationManager>().Uri));
+            Assert.Equal(car.LicensePlateNumber, await Session.GetItemAsync<string>("CarPlateNumber"));
         }
     }
 }
