@@ -5,7 +5,7 @@ namespace Fleet.Constants
     /// </summary>
     public static class LoggerErrorMessageConstant
     {
-        public const string ActionNameWithViewModel = "Action: {ActionName}, view model: {ViewModel}";
+        public const string ActionNameWithViewModel = "ActionName: {ActionName}, ViewModel: {ViewModel}";
         public const string OnInitializedAsync = "OnInitializedAsync";
         public const string Load = "Load";
         public const string Save = "Save";
