@@ -1166,7 +1166,13 @@ app.MapPost("/api/collectiondeliverytimeslot/pickuptime", async (HttpRequest req
 app.MapGet("/api/collectiondeliverytimeslot/dropoff", (HttpRequest r) =>
     Ok(DropOffDays(Day(JsonValue.Create(Query(r.Query, "pickUpDate"))) ?? DateTime.Today, Query(r.Query, "pickUpTimeSlotId"))));
 
-// Ordering a reviewed booking: it leaves the cart.
+// The address a booking names: its driver's, its manager's or one kept for the booking.
+JsonObject BookingAddress(JsonObject booking, string id) =>
+    store.Items("employeeaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "aspnetUserId"))
+    ?? store.Items("manageraddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "managerAspnetUserId"))
+    ?? store.Items("bookingaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "bookingId") == Prop(booking, "id"));
+
+// Ordering a reviewed booking: it leaves the cart, with its users and addresses.
 app.MapPost("/api/order", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
@@ -1177,6 +1183,9 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         booking["status"] = "Confirmed";
         booking["statusCode"] = "BookingConfirmed";
         booking["order"] = body.DeepClone();
+        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
+        foreach (var (key, name) in new[] { ("pickupAddressId", "pickupAddress"), ("deliveryAddressId", "dropAddress") })
+            if (BookingAddress(booking, Prop(booking, key)) is { } address) booking[name] = address.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }
