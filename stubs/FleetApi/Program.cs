@@ -1015,7 +1015,7 @@ app.MapGet("/damage-portal", (string user, string page) =>
 
 const decimal TaxPercentage = 19m;
 
-// A company's cars whose plate holds the text searched, each with its manager and in-cart booking.
+// A company's cars whose plate holds the text searched, each with its manager and open booking (in the cart, awaiting approval, confirmed, ...).
 app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -1025,11 +1025,15 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
         return Page(store.Items("companyvehicle").Where(v => Prop(v, "companyId") == company && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
         {
             var row = v.DeepClone().AsObject();
-            var inCart = store.Items("booking").FirstOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && Prop(b, "status") == "InCart");
+            var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
             row["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
+            row["managerEmail"] = Prop(manager, "email");
             row["companyName"] = Prop(store.Find("company", company), "companyName");
+            row["isDemoCompany"] = store.Find("company", company)?["isDemoCompany"]?.DeepClone();
             row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
-            row["bookingStatus"] = inCart == null ? null : new JsonObject { ["bookingId"] = inCart["id"]?.DeepClone(), ["statusCode"] = "InCart" };
+            row["withOutConcierge"] = open?["withOutConcierge"]?.DeepClone();
+            row["bookingStatus"] = open == null ? null : new JsonObject { ["bookingId"] = open["id"]?.DeepClone(),
+                ["statusCode"] = Prop(open, "status") switch { "Confirmed" => "Booking Confirmed", "Pending Approval" => "Awaiting Approval", var status => status } };
             return row;
         }), r.Query);
     }
@@ -1123,6 +1127,18 @@ app.MapPost("/api/booking/update", async (HttpRequest request) =>
     }
 });
 
+// Cancelling a booking: it leaves the car's open bookings.
+app.MapPost("/api/booking/cancel", async (HttpRequest request) =>
+{
+    var id = Store.Text((await ReadBody(request))?["id"]);
+    lock (store.Gate)
+    {
+        if (store.Find("booking", id) is not { } booking) return Fail("Not found");
+        booking["status"] = "Cancelled";
+        return Ok(booking["id"]?.DeepClone());
+    }
+});
+
 // The steps of a booking, those it has reached marked.
 app.MapGet("/api/booking/status/{id}", (string id) =>
 {
@@ -1138,7 +1154,7 @@ app.MapGet("/api/booking/status/{id}", (string id) =>
 IEnumerable<DateTime> WorkingDays(DateTime from) =>
     Enumerable.Range(0, 14).Select(i => from.AddDays(i)).Where(d => d.DayOfWeek is not DayOfWeek.Saturday and not DayOfWeek.Sunday);
 
-// Garages near a postcode, nearest first, each with its free slots on the next working days and the booking's price.
+// Garages near a postcode (all of them for a demo company's search, which names none), nearest first, each with its free slots on the next working days and the booking's price.
 app.MapGet("/api/garage/search", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -1155,7 +1171,7 @@ app.MapGet("/api/garage/search", (HttpRequest r) =>
             row["garageServices"] = booking?["servicePriceMatrixDetails"]?.DeepClone();
             row["totalPrice"] = booking?["totalPrice"]?.DeepClone();
             return row;
-        }).Where(g => (double)g["distance"] <= 50).ToList();
+        }).Where(g => (double)g["distance"] <= 50 || string.IsNullOrEmpty(Query(r.Query, "postCode"))).ToList();
         return garages.Count == 0 ? Fail("No garage is near this postcode.") : Page(garages, new QueryCollection());
     }
 });
@@ -1221,7 +1237,13 @@ app.MapPost("/api/collectiondeliverytimeslot/pickuptime", async (HttpRequest req
 app.MapGet("/api/collectiondeliverytimeslot/dropoff", (HttpRequest r) =>
     Ok(DropOffDays(Day(JsonValue.Create(Query(r.Query, "pickUpDate"))) ?? DateTime.Today, Query(r.Query, "pickUpTimeSlotId"))));
 
-// Ordering a reviewed booking: it leaves the cart.
+// The address a booking names: its driver's, its manager's or one kept for the booking.
+JsonObject BookingAddress(JsonObject booking, string id) =>
+    store.Items("employeeaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "aspnetUserId"))
+    ?? store.Items("manageraddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "managerAspnetUserId"))
+    ?? store.Items("bookingaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "bookingId") == Prop(booking, "id"));
+
+// Ordering a reviewed booking: it leaves the cart, with its users and addresses.
 app.MapPost("/api/order", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
@@ -1232,7 +1254,11 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         booking["status"] = "Confirmed";
         booking["statusCode"] = "BookingConfirmed";
         booking["order"] = body.DeepClone();
+        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
+        foreach (var (key, name) in new[] { ("pickupAddressId", "pickupAddress"), ("deliveryAddressId", "dropAddress") })
+            if (BookingAddress(booking, Prop(booking, key)) is { } address) booking[name] = address.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }
 });
