@@ -3,6 +3,7 @@ using Bunit;
 using Fleet.Pages.FleetBookings;
 using Fleet.StateManagement;
 using Microsoft.Extensions.DependencyInjection;
+using System.Net.Http.Json;
 using Telerik.Blazor.Components;
 using Xunit;
 
@@ -39,6 +40,63 @@ namespace Fleet.Tests
 
         private static async Task<string> Stored(FleetTestContext context, string path) =>
             await context.Services.GetRequiredService<HttpClient>().GetStringAsync(path);
+
+        private static IRenderedComponent<BookingDetails> ConciergeDetails(FleetTestContext context, int radios)
+        {
+            var page = context.Render<BookingDetails>(p => p.Add(d => d.BookingId, "4").Add(d => d.BookingType, "Active"));
+            page.WaitForState(() => page.Markup.Contains("FB-2001") && page.FindAll("input.k-radio").Count == radios, TimeSpan.FromSeconds(10));
+            return page;
+        }
+
+        [Fact]
+        public async Task ApprovingAConciergeBookingsServicesConfirmsItAndShowsThemDecidedAfterReload()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+            Assert.Contains("Friedrichstraße", page.Markup);
+            Assert.Contains("Wiper blades streak", page.Markup);
+
+            await page.InvokeAsync(() => page.FindAll("input.k-radio[value=True]")[1].Change(true));
+            await page.InvokeAsync(() => page.FindAll("button.btn-green").Last().Click());
+            page.WaitForState(() => page.Markup.Contains("Bookinghasbeenapproved"), TimeSpan.FromSeconds(10));
+
+            var reloaded = ConciergeDetails(context, 2);
+            Assert.DoesNotContain("UVVDiscount", reloaded.Markup);
+            Assert.Contains("\"status\":\"Confirmed\"", await Stored(context, "api/booking/4"));
+        }
+
+        [Fact]
+        public async Task ANewErpNumberRefusedByTheServerShowsItsMessageAndKeepsTheOldNumber()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+            await context.Services.GetRequiredService<HttpClient>().DeleteAsync("api/booking/4");
+
+            await page.InvokeAsync(() => page.FindAll("a.btn-default").First(a => a.TextContent == "change").Click());
+            await page.InvokeAsync(() => page.Find("input[placeholder=erpOrderNumber]").Input("ERP-4711"));
+            await page.InvokeAsync(() => page.FindAll("a.btn-green").First(a => a.TextContent == "confirm").Click());
+
+            page.WaitForState(() => page.Markup.Contains("Not found") && page.Markup.Contains("ERP-2001"), TimeSpan.FromSeconds(10));
+            Assert.DoesNotContain("ERP-4711", page.Markup);
+        }
+
+        [Fact]
+        public async Task ATyreHotelAddressIsStoredForTheBookingAndLoadedToEdit()
+        {
+            using var context = await Fixed();
+            var form = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4"));
+            foreach (var (field, value) in new[] { ("businessname", "Reifenhotel Nord"), ("street", "Lagerstraße"), ("Number", "7"), ("postcode", "10115"), ("mobilenumber", "301234567") })
+                await form.InvokeAsync(() => form.Find($"input[placeholder={field}]").Input(value));
+            await form.InvokeAsync(() => form.Find("button.verify-btn").Click());
+            form.WaitForState(() => form.FindAll("#City option[selected]").Any(o => o.TextContent == "Berlin"), TimeSpan.FromSeconds(10));
+            await form.InvokeAsync(() => form.Find("form").Submit());
+
+            for (var i = 0; i < 50 && !(await Stored(context, "api/bookingwheelhoteladdress/booking/4")).Contains("Reifenhotel"); i++) await Task.Delay(100);
+            Assert.Contains("\"phoneNo\":\"49301234567\"", await Stored(context, "api/bookingwheelhoteladdress/booking/4"));
+            var edit = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4").Add(t => t.EditTier, "Update"));
+            edit.WaitForState(() => edit.FindAll("input[value=Lagerstraße]").Count == 1, TimeSpan.FromSeconds(10));
+            Assert.Single(edit.FindAll("input[value='301234567']"));
+        }
 
         [Fact]
         public async Task LeasingReturnShowsTheBookingsCostingVehicleAndChecklist()
@@ -191,11 +249,12 @@ namespace Fleet.Tests
         public async Task APostcodeWithNoGarageNearShowsTheRefusalInsteadOfTheGarages()
         {
             using var context = await Fixed();
+            await context.Services.GetRequiredService<HttpClient>().PostAsJsonAsync("api/postcode", new { id = "20095", postalCode = "20095", city = "Hamburg", iswithoutConcierge = true });
             var page = await GaragesNear(context);
 
-            await page.InvokeAsync(() => page.Find("input.k-textbox[placeholder=postcode]").Change("80331"));
+            await page.InvokeAsync(() => page.Find("input.k-textbox[placeholder=postcode]").Change("20095"));
             await page.InvokeAsync(() => page.FindAll("button.verify-btn")[0].Click());
-            page.WaitForState(() => page.Markup.Contains("München"), TimeSpan.FromSeconds(10));
+            page.WaitForState(() => page.Markup.Contains("Hamburg"), TimeSpan.FromSeconds(10));
             await page.InvokeAsync(() => page.FindAll("button.verify-btn")[1].Click());
 
             page.WaitForAssertion(() => Assert.Contains("No garage is near this postcode.", page.Markup), TimeSpan.FromSeconds(10));

@@ -47,7 +47,7 @@ namespace Fleet.Pages.FleetBookings
         [Parameter] public string BookingId { get; set; } = null!;
         [Parameter] public string BookingType { get; set; } = null!;
         [Inject] private NavigationManager NavigationManager { get; set; } = null!;
-        [Inject] public ILogger<BookingDetailsWithoutConcierge> Logger { get; set; } = null!;
+        [Inject] public ILogger<BookingDetails> Logger { get; set; } = null!;
         [Inject] private IStringLocalizer<ResourceMainBookings> Localizer { get; set; }
         [Inject] public GlobalValueState ValueStateManagement { get; set; } = null!;
         protected Dictionary<bool, string> ServiceApprove { get; set; } = null!;
