@@ -266,6 +266,11 @@ JsonObject Shaped(JsonObject booking)
     var addresses = Prop(row, "aspnetUserId") is { Length: > 0 } ? "employeeaddress" : Prop(row, "isManagerOwnedCar") == "true" ? "manageraddress" : "bookingaddress";
     foreach (var (part, key) in new[] { ("pickupAddress", "pickupAddressId"), ("dropAddress", "deliveryAddressId") })
         if (store.Find(addresses, Prop(row, key)) is { } address) row[part] = address.DeepClone();
+    if (store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == Prop(row, "id")) is { } hotel)
+    {
+        row["displayWheelHotelAddress"] = $"{Prop(hotel, "businessName")}, {Prop(hotel, "street")} {Prop(hotel, "house")}, {Prop(hotel, "postCode")} {Prop(hotel, "city")}";
+        row["storageNumber"] = Prop(hotel, "storageNumber");
+    }
     return row;
 }
 
@@ -326,6 +331,24 @@ app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
             ["data"] = new JsonArray(rows.Select(l => (JsonNode)l.DeepClone()).ToArray()) });
     }
 });
+
+// A booking link sent to an authorized user or a garage is kept as a shared link of the car's company, open for a week.
+foreach (var (route, sharedWith, name) in new[] { ("booking/sendlink", "Auth User", "userName"), ("garage/sendbookinglink", "Garage", "garageName") })
+    app.MapPost("/api/" + route, async (HttpRequest request) =>
+    {
+        var body = (await ReadBody(request))?.AsObject();
+        lock (store.Gate)
+        {
+            var vehicle = store.Items("companyvehicle").FirstOrDefault(v => Prop(v, "licensePlateNumber") == Prop(body, "licensePlateNumber"));
+            return Ok(store.Add("sharedbookinglink", new JsonObject
+            {
+                ["companyId"] = vehicle?["companyId"]?.DeepClone(), ["licensePlateNumber"] = Prop(body, "licensePlateNumber"),
+                ["linkSharedUser"] = sharedWith, ["linkSharedUserName"] = Prop(body, name), ["linkSharedOnEmail"] = Prop(body, "email"),
+                ["linkSharedDate"] = DateTime.Now.ToString("s"), ["linkExpiryDate"] = DateTime.Now.AddDays(7).ToString("s"),
+                ["linkStatus"] = "Shared", ["dbLinkStatus"] = "Shared",
+            }));
+        }
+    });
 
 // ---- Dashboard reports: rows selected from the stored vehicles and employees of the manager's company ----
 
@@ -1026,8 +1049,12 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
         {
             var row = v.DeepClone().AsObject();
             var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
-            row["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
-            row["managerEmail"] = Prop(manager, "email");
+            var owner = Prop(v, "aspnetUserId") != null ? manager : Person(v["managerAspnetUserId"]);
+            row["managerName"] = FullName(owner);
+            row["managerEmail"] = Prop(owner, "email");
+            row["currentMileage"] = v["currentMilleage"]?.DeepClone();
+            row["make"] = Name("vehiclemanufacture", v["vehicleManufactureId"], "name") ?? Prop(v, "make");
+            row["model"] = Name("vehiclemodel", v["vehicleModelId"], "modelName") ?? Prop(v, "model");
             row["companyName"] = Prop(store.Find("company", company), "companyName");
             row["isDemoCompany"] = store.Find("company", company)?["isDemoCompany"]?.DeepClone();
             row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
@@ -1056,8 +1083,8 @@ void PriceBooking(JsonObject booking)
     booking["services"] = string.Join(", ", services.Select(s => Prop(s.AsObject(), "serviceName")));
     booking["companyId"] = vehicle?["companyId"]?.DeepClone();
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
-    booking["vehichleManufactureName"] = Prop(vehicle, "make");
-    booking["vehicleModelNnumber"] = Prop(vehicle, "model");
+    booking["vehichleManufactureName"] = Name("vehiclemanufacture", vehicle?["vehicleManufactureId"], "name") ?? Prop(vehicle, "make");
+    booking["vehicleModelNnumber"] = Name("vehiclemodel", vehicle?["vehicleModelId"], "modelName") ?? Prop(vehicle, "model");
     booking["vehicleFuelType"] = Prop(vehicle, "fuelType");
     booking["managerAspnetUserId"] = Prop(manager, "id");
     booking["aspnetUserId"] = Prop(vehicle, "aspnetUserId");
@@ -1070,7 +1097,7 @@ void PriceBooking(JsonObject booking)
     booking["employeeDetail"] = new JsonObject { ["aspnetUserId"] = Prop(vehicle, "aspnetUserId") };
     booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
     booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber"),
-        ["vehichleManufactureName"] = Prop(vehicle, "make"), ["vehicleModelNnumber"] = Prop(vehicle, "model"), ["vehicleFuelType"] = Prop(vehicle, "fuelType") };
+        ["vehichleManufactureName"] = Prop(booking, "vehichleManufactureName"), ["vehicleModelNnumber"] = Prop(booking, "vehicleModelNnumber"), ["vehicleFuelType"] = Prop(vehicle, "fuelType") };
     booking["taxPercentage"] = TaxPercentage;
     booking["totalPrice"] = total;
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
@@ -1328,6 +1355,7 @@ foreach (var (step, from, to) in new[] { ("completecollection", new[] { "Booking
             if (store.Items("booking").FirstOrDefault(b => Prop(b, "bookingNo") == number) is not { } booking) return Fail("Booking not found");
             if (!from.Contains(Prop(booking, "statusCode"))) return Fail("The booking is not at this step.");
             booking["statusCode"] = to;
+            booking["status"] = to == "BookingCompleted" ? "Completed" : "In Progress";
             return Ok(true);
         }
     });

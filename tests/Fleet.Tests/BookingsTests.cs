@@ -141,7 +141,7 @@ namespace Fleet.Tests
 
             await page.InvokeAsync(() => page.Find("tr.k-master-row button.send-booking").Click());
             var http = context.Services.GetRequiredService<HttpClient>();
-            await WaitFor(async () => (await http.GetStringAsync("api/booking/sendlink")).Contains("frieda@fixed-fleet.test"));
+            await WaitFor(async () => (await http.GetStringAsync("api/sharedbookinglink?linkStatus=Shared")).Contains("frieda@fixed-fleet.test"));
             Assert.Contains("\"linkStatus\":\"Reshared\"", await http.GetStringAsync("api/sharedbookinglink/1"));
         }
 

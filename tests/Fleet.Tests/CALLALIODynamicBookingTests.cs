@@ -272,8 +272,8 @@ namespace Fleet.Tests
             page.Find("#btnSendLink").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith("/service-book", Uri));
-            var sent = (await Http.GetFromJsonAsync<JsonObject>($"api/garage/sendbookinglink?licensePlateNumber={plate}"))["data"].AsArray().Single();
-            Assert.Equal("Werkstatt Mitte", (string)sent["garageName"]);
+            var sent = (await Http.GetFromJsonAsync<JsonObject>($"api/sharedbookinglink?licensePlateNumber={plate}"))["data"].AsArray().Single();
+            Assert.Equal("Werkstatt Mitte", (string)sent["linkSharedUserName"]);
         }
     }
 }

@@ -46,7 +46,7 @@ namespace Fleet.Tests
         {
             var plate = $"W-T-{Guid.NewGuid().ToString()[..4]}";
             var employee = (await Api.Post<string>("api/employee", new { CompanyId = 2, FirstName = "Erika", LastName = "Muster", Email = "erika@fleet.test", Mobile = "436601234567" })).Data;
-            var id = (await Api.Post<int>("api/companyvehicle", new { CompanyId = 2, LicensePlateNumber = plate, Make = "VW", Model = "Golf", CurrentMileage = 42000,
+            var id = (await Api.Post<int>("api/companyvehicle", new { CompanyId = 2, LicensePlateNumber = plate, Make = "VW", Model = "Golf", CurrentMilleage = 42000,
                 TotalMileageInContract = 120000, AspnetUserId = employee, ContractEndDate = contractEnd ?? DateTime.Today.AddYears(1) })).Data;
             return new CompanyVehicleModelList { Id = id, LicensePlateNumber = plate, Make = "VW", Model = "Golf", EnteredMileage = 43000, Postcode = "80331" };
         }
@@ -113,9 +113,8 @@ namespace Fleet.Tests
             page.Find("form").Submit();
 
             page.WaitForAssertion(() => Assert.EndsWith("/book-service", context.Services.GetRequiredService<NavigationManager>().Uri));
-            var sent = (JObject)(await Stored("api/booking/sendlink"))["data"]!.Last!;
-            Assert.Equal("W-AB-123", (string)sent["licensePlateNumber"]);
-            Assert.Equal("erika@fleet.test", (string)sent["email"]);
+            var sent = (JObject)(await Stored("api/sharedbookinglink?licensePlateNumber=W-AB-123"))["data"]!.Last!;
+            Assert.Equal("erika@fleet.test", (string)sent["linkSharedOnEmail"]);
         }
 
         [Fact]

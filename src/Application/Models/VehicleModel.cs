@@ -46,7 +46,7 @@ namespace Application.Models
         public int? WheelLocationId { get; set; }
         public string Season { get; set; }
         public string Size { get; set; }
-        public List<CompanyVehicleWheelSize> VehicleWheelSizes { get; set; }
+        public List<CompanyVehicleWheelSize> VehicleWheelSizes { get; set; } = new();
         [Required] public string CostCenter { get; set; }
         public int? LeasingCompanyId { get; set; }
         public string ContractNumber { get; set; }
