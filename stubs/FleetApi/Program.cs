@@ -260,6 +260,8 @@ app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingI
 JsonObject Shaped(JsonObject booking)
 {
     var row = booking.DeepClone().AsObject();
+    row["servicePriceMatrixDetails"] ??= new JsonArray();
+    row["authorizedUser"] ??= new JsonArray();
     string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
     if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
     if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
@@ -1045,7 +1047,7 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
     {
         var company = Query(r.Query, "companyId") is { Length: > 0 } c ? c : Prop(store.Find("users", Query(r.Query, "aspNetUserId")), "companyId");
         var manager = store.Items("users").FirstOrDefault(u => Prop(u, "companyId") == company);
-        return Page(store.Items("companyvehicle").Where(v => Prop(v, "companyId") == company && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
+        return Page(store.Items("companyvehicle").Where(v => (Prop(v, "companyId") == company || Name("company", v["companyId"], "parentCompanyId") == company) && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
         {
             var row = v.DeepClone().AsObject();
             var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
@@ -1082,6 +1084,7 @@ void PriceBooking(JsonObject booking)
     booking["servicePriceMatrixDetails"] = services;
     booking["services"] = string.Join(", ", services.Select(s => Prop(s.AsObject(), "serviceName")));
     booking["companyId"] = vehicle?["companyId"]?.DeepClone();
+    booking["pricingModel"] = Prop(store.Find("company", Prop(vehicle, "companyId")), "pricingModel");
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
     booking["vehichleManufactureName"] = Name("vehiclemanufacture", vehicle?["vehicleManufactureId"], "name") ?? Prop(vehicle, "make");
     booking["vehicleModelNnumber"] = Name("vehiclemodel", vehicle?["vehicleModelId"], "modelName") ?? Prop(vehicle, "model");
