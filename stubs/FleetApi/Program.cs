@@ -265,9 +265,8 @@ JsonObject Shaped(JsonObject booking)
     string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
     if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
     if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
-    var addresses = Prop(row, "aspnetUserId") is { Length: > 0 } ? "employeeaddress" : Prop(row, "isManagerOwnedCar") == "true" ? "manageraddress" : "bookingaddress";
     foreach (var (part, key) in new[] { ("pickupAddress", "pickupAddressId"), ("dropAddress", "deliveryAddressId") })
-        if (store.Find(addresses, Prop(row, key)) is { } address) row[part] = address.DeepClone();
+        if (BookingAddress(booking, Prop(row, key)) is { } address) row[part] = address.DeepClone();
     if (store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == Prop(row, "id")) is { } hotel)
     {
         row["displayWheelHotelAddress"] = $"{Prop(hotel, "businessName")}, {Prop(hotel, "street")} {Prop(hotel, "house")}, {Prop(hotel, "postCode")} {Prop(hotel, "city")}";
@@ -1273,7 +1272,7 @@ JsonObject BookingAddress(JsonObject booking, string id) =>
     ?? store.Items("manageraddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "managerAspnetUserId"))
     ?? store.Items("bookingaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "bookingId") == Prop(booking, "id"));
 
-// Ordering a reviewed booking: it leaves the cart, with its users and addresses.
+// Ordering a reviewed booking: it leaves the cart, with its users.
 app.MapPost("/api/order", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
@@ -1284,9 +1283,6 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         booking["status"] = "Confirmed";
         booking["statusCode"] = "BookingConfirmed";
         booking["order"] = body.DeepClone();
-        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
-        foreach (var (key, name) in new[] { ("pickupAddressId", "pickupAddress"), ("deliveryAddressId", "dropAddress") })
-            if (BookingAddress(booking, Prop(booking, key)) is { } address) booking[name] = address.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
         booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
