@@ -651,6 +651,9 @@ JsonObject Person(JsonNode aspNetUserId) => aspNetUserId == null ? null : store.
     ?? store.Items("employee").FirstOrDefault(e => SameText(Store.Prop(e, "aspNetUserId") ?? e["id"], aspNetUserId));
 string FullName(JsonObject person) => person == null ? null : $"{Store.Text(person["firstName"])} {Store.Text(person["lastName"])}".Trim();
 string Name(string collection, JsonNode id, string property) => id == null ? null : Store.Text(store.Find(collection, Store.Text(id))?[property]);
+// A car's make and model: named by the ids the vehicle form stores, else as stored.
+string Make(JsonObject vehicle) => Name("vehiclemanufacture", vehicle?["vehicleManufactureId"], "name") ?? Prop(vehicle, "make");
+string Model(JsonObject vehicle) => Name("vehiclemodel", vehicle?["vehicleModelId"], "modelName") ?? Prop(vehicle, "model");
 
 // The vehicles of the manager's company and of its clients, joined with the names the lists show.
 List<JsonObject> ManagerVehicles(string aspNetUserId)
@@ -1046,6 +1049,7 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
     {
         var company = Query(r.Query, "companyId") is { Length: > 0 } c ? c : Prop(store.Find("users", Query(r.Query, "aspNetUserId")), "companyId");
         var manager = store.Items("users").FirstOrDefault(u => Prop(u, "companyId") == company);
+        var companyRow = store.Find("company", company);
         return Page(store.Items("companyvehicle").Where(v => (Prop(v, "companyId") == company || Name("company", v["companyId"], "parentCompanyId") == company) && Matches(Prop(v, "licensePlateNumber"), r.Query, "carPlateNumber")).Select(v =>
         {
             var row = v.DeepClone().AsObject();
@@ -1054,10 +1058,10 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
             row["managerName"] = FullName(owner);
             row["managerEmail"] = Prop(owner, "email");
             row["currentMileage"] = v["currentMilleage"]?.DeepClone();
-            row["make"] = Name("vehiclemanufacture", v["vehicleManufactureId"], "name") ?? Prop(v, "make");
-            row["model"] = Name("vehiclemodel", v["vehicleModelId"], "modelName") ?? Prop(v, "model");
-            row["companyName"] = Prop(store.Find("company", company), "companyName");
-            row["isDemoCompany"] = store.Find("company", company)?["isDemoCompany"]?.DeepClone();
+            row["make"] = Make(v);
+            row["model"] = Model(v);
+            row["companyName"] = Prop(companyRow, "companyName");
+            row["isDemoCompany"] = companyRow?["isDemoCompany"]?.DeepClone();
             row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
             row["withOutConcierge"] = open?["withOutConcierge"]?.DeepClone();
             row["bookingStatus"] = open == null ? null : new JsonObject { ["bookingId"] = open["id"]?.DeepClone(),
@@ -1085,8 +1089,8 @@ void PriceBooking(JsonObject booking)
     booking["companyId"] = vehicle?["companyId"]?.DeepClone();
     booking["pricingModel"] = Prop(store.Find("company", Prop(vehicle, "companyId")), "pricingModel");
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
-    booking["vehichleManufactureName"] = Name("vehiclemanufacture", vehicle?["vehicleManufactureId"], "name") ?? Prop(vehicle, "make");
-    booking["vehicleModelNnumber"] = Name("vehiclemodel", vehicle?["vehicleModelId"], "modelName") ?? Prop(vehicle, "model");
+    booking["vehichleManufactureName"] = Make(vehicle);
+    booking["vehicleModelNnumber"] = Model(vehicle);
     booking["vehicleFuelType"] = Prop(vehicle, "fuelType");
     booking["managerAspnetUserId"] = Prop(manager, "id");
     booking["aspnetUserId"] = Prop(vehicle, "aspnetUserId");
