@@ -210,10 +210,13 @@ namespace Fleet.Tests
             var invoices = context.Render<Invoices>();
             invoices.WaitForAssertion(() => invoices.Find("button[title='clear']"), Wait);
 
-            invoices.Find("button[title='clear']").Click();
+            await invoices.InvokeAsync(() => invoices.Find("button[title='clear']").Click());
 
-            invoices.WaitForAssertion(() => Assert.Contains("INV-2026-10-001", invoices.Find("table").TextContent), Wait);
-            Assert.Contains("INV-2026-11-001", invoices.Find("table").TextContent);
+            invoices.WaitForAssertion(() =>
+            {
+                Assert.Contains("INV-2026-10-001", invoices.Find("table").TextContent);
+                Assert.Contains("INV-2026-11-001", invoices.Find("table").TextContent);
+            }, Wait);
         }
     }
 }
