@@ -376,7 +376,7 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
 {
     var id = (vehicle ?? employee)["id"]?.DeepClone();
     employee ??= store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
-    vehicle ??= store.Items("companyvehicle").FirstOrDefault(v => employee != null && Prop(v, "aspnetUserId") == (Prop(employee, "aspnetUserId") ?? Prop(employee, "id")));
+    vehicle ??= DrivenBy(employee);
     var client = Prop(vehicle ?? employee, "clientId");
     row["id"] = id;
     row["vehicleId"] = vehicle?["id"]?.DeepClone();
@@ -388,6 +388,10 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
     row["clientName"] = client == null ? null : Prop(store.Find("company", client), "companyName");
     return row;
 }
+
+// The vehicle whose driver is this employee.
+JsonObject DrivenBy(JsonObject employee) =>
+    store.Items("companyvehicle").FirstOrDefault(v => employee != null && Prop(v, "aspnetUserId") == (Prop(employee, "aspnetUserId") ?? Prop(employee, "id")));
 
 // One page of the rows, as the client's PaginatedResult reads it (PageNumber from 1; no PageSize: all).
 IResult Page(IEnumerable<JsonObject> rows, IQueryCollection query)
@@ -586,8 +590,9 @@ app.MapGet("/api/employee/search", (HttpRequest request) =>
             var row = e.DeepClone().AsObject();
             row["clientName"] = client?["companyName"]?.DeepClone();
             row["designationTitle"] = store.Find("companydesignation", T(e, "companyDesignationId"))?["designationTitle"]?.DeepClone();
+            row["licensePlateNumber"] = Prop(DrivenBy(e), "licensePlateNumber");
             if (Like(T(e, "firstName") + " " + T(e, "lastName"), Q("employeeName")) && Like(T(e, "email"), Q("employeeEmail"))
-                && Like(T(e, "licensePlateNumber"), Q("carPlateNumber")) && Like(T(e, "drivingLicenceNumber"), Q("drivingLicenceNumber"))
+                && Like(T(row, "licensePlateNumber"), Q("carPlateNumber")) && Like(T(e, "drivingLicenceNumber"), Q("drivingLicenceNumber"))
                 && T(e, "licenseControlDate").StartsWith(date) && (Q("clientId") == "" || Q("clientId") == T(client, "id")))
                 rows.Add(row);
         }

@@ -124,6 +124,17 @@ namespace Fleet.Tests
 
             var http = context.Services.GetRequiredService<HttpClient>();
             await WaitFor(async () => (await http.GetStringAsync("api/bookingadditionalservice/1")).Contains("\"isApproved\":true"));
+
+            // A rejection without a reason is refused and not kept as chosen; chosen again once the reason is typed, it is stored.
+            var reject = () => list.FindAll("tr.k-master-row")[1].QuerySelectorAll("input[type=radio]")[1];
+            await list.InvokeAsync(() => reject().Change(true));
+            list.WaitForAssertion(() => Assert.False(reject().HasAttribute("checked")));
+            Assert.DoesNotContain("isApproved", await http.GetStringAsync("api/bookingadditionalservice/2"));
+            await list.InvokeAsync(() => list.FindAll("tr.k-master-row")[1].QuerySelector("textarea").Change("Done last month"));
+            await list.InvokeAsync(() => reject().Change(true));
+            await WaitFor(async () => (await http.GetStringAsync("api/bookingadditionalservice/2")).Contains("\"isApproved\":false"));
+            var reloaded = context.Render<Fleet.Pages.AdditionalService.AdditionalServicesList>(p => p.Add(l => l.BookingId, 4));
+            reloaded.WaitForAssertion(() => Assert.Contains("Done last month", reloaded.Markup), TimeSpan.FromSeconds(10));
         }
             [Fact]
         public async Task SharedLinksAreListedByDateAndAResendMarksTheLinkReshared()

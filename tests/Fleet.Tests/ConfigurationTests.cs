@@ -230,6 +230,11 @@ namespace Fleet.Tests
 
             page.WaitForAssertion(() => Assert.DoesNotContain("BK-1001", page.Find("tbody").TextContent));
             Assert.Contains("BK-1002", page.Find("tbody").TextContent);
+
+            // No match: the rows found before do not stay.
+            await page.InvokeAsync(() => page.FindAll("input")[0].Change("NOTHING"));
+            await page.InvokeAsync(() => page.Find("button[title='search']").Click());
+            page.WaitForAssertion(() => Assert.Contains("noDataDisplay", page.Find("tbody").TextContent), TimeSpan.FromSeconds(5));
         }
 
         [Fact]

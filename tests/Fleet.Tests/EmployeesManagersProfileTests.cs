@@ -1,3 +1,4 @@
+using System.Net.Http.Json;
 using Application.Models;
 using Blazored.SessionStorage;
 using Bunit;
@@ -87,8 +88,9 @@ namespace Fleet.Tests
         {
             await Start(FleetTestContext.FixedManager, FixedCompany, "Fixed");
             await StoreEmployee("Anna", FixedCompany);
-            await StoreEmployee("Bernd", FixedCompany);
+            var bernd = await StoreEmployee("Bernd", FixedCompany);
             await StoreEmployee("Carla", DynamicCompany);
+            await Service<HttpClient>().PostAsJsonAsync("api/companyvehicle", new { CompanyId = FixedCompany, AspnetUserId = bernd, LicensePlateNumber = "W-BM-777" });
             var page = Render<EmployeesTab>();
             page.WaitForAssertion(() => Assert.Contains("Bernd", page.Find("table").TextContent));
             Settle(page);
@@ -101,6 +103,14 @@ namespace Fleet.Tests
 
             page.FindAll("button[title='clear']")[0].Click();
             page.WaitForAssertion(() => Assert.Contains("Bernd", page.Find("table").TextContent));
+
+            // A plate finds the employee who drives that car, and the list shows the plate.
+            Settle(page);
+            await page.InvokeAsync(() => page.FindAll("input.k-textbox")[1].Change("bm-777"));
+            await page.InvokeAsync(() => page.FindAll("button[title='search']")[0].Click());
+            page.WaitForAssertion(() => Assert.DoesNotContain("Anna", page.Find("table").TextContent));
+            Assert.Contains("Bernd Muster", page.Find("table").TextContent);
+            Assert.Contains("W-BM-777", page.Find("table").TextContent);
         }
 
         [Fact]

@@ -61,6 +61,7 @@ namespace Fleet.Pages.AdditionalService
             work.ApproveRejectEnable = work.IsApproved == false;
             if (work.IsApproved == false && string.IsNullOrEmpty(work.ApproveRejectComment))
             {
+                work.IsApproved = null; // not kept as chosen: choosing it again once the reason is typed sends it
                 ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForWarning(Localizer["rejectReason"]));
                 return;
             }

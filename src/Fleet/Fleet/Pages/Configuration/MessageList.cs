@@ -125,10 +125,7 @@ public class MessageListBase : ComponentBase
 
             if (data.Succeeded)
             {
-                if (data.Data.Count > 0)
-                {
-                    AllEmailLogResponse = data.Data;
-                }
+                AllEmailLogResponse = data.Data;
             }
             TotalRecord = data.TotalCount;
         }
