@@ -138,13 +138,19 @@ namespace Fleet.Tests
             var (plate, carId, managerId) = await SignedInWithCar();
             var id = await InCart(carId, plate, managerId, 104);
             var page = context.Render<CALLALIODynamicBookingServiceText>();
-            page.WaitForAssertion(() => Assert.Contains("Diagnosis", page.Markup));
+            page.WaitForAssertion(() => Assert.Contains("Warning light", page.Markup)); // the diagnosis types offered
 
             page.Find("textarea").Change("Rattles when braking");
+            page.FindAll("label").Single(l => l.TextContent.Trim() == "Warning light").QuerySelector("input").Change(true);
             page.Find("#btnGarageNext").Click();
 
             page.WaitForAssertion(() => Assert.EndsWith("/garage-selection", Uri));
-            Assert.Equal("Rattles when braking", (string)(await Http.GetFromJsonAsync<JsonObject>($"api/booking/diagnosisservice/{id}"))["data"]["additionalText"]);
+            var stored = (await Http.GetFromJsonAsync<JsonObject>($"api/booking/diagnosisservice/{id}"))["data"];
+            Assert.Equal("Rattles when braking", (string)stored["additionalText"]);
+            Assert.Equal("[\"WarningLight\"]", stored["additionalServices"].ToJsonString());
+            var view = context.Render<CALLALIODynamicBookingServiceTextView>(); // as the order page shows it: the type chosen only
+            view.WaitForAssertion(() => Assert.Contains("<li>Warning light</li>", view.Markup));
+            Assert.Single(view.FindAll("li"));
         }
 
         [Fact]

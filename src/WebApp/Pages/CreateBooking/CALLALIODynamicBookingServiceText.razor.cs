@@ -139,6 +139,14 @@ namespace Fleet.Pages.CreateBooking
                     }
                 }
                 DiagnosisService.Add(new MetaDataModel { ImageVisible = "hidden", ImageUrl = string.Empty });
+                var apiresult = await metaDataService.GetByMetadataName<MetaDataModel>(new MetaDataBaseModel { PageName = PageName, ActionName = "Get", MetaDataName = "DiagnosisService" });
+                if (apiresult.Succeeded)
+                {
+                    foreach (var item in apiresult.Data)
+                    {
+                        diagnosticServiceTypeModel.Add(new DiagnosticServiceTypeModel { ServiceTypeValue = item.MetadataValue, ServiceTypeDisplayText = item.DisplayValue });
+                    }
+                }
 
             }
             catch (Exception ex)
