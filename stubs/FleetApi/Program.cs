@@ -256,12 +256,12 @@ app.MapGet("/api/bookingwheelhoteladdress/booking/{bookingId}", (string bookingI
         return store.Items("bookingwheelhoteladdress").LastOrDefault(a => Prop(a, "bookingId") == bookingId) is { } address ? Ok(address.DeepClone()) : Fail("Not found");
 });
 
-// A booking as read, with what its values name: the display texts of its tyre profile and wheel location, its pick-up and delivery addresses.
+// A booking as read, with what its values name: the display texts of its tyre profile and wheel location, its pick-up and delivery addresses, its authorized users.
 JsonObject Shaped(JsonObject booking)
 {
     var row = booking.DeepClone().AsObject();
     row["servicePriceMatrixDetails"] ??= new JsonArray();
-    row["authorizedUser"] ??= new JsonArray();
+    row["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(row, "id")).Select(u => u.DeepClone()).ToArray());
     string Display(string key, string value) => Prop(store.Items("metadata").FirstOrDefault(m => Prop(m, "keyName") == key && Prop(m, "value") == value), "displayText");
     if (Display("TyreProfile", Prop(row, "tyreProfile")) is { } tyre) row["displayTyreProfile"] = tyre;
     if (Display("WheelLocation", Prop(row, "wheelLocationType")) is { } location) row["displayWheelLocationType"] = location;
@@ -281,7 +281,7 @@ app.MapGet("/api/booking/{id:int}", (int id) =>
         return store.Find("booking", id.ToString()) is { } booking ? Ok(Shaped(booking)) : Fail("Not found");
 });
 
-// The services a booking can be changed to, with their prices; the ones chosen replace the booking's services.
+// The services a booking can be changed to, with their prices; the ones chosen replace the booking's services, priced again.
 app.MapGet("/api/booking/bookedservice", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -300,7 +300,7 @@ app.MapPost("/api/booking/bookedservice", async (HttpRequest request) =>
         if (store.Find("booking", Store.Text(body?["bookingId"])) is not { } booking) return Fail("Booking not found.");
         if (body["servicePriceMatrixDetails"] is not JsonArray { Count: > 0 } services) return Fail("Choose at least one service.");
         booking["servicePriceMatrixDetails"] = services.DeepClone();
-        booking["services"] = string.Join(", ", services.Select(s => Prop(s as JsonObject, "serviceName")));
+        PriceBooking(booking);
         return Ok(booking["id"]?.DeepClone());
     }
 });
@@ -1100,6 +1100,7 @@ void PriceBooking(JsonObject booking)
     booking["employeeEmail"] = Prop(employee, "email");
     booking["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
     booking["managerEmail"] = Prop(manager, "email");
+    booking["managerPhone"] = Prop(store.Items("manager").FirstOrDefault(m => Prop(m, "aspnetUserId") == Prop(manager, "id")), "mobile");
     booking["employeeDetail"] = new JsonObject { ["aspnetUserId"] = Prop(vehicle, "aspnetUserId") };
     booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
     booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber"),
@@ -1109,7 +1110,7 @@ void PriceBooking(JsonObject booking)
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
     booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
     booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone(),
-        ["serviceAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
+        ["serviceAmount"] = total, ["additionalWorkAmount"] = 0, ["serviceAndAdditionalWorkAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
     booking["isWheelServiceAdded"] = services.Any(s => s?["isTyreChangeService"]?.GetValue<bool>() == true);
 }
 
@@ -1276,7 +1277,7 @@ JsonObject BookingAddress(JsonObject booking, string id) =>
     ?? store.Items("manageraddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "managerAspnetUserId"))
     ?? store.Items("bookingaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "bookingId") == Prop(booking, "id"));
 
-// Ordering a reviewed booking: it leaves the cart, with its users.
+// Ordering a reviewed booking: it leaves the cart.
 app.MapPost("/api/order", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
@@ -1288,7 +1289,6 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         booking["statusCode"] = "BookingConfirmed";
         booking["order"] = body.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
-        booking["authorizedUser"] = new JsonArray(store.Items("bookingauthorizeduser").Where(u => Prop(u, "bookingId") == Prop(booking, "id")).Select(u => u.DeepClone()).ToArray());
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }
 });

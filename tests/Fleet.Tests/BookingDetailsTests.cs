@@ -98,6 +98,58 @@ namespace Fleet.Tests
             Assert.Single(edit.FindAll("input[value='301234567']"));
         }
 
+        private static AngleSharp.Dom.IElement Card(IRenderedComponent<BookingDetails> page, string header) =>
+            page.FindAll(".card").First(c => c.QuerySelector(".card-header")?.TextContent.Contains(header) == true);
+
+        [Fact]
+        public async Task ChangingTheServicesPricesTheBookingAgain()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+
+            await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelector("a.btn-default")!.Click());
+            page.WaitForState(() => Card(page, "servicesbooked").TextContent.Contains("Diagnosis"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelectorAll("label").First(l => l.TextContent.Contains("Diagnosis")).QuerySelector("input")!.Change(true));
+            await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelector("a.btn-green")!.Click());
+
+            // Oil change 79.90 + Diagnosis 60: booked, no additional work, subtotal.
+            page.WaitForAssertion(() => Assert.Equal(new[] { "€139.9", "€0", "€139.9" },
+                Card(page, "bookingamount").QuerySelectorAll("div.text-right").Take(3).Select(d => d.TextContent.Trim())), TimeSpan.FromSeconds(10));
+        }
+
+        [Fact]
+        public async Task AnAuthorizedUserAddedAndEditedOnTheDetailsIsStoredAndListedAfterReload()
+        {
+            using var context = await Fixed();
+            var page = ConciergeDetails(context, 4);
+            AngleSharp.Dom.IElement Users() => page.Find(".authorized-users");
+            async Task Fill(params object[] values) // name, mobile, e-mail, pick-up, delivery
+            {
+                page.WaitForState(() => Users().QuerySelectorAll("form input").Length == 5, TimeSpan.FromSeconds(10));
+                for (var i = 0; i < values.Length; i++)
+                {
+                    var n = i;
+                    await page.InvokeAsync(() => { var input = Users().QuerySelectorAll("form input")[n]; if (values[n] is string text) input.Input(text); else input.Change(values[n]); });
+                }
+                await page.InvokeAsync(() => page.Find("#saveAuthUser").Click());
+            }
+
+            await page.InvokeAsync(() => Users().QuerySelector("button")!.Click());
+            page.WaitForState(() => Users().TextContent.Contains("Add"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Users().QuerySelectorAll("button").First(b => b.TextContent == "Add").Click());
+            await Fill("Anna Abholer", "15112345678", "anna@fleet.test", true, true);
+            page.WaitForState(() => Users().TextContent.Contains("Anna Abholer"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Users().QuerySelector("button.btn-link")!.Click());
+            page.WaitForState(() => Users().QuerySelector("form input")?.GetAttribute("value") == "Anna Abholer", TimeSpan.FromSeconds(10)); // the user loaded
+            await Fill("Anna Bringer");
+            page.WaitForState(() => Users().TextContent.Contains("Anna Bringer"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Users().QuerySelector("button.btn-green")!.Click());
+            Assert.Contains("Anna Bringer 4915112345678", Users().QuerySelector("ul")!.TextContent); // the overview, as stored
+
+            var reloaded = ConciergeDetails(context, 4);
+            Assert.Contains("Anna Bringer 4915112345678 (pick-up) (delivery)", reloaded.Find(".authorized-users").TextContent);
+        }
+
         [Fact]
         public async Task LeasingReturnShowsTheBookingsCostingVehicleAndChecklist()
         {
