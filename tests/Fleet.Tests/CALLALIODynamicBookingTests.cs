@@ -197,6 +197,7 @@ namespace Fleet.Tests
             var order = context.Render<CALLALIODynamicBookingOrder>();
             order.WaitForAssertion(() => Assert.Contains($"FB-{3000 + id}", order.Markup));
             Assert.Contains("Concierge pick-up and delivery", order.Markup);
+            Assert.Contains("Invalidenstraße 20", order.Markup); // the pick-up address
         }
 
         [Fact]
