@@ -59,7 +59,7 @@ namespace Fleet.Tests
             => page.FindAll("button").First(b => b.TextContent.Trim() == text).Click();
 
         private async Task<string> StoreEmployee(string firstName, int companyId)
-            => (await Service<IEmployeeService>().Post<Guid?>(new EmployeeModel { FirstName = firstName, LastName = "Muster", Mobile = "491701112233", CompanyId = companyId, DrivingLicenceNumber = "B0720LICNO1" })).Data.ToString();
+            => (await Service<IEmployeeService>().Post<Guid?>(new EmployeeModel { FirstName = firstName, LastName = "Muster", Mobile = "491701112233", Email = "muster@fleet.test", CompanyId = companyId, DrivingLicenceNumber = "B0720LICNO1" })).Data.ToString();
 
         [Fact]
         public async Task FixedManagerAddsAnEmployeeWhoThenShowsInTheList()
@@ -71,6 +71,10 @@ namespace Fleet.Tests
 
             Click(page, "addNewEmployee");
             Settle(page);
+            page.Find("form").Submit();
+            page.WaitForAssertion(() => Assert.Contains("The FirstName field is required.", page.Markup));
+            Assert.Contains("The Email field is required.", page.Markup);
+            Assert.Equal(0, (await Service<IEmployeeService>().GetById<EmployeeModel>(new SearchEmployeeQuery { managerAspnetUserId = userId })).TotalCount);
             page.FindAll("form input.k-textbox")[0].Change("Erika");
             page.Find("#DriverFirstName").Change("Muster");
             page.Find("#FleetMobile").Change("1701112233");
@@ -146,9 +150,14 @@ namespace Fleet.Tests
             Settle(page);
             page.FindAll("form input.k-textbox")[0].Change("Dieter");
             page.Find("#DriverFirstName").Change("Dynamisch");
+            page.Find("#FleetMobile").Change("1701112244");
+            page.Find("#FleetEmail").Change("dieter@fleet.test");
 
             page.Find("form").Submit();
-            page.WaitForAssertion(() => Assert.Contains("select-company-client", notification.Markup));
+            page.WaitForAssertion(() => Assert.Contains("The CompanyId field is required.", page.Markup));
+            Assert.Contains("The ManagerId field is required.", page.Markup);
+            Assert.Contains("Client One AG", page.FindAll("form select")[1].InnerHtml);
+            Assert.DoesNotContain("Fleet GmbH", page.FindAll("form select")[1].InnerHtml);
 
             page.FindAll("form select")[1].Change(ClientCompany.ToString());
             Settle(page);
@@ -173,6 +182,10 @@ namespace Fleet.Tests
             Click(page, "addNew");
             Settle(page);
             Assert.Contains("ClientManager", page.Find("#Role").InnerHtml);
+            Assert.DoesNotContain("Dynamic Fleet GmbH", page.Find("#CustomerClientId").InnerHtml);
+            page.Find("form").Submit();
+            page.WaitForAssertion(() => Assert.Contains("The AdditionalPhoneNumber field is required.", page.Markup));
+            Assert.DoesNotContain("somethingwentwrong", notification.Markup);
             page.Find("#FirstName").Change("Mara");
             page.Find("#LastName").Change("Manager");
             page.Find("#Email").Change("mara@fleet.test");
@@ -231,6 +244,11 @@ namespace Fleet.Tests
             Settle(edit);
             Assert.Equal("Dynamic", edit.FindAll("form input.k-textbox")[1].GetAttribute("value"));
             Assert.Equal("1701234567", edit.FindAll("form input.k-textbox")[3].GetAttribute("value"));
+            edit.FindAll("form input.k-textbox")[0].Change("");
+            edit.Find("form").Submit();
+            edit.WaitForAssertion(() => Assert.Contains("The FirstName field is required.", edit.Markup));
+            Assert.Equal("Dora", (await Service<IManagerService>().ById<MyFleetManagerModel>(new BaseModel(), userId)).Data.FirstName);
+            edit.FindAll("form input.k-textbox")[0].Change("Dora");
             edit.FindAll("form input.k-textbox")[1].Change("Dynamo");
             edit.Find("form").Submit();
 

@@ -288,10 +288,12 @@ namespace Fleet.Tests
             Assert.EndsWith($"/vehicledetailstab/{mine}/vehicles-tab", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
 
-        [Fact]
-        public async Task RequiredFieldsAreRefusedOnSearchAndSave()
+        [Theory]
+        [InlineData(FleetTestContext.FixedManager, 2, false)]
+        [InlineData(FleetTestContext.DynamicManager, 1, true)]
+        public async Task RequiredFieldsAreRefusedOnSearchAndSave(string manager, int companyId, bool clientAsked)
         {
-            var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
+            var (context, auth) = await SignedIn(manager, companyId);
             using var _ = context;
             var stored = (await Get(context, "api/companyvehicle")).AsArray().Count;
 
@@ -306,6 +308,7 @@ namespace Fleet.Tests
             Act(() => page.Find("form").SubmitAsync());
             Assert.Contains("The Vin field is required.", page.Markup);
             Assert.Contains("The CostCenterId field is required.", page.Markup);
+            Assert.Equal(clientAsked, page.Markup.Contains("The CompanyId field is required."));
             Assert.Equal(stored, (await Get(context, "api/companyvehicle")).AsArray().Count);
         }
 

@@ -1,16 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
     public class EmployeeModel : BaseModel
     {
         public string AspnetUserId { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
-        public string Email { get; set; }
-        public string Mobile { get; set; }
+        [Required] public string FirstName { get; set; }
+        [Required] public string LastName { get; set; }
+        [Required] public string Email { get; set; }
+        [Required] public string Mobile { get; set; }
         public string Gender { get; set; }
-        public int? CompanyId { get; set; }
-        public string ManagerId { get; set; }
-        public int? CompanyDesignationId { get; set; }
+        [RequiredWhenDynamic] public int? CompanyId { get; set; }
+        [RequiredWhenDynamic] public string ManagerId { get; set; }
+        [RequiredWhenDynamic] public int? CompanyDesignationId { get; set; }
         public string PricingModel { get; set; }
         public string IDtype { get; set; }
         public string IDcardNumber { get; set; }

@@ -1,16 +1,18 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
     public class FleetManagerModel : BaseModel
     {
         public string AspnetUserId { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
+        [Required] public string FirstName { get; set; }
+        [Required] public string LastName { get; set; }
         public string ManagerFullName { get; set; }
-        public string Email { get; set; }
+        [Required] public string Email { get; set; }
         public string CountryCode { get; set; }
-        public string Mobile { get; set; }
+        [Required] public string Mobile { get; set; }
         public string PhoneCountryCode { get; set; }
-        public string AdditionalPhoneNumber { get; set; }
+        [Required] public string AdditionalPhoneNumber { get; set; }
         public int CompanyId { get; set; }
         public int? CustomerClientId { get; set; }
         public string Role { get; set; }

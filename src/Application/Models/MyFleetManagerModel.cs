@@ -1,13 +1,15 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
     public class MyFleetManagerModel : BaseModel
     {
         public string AspnetUserId { get; set; }
-        public string FirstName { get; set; }
-        public string LastName { get; set; }
-        public string Email { get; set; }
-        public string Mobile { get; set; }
-        public string AdditionalPhoneNumber { get; set; }
+        [Required] public string FirstName { get; set; }
+        [Required] public string LastName { get; set; }
+        [Required] public string Email { get; set; }
+        [Required] public string Mobile { get; set; }
+        [Required] public string AdditionalPhoneNumber { get; set; }
         public int CompanyId { get; set; }
         public List<string> Roles { get; set; }
         public string IDtype { get; set; }

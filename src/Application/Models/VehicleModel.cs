@@ -7,7 +7,7 @@ namespace Application.Models
         public string PageName { get; set; }
         public string ActionName { get; set; }
         public string PricingModel { get; set; }
-        public int? CompanyId { get; set; }
+        [RequiredWhenDynamic] public int? CompanyId { get; set; }
         public string Natcode { get; set; }
         [Required] public string Vin { get; set; }
         public string LicensePlateNumber { get; set; }

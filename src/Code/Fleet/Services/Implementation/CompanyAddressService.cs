@@ -25,9 +25,9 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GetById<T>(BaseModel baseModel, string AddressId)
             => _apiServices.GetResult<T>(ApiConstants.CompanyAddress.Base, baseModel.PageName, baseModel.ActionName, AddressId);
         public Task<PaginatedResult<T>> GetAllClientsDropdown<T>(BaseModel baseModel)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.Company.Base, baseModel.PageName, baseModel.ActionName);
+            => _apiServices.GetPaginatedResult<T>($"{ApiConstants.Company.WithClients}/{baseModel.Id}", baseModel.PageName, baseModel.ActionName);
         public Task<PaginatedResult<T>> GetAllClientsByCompanyIdForDropDown<T>(BaseModel baseModel)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.Company.Base, baseModel.PageName, baseModel.ActionName);
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.Company.Clients, baseModel.PageName, baseModel.ActionName, new { ParentCompanyId = baseModel.Id });
 
         private const string Route = ApiConstants.CompanyAddress.Base;
     }
