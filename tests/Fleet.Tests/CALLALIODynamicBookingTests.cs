@@ -259,7 +259,7 @@ namespace Fleet.Tests
         }
 
         [Fact]
-        public async Task TheBookingLinkGoesToTheGarageFoundByItsEmail()
+        public async Task TheBookingLinkGoesToTheGarageFoundByItsEmail_AndToAUserOnlyWithAName()
         {
             var (plate, _, _) = await SignedInWithCar();
             await Service<ISessionStorageService>().SetItemAsync("CarPlateNumber", plate);
@@ -274,6 +274,18 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.EndsWith("/service-book", Uri));
             var sent = (await Http.GetFromJsonAsync<JsonObject>($"api/sharedbookinglink?licensePlateNumber={plate}"))["data"].AsArray().Single();
             Assert.Equal("Werkstatt Mitte", (string)sent["linkSharedUserName"]);
+
+            Service<NavigationManager>().NavigateTo("/sendauthuserbookinglink");
+            var user = context.Render<SendAuthUserBookingLink>();
+            user.WaitForAssertion(() => Assert.Contains(plate.Split('-')[2], user.Markup));
+            user.Find("#email").Change("anna@fleet.test");
+            user.Find("form").Submit();
+            user.WaitForAssertion(() => Assert.Contains("The UserName field is required.", user.Markup));
+            user.Find("#userName").Change("Anna Authorized");
+            user.Find("form").Submit();
+            user.WaitForAssertion(() => Assert.EndsWith("/service-book", Uri));
+            var links = (await Http.GetFromJsonAsync<JsonObject>($"api/sharedbookinglink?licensePlateNumber={plate}"))["data"].AsArray();
+            Assert.Equal(new[] { "Werkstatt Mitte", "Anna Authorized" }, links.Select(link => (string)link["linkSharedUserName"]));
         }
     }
 }
