@@ -104,7 +104,7 @@ namespace Fleet.Tests
             using var context = await Fixed();
             var page = LeasingReturn(context, "6");
 
-            page.WaitForState(() => page.Markup.Contains("W-FX 203") && page.Markup.Contains("Second key"), TimeSpan.FromSeconds(10));
+            page.WaitForState(() => page.Markup.Contains("W-FX-203") && page.Markup.Contains("Second key"), TimeSpan.FromSeconds(10));
             Assert.Contains("18500 €", page.Markup);
             Assert.Contains("Passat Variant", page.Markup);
             Assert.Contains("Inspection 60,000 km", page.Markup);

@@ -190,7 +190,7 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Contains("Erika Muster", page.Markup));
 
             Press(page, "showemail");
-            page.WaitForAssertion(() => Assert.Contains("the inspection of your car B-FF 101 is due", page.Find(".archive-details").TextContent));
+            page.WaitForAssertion(() => Assert.Contains("the inspection of your car B-FF-101 is due", page.Find(".archive-details").TextContent));
             Press(page, "E-mails");
             page.WaitForAssertion(() => Assert.Contains("BK-1002", page.Markup));
             Press(page, "ShowDetails");
