@@ -363,13 +363,16 @@ string Prop(JsonObject o, string name) => o == null ? null : Store.Text(Store.Pr
 bool Matches(string text, IQueryCollection q, string name) =>
     string.IsNullOrWhiteSpace(Query(q, name)) || (text ?? "").Contains(Query(q, name).Trim(), StringComparison.OrdinalIgnoreCase);
 
-// The asked company (CompanyId), else the manager's; a client (ClientId) narrows it.
+// The rows of the asked company (CompanyId), else of the manager's, and of its clients; a client (ClientId) narrows them to its own.
 IEnumerable<JsonObject> OfCompany(string collection, IQueryCollection q)
 {
     var company = Query(q, "companyId") is { Length: > 0 } c && c != "0" ? c : Prop(store.Find("users", Query(q, "managerAspNetUserId")), "companyId");
-    return store.Items(collection).Where(i => Prop(i, "companyId") == company
-        && (string.IsNullOrEmpty(Query(q, "clientId")) || Prop(i, "clientId") == Query(q, "clientId")));
+    return store.Items(collection).Where(i => (Owner(i) == company || Prop(store.Find("company", Owner(i)), "parentCompanyId") == company)
+        && (string.IsNullOrEmpty(Query(q, "clientId")) || Owner(i) == Query(q, "clientId")));
 }
+
+// A row's company: an employee's is its manager's (a client's manager for a client's employee), else the row's own.
+string Owner(JsonObject row) => Prop(store.Find("manager", Prop(row, "managerId")), "companyId") ?? Prop(row, "companyId");
 
 // A report row: the vehicle and its driver (or the employee and the vehicle assigned), plus the report's own columns.
 JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
@@ -377,14 +380,14 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
     var id = (vehicle ?? employee)["id"]?.DeepClone();
     employee ??= store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
     vehicle ??= store.Items("companyvehicle").FirstOrDefault(v => employee != null && Prop(v, "aspnetUserId") == (Prop(employee, "aspnetUserId") ?? Prop(employee, "id")));
-    var client = Prop(vehicle ?? employee, "clientId");
+    var client = Owner(vehicle ?? employee);
     row["id"] = id;
     row["vehicleId"] = vehicle?["id"]?.DeepClone();
     row["aspnetUserId"] = employee == null ? Prop(vehicle, "aspnetUserId") : Prop(employee, "aspnetUserId") ?? Prop(employee, "id");
     row["name"] = employee == null ? null : $"{Prop(employee, "firstName")} {Prop(employee, "lastName")}".Trim();
     row["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
-    row["model"] = Prop(vehicle, "model");
-    row["variant"] = Prop(vehicle, "variant");
+    row["model"] = Model(vehicle);
+    row["variant"] = Name("vehiclemodelvariant", vehicle?["vehicleModelVariantId"], "variantName") ?? Prop(vehicle, "variant");
     row["clientName"] = client == null ? null : Prop(store.Find("company", client), "companyName");
     return row;
 }
@@ -592,6 +595,17 @@ app.MapGet("/api/employee/search", (HttpRequest request) =>
                 rows.Add(row);
         }
         return List("employee", new QueryCollection(request.Query.Where(q => q.Key.ToLowerInvariant() is "pagenumber" or "pagesize").ToDictionary(q => q.Key, q => q.Value)), rows);
+    }
+});
+
+// An employee as its form reads it: its company is its client, as the search works it out.
+app.MapGet("/api/employee/{id}", (string id) =>
+{
+    lock (store.Gate)
+    {
+        if (store.Find("employee", id)?.DeepClone().AsObject() is not { } row) return Fail("Not found");
+        row["companyId"] = Store.IdNode(Owner(row));
+        return Ok(row);
     }
 });
 
@@ -825,7 +839,7 @@ app.MapPost("/api/importuservehicle", async (HttpRequest request) =>
     return Ok(true);
 });
 
-// Leasing companies listed with their leasing mode's display text (a join with the metadata).
+// Leasing companies listed with their leasing mode's display text (a join with the metadata); a name searched matches a part of the name.
 app.MapGet("/api/leasingcompany", (HttpRequest request) =>
 {
     lock (store.Gate)
@@ -833,7 +847,8 @@ app.MapGet("/api/leasingcompany", (HttpRequest request) =>
         foreach (var item in store.Items("leasingcompany"))
             item["leasingModeValue"] = store.Items("metadata").FirstOrDefault(m => SameText(m["keyName"], "LeasingCompanyMode")
                 && SameText(m["metadataValue"], item["leasingMode"]))?["displayValue"]?.DeepClone();
-        return List("leasingcompany", request.Query);
+        return List("leasingcompany", new QueryCollection(request.Query.Where(q => !q.Key.Equals("name", StringComparison.OrdinalIgnoreCase)).ToDictionary(q => q.Key, q => q.Value)),
+            store.Items("leasingcompany").Where(i => Matches(Prop(i, "name"), request.Query, "name")).ToList());
     }
 });
 
@@ -1399,6 +1414,9 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
             case "PUT":
                 if (segments.Length < 2) return Fail("A key is expected.", 400);
                 if (body is not JsonObject replacement) return Fail("A JSON object is expected.", 400);
+                // What the row holds beyond the model sent stays.
+                foreach (var (name, value) in store.Find(collection, key) ?? new JsonObject())
+                    if (Store.Key(replacement, name) == null) replacement[name] = value?.DeepClone();
                 return Ok(store.Put(collection, key, replacement));
 
             case "PATCH":
@@ -1423,10 +1441,10 @@ IResult List(string collection, IQueryCollection query, IEnumerable<JsonObject> 
     foreach (var (name, values) in query)
     {
         var wanted = values.ToString();
-        if (string.IsNullOrEmpty(wanted) || name.Equals("pageNumber", StringComparison.OrdinalIgnoreCase)
-            || name.Equals("pageSize", StringComparison.OrdinalIgnoreCase)) continue;
-        items = items.Where(i => Store.Key(i, name) is not { } key
-            || string.Equals(Store.Text(i[key]), wanted, StringComparison.OrdinalIgnoreCase));
+        // A parameter that no row has (paging, the page's name, a value the route does not keep) filters nothing.
+        if (string.IsNullOrEmpty(wanted) || !(rows ?? store.Items(collection)).Any(i => Store.Key(i, name) != null)) continue;
+        items = items.Where(i => Store.Key(i, name) is { } key
+            && string.Equals(Store.Text(i[key]), wanted, StringComparison.OrdinalIgnoreCase));
     }
     return Page(items, query);
 }

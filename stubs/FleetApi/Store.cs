@@ -10,6 +10,9 @@ public class Store
 {
     private readonly Dictionary<string, List<JsonObject>> collections = new(StringComparer.OrdinalIgnoreCase);
 
+    // The highest integer id given in each collection, so that an id once given is not given again.
+    private readonly Dictionary<List<JsonObject>, long> lastIds = new();
+
     public Dictionary<Guid, byte[]> Files { get; } = new();
 
     // Every request works under this lock: the store is small and the stand-in has few callers.
@@ -36,7 +39,7 @@ public class Store
         Items(collection).FirstOrDefault(i => string.Equals(Text(i["id"]), key, StringComparison.OrdinalIgnoreCase))
         ?? Items(collection).FirstOrDefault(i => key != null && string.Equals(Text(Prop(i, "aspnetUserId")), key, StringComparison.OrdinalIgnoreCase));
 
-    // Adds an item, giving it a new integer id unless it carries a string id of its own.
+    // Adds an item, giving it a new integer id (never one given before) unless it carries a string id of its own.
     public JsonNode Add(string collection, JsonObject item)
     {
         var list = Items(collection);
@@ -47,10 +50,10 @@ public class Store
         }
         else
         {
-            long max = 0;
+            var max = lastIds.GetValueOrDefault(list);
             foreach (var i in list)
                 if (long.TryParse(Text(i["id"]), NumberStyles.Integer, CultureInfo.InvariantCulture, out var n) && n > max) max = n;
-            item["id"] = max + 1;
+            item["id"] = lastIds[list] = max + 1;
         }
         list.Add(item);
         return item["id"].DeepClone();

@@ -56,6 +56,8 @@ namespace Fleet.Tests
             edit.WaitForAssertion(() => Assert.EndsWith("/company", Uri(context)), Wait);
             var company = context.Render<Company>();
             company.WaitForAssertion(() => Assert.Contains("Dora Changed", company.Markup), Wait);
+            var settings = (await Api(context).GetResult<EmployeeSettingsModel>("api/company", null, null, 1)).Data; // kept on the row beside the page's model
+            Assert.True(settings.IsUpcomingServicesWidgetEnabled && settings.IsEmployeeLicenceExpiryWidgetEnabled && settings.IsVehicleContractExpiryWidgetEnabled);
         }
 
         [Fact]

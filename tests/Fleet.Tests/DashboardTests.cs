@@ -185,8 +185,9 @@ namespace Fleet.Tests
         {
             await SignInWithFleet();
             var client = (await Api.Post<int>("api/company", new { CompanyName = "Client One", ParentCompanyId = 1 })).Data;
-            await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, ClientId = client, LicensePlateNumber = "B-CL 500", ContractEndDate = Today.AddDays(20), LastMOTDate = Today.AddYears(-2) });
-            await Api.Post<int>("api/employee", new { CompanyId = 1, ClientId = client, AspnetUserId = "carl", FirstName = "Carl", LastName = "Client", LicenseControlDate = Today });
+            // stored as the vehicle and employee forms store a client's rows: under the client's company, the car's model and variant by their ids
+            await Api.Post<int>("api/companyvehicle", new { CompanyId = client, LicensePlateNumber = "B-CL 500", VehicleModelId = 3, VehicleModelVariantId = 3, ContractEndDate = Today.AddDays(20), LastMOTDate = Today.AddYears(-2) });
+            await Api.Post<int>("api/employee", new { CompanyId = client, FirstName = "Carl", LastName = "Client", LicenseControlDate = Today });
             var storage = context.Services.GetRequiredService<ISessionStorageService>();
             await storage.SetItemAsync("CompanyId", 1);
             await storage.SetItemAsync("AspNetUserId", "e74717dc-8593-4bce-8fe0-0cd14440bc1f");
@@ -204,9 +205,9 @@ namespace Fleet.Tests
                 page.WaitForAssertion(() => Assert.Contains(otherRow, Text(page)), Wait);
             }
 
-            await ByClient<ClientUpcomingServiceReminder>("HU/AU", "B-EM 100");
+            await ByClient<ClientUpcomingServiceReminder>("3er", "B-EM 100");
             await ByClient<ClientEmployeeLicenceExpiry>("Carl Client", "Erika Muster");
-            await ByClient<ClientVehicleContractExpiry>("B-CL 500", "B-EM 100");
+            await ByClient<ClientVehicleContractExpiry>("320d Sport Line", "B-EM 100");
         }
 
         [Fact]

@@ -58,8 +58,9 @@ namespace Fleet.Tests
         private static void Click<T>(IRenderedComponent<T> page, string text) where T : IComponent
             => page.FindAll("button").First(b => b.TextContent.Trim() == text).Click();
 
-        private async Task<string> StoreEmployee(string firstName, int companyId)
-            => (await Service<IEmployeeService>().Post<Guid?>(new EmployeeModel { FirstName = firstName, LastName = "Muster", Mobile = "491701112233", CompanyId = companyId, DrivingLicenceNumber = "B0720LICNO1" })).Data.ToString();
+        private async Task<string> StoreEmployee(string firstName, int companyId, string managerId = null, int? designationId = null)
+            => (await Service<IEmployeeService>().Post<Guid?>(new EmployeeModel { FirstName = firstName, LastName = "Muster", Mobile = "491701112233", CompanyId = companyId, DrivingLicenceNumber = "B0720LICNO1",
+                ManagerId = managerId, CompanyDesignationId = designationId })).Data.ToString();
 
         [Fact]
         public async Task FixedManagerAddsAnEmployeeWhoThenShowsInTheList()
@@ -103,11 +104,13 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Contains("Bernd", page.Find("table").TextContent));
         }
 
-        [Fact]
-        public async Task EditedEmployeeKeepsTheNewName()
+        [Theory]
+        [InlineData(FleetTestContext.FixedManager, FixedCompany, "Fixed", null, null)]
+        [InlineData(FleetTestContext.DynamicManager, DynamicCompany, "Dynamic", ClientManager, 1)] // a client's employee, with its client's designation
+        public async Task EditedEmployeeKeepsTheNewName(string manager, int companyId, string pricingModel, string managerId, int? designationId)
         {
-            await Start(FleetTestContext.FixedManager, FixedCompany, "Fixed");
-            var id = await StoreEmployee("Anna", FixedCompany);
+            await Start(manager, companyId, pricingModel);
+            var id = await StoreEmployee("Anna", companyId, managerId, designationId);
             var form = Render<EmployeesInformationUpdate>(p => p.Add(x => x.EmployeeAspnetUserId, id));
             Settle(form);
             Assert.Equal("Muster", form.Find("#DriverFirstName").GetAttribute("value"));

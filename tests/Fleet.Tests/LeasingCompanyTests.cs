@@ -102,7 +102,7 @@ namespace Fleet.Tests
             await Store(context, "Gamma Leasing", "FinancialLeasing");
             await Store(context, "Delta Leasing", "FullServiceLeasing");
 
-            await page.InvokeAsync(() => page.Find("input.form-control").Input("Delta Leasing"));
+            await page.InvokeAsync(() => page.Find("input.form-control").Input("delta"));
             await page.InvokeAsync(() => page.Find("button[title=search]").Click());
             page.WaitForAssertion(() => Assert.True(page.Find("table").TextContent.Contains("Delta Leasing") && !page.Find("table").TextContent.Contains("Gamma")), TimeSpan.FromSeconds(10));
 

@@ -325,8 +325,9 @@ namespace Fleet.Tests
         {
             await SignIn();
             var car = await Car();
-            var id = (await context.Services.GetRequiredService<Fleet.Services.Interface.IBookingService>().CreateBooking<SuccessData>(new CreateBookingModel
+            async Task<int> Book() => (await context.Services.GetRequiredService<Fleet.Services.Interface.IBookingService>().CreateBooking<SuccessData>(new CreateBookingModel
                 { CompanyVehicleId = car.Id, AspnetUserId = FixedUserId, ServicePriceMatrixDetails = new() { new ServicePriceMatrixDetails { PriceMatrixId = 1 } } })).Data.Id;
+            var id = await Book();
             if (action == "cancelBooking") await Api.Put<int>("api/booking", new { Status = "Confirmed" }, id.ToString());
             var page = await BookServiceFor("80331", car);
 
@@ -335,6 +336,7 @@ namespace Fleet.Tests
 
             page.WaitForAssertion(() => Assert.NotNull(page.Find("button[title=selectContinue]")));
             Assert.Equal(action == "deleteBooking" ? null : "Cancelled", (string)(await Stored($"api/booking/{id}")).SelectToken("data.status"));
+            Assert.NotEqual(id, await Book()); // a deleted booking's id is not given again
         }
 
         [Fact]

@@ -279,11 +279,13 @@ namespace Fleet.Tests
             using var _ = context;
             var mine = await StoreVehicle(context, new { companyId = 2, aspnetUserId = await ManagerId(context), licensePlateNumber = "W-MY-1" });
             await StoreVehicle(context, new { companyId = 2, aspnetUserId = "someone-else", licensePlateNumber = "W-NOT-2" });
+            await StoreVehicle(context, new { companyId = 2, licensePlateNumber = "W-NONE-3" });
 
             var page = context.Render<MyVehicle>(parameters => parameters.AddCascadingValue(auth));
 
             page.WaitForState(() => page.Markup.Contains("W-MY-1"), Wait);
             Assert.DoesNotContain("W-NOT-2", page.Markup);
+            Assert.DoesNotContain("W-NONE-3", page.Markup);
             Act(() => page.FindAll("tr").First(row => row.TextContent.Contains("W-MY-1")).QuerySelector("button.btn-border").ClickAsync(new MouseEventArgs()));
             Assert.EndsWith($"/vehicledetailstab/{mine}/vehicles-tab", context.Services.GetRequiredService<NavigationManager>().Uri);
         }
