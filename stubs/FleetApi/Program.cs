@@ -1120,7 +1120,7 @@ void PriceBooking(JsonObject booking)
     booking["employeeEmail"] = Prop(employee, "email");
     booking["managerName"] = $"{Prop(manager, "firstName")} {Prop(manager, "lastName")}".Trim();
     booking["managerEmail"] = Prop(manager, "email");
-    booking["managerPhone"] = Prop(store.Items("manager").FirstOrDefault(m => Prop(m, "aspnetUserId") == Prop(manager, "id")), "mobile");
+    booking["managerPhone"] = Prop(store.Find("manager", Prop(manager, "id")), "mobile");
     booking["employeeDetail"] = new JsonObject { ["aspnetUserId"] = Prop(vehicle, "aspnetUserId") };
     booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
     booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber"),
