@@ -82,6 +82,7 @@ app.MapPost("/api/identity/login", async (HttpRequest request) =>
     {
         ["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/nameidentifier"] = Store.Text(user["id"]),
         ["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/givenname"] = Store.Text(user["firstName"]),
+        ["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/name"] = $"{Store.Text(user["firstName"])} {Store.Text(user["lastName"])}",
         ["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/emailaddress"] = Store.Text(user["email"]),
         ["http://schemas.microsoft.com/ws/2008/06/identity/claims/role"] = Store.Text(user["role"]),
         ["CompanyPricingModel"] = Store.Text(company?["pricingModel"]),
@@ -378,7 +379,7 @@ string Owner(JsonObject row) => Prop(store.Find("manager", Prop(row, "managerId"
 JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
 {
     var id = (vehicle ?? employee)["id"]?.DeepClone();
-    employee ??= store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
+    employee ??= Driver(vehicle);
     vehicle ??= DrivenBy(employee);
     var client = Owner(vehicle ?? employee);
     row["id"] = id;
@@ -391,6 +392,11 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
     row["clientName"] = client == null ? null : Prop(store.Find("company", client), "companyName");
     return row;
 }
+
+// A car's driver: the employee whose AspNetUser id the car names, else that manager (a car managed by a manager, or owned).
+JsonObject EmployeeOf(JsonObject vehicle) =>
+    store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
+JsonObject Driver(JsonObject vehicle) => EmployeeOf(vehicle) ?? (Prop(vehicle, "aspnetUserId") is { } user ? store.Find("manager", user) : null);
 
 // The vehicle whose driver is this employee.
 JsonObject DrivenBy(JsonObject employee) =>
@@ -729,6 +735,17 @@ app.MapPost("/api/companyvehicle", async (HttpRequest request) =>
     lock (store.Gate) return Ok(store.Add("companyvehicle", vehicle));
 });
 
+// A vehicle as its forms read it: a car managed by a manager, or owned, names that person as its manager.
+app.MapGet("/api/companyvehicle/{id:int}", (int id) =>
+{
+    lock (store.Gate)
+    {
+        if (store.Find("companyvehicle", id.ToString())?.DeepClone().AsObject() is not { } row) return Fail("Not found");
+        if (Prop(row, "vehicleManageBy") is "Manager" or "Owned") row["managerAspnetUserId"] = Prop(row, "aspnetUserId");
+        return Ok(row);
+    }
+});
+
 // The vehicle-data look-up: the cars known for the KBA numbers (HSN / TSN) typed.
 app.MapPost("/api/schwacke/caridentification", async (HttpRequest request) =>
 {
@@ -741,18 +758,18 @@ app.MapPost("/api/schwacke/caridentification", async (HttpRequest request) =>
         });
 });
 
-// The people a vehicle can be assigned to: managers of a company, employees of a company or of a manager's company.
+// The people a vehicle can be assigned to: managers of a company, employees of a company (a client's through their manager) or of a manager's company.
 app.MapGet("/api/vehicleusers/{kind}/{key}", (string kind, string key) =>
 {
     lock (store.Gate)
     {
         var companyId = kind == "employeebymanager" ? Store.Text(store.Find("users", key)?["companyId"]) : key;
-        var people = kind == "manager" ? store.Items("users") : store.Items("employee");
-        return Ok(new JsonArray(people.Where(p => Store.Text(p["companyId"]) == companyId).Select((p, i) => (JsonNode)new JsonObject
+        var people = kind == "manager" ? store.Items("manager") : store.Items("employee");
+        return Ok(new JsonArray(people.Where(p => Owner(p) == companyId).Select(p => (JsonNode)new JsonObject
         {
-            ["id"] = kind == "manager" ? i + 1 : p["id"]?.DeepClone(),
+            ["id"] = p["id"]?.DeepClone(),
             ["name"] = FullName(p),
-            ["aspnetUserId"] = (kind == "manager" ? p["id"] : Store.Prop(p, "aspNetUserId") ?? p["id"])?.DeepClone(),
+            ["aspnetUserId"] = (Store.Prop(p, "aspNetUserId") ?? p["id"])?.DeepClone(),
             ["userType"] = kind == "manager" ? "Manager" : "Employee",
         }).ToArray()));
     }
@@ -1062,7 +1079,8 @@ app.MapGet("/damage-portal", (string user, string page) =>
 
 const decimal TaxPercentage = 19m;
 
-// A company's cars whose plate holds the text searched, each with its manager and open booking (in the cart, awaiting approval, confirmed, ...).
+// A company's cars whose plate holds the text searched, each with its employee (if one drives it), its manager (the one driving or owning it, else the
+// company's) and open booking (in the cart, awaiting approval, confirmed, ...).
 app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
 {
     lock (store.Gate)
@@ -1074,7 +1092,8 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
         {
             var row = v.DeepClone().AsObject();
             var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
-            var owner = Prop(v, "aspnetUserId") != null ? manager : Person(v["managerAspnetUserId"]);
+            var employee = EmployeeOf(v);
+            var owner = employee != null ? manager : Driver(v) ?? Person(v["managerAspnetUserId"]);
             row["managerName"] = FullName(owner);
             row["managerEmail"] = Prop(owner, "email");
             row["currentMileage"] = v["currentMilleage"]?.DeepClone();
@@ -1082,7 +1101,8 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
             row["model"] = Model(v);
             row["companyName"] = Prop(companyRow, "companyName");
             row["isDemoCompany"] = companyRow?["isDemoCompany"]?.DeepClone();
-            row["employeeAspnetUserId"] = Prop(v, "aspnetUserId");
+            row["employeeAspnetUserId"] = employee == null ? null : Prop(v, "aspnetUserId");
+            row["isManagerOwnedCar"] = Prop(v, "vehicleManageBy") == "Owned";
             row["withOutConcierge"] = open?["withOutConcierge"]?.DeepClone();
             row["bookingStatus"] = open == null ? null : new JsonObject { ["bookingId"] = open["id"]?.DeepClone(),
                 ["statusCode"] = Prop(open, "status") switch { "Confirmed" => "Booking Confirmed", "Pending Approval" => "Awaiting Approval", var status => status } };
@@ -1095,7 +1115,7 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
 void PriceBooking(JsonObject booking)
 {
     var vehicle = store.Find("companyvehicle", Prop(booking, "companyVehicleId"));
-    var employee = store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } u && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == u);
+    var employee = Driver(vehicle);
     var manager = store.Find("users", Prop(booking, "managerAspnetUserId") ?? Prop(booking, "aspnetUserId"));
     var services = new JsonArray((booking["servicePriceMatrixDetails"] as JsonArray ?? new JsonArray()).Select(s =>
     {
@@ -1318,7 +1338,7 @@ app.MapGet("/api/{kind:regex(^(employee|manager)$)}/user/{id}", (string kind, st
 {
     lock (store.Gate)
     {
-        var person = kind == "employee" ? store.Items("employee").FirstOrDefault(e => (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == id) : store.Find("users", id);
+        var person = kind == "employee" ? store.Items("employee").FirstOrDefault(e => (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == id) : store.Find("manager", id);
         return person == null ? Fail("Not found") : Ok(new JsonObject { ["userName"] = $"{Prop(person, "firstName")} {Prop(person, "lastName")}".Trim(),
             ["email"] = Prop(person, "email"), ["mobile"] = Prop(person, "mobile"), ["userType"] = kind.ToUpperInvariant() });
     }

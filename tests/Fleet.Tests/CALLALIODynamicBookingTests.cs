@@ -38,10 +38,10 @@ namespace Fleet.Tests
             await Service<ISessionStorageService>().SetItemAsync("AspNetUserId", managerId);
             await Service<ILocalStorageService>().SetItemAsync("IsClientManager", false);
             var plate = $"B-T-{Guid.NewGuid().ToString()[..4]}";
-            await Http.PostAsJsonAsync("api/employee", new { id = "emp-" + plate, aspnetUserId = "emp-" + plate, companyId = 1, firstName = "Erik", lastName = "Employee", email = "erik@fleet.test" });
+            var employee = (string)(await (await Http.PostAsJsonAsync("api/employee", new { companyId = 1, firstName = "Erik", lastName = "Employee", email = "erik@fleet.test" })).Content.ReadFromJsonAsync<JsonObject>())["data"];
             var car = await (await Http.PostAsJsonAsync("api/companyvehicle", new { companyId = 1, licensePlateNumber = plate, make = "Volkswagen", model = "Golf",
-                currentMileage = 42000, totalMileageInContract = 120000, aspnetUserId = "emp-" + plate })).Content.ReadFromJsonAsync<JsonObject>();
-            await Http.PostAsJsonAsync("api/employeeaddress", new { aspnetUserId = "emp-" + plate, street = "Invalidenstraße", house = "20", postCode = "10115", city = "Berlin", isPickUpDefault = true, isDeliveryDefault = true });
+                currentMileage = 42000, totalMileageInContract = 120000, aspnetUserId = employee })).Content.ReadFromJsonAsync<JsonObject>();
+            await Http.PostAsJsonAsync("api/employeeaddress", new { aspnetUserId = employee, street = "Invalidenstraße", house = "20", postCode = "10115", city = "Berlin", isPickUpDefault = true, isDeliveryDefault = true });
             notification = context.Render<TelerikNotification>();
             Service<GlobalValueState>().NotificationComponent = notification.Instance;
             return (plate, (int)car["data"], managerId);
@@ -81,6 +81,19 @@ namespace Fleet.Tests
 
             page.WaitForAssertion(() => Assert.EndsWith("/service-mileage", Uri));
             Assert.Equal(carId, (await Cart()).LicensePlateId);
+            Assert.DoesNotContain("sendauthuserbookinglink", context.Render<CALLALIODynamicBookingMileage>().Markup);
+
+            // A client's car managed by its manager: booked under that manager, it can be sent to a user.
+            var managed = $"B-M-{Guid.NewGuid().ToString()[..4]}";
+            await Http.PostAsJsonAsync("api/companyvehicle", new { companyId = 3, licensePlateNumber = managed, aspnetUserId = "0c1e4a7e-3b8f-4d21-9a6c-5f2b8e9d1a03", vehicleManageBy = "Manager" });
+            await page.InvokeAsync(() => page.Find("#carPlateNumber").Input(managed));
+            await page.InvokeAsync(() => page.Find("#btnSearchCar").Click());
+            page.WaitForAssertion(() => Assert.Contains("Clara Client", page.Markup));
+            Service<NavigationManager>().NavigateTo("/service-book");
+            await page.InvokeAsync(() => page.Find("button.book-service").Click());
+            page.WaitForAssertion(() => Assert.EndsWith("/service-mileage", Uri));
+            var mileage = context.Render<CALLALIODynamicBookingMileage>();
+            mileage.WaitForAssertion(() => Assert.Contains("sendauthuserbookinglink", mileage.Markup));
         }
 
         [Fact]

@@ -191,13 +191,33 @@ namespace Fleet.Tests
             Assert.Equal("77", page.FindAll("input.k-textbox")[3].GetAttribute("value"));
             Act(() => page.Find("input[placeholder='insuranceName']").InputAsync(new ChangeEventArgs { Value = "New insurance" }));
             Act(() => page.FindAll("a[title='delete']")[1].ClickAsync(new MouseEventArgs()));
-            Act(() => page.FindAll("select").Last().ChangeAsync(new ChangeEventArgs { Value = managerId }));
+            var owner = page.FindAll("select").Last(); // owned by the manager signed in
+            Assert.Equal((managerId, true), (owner.GetAttribute("value"), owner.InnerHtml.Contains(">Felix Fixed</option>")));
             Act(() => page.Find("form").SubmitAsync());
 
             page.WaitForState(() => context.Services.GetRequiredService<NavigationManager>().Uri.EndsWith("/vehicles-tab"), Wait);
             var stored = await Get(context, $"api/companyvehicle/{id}");
             Assert.Equal("New insurance", (string)stored["insuranceName"]);
+            Assert.Equal("Owned", (string)stored["vehicleManageBy"]);
             Assert.Equal("Summer", (string)stored["vehicleWheelSizes"].AsArray().Single()["season"]);
+        }
+
+        [Fact]
+        public async Task AClientsCarIsOfferedTheClientsManagersAndEmployees()
+        {
+            var (context, auth) = await SignedIn(FleetTestContext.DynamicManager, 1);
+            using var _ = context;
+            var employee = (await (await Api(context).PostAsJsonAsync("api/employee", new { companyId = 1, managerId = 3, firstName = "Carl", lastName = "Client" })).Content.ReadFromJsonAsync<JsonObject>())["data"].ToString();
+
+            var page = context.Render<AddUpdateVehicleInformation>(parameters => parameters.AddCascadingValue(auth));
+            page.WaitForState(() => page.FindAll("select option[value='Employee']").Count == 1, Wait);
+            var manageBy = page.FindAll("select").ToList().FindIndex(s => s.QuerySelector("option[value='Employee']") != null);
+            foreach (var (kind, person) in new[] { ("Employee", employee), ("Manager", "0c1e4a7e-3b8f-4d21-9a6c-5f2b8e9d1a03") })
+            {
+                Act(() => page.FindAll("select")[manageBy].ChangeAsync(new ChangeEventArgs { Value = kind }));
+                Act(() => page.FindAll("select")[manageBy + 1].ChangeAsync(new ChangeEventArgs { Value = "3" }));
+                page.WaitForState(() => page.FindAll($"select option[value='{person}']").Count == 1, Wait);
+            }
         }
 
         private static IRenderedComponent<VehicleDetailsTab> DetailsTab(FleetTestContext context, Task<AuthenticationState> auth, int id, int tab)
