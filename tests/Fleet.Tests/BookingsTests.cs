@@ -154,6 +154,12 @@ namespace Fleet.Tests
             var http = context.Services.GetRequiredService<HttpClient>();
             await WaitFor(async () => (await http.GetStringAsync("api/sharedbookinglink?linkStatus=Shared")).Contains("frieda@fixed-fleet.test"));
             Assert.Contains("\"linkStatus\":\"Reshared\"", await http.GetStringAsync("api/sharedbookinglink/1"));
+
+            // A window with no links (January 2026) shows none.
+            await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-01-01"));
+            await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[1].Change("2026-01-31"));
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 0, TimeSpan.FromSeconds(10));
         }
 
         private static async Task WaitFor(Func<Task<bool>> condition)

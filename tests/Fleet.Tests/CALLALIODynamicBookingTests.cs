@@ -272,11 +272,16 @@ namespace Fleet.Tests
             await Service<ISessionStorageService>().SetItemAsync("CarPlateNumber", plate);
             var page = context.Render<SendBookingLinkToGarage>();
             page.WaitForAssertion(() => Assert.Contains(plate.Split('-')[2], page.Markup));
+            await page.InvokeAsync(() => page.Find("form").Submit());
+            page.WaitForAssertion(() => Assert.Contains("The Email field is required.", page.Markup));
+            await page.InvokeAsync(() => page.Find("#email").Change("not-an-email"));
+            await page.InvokeAsync(() => page.Find("form").Submit());
+            page.WaitForAssertion(() => Assert.Contains("The Email field is not a valid e-mail address.", page.Markup));
 
             page.Find("#email").Change("service@werkstatt-mitte.test");
             page.Find("#email").Blur();
             page.WaitForAssertion(() => Assert.Equal("Werkstatt Mitte", page.Find("#garageName").GetAttribute("value")));
-            page.Find("#btnSendLink").Click();
+            await page.InvokeAsync(() => page.Find("form").Submit());
 
             page.WaitForAssertion(() => Assert.EndsWith("/service-book", Uri));
             var sent = (await Http.GetFromJsonAsync<JsonObject>($"api/sharedbookinglink?licensePlateNumber={plate}"))["data"].AsArray().Single();

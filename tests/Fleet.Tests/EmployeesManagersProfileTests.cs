@@ -291,6 +291,15 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Contains("80331 München", page.Markup));
             Assert.Equal("München", (await Service<IManagerAddressService>().GetByManagerId<CompanyAddressModel>(new BaseModel(), userId)).Data.Single().City);
 
+            // Edited with its street emptied, the address is refused and stays as stored.
+            await page.InvokeAsync(() => page.Find("button[title='edit']").Click());
+            page.WaitForAssertion(() => Assert.Equal("Hauptstraße", page.FindAll("input.k-textbox")[0].GetAttribute("value")));
+            await page.InvokeAsync(() => page.FindAll("input.k-textbox")[0].Change(""));
+            await page.InvokeAsync(() => page.Find("form").Submit());
+            page.WaitForAssertion(() => Assert.Contains("The Street field is required.", page.Markup));
+            Assert.Equal("Hauptstraße", (await Service<IManagerAddressService>().GetByManagerId<CompanyAddressModel>(new BaseModel(), userId)).Data.Single().Street);
+            await page.InvokeAsync(() => Click(page, "close"));
+
             page.Find("button[title='delete']").Click();
             Click(page, "delete");
             await Eventually(async () => Assert.Empty((await Service<IManagerAddressService>().GetByManagerId<CompanyAddressModel>(new BaseModel(), userId)).Data));
@@ -313,7 +322,7 @@ namespace Fleet.Tests
             });
 
             await page.InvokeAsync(() => page.Find("form").Submit());
-            page.WaitForAssertion(() => Assert.Contains("veryfyPostcode", notification.Markup));
+            page.WaitForAssertion(() => Assert.All(new[] { "Street", "House", "PostCode", "City", "State" }, field => Assert.Contains($"The {field} field is required.", page.Markup)));
             Assert.Empty((await Service<IManagerAddressService>().GetByManagerId<CompanyAddressModel>(new BaseModel(), userId)).Data);
         }
     }

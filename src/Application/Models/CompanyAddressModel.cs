@@ -1,15 +1,17 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace Application.Models
 {
     public class CompanyAddressModel : BaseModel
     {
         public int Id { get; set; }
         public string AspNetUserId { get; set; }
-        public string Street { get; set; }
-        public string House { get; set; }
+        [Required] public string Street { get; set; }
+        [Required] public string House { get; set; }
         public string Block { get; set; }
-        public string PostCode { get; set; }
-        public string City { get; set; }
-        public string State { get; set; }
+        [Required] public string PostCode { get; set; }
+        [Required] public string City { get; set; }
+        [Required] public string State { get; set; }
         public string Country { get; set; }
         public string AdditionalDirections { get; set; }
         public bool IsPickUpDefault { get; set; }

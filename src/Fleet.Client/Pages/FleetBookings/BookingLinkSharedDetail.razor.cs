@@ -135,7 +135,7 @@ namespace Fleet.Pages.FleetBookings
                 {
                     response.Data = response.Data.Where(x => x.AspnetUserId == AspnetUserId || x.ClientAspnetUserId == AspnetUserId).ToList();
                 }
-                if (response.Succeeded && response.Data.Count > 0)
+                if (response.Succeeded)
                 {
                     BookingLinkSharedDetailResponse = response.Data;
                 }
