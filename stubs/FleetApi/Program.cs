@@ -200,7 +200,7 @@ app.MapPost("/api/booking/approve", async (HttpRequest request) =>
     return list == null ? Fail("No bookings to approve.", 400) : Ok(true);
 });
 
-// Approving by package: each additional work named keeps its approval or rejection and the reason.
+// Approving by package: each additional work named keeps its approval or rejection and the reason, and the booking's totals count the approved work.
 app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
 {
     if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
@@ -210,6 +210,7 @@ app.MapPost("/api/booking/approvebypackage", async (HttpRequest request) =>
             {
                 work["isApproved"] = item["isApproved"]?.DeepClone();
                 work["approveRejectComment"] = item["approveRejectComment"]?.DeepClone();
+                if (store.Find("booking", Prop(work, "bookingId")) is { } priced) Total(priced);
             }
     lock (store.Gate)
         Decide(Store.Text(body["bookingId"]), "serviceDetails", "bookingServiceDetails", "bookingServiceId", body["priceMatrixDynamicServiceApprovalRejectionApprovalRejections"] as JsonArray);
@@ -318,7 +319,7 @@ app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleaso
     }
 });
 
-// Shared booking links of a company, shared within the date window when one is given.
+// Shared booking links of a company and of its clients, shared within the date window when one is given.
 app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
 {
     var q = request.Query;
@@ -326,7 +327,7 @@ app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
     var (from, to) = (Day("fromDate"), Day("toDate"));
     lock (store.Gate)
     {
-        var rows = store.Items("sharedbookinglink").Where(l => SameText(l["companyId"], JsonValue.Create(Query(q, "companyId"))) && (from == null || to == null
+        var rows = OfCompany("sharedbookinglink", q).Where(l => (from == null || to == null
             || DateTime.TryParse(Store.Text(l["linkSharedDate"]), CultureInfo.InvariantCulture, out var d) && d.Date >= from && d.Date <= to)).ToList();
         return Answer(new JsonObject { ["succeeded"] = true, ["messages"] = new JsonArray(), ["totalCount"] = rows.Count,
             ["data"] = new JsonArray(rows.Select(l => (JsonNode)l.DeepClone()).ToArray()) });
@@ -758,12 +759,13 @@ app.MapGet("/api/vehicleusers/{kind}/{key}", (string kind, string key) =>
     }
 });
 
+// A car's bookings, open and past: those naming it as vehicleId or as companyVehicleId.
 app.MapGet("/api/booking/vehicle/{vehicleId}", (string vehicleId) =>
 {
     static bool Past(JsonObject booking) => new[] { "completed", "cancelled", "bookingcancel", "booking rejected" }.Contains(Store.Text(booking["status"])?.ToLowerInvariant());
     lock (store.Gate)
     {
-        var rows = store.Items("booking").Where(b => Store.Text(b["vehicleId"]) == vehicleId).Select(b =>
+        var rows = store.Items("booking").Where(b => Store.Text(b["vehicleId"]) == vehicleId || Store.Text(b["companyVehicleId"]) == vehicleId).Select(b =>
         {
             var row = b.DeepClone().AsObject();
             row["bookingId"] = b["id"].DeepClone();
@@ -1103,10 +1105,13 @@ void PriceBooking(JsonObject booking)
         row["priceMatrixId"] = row["id"]?.DeepClone();
         return (JsonNode)row;
     }).ToArray());
-    var total = services.Sum(s => decimal.TryParse(Prop(s.AsObject(), "price"), CultureInfo.InvariantCulture, out var p) ? p : 0);
     booking["servicePriceMatrixDetails"] = services;
     booking["services"] = string.Join(", ", services.Select(s => Prop(s.AsObject(), "serviceName")));
-    booking["companyId"] = vehicle?["companyId"]?.DeepClone();
+    // A client's car is booked for the client's parent company, naming the client as the seed's bookings do.
+    var client = store.Find("company", Prop(vehicle, "companyId")) is { } c && c["parentCompanyId"] != null ? c : null;
+    booking["companyId"] = client?["parentCompanyId"]?.DeepClone() ?? vehicle?["companyId"]?.DeepClone();
+    booking["clientId"] = client?["id"]?.DeepClone();
+    booking["clientName"] = client?["companyName"]?.DeepClone();
     booking["pricingModel"] = Prop(store.Find("company", Prop(vehicle, "companyId")), "pricingModel");
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
     booking["vehichleManufactureName"] = Make(vehicle);
@@ -1125,13 +1130,23 @@ void PriceBooking(JsonObject booking)
     booking["managerDetail"] = new JsonObject { ["aspnetUserId"] = Prop(manager, "id") };
     booking["companyVehicleDetail"] = new JsonObject { ["isManagerOwnedCar"] = booking["isManagerOwnedCar"]?.DeepClone(), ["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber"),
         ["vehichleManufactureName"] = Prop(booking, "vehichleManufactureName"), ["vehicleModelNnumber"] = Prop(booking, "vehicleModelNnumber"), ["vehicleFuelType"] = Prop(vehicle, "fuelType") };
+    booking["isWheelServiceAdded"] = services.Any(s => s?["isTyreChangeService"]?.GetValue<bool>() == true);
+    Total(booking);
+}
+
+// A booking's totals: its services' prices and its approved additional work, and the tax on them.
+void Total(JsonObject booking)
+{
+    decimal Sum(IEnumerable<JsonNode> rows, string price) => rows.Sum(r => decimal.TryParse(Prop(r?.AsObject(), price), CultureInfo.InvariantCulture, out var p) ? p : 0);
+    var services = Sum(booking["servicePriceMatrixDetails"] as JsonArray ?? new JsonArray(), "price");
+    var work = Sum(store.Items("bookingadditionalservice").Where(w => Prop(w, "bookingId") == Prop(booking, "id") && Prop(w, "isApproved") == "true"), "labourCost");
+    var total = services + work;
     booking["taxPercentage"] = TaxPercentage;
     booking["totalPrice"] = total;
     booking["taxPercentagePrice"] = Math.Round(total * TaxPercentage / 100, 2);
     booking["totalPriceWithTax"] = total + Math.Round(total * TaxPercentage / 100, 2);
     booking["companyCalculationDetails"] = new JsonObject { ["taxPercentage"] = TaxPercentage, ["totalAmountIncludingTaxAndDiscount"] = booking["totalPriceWithTax"]?.DeepClone(),
-        ["serviceAmount"] = total, ["additionalWorkAmount"] = 0, ["serviceAndAdditionalWorkAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
-    booking["isWheelServiceAdded"] = services.Any(s => s?["isTyreChangeService"]?.GetValue<bool>() == true);
+        ["serviceAmount"] = services, ["additionalWorkAmount"] = work, ["serviceAndAdditionalWorkAmount"] = total, ["totalTaxAmount"] = booking["taxPercentagePrice"]?.DeepClone() };
 }
 
 // Putting a car's services in the cart creates an in-cart booking; without a car it is stored as sent.
@@ -1297,7 +1312,7 @@ JsonObject BookingAddress(JsonObject booking, string id) =>
     ?? store.Items("manageraddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "aspnetUserId") == Prop(booking, "managerAspnetUserId"))
     ?? store.Items("bookingaddress").FirstOrDefault(a => Prop(a, "id") == id && Prop(a, "bookingId") == Prop(booking, "id"));
 
-// Ordering a reviewed booking: it leaves the cart.
+// Ordering a reviewed booking: it leaves the cart, open to the manager's changes.
 app.MapPost("/api/order", async (HttpRequest request) =>
 {
     var body = await ReadBody(request);
@@ -1309,6 +1324,7 @@ app.MapPost("/api/order", async (HttpRequest request) =>
         booking["statusCode"] = "BookingConfirmed";
         booking["order"] = body.DeepClone();
         booking["bookingDate"] = DateTime.Now.ToString("yyyy-MM-ddTHH:mm:ss");
+        booking["isChangeAllowedForManager"] = true;
         return Ok(new JsonObject { ["bookingNo"] = booking["bookingNo"]?.DeepClone() });
     }
 });
@@ -1400,7 +1416,7 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
         switch (method)
         {
             case "POST":
-                if (body is JsonObject one) return Ok(store.Add(whole, one));
+                if (body is JsonObject one) return Ok(store.Add(whole, Unmarked(whole, one)));
                 if (body is JsonArray many && many.All(i => i is JsonObject))
                     return Ok(new JsonArray(many.Select(i => store.Add(whole, i.DeepClone().AsObject())).ToArray()));
                 return Fail("A JSON object or array of objects is expected.", 400);
@@ -1422,7 +1438,7 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
                 // What the row holds beyond the model sent stays.
                 foreach (var (name, value) in store.Find(collection, key) ?? new JsonObject())
                     if (Store.Key(replacement, name) == null) replacement[name] = value?.DeepClone();
-                return Ok(store.Put(collection, key, replacement));
+                return Ok(store.Put(collection, key, Unmarked(collection, replacement)));
 
             case "PATCH":
                 if (body is not JsonArray patch) return Fail("A JSON Patch document (array) is expected.", 400);
@@ -1439,6 +1455,17 @@ app.MapMethods("/api/{**path}", new[] { "GET", "POST", "PUT", "PATCH", "DELETE" 
         }
     }
 });
+
+// An address saved with the collection or delivery mark takes that mark off the other addresses the booking lists (its driver's, its manager's or its own).
+JsonObject Unmarked(string collection, JsonObject address)
+{
+    var owner = collection == "bookingaddress" ? "bookingId" : "aspnetUserId";
+    if (collection is "employeeaddress" or "manageraddress" or "bookingaddress")
+        foreach (var mark in new[] { "isPickUpDefault", "isDeliveryDefault" }.Where(m => Prop(address, m) == "true"))
+            foreach (var other in store.Items(collection).Where(a => Prop(a, owner) == Prop(address, owner)))
+                other[mark] = false;
+    return address;
+}
 
 IResult List(string collection, IQueryCollection query, IEnumerable<JsonObject> rows = null)
 {

@@ -1,6 +1,8 @@
 extern alias FleetApi;
 using Bunit;
 using Blazored.SessionStorage;
+using System.Net.Http.Json;
+using System.Text.Json.Nodes;
 using Application.Models;
 using Fleet.Pages.FleetBookings;
 using Fleet.Services.Interface;
@@ -90,6 +92,29 @@ namespace Fleet.Tests
         }
 
         [Fact]
+        public async Task ABookingOrderedForAClientsCarIsListedFoundByItsClientAndOpenToChanges()
+        {
+            using var context = await Dynamic();
+            await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("CompanyId", 1);
+            var http = context.Services.GetRequiredService<HttpClient>();
+            async Task<JsonNode> Post(string path, object body) => (await (await http.PostAsJsonAsync(path, body)).Content.ReadFromJsonAsync<JsonObject>())["data"];
+            var car = (int)await Post("api/companyvehicle", new { companyId = 3, licensePlateNumber = "B-CL-101" });
+            var id = (int)(await Post("api/booking", new { companyVehicleId = car, aspnetUserId = "e74717dc-8593-4bce-8fe0-0cd14440bc1f", servicePriceMatrixDetails = new[] { new { priceMatrixId = 101 } } }))["id"];
+            await Post("api/garagebooking", new { bookingId = id, aspnetUserId = "garage-berlin-mitte" });
+            await Post("api/order", new { bookingId = id });
+
+            var page = Open(context);
+            Assert.Contains($"FB-{3000 + id}", Rows(page));
+            await page.InvokeAsync(() => page.FindAll("select").First(s => s.TextContent.Contains("Client One AG")).Change("3"));
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
+            page.WaitForState(() => !Rows(page).Contains("FB-1002"), TimeSpan.FromSeconds(10));
+            Assert.Contains($"FB-{3000 + id}", Rows(page));
+
+            var details = context.Render<BookingDetailsDynamic>(p => p.Add(d => d.BookingId, id.ToString()).Add(d => d.BookingType, "Active"));
+            details.WaitForAssertion(() => Assert.Contains(details.FindAll("a.btn-default"), a => a.TextContent == "change"), TimeSpan.FromSeconds(10));
+        }
+
+        [Fact]
         public async Task ApprovingWithNothingSelectedAsksForABooking()
         {
             using var context = await Fixed();
@@ -133,6 +158,8 @@ namespace Fleet.Tests
             await list.InvokeAsync(() => list.FindAll("tr.k-master-row")[1].QuerySelector("textarea").Change("Done last month"));
             await list.InvokeAsync(() => reject().Change(true));
             await WaitFor(async () => (await http.GetStringAsync("api/bookingadditionalservice/2")).Contains("\"isApproved\":false"));
+            // The approved work only is counted on the booking: oil change 79.90 + 35.50.
+            Assert.Contains("\"additionalWorkAmount\":35.5,\"serviceAndAdditionalWorkAmount\":115.4", await http.GetStringAsync("api/booking/4"));
             var reloaded = context.Render<Fleet.Pages.AdditionalService.AdditionalServicesList>(p => p.Add(l => l.BookingId, 4));
             reloaded.WaitForAssertion(() => Assert.Contains("Done last month", reloaded.Markup), TimeSpan.FromSeconds(10));
         }
@@ -141,8 +168,13 @@ namespace Fleet.Tests
         {
             using var context = await Fixed();
             await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("CompanyId", 2);
+            var http = context.Services.GetRequiredService<HttpClient>();
+            // A link sent today for a client's car is listed with the company's.
+            var client = (int)(await (await http.PostAsJsonAsync("api/company", new { companyName = "Client Gamma", parentCompanyId = 2 })).Content.ReadFromJsonAsync<JsonObject>())["data"];
+            await http.PostAsJsonAsync("api/companyvehicle", new { companyId = client, licensePlateNumber = "W-CL-301" });
+            await http.PostAsJsonAsync("api/garage/sendbookinglink", new { licensePlateNumber = "W-CL-301", garageName = "Werkstatt Wien", email = "garage@werkstatt.test" });
             var page = context.Render<BookingLinkSharedDetail>();
-            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 2, TimeSpan.FromSeconds(10));
+            page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 3, TimeSpan.FromSeconds(10));
 
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-10-25"));
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[1].Change("2026-11-05"));
@@ -151,7 +183,6 @@ namespace Fleet.Tests
             Assert.Contains("FB-2001", page.Find("tr.k-master-row").TextContent);
 
             await page.InvokeAsync(() => page.Find("tr.k-master-row button.send-booking").Click());
-            var http = context.Services.GetRequiredService<HttpClient>();
             await WaitFor(async () => (await http.GetStringAsync("api/sharedbookinglink?linkStatus=Shared")).Contains("frieda@fixed-fleet.test"));
             Assert.Contains("\"linkStatus\":\"Reshared\"", await http.GetStringAsync("api/sharedbookinglink/1"));
         }

@@ -235,12 +235,14 @@ namespace Fleet.Tests
             var (context, auth) = await SignedIn(FleetTestContext.FixedManager, 2);
             using var _ = context;
             var id = await StoreVehicle(context, DetailedVehicle(2, null));
-            var open = (int)(await (await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-OPEN", status = "Booked" })).Content.ReadFromJsonAsync<JsonObject>())["data"];
+            // The open booking as the program's booking pages make it: the car named as companyVehicleId.
+            var open = (int)(await (await Api(context).PostAsJsonAsync("api/booking", new { companyVehicleId = id, aspnetUserId = await ManagerId(context),
+                servicePriceMatrixDetails = new[] { new { priceMatrixId = 101 } } })).Content.ReadFromJsonAsync<JsonObject>())["data"]["id"];
             await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-DONE", status = "Completed", withOutConcierge = true });
 
             var page = DetailsTab(context, auth, id, 2);
 
-            page.WaitForState(() => page.Markup.Contains("BK-OPEN") && page.Markup.Contains("BK-DONE"), Wait);
+            page.WaitForState(() => page.Markup.Contains($"FB-{3000 + open}") && page.Markup.Contains("BK-DONE"), Wait);
             Assert.NotNull(page.Find($"a[href='/booking-details/{open}/Active']"));
             Assert.Single(page.FindAll("a[href$='/Archive']"));
         }
