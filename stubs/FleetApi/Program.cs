@@ -369,8 +369,8 @@ bool Matches(string text, IQueryCollection q, string name) =>
 IEnumerable<JsonObject> OfCompany(string collection, IQueryCollection q)
 {
     var company = Query(q, "companyId") is { Length: > 0 } c && c != "0" ? c : Prop(store.Find("users", Query(q, "managerAspNetUserId")), "companyId");
-    return store.Items(collection).Where(i => (Owner(i) == company || Prop(store.Find("company", Owner(i)), "parentCompanyId") == company)
-        && (string.IsNullOrEmpty(Query(q, "clientId")) || Owner(i) == Query(q, "clientId")));
+    return store.Items(collection).Where(i => Owner(i) is var owner && (owner == company || Prop(store.Find("company", owner), "parentCompanyId") == company)
+        && (string.IsNullOrEmpty(Query(q, "clientId")) || owner == Query(q, "clientId")));
 }
 
 // A row's company: an employee's is its manager's (a client's manager for a client's employee), else the row's own.
@@ -394,10 +394,12 @@ JsonObject Row(JsonObject vehicle, JsonObject employee, JsonObject row)
     return row;
 }
 
+// An employee by its AspNetUser id (by its id where it has none).
+JsonObject Employee(string aspNetUserId) =>
+    store.Items("employee").FirstOrDefault(e => aspNetUserId != null && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == aspNetUserId);
+
 // A car's driver: the employee whose AspNetUser id the car names, else that manager (a car managed by a manager, or owned).
-JsonObject EmployeeOf(JsonObject vehicle) =>
-    store.Items("employee").FirstOrDefault(e => Prop(vehicle, "aspnetUserId") is { } user && (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == user);
-JsonObject Driver(JsonObject vehicle) => EmployeeOf(vehicle) ?? (Prop(vehicle, "aspnetUserId") is { } user ? store.Find("manager", user) : null);
+JsonObject Driver(JsonObject vehicle) => Prop(vehicle, "aspnetUserId") is { } user ? Employee(user) ?? store.Find("manager", user) : null;
 
 // The vehicle whose driver is this employee.
 JsonObject DrivenBy(JsonObject employee) =>
@@ -1094,7 +1096,7 @@ app.MapGet("/api/companyvehicle/search", (HttpRequest r) =>
         {
             var row = v.DeepClone().AsObject();
             var open = store.Items("booking").LastOrDefault(b => Prop(b, "companyVehicleId") == Prop(v, "id") && !Archived(b));
-            var employee = EmployeeOf(v);
+            var employee = Employee(Prop(v, "aspnetUserId"));
             var owner = employee != null ? manager : Driver(v) ?? Person(v["managerAspnetUserId"]);
             row["managerName"] = FullName(owner);
             row["managerEmail"] = Prop(owner, "email");
@@ -1128,11 +1130,12 @@ void PriceBooking(JsonObject booking)
     booking["servicePriceMatrixDetails"] = services;
     booking["services"] = string.Join(", ", services.Select(s => Prop(s.AsObject(), "serviceName")));
     // A client's car is booked for the client's parent company, naming the client as the seed's bookings do.
-    var client = store.Find("company", Prop(vehicle, "companyId")) is { } c && c["parentCompanyId"] != null ? c : null;
+    var company = store.Find("company", Prop(vehicle, "companyId"));
+    var client = company?["parentCompanyId"] != null ? company : null;
     booking["companyId"] = client?["parentCompanyId"]?.DeepClone() ?? vehicle?["companyId"]?.DeepClone();
     booking["clientId"] = client?["id"]?.DeepClone();
     booking["clientName"] = client?["companyName"]?.DeepClone();
-    booking["pricingModel"] = Prop(store.Find("company", Prop(vehicle, "companyId")), "pricingModel");
+    booking["pricingModel"] = Prop(company, "pricingModel");
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
     booking["vehichleManufactureName"] = Make(vehicle);
     booking["vehicleModelNnumber"] = Model(vehicle);
@@ -1354,7 +1357,7 @@ app.MapGet("/api/{kind:regex(^(employee|manager)$)}/user/{id}", (string kind, st
 {
     lock (store.Gate)
     {
-        var person = kind == "employee" ? store.Items("employee").FirstOrDefault(e => (Prop(e, "aspnetUserId") ?? Prop(e, "id")) == id) : store.Find("manager", id);
+        var person = kind == "employee" ? Employee(id) : store.Find("manager", id);
         return person == null ? Fail("Not found") : Ok(new JsonObject { ["userName"] = $"{Prop(person, "firstName")} {Prop(person, "lastName")}".Trim(),
             ["email"] = Prop(person, "email"), ["mobile"] = Prop(person, "mobile"), ["userType"] = kind.ToUpperInvariant() });
     }
