@@ -116,8 +116,11 @@ app.MapGet("/api/booking/dashboard/{aspNetUserId}", (string aspNetUserId) =>
             ["generateSingleInvoice"] = company?["generateSingleInvoice"]?.DeepClone() ?? false,
             ["isClientManager"] = user["isClientManager"]?.DeepClone() ?? false,
             ["totalEmployees"] = store.Items("employee").Count(e => SameText(e["companyId"], companyId)),
-            ["totalVehicles"] = store.Items("companyvehicle").Count(v => SameText(v["companyId"], companyId)),
-            ["monthlySpndings"] = 0,
+            ["totalVehicles"] = ManagerVehicles(aspNetUserId).Count,
+            // This month's bookings of the company and its clients, with tax (not in the cart, not cancelled).
+            ["monthlySpndings"] = OfCompany("booking", new QueryCollection(new Dictionary<string, Microsoft.Extensions.Primitives.StringValues> { ["companyId"] = Store.Text(companyId) }))
+                .Where(b => Prop(b, "status") is not ("InCart" or "Cancelled") && Day(b["bookingDate"]) is { } d && d.Year == DateTime.Today.Year && d.Month == DateTime.Today.Month)
+                .Sum(b => decimal.TryParse(Prop(b, "totalPriceWithTax"), CultureInfo.InvariantCulture, out var p) ? p : 0),
         });
     }
 });
@@ -181,6 +184,11 @@ app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
         });
         foreach (var (name, field) in new[] { ("bookingNumber", "bookingNo"), ("carPlaateNumber", "licensePlateNumber"), ("employeeName", "employeeName"), ("clientId", "clientId") })
             if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
+        // Replacement mobility: bookings with (or without) a replacement car, or whose replacement car has the plate.
+        var replaced = store.Items("replacementmobility").Where(m => Query(q, "rmLicencePlate") is not { Length: > 0 } plate
+            || string.Equals(Prop(m, "carPlateNumber"), plate, StringComparison.OrdinalIgnoreCase)).Select(m => Prop(m, "bookingId")).ToHashSet();
+        if (bool.TryParse(Query(q, "rmAvailability"), out var available)) rows = rows.Where(b => replaced.Contains(Prop(b, "id")) == available);
+        if (Query(q, "rmLicencePlate") is { Length: > 0 }) rows = rows.Where(b => replaced.Contains(Prop(b, "id")));
         if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
             rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
         return Page(rows.Select(Shaped), q);
@@ -247,7 +255,10 @@ app.MapPost("/api/bookingrecommendation/approve", async (HttpRequest request) =>
 {
     if (await ReadBody(request) is not JsonObject body) return Fail("A JSON object is expected.", 400);
     lock (store.Gate)
+    {
         Decide(Store.Text(body["bookingId"]), "companyPendingAdditionalWorkDetails", "additionalWorkItemDetails", "id", body["bookingRecommendationItems"] as JsonArray);
+        if (store.Find("booking", Store.Text(body["bookingId"])) is { } booking) Total(booking);
+    }
     return Ok(true);
 });
 
@@ -283,11 +294,13 @@ app.MapGet("/api/booking/{id:int}", (int id) =>
         return store.Find("booking", id.ToString()) is { } booking ? Ok(Shaped(booking)) : Fail("Not found");
 });
 
-// The services a booking can be changed to, with their prices; the ones chosen replace the booking's services, priced again.
+// The services a booking can be changed to, with their prices: those its booking flow offers (a Fixed booking's flow the
+// services of category 0, the Dynamic flow's the others); the ones chosen replace the booking's services, priced again.
 app.MapGet("/api/booking/bookedservice", (HttpRequest r) =>
 {
     lock (store.Gate)
-        return Page(store.Items("service").Where(s => s["price"] != null).Select(s => new JsonObject
+        return Page(store.Items("service").Where(s => s["price"] != null
+            && (Prop(s, "categoryId") == "0") == (Prop(store.Find("booking", Query(r.Query, "bookingId")), "pricingModel") == "Fixed")).Select(s => new JsonObject
         {
             ["id"] = s["id"]?.DeepClone(), ["serviceId"] = s["serviceId"]?.DeepClone(), ["serviceName"] = s["serviceName"]?.DeepClone(),
             ["price"] = s["price"]?.DeepClone(), ["isTyreChangeService"] = Prop(s, "subComponentName") == "Tyres",
@@ -335,7 +348,8 @@ app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
     }
 });
 
-// A booking link sent to an authorized user or a garage is kept as a shared link of the car's company, open for a week.
+// A booking link sent to an authorized user or a garage is kept as a shared link of the car's company, open for a week,
+// naming the manager who sent it and, for a client's car, the client.
 foreach (var (route, sharedWith, name) in new[] { ("booking/sendlink", "Auth User", "userName"), ("garage/sendbookinglink", "Garage", "garageName") })
     app.MapPost("/api/" + route, async (HttpRequest request) =>
     {
@@ -343,9 +357,11 @@ foreach (var (route, sharedWith, name) in new[] { ("booking/sendlink", "Auth Use
         lock (store.Gate)
         {
             var vehicle = store.Items("companyvehicle").FirstOrDefault(v => Prop(v, "licensePlateNumber") == Prop(body, "licensePlateNumber"));
+            var company = store.Find("company", Prop(vehicle, "companyId"));
             return Ok(store.Add("sharedbookinglink", new JsonObject
             {
                 ["companyId"] = vehicle?["companyId"]?.DeepClone(), ["licensePlateNumber"] = Prop(body, "licensePlateNumber"),
+                ["managerName"] = FullName(Person(body?["aspNetUserId"])), ["clientName"] = company?["parentCompanyId"] == null ? null : Prop(company, "companyName"),
                 ["linkSharedUser"] = sharedWith, ["linkSharedUserName"] = Prop(body, name), ["linkSharedOnEmail"] = Prop(body, "email"),
                 ["linkSharedDate"] = DateTime.Now.ToString("s"), ["linkExpiryDate"] = DateTime.Now.AddDays(7).ToString("s"),
                 ["linkStatus"] = "Shared", ["dbLinkStatus"] = "Shared",
@@ -692,13 +708,16 @@ List<JsonObject> ManagerVehicles(string aspNetUserId)
         .Select(v =>
         {
             var row = v.DeepClone().AsObject();
-            var person = Person(v["aspnetUserId"]);
+            // The car's user (its employee, or the manager driving it) and manager (the employee's, or the driving manager).
+            var person = Driver(v);
+            var employee = Employee(Prop(v, "aspnetUserId"));
             row["vehicleManufactureName"] = Name("vehiclemanufacture", v["vehicleManufactureId"], "name");
             row["vehicleModelName"] = Name("vehiclemodel", v["vehicleModelId"], "modelName");
             row["assignVehicleName"] = FullName(person);
             row["employeeName"] = FullName(person);
             row["employeeEmail"] = Store.Text(person?["email"]);
-            row["managerName"] = FullName(Person(v["managerAspnetUserId"]));
+            row["employeeDesignationTitle"] = Name("companydesignation", employee?["companyDesignationId"], "designationTitle");
+            row["managerName"] = FullName(employee == null ? person : store.Find("manager", Prop(employee, "managerId"))) ?? FullName(Person(v["managerAspnetUserId"]));
             row["clientName"] = Name("company", v["companyId"], "companyName");
             return row;
         }).ToList();
@@ -788,6 +807,9 @@ app.MapGet("/api/booking/vehicle/{vehicleId}", (string vehicleId) =>
         {
             var row = b.DeepClone().AsObject();
             row["bookingId"] = b["id"].DeepClone();
+            row["name"] = b["employeeName"]?.DeepClone();
+            row["bookedServices"] = b["services"]?.DeepClone();
+            row["mileage"] = b["mileageSelectedForBooking"]?.DeepClone();
             return row;
         }).ToList();
         return Ok(new JsonObject
@@ -1157,12 +1179,14 @@ void PriceBooking(JsonObject booking)
     Total(booking);
 }
 
-// A booking's totals: its services' prices and its approved additional work, and the tax on them.
+// A booking's totals: its services' prices and its approved additional work (listed, or recommended in its service summary), and the tax on them.
 void Total(JsonObject booking)
 {
     decimal Sum(IEnumerable<JsonNode> rows, string price) => rows.Sum(r => decimal.TryParse(Prop(r?.AsObject(), price), CultureInfo.InvariantCulture, out var p) ? p : 0);
     var services = Sum(booking["servicePriceMatrixDetails"] as JsonArray ?? new JsonArray(), "price");
-    var work = Sum(store.Items("bookingadditionalservice").Where(w => Prop(w, "bookingId") == Prop(booking, "id") && Prop(w, "isApproved") == "true"), "labourCost");
+    var recommended = store.Find("booking/servicesummary", Prop(booking, "id"))?["companyPendingAdditionalWorkDetails"]?["additionalWorkItemDetails"] as JsonArray ?? new JsonArray();
+    var work = Sum(store.Items("bookingadditionalservice").Where(w => Prop(w, "bookingId") == Prop(booking, "id") && Prop(w, "isApproved") == "true"), "labourCost")
+        + Sum(recommended.Where(w => Prop(w?.AsObject(), "isApproved") == "true"), "price");
     var total = services + work;
     booking["taxPercentage"] = TaxPercentage;
     booking["totalPrice"] = total;

@@ -108,12 +108,15 @@ namespace Fleet.Tests
             var page = ConciergeDetails(context, 4);
 
             await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelector("a.btn-default")!.Click());
-            page.WaitForState(() => Card(page, "servicesbooked").TextContent.Contains("Diagnosis"), TimeSpan.FromSeconds(10));
-            await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelectorAll("label").First(l => l.TextContent.Contains("Diagnosis")).QuerySelector("input")!.Change(true));
+            page.WaitForState(() => Card(page, "servicesbooked").TextContent.Contains("Brake service"), TimeSpan.FromSeconds(10));
+            // The Fixed booking is offered its own flow's services, each once.
+            Assert.Single(Card(page, "servicesbooked").QuerySelectorAll("label"), l => l.TextContent.Contains("Oil change"));
+            Assert.DoesNotContain("Diagnosis", Card(page, "servicesbooked").TextContent);
+            await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelectorAll("label").First(l => l.TextContent.Contains("Brake service")).QuerySelector("input")!.Change(true));
             await page.InvokeAsync(() => Card(page, "servicesbooked").QuerySelector("a.btn-green")!.Click());
 
-            // Oil change 79.90 + Diagnosis 60: booked, no additional work, subtotal.
-            page.WaitForAssertion(() => Assert.Equal(new[] { "€139.9", "€0", "€139.9" },
+            // Oil change 79 + Brake service 119: booked, no additional work, subtotal.
+            page.WaitForAssertion(() => Assert.Equal(new[] { "€198", "€0", "€198" },
                 Card(page, "bookingamount").QuerySelectorAll("div.text-right").Take(3).Select(d => d.TextContent.Trim())), TimeSpan.FromSeconds(10));
         }
 
@@ -223,9 +226,9 @@ namespace Fleet.Tests
         }
 
         [Theory]
-        [InlineData(1, "a.btn-green", "serviceDetails")]
-        [InlineData(0, "button.btn-default", "companyPendingAdditionalWorkDetails")]
-        public async Task ApprovingAServiceOrRecommendedWorkIsStoredInTheSummary(int radio, string save, string part)
+        [InlineData(1, "a.btn-green", "serviceDetails", 0)]
+        [InlineData(0, "button.btn-default", "companyPendingAdditionalWorkDetails", 240)]
+        public async Task ApprovingAServiceOrRecommendedWorkIsStoredInTheSummary(int radio, string save, string part, int additionalWork)
         {
             using var context = await Dynamic();
             var page = DynamicDetails(context, "1");
@@ -237,6 +240,8 @@ namespace Fleet.Tests
             for (var i = 0; i < 50 && !summary.Contains("\"isApproved\":true"); i++, await Task.Delay(100)) summary = await Stored(context, "api/booking/servicesummary/1");
             var stored = System.Text.Json.Nodes.JsonNode.Parse(summary)!["data"]![part]!.ToJsonString();
             Assert.Contains("\"isApproved\":true", stored);
+            // Approved recommended work is counted on the booking (inspection 189 + brakes 240).
+            Assert.Contains($"\"additionalWorkAmount\":{additionalWork},\"serviceAndAdditionalWorkAmount\":{189 + additionalWork}", await Stored(context, "api/booking/1"));
         }
 
         [Fact]

@@ -49,6 +49,17 @@ namespace Fleet.Tests
             Assert.DoesNotContain("FB-2004", Rows(page));
             Assert.DoesNotContain("FB-1001", Rows(page));
 
+            // Replacement mobility: FB-2001 has a replacement car, the others none.
+            await context.Services.GetRequiredService<HttpClient>().PostAsJsonAsync("api/replacementmobility", new { bookingId = 4, carPlateNumber = "W-RM-1" });
+            AngleSharp.Dom.IElement Filter(string label) => page.FindAll("span.k-floating-label-container").First(f => f.QuerySelector("label")?.TextContent == label).QuerySelector("input, select");
+            foreach (var (available, plate, listed, hidden) in new[] { ("True", "", "FB-2001", "FB-2003"), ("False", "", "FB-2003", "FB-2001"), ("", "w-rm-1", "FB-2001", "FB-2003") })
+            {
+                await page.InvokeAsync(() => Filter("RMAvailablilty").Change(available));
+                await page.InvokeAsync(() => Filter("RMLicensePlate").Input(plate));
+                await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
+                page.WaitForState(() => Rows(page).Contains(listed) && !Rows(page).Contains(hidden), TimeSpan.FromSeconds(10));
+            }
+
             await page.InvokeAsync(() => page.FindAll("li.nav-item")[1].Click());
             page.WaitForState(() => Rows(page).Contains("FB-2004"), TimeSpan.FromSeconds(10));
             Assert.DoesNotContain("FB-2001", Rows(page));
@@ -158,8 +169,8 @@ namespace Fleet.Tests
             await list.InvokeAsync(() => list.FindAll("tr.k-master-row")[1].QuerySelector("textarea").Change("Done last month"));
             await list.InvokeAsync(() => reject().Change(true));
             await WaitFor(async () => (await http.GetStringAsync("api/bookingadditionalservice/2")).Contains("\"isApproved\":false"));
-            // The approved work only is counted on the booking: oil change 79.90 + 35.50.
-            Assert.Contains("\"additionalWorkAmount\":35.5,\"serviceAndAdditionalWorkAmount\":115.4", await http.GetStringAsync("api/booking/4"));
+            // The approved work only is counted on the booking: oil change 79 + 35.50.
+            Assert.Contains("\"additionalWorkAmount\":35.5,\"serviceAndAdditionalWorkAmount\":114.5", await http.GetStringAsync("api/booking/4"));
             var reloaded = context.Render<Fleet.Pages.AdditionalService.AdditionalServicesList>(p => p.Add(l => l.BookingId, 4));
             reloaded.WaitForAssertion(() => Assert.Contains("Done last month", reloaded.Markup), TimeSpan.FromSeconds(10));
         }
@@ -169,12 +180,14 @@ namespace Fleet.Tests
             using var context = await Fixed();
             await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("CompanyId", 2);
             var http = context.Services.GetRequiredService<HttpClient>();
-            // A link sent today for a client's car is listed with the company's.
+            // A link sent today for a client's car is listed with the company's, naming the manager who sent it and the client.
             var client = (int)(await (await http.PostAsJsonAsync("api/company", new { companyName = "Client Gamma", parentCompanyId = 2 })).Content.ReadFromJsonAsync<JsonObject>())["data"];
             await http.PostAsJsonAsync("api/companyvehicle", new { companyId = client, licensePlateNumber = "W-CL-301" });
-            await http.PostAsJsonAsync("api/garage/sendbookinglink", new { licensePlateNumber = "W-CL-301", garageName = "Werkstatt Wien", email = "garage@werkstatt.test" });
+            await http.PostAsJsonAsync("api/garage/sendbookinglink", new { licensePlateNumber = "W-CL-301", garageName = "Werkstatt Wien", email = "garage@werkstatt.test",
+                aspNetUserId = "5343804f-2b9c-494a-9652-6e72f67b4f9d" });
             var page = context.Render<BookingLinkSharedDetail>();
             page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 3, TimeSpan.FromSeconds(10));
+            Assert.Contains("Felix FixedClient GammaW-CL-301", page.FindAll("tr.k-master-row").Single(r => r.TextContent.Contains("W-CL-301")).TextContent);
 
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-10-25"));
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[1].Change("2026-11-05"));

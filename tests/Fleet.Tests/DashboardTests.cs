@@ -71,13 +71,17 @@ namespace Fleet.Tests
             await SignInWithFleet();
             await Api.Post<int>("api/booking", new { CompanyId = 1, ApprovalType = "Cost", Status = "Pending Approval" });
             await Api.Post<int>("api/booking", new { CompanyId = 1, ApprovalType = "Cost", Status = "Completed" });
+            // A client's car, and the month's spending: this month's bookings that are not cancelled, with tax.
+            await Api.Post<int>("api/companyvehicle", new { CompanyId = 3, LicensePlateNumber = "B-CL 400" });
+            foreach (var (status, date, total) in new[] { ("Confirmed", Today, 238m), ("Cancelled", Today, 100m), ("Completed", Today.AddMonths(-1), 50m) })
+                await Api.Post<int>("api/booking", new { CompanyId = 1, ClientId = 3, Status = status, BookingDate = date, TotalPriceWithTax = total });
 
             var page = context.Render<Dashboard>(parameters => parameters.AddCascadingValue(authenticationState));
             page.WaitForState(() => page.FindAll(".card-header").Count == 3 && page.Markup.Contains("Erika Muster"), Wait);
             IElement Widget(string title) => page.FindAll(".card").First(card => card.QuerySelector("h6")?.TextContent == title);
 
             Assert.Equal("2", page.Find(".text-black").TextContent); // the seed's to-do booking of company 1 and the one stored here
-            Assert.Equal(new[] { "2", "2" }, page.FindAll(".font-18.fw-bold").Skip(1).Take(2).Select(stat => stat.TextContent));
+            Assert.Equal(new[] { "€238", "3", "2" }, page.FindAll(".font-18.fw-bold").Take(3).Select(stat => stat.TextContent));
             Assert.Equal(2, Plates(Widget("UpcomingServiceReminder")).Count);
             Assert.Contains("Erika Muster", Widget("EmployeeLicenceExpiry").TextContent);
             Assert.DoesNotContain("Max Mann", Widget("EmployeeLicenceExpiry").TextContent);

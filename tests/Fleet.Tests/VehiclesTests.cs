@@ -97,7 +97,11 @@ namespace Fleet.Tests
         {
             var (context, auth) = await SignedIn(FleetTestContext.DynamicManager, 1);
             using var _ = context;
-            await StoreVehicle(context, new { companyId = 3, licensePlateNumber = "B-CA-1" });
+            // Client One's cars: one driven by Carla, a sales representative whom Clara Client manages, one driven by Clara herself.
+            var carla = (await (await Api(context).PostAsJsonAsync("api/employee", new { companyId = 1, managerId = 3, companyDesignationId = 1, firstName = "Carla", lastName = "Client" }))
+                .Content.ReadFromJsonAsync<JsonObject>())["data"].ToString();
+            await StoreVehicle(context, new { companyId = 3, licensePlateNumber = "B-CA-1", aspnetUserId = carla, vehicleManageBy = "Employee" });
+            await StoreVehicle(context, new { companyId = 3, licensePlateNumber = "B-CA-3", aspnetUserId = "0c1e4a7e-3b8f-4d21-9a6c-5f2b8e9d1a03", vehicleManageBy = "Manager" });
             await StoreVehicle(context, new { companyId = 4, licensePlateNumber = "B-CB-2" });
             await StoreVehicle(context, new { companyId = 2, licensePlateNumber = "W-OT-3" });
 
@@ -105,6 +109,10 @@ namespace Fleet.Tests
 
             page.WaitForState(() => page.Markup.Contains("B-CA-1") && page.Markup.Contains("B-CB-2"), Wait);
             Assert.Contains("Client Beta KG", page.Markup);
+            string Row(string plate) => page.FindAll("tbody tr").First(row => row.TextContent.Contains(plate)).TextContent;
+            Assert.Contains("Clara ClientCarla ClientCarla Client", Row("B-CA-1")); // manager, employee, assigned to
+            Assert.Contains("Sales representative", Row("B-CA-1"));
+            Assert.Contains("Clara ClientClara ClientClara Client", Row("B-CA-3"));
             Assert.DoesNotContain("W-OT-3", page.Markup);
             Assert.NotNull(page.Find("button:contains('importUserVehicle')"));
 
@@ -258,11 +266,16 @@ namespace Fleet.Tests
             // The open booking as the program's booking pages make it: the car named as companyVehicleId.
             var open = (int)(await (await Api(context).PostAsJsonAsync("api/booking", new { companyVehicleId = id, aspnetUserId = await ManagerId(context),
                 servicePriceMatrixDetails = new[] { new { priceMatrixId = 101 } } })).Content.ReadFromJsonAsync<JsonObject>())["data"]["id"];
-            await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-DONE", status = "Completed", withOutConcierge = true });
+            await Api(context).PostAsJsonAsync("api/booking", new { vehicleId = id, bookingNo = "BK-DONE", status = "Completed", withOutConcierge = true,
+                employeeName = "Frieda Fahrer", services = "Oil change", mileageSelectedForBooking = 48000 });
 
             var page = DetailsTab(context, auth, id, 2);
 
             page.WaitForState(() => page.Markup.Contains($"FB-{3000 + open}") && page.Markup.Contains("BK-DONE"), Wait);
+            var done = page.FindAll("tr").First(row => row.TextContent.Contains("BK-DONE")).TextContent; // its driver, services and mileage
+            Assert.Contains("Frieda Fahrer", done);
+            Assert.Contains("Oil change", done);
+            Assert.Contains("48000", done);
             Assert.NotNull(page.Find($"a[href='/booking-details/{open}/Active']"));
             Assert.Single(page.FindAll("a[href$='/Archive']"));
         }

@@ -16,5 +16,7 @@ namespace Application.Models
         public DateTime? LinkExpiryDate { get; set; }
         public DateTime? ReminderSentDate { get; set; }
         public bool? ExcludeReshare { get; set; }
+        public string ManagerName { get; set; }
+        public string ClientName { get; set; }
     }
 }
