@@ -61,7 +61,7 @@ namespace Fleet.Tests
         }
 
         [Fact]
-        public async Task ClientAddedInItsTabShowsInTheListAndOpensInItsTab()
+        public async Task ClientAddedInItsTabIsListedAndReopensThereAndSeedClientsSaveUnchanged()
         {
             using var context = await SignedIn();
             var tab = context.Render<CompanyClinetTab>(p => p.Add(t => t.ParentCompanyId, 1));
@@ -87,6 +87,15 @@ namespace Fleet.Tests
             var opened = context.Render<CompanyClinetTab>(p => p.Add(t => t.ParentCompanyId, 1).Add(t => t.Id, id));
             opened.WaitForAssertion(() => Assert.Equal("Nina Nord", opened.Find("input[placeholder='contactPerson']").GetAttribute("value")), Wait);
             opened.WaitForAssertion(() => Assert.Contains("/blob/", opened.Find("img.img-fluid").GetAttribute("src")), Wait);
+
+            foreach (var seedId in new[] { 3, 61, 4 }) // the seed's clients hold all the form requires: saved unchanged, the page goes back to the list
+            {
+                context.Services.GetRequiredService<NavigationManager>().NavigateTo($"/company-client-tab/1/{seedId}");
+                var seed = context.Render<CompanyClinetTab>(p => p.Add(t => t.ParentCompanyId, 1).Add(t => t.Id, seedId));
+                seed.WaitForAssertion(() => Assert.True(seed.FindAll("select")[5].QuerySelector("option[selected]")?.GetAttribute("value") is { Length: > 0 } && seed.FindAll(".loading-panel-wrapper").Count == 0), Wait);
+                await seed.InvokeAsync(() => seed.Find("form").SubmitAsync());
+                seed.WaitForAssertion(() => Assert.EndsWith("/compnay-client-list", Uri(context)), Wait);
+            }
         }
 
         [Fact]
