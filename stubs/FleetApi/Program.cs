@@ -185,10 +185,11 @@ app.MapGet("/api/booking/fleetmanager", (HttpRequest request) =>
         foreach (var (name, field) in new[] { ("bookingNumber", "bookingNo"), ("carPlaateNumber", "licensePlateNumber"), ("employeeName", "employeeName"), ("clientId", "clientId") })
             if (Query(q, name) is { Length: > 0 } wanted) rows = rows.Where(b => string.Equals(Store.Text(b[field]), wanted, StringComparison.OrdinalIgnoreCase));
         // Replacement mobility: bookings with (or without) a replacement car, or whose replacement car has the plate.
-        var replaced = store.Items("replacementmobility").Where(m => Query(q, "rmLicencePlate") is not { Length: > 0 } plate
-            || string.Equals(Prop(m, "carPlateNumber"), plate, StringComparison.OrdinalIgnoreCase)).Select(m => Prop(m, "bookingId")).ToHashSet();
+        var plate = Query(q, "rmLicencePlate");
+        var replaced = store.Items("replacementmobility").Where(m => plate == "" || string.Equals(Prop(m, "carPlateNumber"), plate, StringComparison.OrdinalIgnoreCase))
+            .Select(m => Prop(m, "bookingId")).ToHashSet();
         if (bool.TryParse(Query(q, "rmAvailability"), out var available)) rows = rows.Where(b => replaced.Contains(Prop(b, "id")) == available);
-        if (Query(q, "rmLicencePlate") is { Length: > 0 }) rows = rows.Where(b => replaced.Contains(Prop(b, "id")));
+        if (plate != "") rows = rows.Where(b => replaced.Contains(Prop(b, "id")));
         if (DateTime.TryParse(Query(q, "bookingDate"), CultureInfo.InvariantCulture, out var day))
             rows = rows.Where(b => DateTime.TryParse(Store.Text(b["bookingDate"]), CultureInfo.InvariantCulture, out var d) && d.Date == day.Date);
         return Page(rows.Select(Shaped), q);
@@ -299,12 +300,14 @@ app.MapGet("/api/booking/{id:int}", (int id) =>
 app.MapGet("/api/booking/bookedservice", (HttpRequest r) =>
 {
     lock (store.Gate)
-        return Page(store.Items("service").Where(s => s["price"] != null
-            && (Prop(s, "categoryId") == "0") == (Prop(store.Find("booking", Query(r.Query, "bookingId")), "pricingModel") == "Fixed")).Select(s => new JsonObject
+    {
+        var isFixed = Prop(store.Find("booking", Query(r.Query, "bookingId")), "pricingModel") == "Fixed";
+        return Page(store.Items("service").Where(s => s["price"] != null && (Prop(s, "categoryId") == "0") == isFixed).Select(s => new JsonObject
         {
             ["id"] = s["id"]?.DeepClone(), ["serviceId"] = s["serviceId"]?.DeepClone(), ["serviceName"] = s["serviceName"]?.DeepClone(),
             ["price"] = s["price"]?.DeepClone(), ["isTyreChangeService"] = Prop(s, "subComponentName") == "Tyres",
         }), r.Query);
+    }
 });
 
 app.MapPost("/api/booking/bookedservice", async (HttpRequest request) =>
