@@ -352,7 +352,7 @@ app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
 });
 
 // A booking link sent to an authorized user or a garage is kept as a shared link of the car's company, open for a week,
-// naming the manager who sent it and, for a client's car, the client.
+// naming the manager who sent it (the body's, else the signed-in one) and, for a client's car, the client.
 foreach (var (route, sharedWith, name) in new[] { ("booking/sendlink", "Auth User", "userName"), ("garage/sendbookinglink", "Garage", "garageName") })
     app.MapPost("/api/" + route, async (HttpRequest request) =>
     {
@@ -364,7 +364,7 @@ foreach (var (route, sharedWith, name) in new[] { ("booking/sendlink", "Auth Use
             return Ok(store.Add("sharedbookinglink", new JsonObject
             {
                 ["companyId"] = vehicle?["companyId"]?.DeepClone(), ["licensePlateNumber"] = Prop(body, "licensePlateNumber"),
-                ["managerName"] = FullName(Person(body?["aspNetUserId"])), ["clientName"] = company?["parentCompanyId"] == null ? null : Prop(company, "companyName"),
+                ["managerName"] = FullName(Person(body?["aspNetUserId"] ?? Claim(request, "nameidentifier"))), ["clientName"] = company?["parentCompanyId"] == null ? null : Prop(company, "companyName"),
                 ["linkSharedUser"] = sharedWith, ["linkSharedUserName"] = Prop(body, name), ["linkSharedOnEmail"] = Prop(body, "email"),
                 ["linkSharedDate"] = DateTime.Now.ToString("s"), ["linkExpiryDate"] = DateTime.Now.AddDays(7).ToString("s"),
                 ["linkStatus"] = "Shared", ["dbLinkStatus"] = "Shared",
@@ -696,6 +696,9 @@ app.MapGet("/api/company/clients/{companyId}", (string companyId) =>
 // A person by AspNetUserId: a manager (users) or an employee.
 JsonObject Person(JsonNode aspNetUserId) => aspNetUserId == null ? null : store.Find("users", Store.Text(aspNetUserId))
     ?? store.Items("employee").FirstOrDefault(e => SameText(Store.Prop(e, "aspNetUserId") ?? e["id"], aspNetUserId));
+// A claim of the signed-in user's bearer token.
+JsonNode Claim(HttpRequest request, string name) => request.Headers.Authorization.ToString().Split('.') is { Length: 3 } token
+    ? JsonNode.Parse(Base64Url.DecodeFromChars(token[1]))?["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/" + name] : null;
 string FullName(JsonObject person) => person == null ? null : $"{Store.Text(person["firstName"])} {Store.Text(person["lastName"])}".Trim();
 string Name(string collection, JsonNode id, string property) => id == null ? null : Store.Text(store.Find(collection, Store.Text(id))?[property]);
 // A car's make and model: named by the ids the vehicle form stores, else as stored.
@@ -865,8 +868,7 @@ app.MapPost("/api/importuservehicle", async (HttpRequest request) =>
     var issues = rows.Where(r => string.IsNullOrWhiteSpace(r.FirstOrDefault(p => p.Key.Equals("LicensePlateNumber", StringComparison.OrdinalIgnoreCase)).Value?.ToString())).ToList();
     var clientId = Store.Text(import["clientId"]);
     var owner = clientId is null or "0" ? import["companyId"] : import["clientId"];
-    var token = request.Headers.Authorization.ToString().Split('.');
-    var uploadedBy = token.Length == 3 ? Store.Text(JsonNode.Parse(Base64Url.DecodeFromChars(token[1]))?["http://schemas.xmlsoap.org/ws/2005/05/identity/claims/givenname"]) : null;
+    var uploadedBy = Store.Text(Claim(request, "givenname"));
     var errorFile = new MemoryStream();
     if (issues.Count > 0) MiniExcelLibs.MiniExcel.SaveAs(errorFile, issues.Select(r => r.ToDictionary(p => p.Key, p => p.Value)).ToList());
     lock (store.Gate)

@@ -194,6 +194,7 @@ namespace Fleet.Tests
             await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
             page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 1, TimeSpan.FromSeconds(10));
             Assert.Contains("FB-2001", page.Find("tr.k-master-row").TextContent);
+            Assert.Contains("Felix FixedW-FX-201", page.Find("tr.k-master-row").TextContent);
 
             await page.InvokeAsync(() => page.Find("tr.k-master-row button.send-booking").Click());
             await WaitFor(async () => (await http.GetStringAsync("api/sharedbookinglink?linkStatus=Shared")).Contains("frieda@fixed-fleet.test"));

@@ -115,6 +115,7 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.EndsWith("/book-service", context.Services.GetRequiredService<NavigationManager>().Uri));
             var sent = (JObject)(await Stored("api/sharedbookinglink?licensePlateNumber=W-AB-123"))["data"]!.Last!;
             Assert.Equal("erika@fleet.test", (string)sent["linkSharedOnEmail"]);
+            Assert.Equal("Felix Fixed", (string)sent["managerName"]);
         }
 
         [Fact]
