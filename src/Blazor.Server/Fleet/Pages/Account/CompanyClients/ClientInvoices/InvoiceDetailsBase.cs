@@ -208,7 +208,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
                 {
 
                     var response = await CompanyService.GetInvoiceDetailsReport<GetAllInvoiceInsightResponse>(searchInvoiceInsightQueryRequest);
-                    if (response.Data.Booking.Count > 0)
+                    if (response.Data != null)
                     {
                         ViewModel.getAllInvoiceInsightResponses = response.Data;
                         ViewModel.ExpandedItems = ViewModel.getAllInvoiceInsightResponses.Booking;
