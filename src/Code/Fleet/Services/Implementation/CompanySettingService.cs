@@ -50,8 +50,8 @@ namespace Fleet.Services.Implementation
             => _apiServices.Put<T>(ApiConstants.CompanySetting.FixedServicesPrices, fixedServicesPriceRequest, $"{fixedServicesPriceRequest.CompanyId}-{fixedServicesPriceRequest.ServiceId}");
 
         public Task<PaginatedResult<T>> GetServiceListByCategoryId<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, bool WithOutConcierge, int CategoryId)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId });
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { Mileage, CompanyVehicleId, WithOutConcierge, CategoryId });
         public Task<PaginatedResult<T>> GetCompanyServiceAndPrice<T>(BaseModel baseModel, int Mileage, int CompanyVehicleId, string WithOutConcierge)
-            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { CategoryId = 0 });
+            => _apiServices.GetPaginatedResult<T>(ApiConstants.CompanySetting.Service, baseModel.PageName, baseModel.ActionName, new { Mileage, CompanyVehicleId, WithOutConcierge, CategoryId = 0 });
     }
 }
