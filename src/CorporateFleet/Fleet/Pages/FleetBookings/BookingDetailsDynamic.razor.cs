@@ -118,7 +118,7 @@ namespace Fleet.Pages.FleetBookings
             }
             else
             {
-                if (senderDescriptor.FilterDescriptors.Any(d => (d as Telerik.DataSource.FilterDescriptor)?.Member?.ToLower() == "favorite"))
+                while (senderDescriptor.FilterDescriptors.Any(d => (d as Telerik.DataSource.FilterDescriptor)?.Member?.ToLower() == "favorite"))
                 {
                     var alternateFavourite = senderDescriptor.FilterDescriptors.FirstOrDefault(d => (d as Telerik.DataSource.FilterDescriptor)?.Member?.ToLower() == "favorite");
                     senderDescriptor.FilterDescriptors.Remove(alternateFavourite);
