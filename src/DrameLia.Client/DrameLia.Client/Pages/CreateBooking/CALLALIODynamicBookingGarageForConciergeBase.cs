@@ -208,6 +208,21 @@ namespace Fleet.Pages.CreateBooking
         private string WerkStarsId;
 
         /// <summary>
+        /// Local field which tells if the appointment slot was saved
+        /// </summary>
+        private bool IsAppointmentSlotSaved;
+
+        /// <summary>
+        /// Local field which tells if the garage could not be assigned
+        /// </summary>
+        private bool IsGarageAssignFailed;
+
+        /// <summary>
+        /// Local field which tells if the pickup and delivery addresses were saved
+        /// </summary>
+        private bool IsAddressSaved;
+
+        /// <summary>
         /// Decalre and Get All Dates Between Start and End
         /// </summary>
         private IEnumerable<DateTime> GetDaysBetween(DateTime start, DateTime end)
@@ -537,7 +552,7 @@ namespace Fleet.Pages.CreateBooking
             try
             {
                 LoaderForAuthUser = true;
-                Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+                Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
                 bookingAuthorizedUserModel.BookingId = BookingId;
                 if (bookingAuthorizedUserModel.Id == 0)
                 {
@@ -587,7 +602,8 @@ namespace Fleet.Pages.CreateBooking
                         return;
                     }
                     #endregion
-                    bookingAuthorizedUserModel.Mobile = contryCode + bookingAuthorizedUserModel.Mobile.Trim();
+                    string enteredMobile = bookingAuthorizedUserModel.Mobile.Trim();
+                    bookingAuthorizedUserModel.Mobile = contryCode + enteredMobile;
                     bookingAuthorizedUserModel.UserType = "AUTHORIZEDUSER";
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Post<int>(bookingAuthorizedUserModel);
@@ -599,6 +615,7 @@ namespace Fleet.Pages.CreateBooking
                     }
                     else
                     {
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                         if (result != null && !result.Succeeded && result.Messages.Count > 0)
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
                     }
@@ -640,17 +657,19 @@ namespace Fleet.Pages.CreateBooking
                         }
                     }
                     #endregion
-                    bookingAuthorizedUserModel.Mobile = contryCode + bookingAuthorizedUserModel.Mobile.Trim();
+                    string enteredMobile = bookingAuthorizedUserModel.Mobile.Trim();
+                    bookingAuthorizedUserModel.Mobile = contryCode + enteredMobile;
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Put<int>(bookingAuthorizedUserModel);
-                    bookingAuthorizedUserModel.Id = result.Data;
                     if (result.Succeeded)
                     {
+                        bookingAuthorizedUserModel.Id = result.Data;
                         await BindAuthorizedUsers();
                         DisplayAllUser = true;
                     }
                     else
                     {
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                         if (result != null && !result.Succeeded && result.Messages.Count > 0)
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
                     }
@@ -808,6 +827,7 @@ namespace Fleet.Pages.CreateBooking
         }
         protected async Task AddUpdateAddressForDynamic()
         {
+            IsAddressSaved = false;
             try
             {
                 PatchBaseModel patchModel = new PatchBaseModel();
@@ -819,6 +839,10 @@ namespace Fleet.Pages.CreateBooking
                 patchModel.PageName = PageName;
                 patchModel.PatchRequestBody = jsonBody;
                 IResult<int> result = await BookingService.GarageAppointmentDateTime<int>(patchModel, Convert.ToInt32(BookingId));
+                if (result != null && result.Succeeded)
+                    IsAddressSaved = true;
+                else if (result != null && result.Messages.Count > 0)
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
             }
             catch (Exception ex)
             {
@@ -836,6 +860,7 @@ namespace Fleet.Pages.CreateBooking
             GarageRequestModel model = new GarageRequestModel();
             try
             {
+                IsGarageAssignFailed = false;
                 if (garageListModels != null && garageListModels.Count() > 0)
                 {
                     var garageListModel = new GarageListModel();
@@ -845,6 +870,15 @@ namespace Fleet.Pages.CreateBooking
                     model.PageName = PageName;
                     model.ActionName = "Post";
                     var result = await GarageBookingService.PostBooking<int>(model);
+                    if (result == null || !result.Succeeded)
+                    {
+                        IsGarageAssignFailed = true;
+                        if (result != null && result.Messages.Count > 0)
+                            ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                        else
+                            ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+                        return;
+                    }
                     await SessionStorage.SetItemAsync("TempGarageDetails", garageListModel);
                 }
             }
@@ -1190,8 +1224,14 @@ namespace Fleet.Pages.CreateBooking
                 else
                 {
                     await confirmAppointmentSlot();
+                    if (!IsAppointmentSlotSaved)
+                        return;
                     await AssignedGarage();
+                    if (IsGarageAssignFailed)
+                        return;
                     await AddUpdateAddressForDynamic();
+                    if (!IsAddressSaved)
+                        return;
                     if (bookingAuthorizedUserModels.Where(b => b.PickUp.GetValueOrDefault()).Count() == 0)
                     {
                         ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(LocalizerComman["selectPikupuUser"]));
@@ -1256,6 +1296,7 @@ namespace Fleet.Pages.CreateBooking
         {
             try
             {
+                IsAppointmentSlotSaved = false;
                 PatchBaseModel patchModel = new PatchBaseModel();
                 var jsonPatch = new JsonPatchDocument<BookingModel>();
                 jsonPatch.Replace(e => e.PickupDate, ConvertToDatetime.ConvertUtcToLocalDateOnly(AppointmentDate));
@@ -1269,6 +1310,14 @@ namespace Fleet.Pages.CreateBooking
                 patchModel.PageName = PageName;
                 patchModel.PatchRequestBody = jsonBody;
                 IResult<int> result = await BookingService.GarageAppointmentDateTime<int>(patchModel, Convert.ToInt32(BookingId));
+                IsAppointmentSlotSaved = result != null && result.Succeeded;
+                if (!IsAppointmentSlotSaved)
+                {
+                    if (result != null && result.Messages.Count > 0)
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                    else
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+                }
             }
             catch (Exception ex)
             {
