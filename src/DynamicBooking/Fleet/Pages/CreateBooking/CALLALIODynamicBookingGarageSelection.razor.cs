@@ -277,7 +277,7 @@ namespace Fleet.Pages.CreateBooking
 							{
 								var Date = AppointmentDate.Value.Date;
 								var appointmentDate = Date.ToString("yyyy-MM-dd");
-								garageListModels = updatedGarageList.OrderBy(x => x.SlotSelectedAndCSS.Min(a => a.availableSlots)).ThenBy(x => x.Distance).Where(x => x.SlotSelectedAndCSS != null && x.SlotSelectedAndCSS.Any(a => a.Date == appointmentDate)).ToList();
+								garageListModels = updatedGarageList.Where(x => x.SlotSelectedAndCSS != null && x.SlotSelectedAndCSS.Any(a => a.Date == appointmentDate)).OrderBy(x => x.SlotSelectedAndCSS.Min(a => a.availableSlots)).ThenBy(x => x.Distance).ToList();
 								var remainingGarageList = updatedGarageList.Where(x => x.SlotSelectedAndCSS == null || !x.SlotSelectedAndCSS.Any(a => a.Date == appointmentDate)).OrderBy(x => x.Distance).ToList();
 								if (remainingGarageList != null && remainingGarageList.Any())
 								{
@@ -529,12 +529,22 @@ namespace Fleet.Pages.CreateBooking
 				patchNewModel.ActionName = "Patch";
 				patchNewModel.PageName = PageName;
 				patchNewModel.PatchRequestBody = patchBookingRequestStr;
-				await BookingService.GarageAppointmentDateTime<int>(patchNewModel, Convert.ToInt32(BookingId));
+				var patchResult = await BookingService.GarageAppointmentDateTime<int>(patchNewModel, Convert.ToInt32(BookingId));
+				if (patchResult == null || !patchResult.Succeeded)
+				{
+					ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+					return;
+				}
 				garageRequest.AspnetUserId = GarageAspNetId;
 				garageRequest.BookingId = Convert.ToInt32(BookingId);
 				garageRequest.PageName = PageName;
 				garageRequest.ActionName = "Post";
-				await GarageBookingService.PostBooking<int>(garageRequest);
+				var garageResult = await GarageBookingService.PostBooking<int>(garageRequest);
+				if (garageResult == null || !garageResult.Succeeded)
+				{
+					ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+					return;
+				}
 
 				//Update booking status for abandonment Service
 				await new CommonAPIServiceCallMethod(BookingService).BookingInCartStatusUpdate(PageName, Convert.ToInt32(BookingId), "AddedGarage");
