@@ -275,6 +275,14 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                 };
 
                 var response = await CommonService.PostToUploadFile<AzureBlobStorageModel>(fileProps);
+                if (response is not null && !response.Succeeded)
+                {
+                    blobFilePropertiesModel.ImageUrl = null;
+                    if (response.Messages != null && response.Messages.Any())
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(response.Messages[0]));
+                    else
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+                }
             }
             catch (Exception ex)
             {
