@@ -80,7 +80,7 @@ namespace Fleet.Pages.Account
                 {
                     content.OpenComponent<UpdateVehicleInformation>(0);
                     content.AddAttribute(1, "VehicleId", VehicleId);
-                    content.AddAttribute(2, "GoBackUrl", GoBackUrl);
+                    content.AddAttribute(2, "GoBackUrl", GoBackUrl ?? "/vehicles-tab");
                     content.CloseComponent();
                 });
 
