@@ -110,7 +110,7 @@ public class ClientUpcomingServiceReminderBase: ComponentBase
                 var user = authState.User;
                 if (user.Identity != null && user.Identity.IsAuthenticated && user.Claims.Where(claim => claim.Type.Contains("nameidentifier")).Any())
                 {
-                    Username = user.Claims.First(claim => claim.Type.Contains("givenname")).Value;
+                    Username = user.Claims.FirstOrDefault(claim => claim.Type.Contains("givenname"))?.Value;
                     AspNetUserId = user.Claims.First(claim => claim.Type.Contains("nameidentifier")).Value;
                     await SessionStorage.SetItemAsync("AspNetUserId", AspNetUserId);
                     CompanyId = await SessionStorage.GetItemAsync<int?>("CompanyId");
@@ -236,9 +236,11 @@ public class ClientUpcomingServiceReminderBase: ComponentBase
             // Search Sorting
             if (args.Request.Sorts.Count > 0)
             {
-                var read = GetUpcomingServiceReminderForDynamicResponseModels.ToDataSourceResult(args.Request);
+                PageNumber = args.Request.Page;
+                await GetUpcomingServiceReminder();
+                var read = GetUpcomingServiceReminderForDynamicResponseModels.ToDataSourceResult(new DataSourceRequest { Sorts = args.Request.Sorts });
                 args.Data = read.Data;
-                args.Total = read.Total;
+                args.Total = this.TotalRecord;
                 return;
             }
             PageNumber = args.Request.Page;
