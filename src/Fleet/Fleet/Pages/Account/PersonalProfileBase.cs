@@ -174,11 +174,17 @@ namespace Fleet.Pages.Account
 
         protected async Task Save()
         {
+            bool prefixed = false;
+            string? mobile = null;
+            string? additionalPhoneNumber = null;
             try
             {
                 PageProcessing = true;
                 ViewModel.FleetManager.PageName = this.pageName;
                 ViewModel.FleetManager.ActionName = "Update";
+                mobile = ViewModel.FleetManager.Mobile;
+                additionalPhoneNumber = ViewModel.FleetManager.AdditionalPhoneNumber;
+                prefixed = true;
                 ViewModel.FleetManager.Mobile = contryCode + ViewModel.FleetManager.Mobile;
                 ViewModel.FleetManager.AdditionalPhoneNumber = contryCode + ViewModel.FleetManager.AdditionalPhoneNumber;
                 ViewModel.FleetManager = WhiteSpaceHelper.RtrimLtrim(ViewModel.FleetManager);
@@ -196,11 +202,17 @@ namespace Fleet.Pages.Account
                 }
                 ViewModel.FleetManager.Mobile = ViewModel.FleetManager.Mobile!.Substring(2);
                 ViewModel.FleetManager.AdditionalPhoneNumber = ViewModel.FleetManager.AdditionalPhoneNumber!.Substring(2);
+                prefixed = false;
                 this.NavigationManager?.NavigateTo("/profile", forceLoad: false, replace: false);
             }
             catch (Exception ex)
             {
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, nameof(Save), JsonHelper.ToJson(new { AspNetUserId, ViewModel.FleetManager, ViewModel.FleetCompany }));
+                if (prefixed && ViewModel.FleetManager != null)
+                {
+                    ViewModel.FleetManager.Mobile = mobile;
+                    ViewModel.FleetManager.AdditionalPhoneNumber = additionalPhoneNumber;
+                }
                 this.ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
             }
             finally
