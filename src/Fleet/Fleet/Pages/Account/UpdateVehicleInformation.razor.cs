@@ -591,13 +591,14 @@ namespace Fleet.Pages.Account
                 if (vehicleUsers.Where(x => x.AspnetUserId == vehicleModel.SelectedUser).FirstOrDefault()?.Name?.ToLower().Contains(ClientTypes.Customer) == true)
                 {
                     vehicleModel.CustomerManagerId = vehicleUsers.Where(x => x.AspnetUserId == vehicleModel.SelectedUser).FirstOrDefault().Id;
+                    vehicleModel.ClientManagerId = default;
                 }
                 else if (vehicleUsers.Where(x => x.AspnetUserId == vehicleModel.SelectedUser).FirstOrDefault()?.Name?.ToLower().Contains(ClientTypes.Client) == true)
                 {
                     vehicleModel.ClientManagerId = vehicleUsers.Where(x => x.AspnetUserId == vehicleModel.SelectedUser).FirstOrDefault().Id;
+                    vehicleModel.CustomerManagerId = default;
                 }
 
-                vehicleModel.SelectedUser = vehicleUsers?.Where(x => x.Id == vehicleModel.CustomerManagerId)?.FirstOrDefault()?.AspnetUserId;
                 vehicleModel.PageName = pageName;
                 vehicleModel.ActionName = "Put";
                 vehicleModel = WhiteSpaceHelper.RtrimLtrim(vehicleModel);
