@@ -86,7 +86,8 @@ public class MessageListBase : ComponentBase
 
     private BaseModel baseModel = new();
 
-    private DisplayHelper DisplayHelper { get; set; }
+    [Inject]
+    private IDisplayHelper DisplayHelper { get; set; }
 
     #endregion
 
