@@ -80,8 +80,8 @@ namespace Fleet.Pages.Dashboard
                 request.ManagerAspNetUserId = AspNetUserId;
                 CompanyId = await SessionStorage.GetItemAsync<int>("CompanyId");
                 request.CompanyId = CompanyId;
-                request.PageNumber = 1;
-                request.PageSize = 50;
+                request.PageNumber = PageNumber;
+                request.PageSize = PageSize;
                 request = CoreLibrary.Helper.WhiteSpaceHelper.RtrimLtrim(request);
                 var result = await CompanyVehicleService.GetUpcomingInspection<GetUpcomingInspectionModel>(request);
 
