@@ -173,6 +173,7 @@ namespace Fleet.Pages.FleetBookings
                     }
                     if (ViewModel.BookingAuthorizedUser.Id == 0)
                     {
+                        var mobile = ViewModel.BookingAuthorizedUser.Mobile;
                         ViewModel.BookingAuthorizedUser.Mobile = ViewModel.contryCode + ViewModel.BookingAuthorizedUser.Mobile.Trim();
                         ViewModel.BookingAuthorizedUser.UserType = "AUTHORIZEDUSER";
                         var response = await BookingAuthorizedUserService.Post<int>(ViewModel.BookingAuthorizedUser);
@@ -186,6 +187,7 @@ namespace Fleet.Pages.FleetBookings
                         }
                         else
                         {
+                            ViewModel.BookingAuthorizedUser.Mobile = mobile;
                             if (response != null && !response.Succeeded && response.Messages.Count > 0)
                             {
                                 ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(response.Messages[0]));
@@ -195,14 +197,23 @@ namespace Fleet.Pages.FleetBookings
                     else
                     {
 
+                        var mobile = ViewModel.BookingAuthorizedUser.Mobile;
                         ViewModel.BookingAuthorizedUser.Mobile = ViewModel.contryCode + ViewModel.BookingAuthorizedUser.Mobile.Trim();
                         var response = await BookingAuthorizedUserService.Put<int>(ViewModel.BookingAuthorizedUser);
-                        ViewModel.BookingAuthorizedUser.Id = response.Data;
                         if (response.Succeeded)
                         {
+                            ViewModel.BookingAuthorizedUser.Id = response.Data;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForInfo(Localizer["updateAuthorizedUser"]));
                             await CloseAuthorizedUser.InvokeAsync();
 
+                        }
+                        else
+                        {
+                            ViewModel.BookingAuthorizedUser.Mobile = mobile;
+                            if (response.Messages != null && response.Messages.Count > 0)
+                            {
+                                ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(response.Messages[0]));
+                            }
                         }
                     }
 
