@@ -41,9 +41,9 @@ namespace Fleet.Logging
             var logsText = formatter(state, exception);
             var actionName = string.Empty;
             string viewModel = string.Empty;
-            if (logsText.Contains("ActionName"))
+            if (logsText.Contains("ActionName:"))
                 actionName = logsText.Split("ActionName:")[1].Split(",")[0].Trim();
-            if (logsText.Contains("ViewModel"))
+            if (logsText.Contains("ViewModel:"))
                 viewModel = logsText.Split("ViewModel:")[1].Trim();
             var model = new CreateLogModel();
             model.Message = "Message:" + viewModel;
