@@ -75,6 +75,7 @@ namespace Fleet.Pages.Account
         protected string DivLeasingCompany = "none";
         protected string contryCode = "49";
         protected bool IsApprovalAddressEnabled { get; set; } = true;
+        private int approvalAddressId;
         protected List<MetaDataModel> Countries = new List<MetaDataModel>();
         protected List<MetaDataModel> States = new List<MetaDataModel>();
         protected bool Loader = true;
@@ -249,14 +250,14 @@ namespace Fleet.Pages.Account
         }
         protected void SameAsInvoiceAddress(object value)
         {
-            var ApprovalAddressId = leasingCompanyModels.CostApprovalAddress.Id;
+            var ApprovalAddressId = IsApprovalAddressEnabled ? leasingCompanyModels.CostApprovalAddress.Id : approvalAddressId;
             leasingCompanyModels.CostApprovalAddress.IsSameAsInvoiceAddress = (bool)value;
             if ((bool)value)
             {
                 IsApprovalAddressEnabled = false;
                 leasingCompanyModels.InvoiceAddress.IsSameAsInvoiceAddress= true;
+                approvalAddressId = ApprovalAddressId;
                 leasingCompanyModels.CostApprovalAddress = leasingCompanyModels.InvoiceAddress;
-                leasingCompanyModels.CostApprovalAddress.Id = ApprovalAddressId;
                 CostApprovalCityByCountryIdResponse = InvoiceAddressCityByCountryIdResponse;
                 CostApprovalStateByCountryIdResponse = InvoiceAddressStateByCountryIdResponse;
             }
@@ -310,6 +311,11 @@ namespace Fleet.Pages.Account
                     if (IsApprovalAddressEnabled == true)
                         leasingCompanyModels.CostApprovalAddress.Phone = contryCode + leasingCompanyModels.CostApprovalAddress.Phone;
                     leasingCompanyModels.InvoiceAddress.Phone = contryCode + leasingCompanyModels.InvoiceAddress.Phone;
+                    if (IsApprovalAddressEnabled == false)
+                    {
+                        leasingCompanyModels.CostApprovalAddress = CopyAddress(leasingCompanyModels.InvoiceAddress);
+                        leasingCompanyModels.CostApprovalAddress.Id = approvalAddressId;
+                    }
                     leasingCompanyModels = WhiteSpaceHelper.RtrimLtrim(leasingCompanyModels);
                     leasingCompanyModels.InvoiceAddress = WhiteSpaceHelper.RtrimLtrim(leasingCompanyModels.InvoiceAddress);
                     leasingCompanyModels.CostApprovalAddress = WhiteSpaceHelper.RtrimLtrim(leasingCompanyModels.CostApprovalAddress);
@@ -347,6 +353,8 @@ namespace Fleet.Pages.Account
                     leasingCompanyModels.InvoiceAddress.Phone = leasingCompanyModels.InvoiceAddress.Phone.Substring(2);
                     if (IsApprovalAddressEnabled == true)
                         leasingCompanyModels.CostApprovalAddress.Phone = leasingCompanyModels.CostApprovalAddress.Phone.Substring(2);
+                    else
+                        leasingCompanyModels.CostApprovalAddress = leasingCompanyModels.InvoiceAddress;
 
                 }
             }
@@ -363,6 +371,10 @@ namespace Fleet.Pages.Account
         protected async Task Close()
         {
             await UpdateClose.InvokeAsync();
+        }
+        private static LeasingCompanyAddress CopyAddress(LeasingCompanyAddress address)
+        {
+            return System.Text.Json.JsonSerializer.Deserialize<LeasingCompanyAddress>(System.Text.Json.JsonSerializer.Serialize(address));
         }
         #endregion
 
