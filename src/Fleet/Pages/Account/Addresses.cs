@@ -154,6 +154,7 @@ public class Addresses : AddressesBase
         builder.CloseElement();
         builder.AddContent(42, " ");
         builder.OpenElement(43, "button");
+        builder.AddAttribute(44, "type", "button");
         builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
         builder.AddAttribute(45, "class", "btn btn-border");
         builder.AddContent(46, locCommon["close"]);
