@@ -14,6 +14,7 @@ using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 namespace Fleet.Pages.Account
@@ -175,7 +176,7 @@ namespace Fleet.Pages.Account
             try
             {
                 PageHeader = "UpdateAddress";
-                EmployeeAddress = address;
+                EmployeeAddress = JsonSerializer.Deserialize<CompanyAddressModel>(JsonSerializer.Serialize(address));
                 response = await AddressService.GetByPostCodeActive<DefaultPostalCodeModel>(baseModel, EmployeeAddress.PostCode, "B2B");
 
                 if (response.Data != null)
