@@ -103,6 +103,7 @@ namespace Fleet.Pages.Account.CarPolicy
             {
                 ViewModel.IsButtonDisabled = false;
                 ViewModel.Loader = false;
+                ValueStateManagement.Loader = false;
             }
         }
 
