@@ -114,6 +114,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
                         }
                     }
 
+                    await LoadAllRecords();
                     DataSourceResult result = ViewModel.GetAllCompanyInvoiceResponse.ToDataSourceResult(args.Request);
 
                     args.Data = result.Data;
@@ -124,6 +125,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
                 //HACK This is specifically added for case In case Sort Operation.I Telerik Sort is not working properly on server basis
                 if (args.Request.Sorts.Count > 0)
                 {
+                    await LoadAllRecords();
                     DataSourceResult result = ViewModel.GetAllCompanyInvoiceResponse.ToDataSourceResult(args.Request);
 
                     args.Data = result.Data;
@@ -142,6 +144,19 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, nameof(ReadItems), JsonHelper.ToJson(new { args }));
                 ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
             }
+        }
+
+        private async Task LoadAllRecords()
+        {
+            ViewModel.PageNumber = 1;
+            ViewModel.PaginatedPostRequest.PageSize = ViewModel.TotalRecord > 0 ? ViewModel.TotalRecord : ViewModel.PageSize;
+            await Load();
+            if (ViewModel.TotalRecord > ViewModel.PaginatedPostRequest.PageSize)
+            {
+                ViewModel.PaginatedPostRequest.PageSize = ViewModel.TotalRecord;
+                await Load();
+            }
+            ViewModel.PaginatedPostRequest.PageSize = ViewModel.PageSize;
         }
 
         protected async Task Load()
