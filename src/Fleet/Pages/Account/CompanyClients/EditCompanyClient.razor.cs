@@ -269,6 +269,9 @@ namespace Fleet.Pages.Account.CompanyClients
 
         public async Task SaveCompany()
         {
+            string mobile = null;
+            string additionalPhoneNumber = null;
+            var isPrefixed = false;
             try
             {
                 if (string.IsNullOrEmpty(ViewModel.CreateCompanyCommandRequest.CompanyOfficeAddressDetails.City))
@@ -278,6 +281,9 @@ namespace Fleet.Pages.Account.CompanyClients
                 }
                 ValueStateManagement.Loader = true;
                 ViewModel.IsButtonDisabled = true;
+                mobile = ViewModel.CreateCompanyCommandRequest.Mobile;
+                additionalPhoneNumber = ViewModel.CreateCompanyCommandRequest.AdditionalPhoneNumber;
+                isPrefixed = true;
                 ViewModel.CreateCompanyCommandRequest.Mobile = string.Concat(ViewModel.CreateCompanyCommandRequest.CountryCode, ViewModel.CreateCompanyCommandRequest.Mobile);
                 ViewModel.CreateCompanyCommandRequest.AdditionalPhoneNumber = string.Concat(ViewModel.CreateCompanyCommandRequest.PhoneCountryCode, ViewModel.CreateCompanyCommandRequest.AdditionalPhoneNumber);
                 if (ViewModel.CreateCompanyCommandRequest.Id > 0)
@@ -292,6 +298,11 @@ namespace Fleet.Pages.Account.CompanyClients
             }
             finally
             {
+                if (isPrefixed)
+                {
+                    ViewModel.CreateCompanyCommandRequest.Mobile = mobile;
+                    ViewModel.CreateCompanyCommandRequest.AdditionalPhoneNumber = additionalPhoneNumber;
+                }
                 ValueStateManagement.Loader = false;
                 ViewModel.IsButtonDisabled = false;
             }
@@ -496,12 +507,12 @@ namespace Fleet.Pages.Account.CompanyClients
                             if (start + maxchunkSize > stream.Length)
                             {
                                 chunk = new byte[(int)stream.Length - start];
-                                await stream.ReadAsync(chunk, 0, (int)stream.Length - start);
+                                await stream.ReadExactlyAsync(chunk);
                             }
                             else
                             {
                                 chunk = new byte[maxchunkSize];
-                                await stream.ReadAsync(chunk, 0, maxchunkSize);
+                                await stream.ReadExactlyAsync(chunk);
                             }
                             chunks.Add(index, chunk);
                             start = (int)stream.Position;
