@@ -291,8 +291,9 @@ namespace Fleet.Pages.Account
                 await GetVehicleExcelRecords();
                 
 
-                args.Data = VehicleExcelRecords;
-                args.Total = TotalRows;
+                var recordsResult = VehicleExcelRecords.ToDataSourceResult(args.Request);
+                args.Data = recordsResult.Data;
+                args.Total = recordsResult.Total;
             }
             catch (Exception ex)
             {
