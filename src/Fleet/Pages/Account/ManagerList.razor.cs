@@ -211,8 +211,10 @@ namespace Fleet.Pages.Account
                     // Get the related record
 
                     ViewModel.FleetManager = response.Data;
-                    ViewModel.FleetManager.AdditionalPhoneNumber = ViewModel.FleetManager.AdditionalPhoneNumber.Trim().Substring(2);
-                    ViewModel.FleetManager.Mobile = ViewModel.FleetManager.Mobile.Trim().Substring(2);
+                    var additionalPhone = ViewModel.FleetManager.AdditionalPhoneNumber?.Trim();
+                    ViewModel.FleetManager.AdditionalPhoneNumber = additionalPhone != null && additionalPhone.Length >= 2 ? additionalPhone.Substring(2) : additionalPhone;
+                    var mobile = ViewModel.FleetManager.Mobile?.Trim();
+                    ViewModel.FleetManager.Mobile = mobile != null && mobile.Length >= 2 ? mobile.Substring(2) : mobile;
 
                 }
                 else
