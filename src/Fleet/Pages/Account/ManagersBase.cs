@@ -128,8 +128,10 @@ namespace Fleet.Pages.Account
                 if (!string.IsNullOrEmpty(ManagerAspNetUserId) && ManagerAspNetUserId != "0")
                 {
                     FleetManager = (await ManagerService.GetById<FleetManagerModel>(baseModel, ManagerAspNetUserId)).Data;
-                    FleetManager.AdditionalPhoneNumber = FleetManager.AdditionalPhoneNumber.Trim().Substring(2);
-                    FleetManager.Mobile = FleetManager.Mobile.Trim().Substring(2);
+                    var additionalPhone = FleetManager.AdditionalPhoneNumber?.Trim();
+                    FleetManager.AdditionalPhoneNumber = additionalPhone != null && additionalPhone.Length >= 2 ? additionalPhone.Substring(2) : additionalPhone;
+                    var mobile = FleetManager.Mobile?.Trim();
+                    FleetManager.Mobile = mobile != null && mobile.Length >= 2 ? mobile.Substring(2) : mobile;
 
                     await LoadManagerAddress();
                 }
@@ -255,6 +257,8 @@ namespace Fleet.Pages.Account
             catch (Exception ex)
             {
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, nameof(Create), JsonHelper.ToJson(new { CompanyId, ManagerAspNetUserId, FleetManager }));
+                FleetManager.AdditionalPhoneNumber = FleetManager.AdditionalPhoneNumber.Trim().Substring(2);
+                FleetManager.Mobile = FleetManager.Mobile.Trim().Substring(2);
                 ValueContainer?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
             }
 
@@ -281,6 +285,8 @@ namespace Fleet.Pages.Account
             catch (Exception ex)
             {
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, nameof(Update), JsonHelper.ToJson(new { CompanyId, ManagerAspNetUserId, FleetManager }));
+                FleetManager.AdditionalPhoneNumber = FleetManager.AdditionalPhoneNumber.Trim().Substring(2);
+                FleetManager.Mobile = FleetManager.Mobile.Trim().Substring(2);
                 ValueContainer?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
             }
 
