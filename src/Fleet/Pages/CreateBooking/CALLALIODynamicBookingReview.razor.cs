@@ -65,6 +65,7 @@ namespace Fleet.Pages.CreateBooking
         protected string AspNetUserId = string.Empty;
         protected string BookingBy = string.Empty;
         protected CompanySettingResponseModel CompanySettingResponse = new();
+        private bool IsAddressSaved;
         #region Injection
         [Inject] public IVehicleServiceBooking vehicleServiceBooking { get; set; }
         [Inject] private IBookingAuthorizedUserService BookingAuthorizedUserService { get; set; }
@@ -311,7 +312,7 @@ namespace Fleet.Pages.CreateBooking
             try
             {
                 LoaderForAuthUser = true;
-                Regex regEmail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+                Regex regEmail = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
                 bookingAuthorizedUserModel.BookingId = BookingId;
                 if (bookingAuthorizedUserModel.Id == 0)
                 {
@@ -355,10 +356,13 @@ namespace Fleet.Pages.CreateBooking
                         ValueStateManagement?.NotificationComponent.Show(DisplayHelper?.DisplayMessageForValidation(LocalizerComman["licenseDateValidation"]));
                         return;
                     }
-                    bookingAuthorizedUserModel.Mobile = (contryCode + bookingAuthorizedUserModel.Mobile.Trim());
+                    var enteredMobile = bookingAuthorizedUserModel.Mobile.Trim();
+                    bookingAuthorizedUserModel.Mobile = (contryCode + enteredMobile);
                     bookingAuthorizedUserModel.UserType = "AUTHORIZEDUSER";
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Post<int>(bookingAuthorizedUserModel);
+                    if (!result.Succeeded)
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                     bookingAuthorizedUserModel.Id = result.Data;
                     if (result.Succeeded)
                     {
@@ -404,12 +408,15 @@ namespace Fleet.Pages.CreateBooking
                             return;
                         }
                     }
-                    bookingAuthorizedUserModel.Mobile = (contryCode + bookingAuthorizedUserModel.Mobile.Trim());
+                    var enteredMobile = bookingAuthorizedUserModel.Mobile.Trim();
+                    bookingAuthorizedUserModel.Mobile = (contryCode + enteredMobile);
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Put<int>(bookingAuthorizedUserModel);
-                    bookingAuthorizedUserModel.Id = result.Data;
+                    if (!result.Succeeded)
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                     if (result.Succeeded)
                     {
+                        bookingAuthorizedUserModel.Id = result.Data;
                         await BindAuthorizedUsers();
                         DisplayAllUser = true;
                     }
@@ -795,6 +802,10 @@ namespace Fleet.Pages.CreateBooking
                         return;
                     }
                     await AddUpdateAddressForDynamic();
+                    if (!IsAddressSaved)
+                    {
+                        return;
+                    }
                 }
                 if (bookingAuthorizedUserModels.Where(b => b.PickUp.GetValueOrDefault()).Count() == 0)
                 {
@@ -844,6 +855,7 @@ namespace Fleet.Pages.CreateBooking
         protected async Task AddUpdateAddressForDynamic()
         {
             var model = new PatchBaseModel();
+            IsAddressSaved = false;
             try
             {
                 var req = new JsonPatchDocument<BookingModel>();
@@ -854,6 +866,10 @@ namespace Fleet.Pages.CreateBooking
                 model.PageName = PageName;
                 model.PatchRequestBody = jsonRequestBody;
                 var result = await BookingService.GarageAppointmentDateTime<int>(model, Convert.ToInt32(BookingId));
+                if (result != null && result.Succeeded)
+                    IsAddressSaved = true;
+                else if (result != null && result.Messages.Count > 0)
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
             }
             catch (Exception ex)
             {
