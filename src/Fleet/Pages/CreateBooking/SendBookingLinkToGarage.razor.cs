@@ -61,6 +61,7 @@ namespace Fleet.Pages.CreateBooking
 
         protected async Task Save()
         {
+            var mobile = sendBookingLinkModel.Mobile;
             try
             {
                 SelfbookingLoader = true;
@@ -91,6 +92,7 @@ namespace Fleet.Pages.CreateBooking
             finally
             {
                 SelfbookingLoader = false;
+                sendBookingLinkModel.Mobile = mobile;
             }
         }
         protected async Task ValidateEmailId()
