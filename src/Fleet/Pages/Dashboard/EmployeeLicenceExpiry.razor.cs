@@ -53,7 +53,7 @@ namespace Fleet.Pages.Dashboard
                 {
                     if (User.Identity.IsAuthenticated && User.Claims.Where(claim => claim.Type.Contains("nameidentifier")).Any())
                     {
-                        Username = User.Claims.Where(claim => claim.Type.Contains("givenname")).First()?.Value;
+                        Username = User.Claims.Where(claim => claim.Type.Contains("givenname")).FirstOrDefault()?.Value;
                         AspNetUserId = User.Claims.Where(claim => claim.Type.Contains("nameidentifier")).First().Value;
                         await SessionStorage.SetItemAsync("AspNetUserId", AspNetUserId);
                         string? CompanyIdValue = await SessionStorage.GetItemAsync<string>("CompanyId");
