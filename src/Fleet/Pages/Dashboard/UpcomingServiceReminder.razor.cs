@@ -96,7 +96,7 @@ namespace Fleet.Pages.Dashboard
                 {
                     if (user.Identity.IsAuthenticated && user.Claims.Where(claim => claim.Type.Contains("nameidentifier")).Any())
                     {
-                        Username = user?.Claims.Where(claim => claim.Type.Contains("givenname")).First()?.Value;
+                        Username = user?.Claims.Where(claim => claim.Type.Contains("givenname")).FirstOrDefault()?.Value;
                         AspNetUserId = user.Claims.Where(claim => claim.Type.Contains("nameidentifier")).First().Value;
                         await SessionStorage.SetItemAsync("AspNetUserId", AspNetUserId);
                         CompanyId = await SessionStorage.GetItemAsync<string>("CompanyId");
