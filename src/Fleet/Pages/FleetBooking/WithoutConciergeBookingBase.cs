@@ -716,7 +716,12 @@ namespace Fleet.Pages.FleetBookings
                 patchBaseModel.ActionName = "Patch";
                 patchBaseModel.PageName = pageName;
                 patchBaseModel.PatchRequestBody = json;
-                await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                var result = await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                if (!result.Succeeded)
+                {
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
+                    return;
+                }
                 displayTwo = "none";
                 displayThree = "none";
                 displayFour = "block";
@@ -846,7 +851,7 @@ namespace Fleet.Pages.FleetBookings
             try
             {
                 LoaderForth = true;
-                Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$");
+                Regex regex = new Regex(@"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$");
                 bookingAuthorizedUserModel.BookingId = BookingId;
                 if (bookingAuthorizedUserModel.Id == 0)
                 {
@@ -910,6 +915,7 @@ namespace Fleet.Pages.FleetBookings
                     }
                     else
                     {
+                        bookingAuthorizedUserModel.Mobile = bookingAuthorizedUserModel.Mobile?.Substring(contryCode.Length);
                         if (result != null && !result.Succeeded && result.Messages.Count > 0)
                         {
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(result.Messages[0]));
@@ -960,14 +966,15 @@ namespace Fleet.Pages.FleetBookings
                     bookingAuthorizedUserModel.Mobile = contryCode + bookingAuthorizedUserModel.Mobile.Trim();
                     bookingAuthorizedUserModel=WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Put<int>(bookingAuthorizedUserModel);
-                    bookingAuthorizedUserModel.Id = result.Data;
                     if (result.Succeeded)
                     {
+                        bookingAuthorizedUserModel.Id = result.Data;
                         await BindAuthorizedUsers();
                         DisplayAllUser = true;
                     }
                     else
                     {
+                        bookingAuthorizedUserModel.Mobile = bookingAuthorizedUserModel.Mobile?.Substring(contryCode.Length);
                         if (result != null && !result.Succeeded && result.Messages.Count > 0)
                         {
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(result.Messages[0]));
@@ -1331,7 +1338,6 @@ namespace Fleet.Pages.FleetBookings
             PatchBaseModel patchBaseModel = new PatchBaseModel();
             try
             {
-                GetBookingByIdResponse.ERPOrderId = createBookingModel.ERPOrderId;
                 JsonPatchDocument<BookingModel> bookingModel = new JsonPatchDocument<BookingModel>();
                 createBookingModel = WhiteSpaceHelper.RtrimLtrim(createBookingModel);
                 bookingModel.Replace(e => e.ERPOrderId, createBookingModel.ERPOrderId);
@@ -1339,7 +1345,13 @@ namespace Fleet.Pages.FleetBookings
                 patchBaseModel.ActionName = "Patch";
                 patchBaseModel.PageName = pageName;
                 patchBaseModel.PatchRequestBody = json;
-                await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                var result = await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                if (!result.Succeeded)
+                {
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
+                    return;
+                }
+                GetBookingByIdResponse.ERPOrderId = createBookingModel.ERPOrderId;
                 displayTwo = "none";
                 displayThree = "none";
                 displayFour = "none";
