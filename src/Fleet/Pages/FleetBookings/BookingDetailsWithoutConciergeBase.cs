@@ -824,7 +824,13 @@ namespace Fleet.Pages.FleetBookings
                 patchBaseModel.ActionName = "Patch";
                 patchBaseModel.PageName = pageName;
                 patchBaseModel.PatchRequestBody = value;
-                await BookingService.PatchBookedService<int>(patchBaseModel, Convert.ToInt32(BookingId), true, CommonMethod.EnCodeString("Booking Details"));
+                var response = await BookingService.PatchBookedService<int>(patchBaseModel, Convert.ToInt32(BookingId), true, CommonMethod.EnCodeString("Booking Details"));
+                if (!response.Succeeded)
+                {
+                    if (response.Messages != null && response.Messages.Count > 0)
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(response.Messages[0]));
+                    return;
+                }
                 garageRequestModel.AspnetUserId = garageListModel.GarageAspNetId;
                 garageRequestModel.BookingId = Convert.ToInt32(BookingId);
                 garageRequestModel.PageName = pageName;
