@@ -36,6 +36,7 @@ namespace Fleet.Pages.FleetBookings
         protected ForceCompleteModel ForceComplete { get; set; } = new ForceCompleteModel();
         protected BookingByNumberResponseModel BookingSearchResponse { get; set; } = new BookingByNumberResponseModel();
         protected string BookingNumber { get; set; } = string.Empty;
+        private string searchedBookingNumber = string.Empty;
         protected bool Loader;
         private DisplayHelper DisplayHelper { get; set; }
         protected string PageName = "BookingShortcut";
@@ -116,6 +117,7 @@ namespace Fleet.Pages.FleetBookings
                 if (result.Succeeded && result.Data != null)
                 {
                     BookingSearchResponse = result.Data;
+                    searchedBookingNumber = BookingNumber.Trim();
                     await GetBookingTracker(BookingSearchResponse.Id.ToString(), this.AspNetUserId);
 
                     ManageForceCompleteSteps(BookingSearchResponse);
@@ -161,6 +163,7 @@ namespace Fleet.Pages.FleetBookings
                 try
                 {
                     Loader = true;
+                    BookingNumber = searchedBookingNumber;
                     ForceComplete.BookingNo = BookingNumber;
                     ForceComplete.PageName = PageName;
                     ForceComplete.ActionName = "Post";
@@ -205,6 +208,7 @@ namespace Fleet.Pages.FleetBookings
                 if (value)
                 {
                     Loader = true;
+                    BookingNumber = searchedBookingNumber;
                     ForceComplete.BookingNo = BookingNumber;
                     ForceComplete.PageName = PageName;
                     ForceComplete.ActionName = "Post";
