@@ -139,6 +139,7 @@ namespace Fleet.Pages.FleetBookings
                     bookingAddressModel.PageName = pageName;
                     bookingAddressModel.AspnetUserId = AspNetUserId;
                     bookingAddressModel.BookingId = Convert.ToInt32(BookingId);
+                    bool saved = false;
                     bookingAddressModel = WhiteSpaceHelper.RtrimLtrim(bookingAddressModel);
 
 
@@ -148,6 +149,7 @@ namespace Fleet.Pages.FleetBookings
                         {
                             bookingAddressModel.ActionName = "Add";
                             var addressresult = await ManagerAddressService.PostBookingAddress<int>(bookingAddressModel);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForCreate(addressresult, "Address"));
 
                         }
@@ -155,6 +157,7 @@ namespace Fleet.Pages.FleetBookings
                         {
                             bookingAddressModel.ActionName = "Update";
                             var addressresult = await ManagerAddressService.PutBookingAddress<int>(bookingAddressModel, bookingAddressModel.Id);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForUpdate(addressresult, "Address"));
 
                         }
@@ -166,6 +169,7 @@ namespace Fleet.Pages.FleetBookings
                         {
                             bookingAddressModel.ActionName = "Add";
                             var addressresult = await EmployeeAddressService.Post<int>(bookingAddressModel);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForCreate(addressresult, "Address"));
 
                         }
@@ -173,6 +177,7 @@ namespace Fleet.Pages.FleetBookings
                         {
                             bookingAddressModel.ActionName = "Update";
                             var addressresult = await EmployeeAddressService.Put<int>(bookingAddressModel, bookingAddressModel.Id);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForUpdate(addressresult, "Address"));
                         }
 
@@ -185,6 +190,7 @@ namespace Fleet.Pages.FleetBookings
                             bookingAddressModel.ActionName = "Add";
 
                             var addressresult = await AuthorizedAddressService.Post<int>(bookingAddressModel);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForCreate(addressresult, "Address"));
 
                         }
@@ -192,8 +198,13 @@ namespace Fleet.Pages.FleetBookings
                         {
                             bookingAddressModel.ActionName = "Update";
                             var addressresult = await AuthorizedAddressService.Put<int>(bookingAddressModel);
+                            saved = addressresult.Succeeded;
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForUpdate(addressresult, "Address"));
                         }
+                    }
+                    if (!saved)
+                    {
+                        return;
                     }
                     if (!string.IsNullOrEmpty(BookingId))
                     {
