@@ -124,6 +124,7 @@ namespace Fleet.Pages.FleetBookings
                             NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
 
                         }
+                        return;
                     }
                 }
                 else
@@ -141,6 +142,7 @@ namespace Fleet.Pages.FleetBookings
                             NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
 
                         }
+                        return;
                     }
                 }
                 await Close.InvokeAsync();
