@@ -56,9 +56,9 @@ namespace Fleet.Pages.Configuration
       
             try
             {
-                CompanyId = await SessionStorage.GetItemAsync<string>("CompanyId");
-
                 DisplayHelper = new DisplayHelper(LocalizerComman);
+
+                CompanyId = await SessionStorage.GetItemAsync<string>("CompanyId");
                 PricingModel = await SessionStorage.GetItemAsync<string>("PricingModel");
                 await GetClientsByCompanyForDropDown();
             }
