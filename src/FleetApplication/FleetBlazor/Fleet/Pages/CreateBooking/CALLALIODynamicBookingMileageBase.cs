@@ -133,6 +133,7 @@ namespace Fleet.Pages.CreateBooking
                 baseModel.PageName = pageName;
                 baseModel.ActionName = "GetPostCodeDetails";
                 selectedServiceType = true;
+                WithoutConcierge = true;
                 if (string.IsNullOrEmpty(postCode) || string.IsNullOrEmpty(postCode.Trim()))
                 {
                     ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(LocalizerComman["enterPostcode"]));
