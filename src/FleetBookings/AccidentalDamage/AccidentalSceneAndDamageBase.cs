@@ -258,7 +258,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                     var format = "image/*";
                     item.ImageLoader = true;
                     var buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     item.BookingId = Convert.ToInt32(GetBookingByIdResponse.Id);
                     item.ImageUrl = $"data:{format};base64,{Convert.ToBase64String(buffer)}";
                     item.FileName = file.Name;
@@ -306,7 +306,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                     var format = "image/*";
                     item.ImageLoader = true;
                     var buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     item.ImageUrl = $"data:{format};base64,{Convert.ToBase64String(buffer)}";
                     item.FileName = file.Name;
                     item.FileId = fileId;
@@ -350,7 +350,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                     var format = "image/*";
                     item.ImageLoader = true;
                     var buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     item.ImageUrl = $"data:{format};base64,{Convert.ToBase64String(buffer)}";
                     item.FileName = file.Name;
                     item.FileId = fileId;
@@ -394,7 +394,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                     var format = "image/*";
                     item.ImageLoader = true;
                     var buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     item.BookingId = GetBookingByIdResponse.Id;
                     item.ImageUrl = $"data:{format};base64,{Convert.ToBase64String(buffer)}";
                     item.FileName = file.Name;
