@@ -244,8 +244,10 @@ namespace Fleet.Pages.Account
                 }
                 else if (getVehicleDetails.Data != null && getVehicleDetails.Data.Natcode == null)
                 {
+                    displayIdentifyVehicle = "block";
                     displayMsgForNullNatcode = "block";
                     displayVehicles = "none";
+                    return;
                 }
                 else if (getVehicleDetails.Data == null && !getVehicleDetails.Succeeded)
                 {
