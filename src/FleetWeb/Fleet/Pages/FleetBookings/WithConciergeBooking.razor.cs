@@ -21,10 +21,11 @@ namespace Fleet.Pages.FleetBookings
         /// </summary>
         public async Task SaveUpdateAuthorizedUser()
         {
+            string enteredMobile = null;
             try
             {
                 this.LoaderFifth = true;
-                string EmailRegex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$";
+                string EmailRegex = @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$";
                 Regex regex = new Regex(EmailRegex);
 
                 this.bookingAuthorizedUserModel.BookingId = this.BookingId;
@@ -77,6 +78,7 @@ namespace Fleet.Pages.FleetBookings
                     }
                 }
 
+                enteredMobile = this.bookingAuthorizedUserModel.Mobile;
                 this.bookingAuthorizedUserModel.Mobile = this.contryCode + this.bookingAuthorizedUserModel.Mobile.Trim();
                 if (isNewUser)
                 {
@@ -86,7 +88,10 @@ namespace Fleet.Pages.FleetBookings
                 var result = isNewUser
                     ? await this.BookingAuthorizedUserService.Post<int>(this.bookingAuthorizedUserModel)
                     : await this.BookingAuthorizedUserService.Put<int>(this.bookingAuthorizedUserModel);
-                this.bookingAuthorizedUserModel.Id = result.Data;
+                if (isNewUser && result.Succeeded)
+                {
+                    this.bookingAuthorizedUserModel.Id = result.Data;
+                }
                 if (result.Succeeded)
                 {
                     await this.BindAuthorizedUsers();
@@ -94,6 +99,7 @@ namespace Fleet.Pages.FleetBookings
                 }
                 else
                 {
+                    this.bookingAuthorizedUserModel.Mobile = enteredMobile;
                     if (result != null && !result.Succeeded && result.Messages.Count > 0)
                     {
                         this.ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(result.Messages[0]));
@@ -104,6 +110,10 @@ namespace Fleet.Pages.FleetBookings
             catch (Exception ex)
             {
                 this.Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, "SaveUpdateAuthorizedUser", JsonHelper.ToJson(new { this.bookingAuthorizedUserModel }));
+                if (enteredMobile != null && this.bookingAuthorizedUserModel != null)
+                {
+                    this.bookingAuthorizedUserModel.Mobile = enteredMobile;
+                }
                 this.ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
             }
             finally {
@@ -214,7 +224,6 @@ namespace Fleet.Pages.FleetBookings
             PatchBaseModel patchBaseModel = new PatchBaseModel();
             try
             {
-                GetBookingByIdResponse.ERPOrderId = createBookingModel.ERPOrderId;
                 JsonPatchDocument<BookingModel> bookingModel = new JsonPatchDocument<BookingModel>();
                 createBookingModel = WhiteSpaceHelper.RtrimLtrim(createBookingModel);
                 bookingModel.Replace(e => e.ERPOrderId, createBookingModel.ERPOrderId);
@@ -224,6 +233,15 @@ namespace Fleet.Pages.FleetBookings
                 patchBaseModel.PageName = pageName;
                 patchBaseModel.PatchRequestBody = resultBookingModel;
                 var result = await this.BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                if (result == null || !result.Succeeded)
+                {
+                    if (result != null && result.Messages.Count > 0)
+                    {
+                        this.ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(result.Messages[0]));
+                    }
+                    return;
+                }
+                GetBookingByIdResponse.ERPOrderId = createBookingModel.ERPOrderId;
                 
                 displayTwo = "none";
                 displayThree = "none";
