@@ -291,7 +291,7 @@ namespace Fleet.Pages.Configuration
                         continue;
                     }
                     DateTime datetime = Convert.ToDateTime(item.SendToDate);
-                    item.DateToSend = ConvertToDatetime.ConvertLocalDateTimeToUtc(datetime.Add(DateTime.Now.TimeOfDay));
+                    item.DateToSend = ConvertToDatetime.ConvertLocalDateTimeToUtc(datetime.Date.Add(DateTime.Now.TimeOfDay));
                     var result = await CompanyReminderSettingService.PostNewLetterId<bool>(item);
                     if (result.Succeeded)
                     {
