@@ -115,8 +115,8 @@ namespace Fleet.Pages.Account
                     baseModel.ActionName = "GetCompanyInfoById";
                     IResult<FleetCompanyModel> response = await CompanyService.GetById<FleetCompanyModel>(baseModel, CompanyId);
                     ViewModel.CompanyInformation = response.Data;
-                    ViewModel.CompanyInformation.mobile = ViewModel.CompanyInformation.mobile.Substring(2);
-                    ViewModel.CompanyInformation.additionalPhoneNumber = ViewModel.CompanyInformation.additionalPhoneNumber.Substring(2);
+                    ViewModel.CompanyInformation.mobile = ViewModel.CompanyInformation.mobile?.Length >= 2 ? ViewModel.CompanyInformation.mobile.Substring(2) : ViewModel.CompanyInformation.mobile;
+                    ViewModel.CompanyInformation.additionalPhoneNumber = ViewModel.CompanyInformation.additionalPhoneNumber?.Length >= 2 ? ViewModel.CompanyInformation.additionalPhoneNumber.Substring(2) : ViewModel.CompanyInformation.additionalPhoneNumber;
                     if (ViewModel.CompanyInformation.CompanyBankDetail == null)
                     {
                         ViewModel.CompanyInformation.CompanyBankDetail = new CompanyBankDetails();
@@ -140,6 +140,7 @@ namespace Fleet.Pages.Account
         protected async Task UpdateCompanyInformation()
         {
             IResult<int> response;
+            bool prefixed = false;
             try
             {
                 if (ViewModel.CompanyInformation.CompanyBankDetail.IBAN.Length < 6 || ViewModel.CompanyInformation.CompanyBankDetail.BIC.Length < 6 || ViewModel.CompanyInformation.CompanyBankDetail.VATNumber.Length < 6)
@@ -153,11 +154,13 @@ namespace Fleet.Pages.Account
                  
                 ViewModel.CompanyInformation.mobile = contryCode + ViewModel.CompanyInformation.mobile;
                 ViewModel.CompanyInformation.additionalPhoneNumber = contryCode + ViewModel.CompanyInformation.additionalPhoneNumber;
+                prefixed = true;
                 ViewModel.CompanyInformation = WhiteSpaceHelper.RtrimLtrim(ViewModel.CompanyInformation);
                 ViewModel.CompanyInformation.CompanyBankDetail = WhiteSpaceHelper.RtrimLtrim(ViewModel.CompanyInformation.CompanyBankDetail);
                 response = await CompanyService.Put<int>(ViewModel.CompanyInformation, ViewModel.CompanyInformation.Id);
                 ViewModel.CompanyInformation.mobile = ViewModel.CompanyInformation.mobile.Substring(2);
                 ViewModel.CompanyInformation.additionalPhoneNumber = ViewModel.CompanyInformation.additionalPhoneNumber.Substring(2);
+                prefixed = false;
 
 
                 if (response.Succeeded)
@@ -178,6 +181,11 @@ namespace Fleet.Pages.Account
             }
             finally
             {
+                if (prefixed)
+                {
+                    ViewModel.CompanyInformation.mobile = ViewModel.CompanyInformation.mobile?.Length >= 2 ? ViewModel.CompanyInformation.mobile.Substring(2) : ViewModel.CompanyInformation.mobile;
+                    ViewModel.CompanyInformation.additionalPhoneNumber = ViewModel.CompanyInformation.additionalPhoneNumber?.Length >= 2 ? ViewModel.CompanyInformation.additionalPhoneNumber.Substring(2) : ViewModel.CompanyInformation.additionalPhoneNumber;
+                }
                 PageProcessing = false;
             }
         }
