@@ -115,7 +115,7 @@ namespace Fleet.Pages.FleetBookings
             catch (Exception ex)
             {
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, nameof(OnInitializedAsync), $"{JsonHelper.ToJson(new { AspNetUserId, BookingId })}");
-                ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
+                ValueStateManagement?.NotificationComponent?.Show((DisplayHelper ?? new DisplayHelper(LocalizerComman)).DisplayMessageForExeception());
             }
         }
         #endregion
