@@ -182,7 +182,7 @@ namespace Fleet.Pages.Account
                     formBuilder.AddAttribute(102, "CssClass", "form-control ");
                     formBuilder.AddAttribute(103, "Format", "dd-MM-yyyy");
                     formBuilder.AddAttribute(104, "DateFormat", locCommon?["dd-MM-yyyy"].Value);
-                    formBuilder.AddAttribute(105, "Min", DateTime.Now.Date);
+                    formBuilder.AddAttribute(105, "Max", DateTime.Now.Date);
                     formBuilder.AddAttribute(106, "Id", "RegDate");
                     formBuilder.AddAttribute(107, "Value", VehicleIdentificationQuery.RegDate);
                     formBuilder.AddAttribute(108, "ValueChanged", EventCallback.Factory.Create<DateTime?>(this, value => { VehicleIdentificationQuery.RegDate = value; }));
