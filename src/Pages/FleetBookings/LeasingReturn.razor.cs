@@ -121,6 +121,7 @@ namespace Fleet.Pages.FleetBookings
             var backendResponse = await BookingService.BackendApiGetLeasingReturnBookingByBookingId(BookingId);
             leasingReturnResponse = backendResponse.Result;
             bookingLeasingCostingDetailResponse = backendResponse!.Result.GetBookingLeasingCostingDetailResponse!;
+            bookingResponse = bookingLeasingCostingDetailResponse;
             getCompanyVehicleByBookingIdResponse = backendResponse!.Result.GetCompanyVehicleByBookingIdResponse!;
             getAppraisalDetailResponse = backendResponse!.Result.BookingAppraisalServices!;
 
@@ -195,8 +196,8 @@ namespace Fleet.Pages.FleetBookings
                 await MenuItemAccessControlService.UpdateLeasingReturnCheckListInProcessState(BookingId, false);
                 ToastService.ShowSuccess(locCommon["summary-succeed-message"].ToString(), locCommon["summary-succeed-message-heading"].ToString());
                 navigationManager.NavigateTo("/bookings");
-                PageProcessing = false;
             }
+            PageProcessing = false;
         }
         public async Task ApproveForSmartRepair()
         {
