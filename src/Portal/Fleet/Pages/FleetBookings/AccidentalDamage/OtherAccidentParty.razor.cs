@@ -224,7 +224,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                 if (file.Extension.ToLower() == ".jpg" || file.Extension.ToLower() == ".png" || file.Extension.ToLower() == ".pdf")
                 {
                     byte[] buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     ViewModel.BlobFileOtherCarPlateProperties.FileName = file.Name;
                     ViewModel.BlobFileOtherCarPlateProperties.FileId = fileId;
                     ViewModel.BlobFileOtherCarPlateProperties.FileData = buffer;
@@ -275,7 +275,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
 
                     item.ImageLoader = true;
                     byte[] buffer = new byte[file.Stream.Length];
-                    await file.Stream.ReadAsync(buffer);
+                    await file.Stream.ReadExactlyAsync(buffer);
                     item.BookingId = Convert.ToInt32(GetBookingByIdResponse.Id);
                     item.ImageUrl = "data:" + format + ";base64," + Convert.ToBase64String(buffer);
                     item.FileName = file.Name;
