@@ -33,7 +33,8 @@ namespace Fleet.Pages.Configuration
         [Inject]
         private Services.Interface.ILogsService LogsService { get; set; } 
 
-        DisplayHelper DisplayHelper { get; set; }
+        [Inject]
+        private IDisplayHelper DisplayHelper { get; set; }
 
         [Parameter]
         public long Id { get; set; }
