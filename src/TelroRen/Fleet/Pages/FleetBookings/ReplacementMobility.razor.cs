@@ -190,8 +190,14 @@ public class ReplacementMobilityBase : ComponentBase
                     replacementMobilityModel.Id = postResult.Data;
                     ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForInfo(LocalizerComman["successfullyAddedReplacement"]));
                 }
-                else if (postResult.Messages != null && postResult.Messages.Any())
-                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForWarning(postResult.Messages[0]));
+                else
+                {
+                    if (postResult.Messages != null && postResult.Messages.Any())
+                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForWarning(postResult.Messages[0]));
+                    if (!string.IsNullOrEmpty(replacementMobilityModel.ContactNumber))
+                        replacementMobilityModel.ContactNumber = replacementMobilityModel.ContactNumber.Remove(0, contryCode.Length);
+                    return;
+                }
             }
             await UploadReplacementMobilityInvoice(replacementMobilityModel.Id);
             await LoadAllMobility();
@@ -378,7 +384,7 @@ public class ReplacementMobilityBase : ComponentBase
         foreach (var file in args.Files)
         {
             byte[] buffer = new byte[file.Stream.Length];
-            await file.Stream.ReadAsync(buffer);
+            await file.Stream.ReadExactlyAsync(buffer);
             uploadReplacementMobilityInvoiceModel.ChunkData = buffer;
             uploadReplacementMobilityInvoiceModel.OriginalChunkId = "1";
             uploadReplacementMobilityInvoiceModel.ChunkId = "1";
