@@ -67,15 +67,15 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
             try
             {
                 GridRef = new();
+                DisplayHelper = new DisplayHelper(LocalizerComman);
                 await GetClientsByCompanyForDropDown();
                 CompanyId = await SessionStorage.GetItemAsync<int?>(ConstantVariables.CompanyId);
-                DisplayHelper = new DisplayHelper(LocalizerComman);
                 var AuthenticationStateUser = (await AuthenticationState!).User;
                 if (AuthenticationStateUser is not null && AuthenticationStateUser.Identity!.IsAuthenticated)
                 {
                     if (AuthenticationStateUser.Identity.IsAuthenticated && AuthenticationStateUser.Claims.Where(claim => claim.Type.Contains(ConstantVariables.nameidentifier)).Any(claim => claim.Type.Contains(ConstantVariables.nameidentifier)))
                     {
-                        Username = AuthenticationStateUser.Claims.First(claim => claim.Type.Contains(ConstantVariables.givenname))?.Value!;
+                        Username = AuthenticationStateUser.Claims.FirstOrDefault(claim => claim.Type.Contains(ConstantVariables.givenname))?.Value ?? string.Empty;
                         AspNetUserId = AuthenticationStateUser.Claims.First(claim => claim.Type.Contains(ConstantVariables.nameidentifier)).Value;
                         await SessionStorage.SetItemAsync(ConstantVariables.AspNetUserId, AspNetUserId);
 
@@ -149,9 +149,11 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
                 }
                 else if (args.Request.Sorts.Count > 0)
                 {
-                    var DataSourceResult = GetVehicleContractExpiryResponse.ToDataSourceResult(args.Request);
+                    PageNumber = args.Request.Page;
+                    await GetVehicleContractExpiry();
+                    var DataSourceResult = GetVehicleContractExpiryResponse.ToDataSourceResult(new DataSourceRequest { Sorts = args.Request.Sorts });
                     args.Data = DataSourceResult.Data;
-                    args.Total = DataSourceResult.Total;
+                    args.Total = TotalRecord;
                 }
                 else
                 {
