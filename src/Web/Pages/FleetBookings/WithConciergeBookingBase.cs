@@ -103,7 +103,12 @@ namespace Fleet.Pages.FleetBookings
                 patchBaseModel.ActionName = "Patch";
                 patchBaseModel.PageName = pageName;
                 patchBaseModel.PatchRequestBody = patchBodyPayment;
-                await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                var result = await BookingService.GarageAppointmentDateTime<int>(patchBaseModel, BookingId);
+                if (result is null || !result.Succeeded)
+                {
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForExeception());
+                    return;
+                }
 
                 displayTwo = "none";
                 displayThree = "none";
