@@ -131,8 +131,9 @@ namespace Fleet.Pages.Account
                     await Load();
                 }
 
-                args.Data = FleetUser;
-                args.Total = TotalRecord;
+                var pagedResult = FleetUser.ToDataSourceResult(args.Request);
+                args.Data = pagedResult.Data;
+                args.Total = pagedResult.Total;
 
             }
             catch (Exception exc)
