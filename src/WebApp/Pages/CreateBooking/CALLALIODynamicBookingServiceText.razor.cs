@@ -215,6 +215,7 @@ namespace Fleet.Pages.CreateBooking
                 fileList.ActionName = "UploadImage";
                 fileList.PageName = PageName;
                 var response = await ApiServices.Post<UploadFileToBlobResponse>(ApiConstants.AppConfiguration.FileUploadOnBlob, fileList);
+                uploadedFilePath = string.Empty;
 
                 if (response != null && response.Data != null & response.Succeeded)
                 {
@@ -222,6 +223,11 @@ namespace Fleet.Pages.CreateBooking
                     {
                         uploadedFilePath = data;
                     }
+                }
+                if (string.IsNullOrEmpty(uploadedFilePath))
+                {
+                    ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessage(false, MessageConstants.Comman.NetworkFailure));
+                    return;
                 }
                 model.FilePath = uploadedFilePath;
                 model.MediaUserType = "UserDiagnosisPictures";
@@ -464,6 +470,10 @@ namespace Fleet.Pages.CreateBooking
                 Logger?.LogError(ex, LoggerErrorMessageConstant.ActionNameWithViewModel, "Save", JsonHelper.ToJson(new { diagnosticServiceTypeRequest }));
                 #endregion
                 ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForExeception());
+            }
+            finally
+            {
+                Loader = false;
             }
         }
         #endregion
