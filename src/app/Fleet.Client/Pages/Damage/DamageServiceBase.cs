@@ -51,7 +51,7 @@ namespace Fleet.Pages.Damage
         {
             try
             {
-                this.getDamagePortalModel.User = "f3fd9a58-29b7-4c5d-b139-0d059f631e9a";
+                this.getDamagePortalModel.User = AspNetUserId;
                 this.getDamagePortalModel.Page = "damage";
                 this.getDamagePortalModel.PageName = PageName;
                 this.getDamagePortalModel.ActionName = "Get";
