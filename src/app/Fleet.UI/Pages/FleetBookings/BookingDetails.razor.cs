@@ -224,8 +224,8 @@ namespace Fleet.Pages.FleetBookings
 
                 if (ViewModel.BookingModel.AuthorizedUser.Count() > 0)
                 {
-                    pickupAuthorizedUser = ViewModel.BookingModel.AuthorizedUser.Where(a => a.UserType == "AUTHORIZEDUSER" || a.UserType == "GUESTAUTHORIZEDUSER" && a.PickUp == true).FirstOrDefault() ?? new BookingAuthorizedUserModel();
-                    dropoffAuthorizedUser = ViewModel.BookingModel.AuthorizedUser.Where(a => a.UserType == "AUTHORIZEDUSER" || a.UserType == "GUESTAUTHORIZEDUSER" && a.Delivery == true).FirstOrDefault() ?? new BookingAuthorizedUserModel();
+                    pickupAuthorizedUser = ViewModel.BookingModel.AuthorizedUser.Where(a => (a.UserType == "AUTHORIZEDUSER" || a.UserType == "GUESTAUTHORIZEDUSER") && a.PickUp == true).FirstOrDefault() ?? new BookingAuthorizedUserModel();
+                    dropoffAuthorizedUser = ViewModel.BookingModel.AuthorizedUser.Where(a => (a.UserType == "AUTHORIZEDUSER" || a.UserType == "GUESTAUTHORIZEDUSER") && a.Delivery == true).FirstOrDefault() ?? new BookingAuthorizedUserModel();
                 }
 
                 await BindEmployeePickupPics();
@@ -1090,7 +1090,7 @@ namespace Fleet.Pages.FleetBookings
 
                     if (result.Succeeded)
                     {
-                        tierHotelModel = new();
+                        tierHotelModel = null;
                         ViewModel?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForInfo(Localizer["tierHotelDeleted"]));
                     }
                     else if (result is not null && !result.Succeeded && result.Messages.Count > 0)
