@@ -174,7 +174,7 @@ namespace Fleet.Pages.Account
                     if (file.Extension.ToLower() == ".jpg" || file.Extension.ToLower() == ".jpeg" || file.Extension.ToLower() == ".png" || file.Extension.ToLower() == ".pdf" || file.Extension.ToLower() == ".xlsx" || file.Extension.ToLower() == ".docx" || file.Extension.ToLower() == ".csv" || file.Extension.ToLower() == ".txt")
                     {
                         var BufferData = new byte[file.Stream.Length];
-                        await file.Stream.ReadAsync(BufferData);
+                        await file.Stream.ReadExactlyAsync(BufferData);
 
                         uploadVehicleDocumentModel.UploadDetails.Add(new UploadDetails
                         {
