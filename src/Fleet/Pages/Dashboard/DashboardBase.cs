@@ -63,7 +63,7 @@ namespace Fleet.Pages.Dashboard
                 {
                     if (user.Identity.IsAuthenticated && user.Claims.Where(claim => claim.Type.Contains("nameidentifier")).Any())
                     {
-                        Username = user.Claims.First(claim => claim.Type.Contains("givenname"))?.Value;
+                        Username = user.Claims.FirstOrDefault(claim => claim.Type.Contains("givenname"))?.Value;
                         AspNetUserId = user.Claims.First(claim => claim.Type.Contains("nameidentifier")).Value;
                         PricingModel = user.Claims.First(claim => claim.Type.Contains("CompanyPricingModel")).Value; // Set PricingModel from claims
 
