@@ -76,9 +76,8 @@ namespace Fleet.Pages.Dashboard
             try
             {
                 GridRef = new TelerikGrid<UpcomingContractExpiryModel>();
-                CompanyId = await this.SessionStorage.GetItemAsync<string>("CompanyId");
-
                 this.DisplayHelper = new DisplayHelper(this.LocalizerComman);
+                CompanyId = await this.SessionStorage.GetItemAsync<string>("CompanyId");
 
                 var authState = await AuthenticationState;
 

@@ -37,6 +37,7 @@ public class OrderBookedBase : ComponentBase
     {
         try
         {
+            this.DisplayHelper = new DisplayHelper(LocalizerComman);
             var authState = await AuthenticationState!;
             var user = authState.User;
             if (user is null || !user.Identity!.IsAuthenticated)
@@ -52,7 +53,6 @@ public class OrderBookedBase : ComponentBase
             }
             this.AspNetUserId = user.Claims.Where(claim => claim.Type.Contains("nameidentifier")).First().Value;
             await SessionStorage.SetItemAsync("AspNetUserId", AspNetUserId);
-            this.DisplayHelper = new DisplayHelper(LocalizerComman);
             await Load();
         }
         catch (Exception ex)
