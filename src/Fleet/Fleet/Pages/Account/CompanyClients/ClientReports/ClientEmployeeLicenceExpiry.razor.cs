@@ -172,9 +172,11 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
                 }
                 else if (args.Request.Sorts.Count > 0)
                 {
-                    var response = UpcomingLicenseExpirylist.ToDataSourceResult(args.Request);
+                    PageNumber = args.Request.Page;
+                    await GetEmployeeLicenseExpiry();
+                    var response = UpcomingLicenseExpirylist.ToDataSourceResult(new DataSourceRequest { Sorts = args.Request.Sorts });
                     args.Data = response.Data;
-                    args.Total = response.Total;
+                    args.Total = TotalRecord;
                 }
                 else
                 {
