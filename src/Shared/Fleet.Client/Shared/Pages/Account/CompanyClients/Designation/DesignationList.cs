@@ -155,8 +155,9 @@ namespace Fleet.Pages.Account.CompanyClients.Designation
                 ViewModel.PageNumber = args.Request.Page;
                 await Load();
 
-                args.Data = ViewModel.CompanyDesignationResponse;
-                args.Total = ViewModel.TotalRecord;
+                var pagedResult = ViewModel.CompanyDesignationResponse.ToDataSourceResult(args.Request);
+                args.Data = pagedResult.Data;
+                args.Total = pagedResult.Total;
             }
             catch (Exception exception)
             {
