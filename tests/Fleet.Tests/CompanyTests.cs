@@ -132,6 +132,11 @@ namespace Fleet.Tests
             Assert.Contains("BK-1101", details.Markup);
             Assert.Contains("BK-1102", details.Markup);
             Assert.DoesNotContain("BK-1103", details.Markup);
+
+            details.FindAll("input[type=text]")[1].Change("BK-9999");
+            details.Find("button[title='search']").Click();
+            details.WaitForAssertion(() => Assert.DoesNotContain("BK-1101", details.Markup), Wait);
+            Assert.DoesNotContain("299.40", details.Markup);
         }
 
         [Fact]

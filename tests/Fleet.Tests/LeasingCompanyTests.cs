@@ -73,6 +73,24 @@ namespace Fleet.Tests
 
             page.WaitForAssertion(() => Assert.Contains("Beta Leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
             Assert.Equal("49301234567", (await Stored(context)).Single()["invoiceAddress"]["phone"].GetValue<string>());
+
+            var row = (await Stored(context)).Single();
+            row["invoiceAddress"]["id"] = 11;
+            row["costApprovalAddress"] = row["invoiceAddress"].DeepClone();
+            row["costApprovalAddress"]["id"] = 12;
+            row["costApprovalAddress"]["street"] = "Allee";
+            row["costApprovalAddress"]["isSameAsInvoiceAddress"] = false;
+            await context.Services.GetRequiredService<HttpClient>().PutAsJsonAsync($"api/leasingcompany/{row["id"]}", row);
+            OpenForm(page, p => p.Find("button[title=edit]"));
+            page.Find("input[placeholder=leasingcompanyname]").Input("Gamma Leasing");
+            page.Find("input[type=checkbox]").Change(true);
+            page.WaitForElement("form").Submit();
+
+            page.WaitForAssertion(() => Assert.Contains("Gamma Leasing", page.Find("table").TextContent), TimeSpan.FromSeconds(10));
+            var saved = (await Stored(context)).Single();
+            Assert.Equal(11, saved["invoiceAddress"]["id"].GetValue<int>());
+            Assert.Equal(12, saved["costApprovalAddress"]["id"].GetValue<int>());
+            Assert.Equal("Weg", saved["costApprovalAddress"]["street"].GetValue<string>());
         }
 
         [Fact]
