@@ -96,6 +96,19 @@ namespace Fleet.Tests
             var edit = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4").Add(t => t.EditTier, "Update"));
             edit.WaitForState(() => edit.FindAll("input[value=Lagerstraße]").Count == 1, TimeSpan.FromSeconds(10));
             Assert.Single(edit.FindAll("input[value='301234567']"));
+
+            var page = ConciergeDetails(context, 4);
+            AngleSharp.Dom.IElement Wheels() => Card(page, "Wheelcollectiondetails");
+            await page.InvokeAsync(() => Wheels().QuerySelector("a.btn-default")!.Click());
+            page.WaitForState(() => Wheels().QuerySelectorAll("select").Length == 2, TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Wheels().QuerySelectorAll("select")[1].Change("TireHotel"));
+            page.WaitForState(() => Wheels().TextContent.Contains("Reifenhotel Nord"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Wheels().QuerySelector("button.fill-red-icon")!.Click());
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "delete").Click());
+            page.WaitForState(() => page.Markup.Contains("tierHotelDeleted"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => Wheels().QuerySelector("a.btn-green")!.Click());
+            page.WaitForState(() => page.Markup.Contains("addWheelHotel"), TimeSpan.FromSeconds(10));
+            Assert.Contains("\"wheelLocationType\":\"Home\"", await Stored(context, "api/booking/4"));
         }
 
         private static AngleSharp.Dom.IElement Card(IRenderedComponent<BookingDetails> page, string header) =>

@@ -113,10 +113,15 @@ namespace Fleet.Tests
             notification.WaitForAssertion(() => Assert.Contains("mileageLessThan42000 km.", notification.Markup));
             Assert.EndsWith("/", Uri);
 
+            page.FindAll("input")[1].Change("80331");
+            page.Find("button.verify-btn").Click();
+            page.WaitForAssertion(() => Assert.Contains("München", page.Markup));
             page.FindAll("input")[0].Change("43000");
             page.Find("#btnMilageNext").Click();
             page.WaitForAssertion(() => Assert.EndsWith("/services-list", Uri));
             Assert.Equal(43000, (await Cart()).EnteredMileage);
+            Assert.Equal("80331", (await Cart()).Postcode);
+            Assert.True((await Cart()).IsWithOutConcierge);
         }
 
         [Theory]
