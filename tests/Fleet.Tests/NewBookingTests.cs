@@ -123,6 +123,7 @@ namespace Fleet.Tests
         {
             await SignIn();
             var id = await StoredBooking("FB-9003", "BookingConfirmed");
+            var other = await StoredBooking("FB-9006", "BookingConfirmed");
             var page = context.Render<BookingShortcut>();
             page.WaitForAssertion(() => page.Find("input"));
             page.FindAll("input")[0].Change("FB-9003");
@@ -130,12 +131,14 @@ namespace Fleet.Tests
             page.WaitForAssertion(() => Assert.Equal("Erika Muster", page.Find("#EmployeeName").GetAttribute("value")));
             Assert.Equal("VW Golf", page.Find("#CarModel").GetAttribute("value"));
 
+            await page.InvokeAsync(() => page.FindAll("input")[0].Change("FB-9006")); // typed, not searched
             page.FindAll("input.k-checkbox")[0].Change(true);
             page.WaitForAssertion(() => Assert.Null(page.FindAll("input.k-checkbox")[1].GetAttribute("disabled")), TimeSpan.FromSeconds(5));
             Assert.Equal("AtWorkshop", (string)(await Stored($"api/booking/{id}"))["data"]!["statusCode"]);
             page.FindAll("input.k-checkbox")[1].Change(true);
             page.WaitForAssertion(() => Assert.Equal(2, page.FindAll("input.k-checkbox[checked]").Count), TimeSpan.FromSeconds(5));
             Assert.Equal("BookingCompleted", (string)(await Stored($"api/booking/{id}"))["data"]!["statusCode"]);
+            Assert.Equal("BookingConfirmed", (string)(await Stored($"api/booking/{other}"))["data"]!["statusCode"]);
         }
 
         [Fact]

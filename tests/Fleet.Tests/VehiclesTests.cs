@@ -135,7 +135,7 @@ namespace Fleet.Tests
             search.WaitForState(() => search.FindAll("input.k-textbox").Count == 2, Wait);
             Act(() => search.FindAll("input.k-textbox")[0].InputAsync(new ChangeEventArgs { Value = "0603" }));
             Act(() => search.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "BJM" }));
-            Act(() => search.Find("input#RegDate").ChangeAsync(new ChangeEventArgs { Value = DateTime.Today.ToString("yyyy-MM-dd") }));
+            Act(() => search.Find("input#RegDate").ChangeAsync(new ChangeEventArgs { Value = "2021-03-15" }));
             Act(() => search.Find("form").SubmitAsync());
             search.WaitForState(() => search.FindAll("button.select").Count == 2, Wait);
             Assert.Contains("Passat 1.5 TSI", search.Markup);
@@ -145,6 +145,7 @@ namespace Fleet.Tests
             var page = context.Render<AddUpdateVehicleInformation>(parameters => parameters.AddCascadingValue(auth));
             page.WaitForState(() => page.FindAll("input#contractStartDate").Count == 1 && page.Markup.Contains("Golf 2.0 TDI"), Wait);
             Assert.Equal("0603", page.FindAll("input.k-textbox")[4].GetAttribute("value"));
+            Assert.Equal("2021-03-15", page.Find("input#service-date").GetAttribute("value"));
             Act(() => page.FindAll("input.k-textbox")[0].InputAsync(new ChangeEventArgs { Value = "WVWZZZ1KZAW000001" }));
             Act(() => page.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "m" }));
             Act(() => page.FindAll("input.k-textbox")[2].InputAsync(new ChangeEventArgs { Value = "ab" }));
@@ -171,6 +172,7 @@ namespace Fleet.Tests
             Assert.Equal(1, (int)stored["vehicleModelId"]);
             Assert.Equal(managerId, (string)stored["aspnetUserId"]);
             Assert.Equal(17, (int)stored["vehicleWheelSizes"][0]["wheelSize"]);
+            Assert.StartsWith("2021-03-15", (string)stored["vehicleRegistrationDate"]);
 
             var list = context.Render<VehicleListTab>(parameters => parameters.AddCascadingValue(auth));
             list.WaitForState(() => list.Markup.Contains("M-AB-1234") && list.Markup.Contains("Golf"), Wait);
@@ -364,6 +366,18 @@ namespace Fleet.Tests
 
             search.WaitForState(() => search.Markup.Contains("VehicleNotFoundMsg") && search.Markup.Contains("hotline@fleet.test"), Wait);
             Assert.Empty(search.FindAll("button.select"));
+
+            // Known by its KBA numbers, but the vehicle data for its natcode carries none.
+            await Api(context).PostAsJsonAsync("api/caridentification", new { hsn = "9999", tsn = "NUL", natCode = "N999", make = "Volkswagen", type = "Polo 1.0 TSI" });
+            await Api(context).PostAsJsonAsync("api/vehicledetail", new { id = "N999", vehicleModelId = 1 });
+            Act(() => search.FindAll("input.k-textbox")[1].InputAsync(new ChangeEventArgs { Value = "NUL" }));
+            Act(() => search.Find("form").SubmitAsync());
+            search.WaitForState(() => search.FindAll("button.select").Count == 1, Wait);
+            Act(() => search.Find("button.select").ClickAsync(new MouseEventArgs()));
+            search.WaitForState(() => search.FindAll("div.relative")[1].GetAttribute("style") == "display:block", Wait);
+            Assert.Contains("NatcodeNullMsg1", search.FindAll("div.relative")[1].TextContent);
+            Assert.DoesNotContain("AddUpdateVehicleInformation", context.Services.GetRequiredService<NavigationManager>().Uri);
+            Assert.Equal("display:block", search.FindAll("div.relative")[0].GetAttribute("style"));
         }
 
         [Fact]
