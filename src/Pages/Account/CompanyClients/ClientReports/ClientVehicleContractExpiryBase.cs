@@ -138,8 +138,8 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
                         if (filter.GetType() == typeof(Telerik.DataSource.CompositeFilterDescriptor))
                         {
                             var compositeFilterDescriptor = filter as Telerik.DataSource.CompositeFilterDescriptor;
-                            var testa = ((compositeFilterDescriptor!.FilterDescriptors[0] as Telerik.DataSource.FilterDescriptor)!).Value.ToString();
-                            var testb = (compositeFilterDescriptor!.FilterDescriptors[0] as Telerik.DataSource.FilterDescriptor)!.Member;
+                            var filterValue = ((compositeFilterDescriptor!.FilterDescriptors[0] as Telerik.DataSource.FilterDescriptor)!).Value.ToString();
+                            var filterName = (compositeFilterDescriptor!.FilterDescriptors[0] as Telerik.DataSource.FilterDescriptor)!.Member;
                         }
                     }
                     var DataSourceResult = GetVehicleContractExpiryResponse.ToDataSourceResult(args.Request);
