@@ -155,9 +155,9 @@ public class Addresses : AddressesBase
         builder.AddContent(42, " ");
         builder.OpenElement(43, "button");
         builder.AddAttribute(44, "type", "button");
-        builder.AddAttribute(44, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
-        builder.AddAttribute(45, "class", "btn btn-border");
-        builder.AddContent(46, locCommon["close"]);
+        builder.AddAttribute(45, "onclick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
+        builder.AddAttribute(46, "class", "btn btn-border");
+        builder.AddContent(47, locCommon["close"]);
         builder.CloseElement();
         builder.CloseElement();
         builder.CloseElement();
