@@ -152,8 +152,9 @@ namespace Fleet.Tests
         public async Task DamageServiceShowsThePortalInItsFrame()
         {
             using var context = await SignedIn();
+            await context.Services.GetRequiredService<ISessionStorageService>().SetItemAsync("AspNetUserId", "e74717dc-8593-4bce-8fe0-0cd14440bc1f");
             var page = context.Render<DamageService>();
-            page.WaitForAssertion(() => Assert.Contains("/damage-portal?", page.Find("iframe").GetAttribute("src")), Wait);
+            page.WaitForAssertion(() => Assert.Contains("/damage-portal?user=e74717dc-8593-4bce-8fe0-0cd14440bc1f&", page.Find("iframe").GetAttribute("src")), Wait);
         }
 
         [Fact]
