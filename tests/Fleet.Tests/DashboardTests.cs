@@ -175,13 +175,20 @@ namespace Fleet.Tests
         public async Task UpcomingInspectionsListVehiclesWhoseInspectionFallsDue()
         {
             await SignInWithFleet();
+            for (var day = 1; day <= 10; day++)
+                await Api.Post<int>("api/companyvehicle", new { CompanyId = 1, LicensePlateNumber = $"B-IN {day:00}", LastInspectionDate = Today.AddYears(-1).AddDays(day) });
             var page = await Open<UpcomingInspectionService>();
 
             Assert.Contains("B-XY 200", Text(page));
             Assert.Contains("40000", Text(page));
             Assert.DoesNotContain("B-EM 100", Text(page));
+            Assert.DoesNotContain("B-IN 10", Text(page));
             await Click(page, "li.k-menu-item button");
             Assert.EndsWith($"/vehicledetailstab/{inspectionVehicle}/upcoming-inspection-service", context.Services.GetRequiredService<NavigationManager>().Uri);
+
+            await Press(page, "Page 2");
+            page.WaitForAssertion(() => Assert.Contains("B-IN 10", Text(page)), Wait);
+            Assert.DoesNotContain("B-XY 200", Text(page));
         }
 
         [Fact]

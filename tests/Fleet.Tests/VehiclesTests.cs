@@ -317,6 +317,8 @@ namespace Fleet.Tests
             var mine = await StoreVehicle(context, new { companyId = 2, aspnetUserId = await ManagerId(context), licensePlateNumber = "W-MY-1" });
             await StoreVehicle(context, new { companyId = 2, aspnetUserId = "someone-else", licensePlateNumber = "W-NOT-2" });
             await StoreVehicle(context, new { companyId = 2, licensePlateNumber = "W-NONE-3" });
+            for (var i = 1; i <= 10; i++)
+                await StoreVehicle(context, new { companyId = 2, aspnetUserId = await ManagerId(context), licensePlateNumber = $"W-MP-{i:00}" });
 
             var page = context.Render<MyVehicle>(parameters => parameters.AddCascadingValue(auth));
 
@@ -325,6 +327,11 @@ namespace Fleet.Tests
             Assert.DoesNotContain("W-NONE-3", page.Markup);
             Act(() => page.FindAll("tr").First(row => row.TextContent.Contains("W-MY-1")).QuerySelector("button.btn-border").ClickAsync(new MouseEventArgs()));
             Assert.EndsWith($"/vehicledetailstab/{mine}/vehicles-tab", context.Services.GetRequiredService<NavigationManager>().Uri);
+
+            Assert.Equal(10, page.FindAll("tbody tr").Count);
+            Act(() => page.Find("button[title='Page 2']").ClickAsync(new MouseEventArgs()));
+            page.WaitForState(() => page.FindAll("tbody tr").Count == 1, Wait);
+            Assert.Contains("W-MP-10", page.Find("tbody").TextContent);
         }
 
         [Theory]
