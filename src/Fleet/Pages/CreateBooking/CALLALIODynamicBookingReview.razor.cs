@@ -361,16 +361,18 @@ namespace Fleet.Pages.CreateBooking
                     bookingAuthorizedUserModel.UserType = "AUTHORIZEDUSER";
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Post<int>(bookingAuthorizedUserModel);
-                    if (!result.Succeeded)
-                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                     bookingAuthorizedUserModel.Id = result.Data;
                     if (result.Succeeded)
                     {
                         await BindAuthorizedUsers();
                         DisplayAllUser = true;
                     }
-                    else if (result != null && !result.Succeeded && result.Messages.Count > 0)
-                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                    else
+                    {
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
+                        if (result != null && !result.Succeeded && result.Messages.Count > 0)
+                            ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                    }
 
                 }
                 else
@@ -412,16 +414,18 @@ namespace Fleet.Pages.CreateBooking
                     bookingAuthorizedUserModel.Mobile = (contryCode + enteredMobile);
                     bookingAuthorizedUserModel = WhiteSpaceHelper.RtrimLtrim(bookingAuthorizedUserModel);
                     var result = await BookingAuthorizedUserService.Put<int>(bookingAuthorizedUserModel);
-                    if (!result.Succeeded)
-                        bookingAuthorizedUserModel.Mobile = enteredMobile;
                     if (result.Succeeded)
                     {
                         bookingAuthorizedUserModel.Id = result.Data;
                         await BindAuthorizedUsers();
                         DisplayAllUser = true;
                     }
-                    else if (result != null && !result.Succeeded && result.Messages.Count > 0)
-                        ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                    else
+                    {
+                        bookingAuthorizedUserModel.Mobile = enteredMobile;
+                        if (result != null && !result.Succeeded && result.Messages.Count > 0)
+                            ValueStateManagement?.NotificationComponent?.Show(DisplayHelper?.DisplayMessageForValidation(result.Messages[0]));
+                    }
 
                 }
             }
