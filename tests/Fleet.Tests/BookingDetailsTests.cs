@@ -106,6 +106,9 @@ namespace Fleet.Tests
             await page.InvokeAsync(() => Wheels().QuerySelector("button.fill-red-icon")!.Click());
             await page.InvokeAsync(() => page.FindAll("button").First(b => b.TextContent.Trim() == "delete").Click());
             page.WaitForState(() => page.Markup.Contains("tierHotelDeleted"), TimeSpan.FromSeconds(10));
+            // An edit opened on a page loaded before the deletion finds no address and shows an empty form.
+            var stale = context.Render<TierHotel>(p => p.Add(t => t.BookingId, "4").Add(t => t.EditTier, "Update"));
+            stale.WaitForState(() => stale.FindAll("input[placeholder=businessname]").Count == 1, TimeSpan.FromSeconds(10));
             await page.InvokeAsync(() => Wheels().QuerySelector("a.btn-green")!.Click());
             page.WaitForState(() => page.Markup.Contains("addWheelHotel"), TimeSpan.FromSeconds(10));
             Assert.Contains("\"wheelLocationType\":\"Home\"", await Stored(context, "api/booking/4"));

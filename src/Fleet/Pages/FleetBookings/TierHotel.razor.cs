@@ -85,7 +85,7 @@ namespace Fleet.Pages.FleetBookings
                 if (!string.IsNullOrEmpty(EditTier))
                 {
                     var result = await BookingWheelHotelAddressService.GetByBookingId<TierHotelModel>(baseModel, Convert.ToInt32(BookingId));
-                    tierHotelModel = result.Data;
+                    tierHotelModel = result.Data ?? tierHotelModel;
                     editContext = new EditContext(tierHotelModel);
                     if (result.Data != null)
                     {
