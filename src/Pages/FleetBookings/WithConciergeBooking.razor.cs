@@ -119,8 +119,8 @@ public partial class WithConciergeBookingBase : ComponentBase
                         if (num2 != 0 && bookingResult.Messages.Count > 0)
                         {
                             this.ValueStateManagement?.NotificationComponent?.Show(this.DisplayHelper.DisplayMessageForValidation(bookingResult.Messages[0]));
-                            return;
                         }
+                        return;
                     }
                     this.baseModel.Id = this.BookingId;
                     IResult<BookingModel> bookingidByIdResult = await this.BookingService.GetByBookingId<BookingModel>(this.baseModel, new int?(this.BookingId));

@@ -556,8 +556,8 @@ namespace Fleet.Pages.FleetBookings
                         if (response != null && !response.Succeeded && response.Messages.Count > 0)
                         {
                             ValueStateManagement?.NotificationComponent?.Show(DisplayHelper.DisplayMessageForValidation(response.Messages[0]));
-                            return;
                         }
+                        return;
                     }
 
                     baseModel.Id = BookingId;
