@@ -8,6 +8,7 @@ using Fleet.Pages.Account.CompanyClients.ClientInvoices;
 using Fleet.Pages.Account.CompanyClients.Designation;
 using Fleet.Pages.Account.CompanyClients.RecurringFee;
 using Fleet.Pages.Damage;
+using Fleet.StateManagement;
 using Infrastructure.Managers;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Forms;
@@ -132,6 +133,12 @@ namespace Fleet.Tests
             Assert.Contains("BK-1101", details.Markup);
             Assert.Contains("BK-1102", details.Markup);
             Assert.DoesNotContain("BK-1103", details.Markup);
+
+            // Reloaded, the page has lost the chosen invoice but finds it in the session.
+            await invoices.InvokeAsync(() => context.Services.GetRequiredService<StateContainerService>().SetValue(null));
+            var reloaded = context.Render<InvoiceDetails>();
+            reloaded.WaitForAssertion(() => Assert.Contains("299.40", reloaded.Markup), Wait);
+            Assert.DoesNotContain("BK-1103", reloaded.Markup);
 
             details.FindAll("input[type=text]")[1].Change("BK-9999");
             details.Find("button[title='search']").Click();

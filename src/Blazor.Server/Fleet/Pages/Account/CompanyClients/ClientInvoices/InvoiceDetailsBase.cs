@@ -90,6 +90,7 @@ namespace Fleet.Pages.Account.CompanyClients.ClientInvoices
                 }
                 else
                 {
+                    SelectedInvoiceDetails = await SessionStorage.GetItemAsync<Application.Models.GetAllCompanyInvoiceResponseModel>("selectedInvoice") ?? SelectedInvoiceDetails;
                     invoice_number = await SessionStorage.GetItemAsync<string>("invoice_number");
                 }
 
