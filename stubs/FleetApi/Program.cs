@@ -921,7 +921,7 @@ app.MapGet("/api/accidentdamage/{card}/{bookingId}", (string card, string bookin
     {
         var row = store.Find("accident" + card, bookingId)?.DeepClone().AsObject() ?? new JsonObject { ["bookingId"] = Store.IdNode(bookingId) };
         var booking = store.Find("booking", bookingId);
-        foreach (var (to, from) in new[] { ("licensePlateNnumber", "licensePlateNumber"), ("make", "vehichleManufactureName"), ("model", "vehicleModelNnumber"), ("mileage", "mileageSelectedForBooking") })
+        foreach (var (to, from) in new[] { ("licensePlateNnumber", "licensePlateNumber"), ("vin", "vin"), ("make", "vehichleManufactureName"), ("model", "vehicleModelNnumber"), ("mileage", "mileageSelectedForBooking") })
             row[to] = booking?[from]?.DeepClone();
         var answers = store.Find("accidentquestions", bookingId);
         if (card == "otherparty") row["isAnotherCarInvolved"] = answers?["isAnotherCarInvolved"]?.DeepClone();
@@ -1164,6 +1164,7 @@ void PriceBooking(JsonObject booking)
     booking["clientName"] = client?["companyName"]?.DeepClone();
     booking["pricingModel"] = Prop(company, "pricingModel");
     booking["licensePlateNumber"] = Prop(vehicle, "licensePlateNumber");
+    booking["vin"] = Prop(vehicle, "vin");
     booking["vehichleManufactureName"] = Make(vehicle);
     booking["vehicleModelNnumber"] = Model(vehicle);
     booking["vehicleFuelType"] = Prop(vehicle, "fuelType");

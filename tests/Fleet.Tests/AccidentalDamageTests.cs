@@ -15,7 +15,7 @@ namespace Fleet.Tests
             var context = new FleetTestContext();
             await context.SignIn(FleetTestContext.FixedManager);
             var api = context.Services.GetRequiredService<HttpClient>();
-            await api.PutAsJsonAsync("api/booking/100", new { bookingNo = "B-1001", serviceType = "Accidental Damage", licensePlateNumber = "B-XY 123", vehichleManufactureName = "VW", vehicleModelNnumber = "Golf", mileageSelectedForBooking = 42000 });
+            await api.PutAsJsonAsync("api/booking/100", new { bookingNo = "B-1001", serviceType = "Accidental Damage", licensePlateNumber = "B-XY 123", vin = "WVWZZZ1KZ8W000100", vehichleManufactureName = "VW", vehicleModelNnumber = "Golf", mileageSelectedForBooking = 42000 });
             var page = context.Render<AccidentalDamageTab>(parameters => parameters.Add(p => p.BookingId, 100).Add(p => p.CompanyId, 2));
             page.WaitForAssertion(() => Assert.Contains("Was glass damaged?", page.Markup), TimeSpan.FromSeconds(10));
             return (context, api, page);
@@ -43,6 +43,7 @@ namespace Fleet.Tests
             using var _c = context;
             page.WaitForAssertion(() => Assert.Contains("B-XY 123", Card(page, "Vehicledata").TextContent), TimeSpan.FromSeconds(10));
             Assert.Contains("VW Golf", Card(page, "Vehicledata").TextContent);
+            Assert.Contains("WVWZZZ1KZ8W000100", Card(page, "Vehicledata").TextContent);
 
             Click(page, "Vehicledata", "change");
             Wait(page, () => Card(page, "Vehicledata").QuerySelector("input[type=number], input.k-input:not([type=file])")).Change("43000");

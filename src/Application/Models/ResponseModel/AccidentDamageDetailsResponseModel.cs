@@ -4,6 +4,7 @@ namespace Application.Models.ResponseModel
     {
         public int BookingId { get; set; }
         public string LicensePlateNnumber { get; set; }
+        public string Vin { get; set; }
         public string Make { get; set; }
         public string Model { get; set; }
         public int? Mileage { get; set; }

@@ -87,7 +87,7 @@ namespace Fleet.Pages.FleetBookings.AccidentalDamage
                 __builder.CloseElement();
                 __builder.AddMarkupContent(31, "\r\n                    ");
                 __builder.OpenElement(32, "p");
-                __builder.AddContent(33, ViewModel.AccidentDamageDetailsResponse.Make);
+                __builder.AddContent(33, ViewModel.AccidentDamageDetailsResponse.Vin);
                 __builder.CloseElement();
                 __builder.CloseElement();
                 __builder.AddMarkupContent(34, "\r\n                ");
