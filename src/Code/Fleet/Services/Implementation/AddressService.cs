@@ -3,6 +3,7 @@ using Fleet.Constants;
 using Fleet.Services.Interface;
 using Infrastructure.Managers;
 using Infrastructure.Wrapper;
+using Microsoft.AspNetCore.WebUtilities;
 
 namespace Fleet.Services.Implementation
 {
@@ -26,6 +27,6 @@ namespace Fleet.Services.Implementation
         public Task<IResult<T>> GetByPostCodeforAll<T>(BaseModel baseModel, string PostCode, string appName)
             => _apiServices.GetResult<T>(ApiConstants.Address.PostCode, baseModel.PageName, baseModel.ActionName, PostCode);
         public Task<IResult<T>> GetPostCodeByConciergeCompany<T>(BaseModel baseModel, string PostCode, int CompanyId)
-            => _apiServices.GetResult<T>(ApiConstants.Address.PostCode, baseModel.PageName, baseModel.ActionName, PostCode);
+            => _apiServices.GetResult<T>(QueryHelpers.AddQueryString($"{ApiConstants.Address.PostCode}/{PostCode}", "companyId", CompanyId.ToString()), baseModel.PageName, baseModel.ActionName);
     }
 }
