@@ -374,6 +374,10 @@ namespace Fleet.Pages.FleetBookings
 						}
 					}
 
+					PageNumber = 1;
+					PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+					await GetBookingList(bookingType);
+					PageSize = ConstantVariables.PageSize;
 					DataSourceResult result = (ViewModel.GetFleetBookings).ToDataSourceResult(args.Request);
 					args.Data = result.Data;
 					args.Total = result.Total;

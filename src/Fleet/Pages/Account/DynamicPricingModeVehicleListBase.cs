@@ -106,7 +106,7 @@ namespace Fleet.Pages.Account
                 ViewModel.GetClientCompanyVehiclesQueryRequest.PageName = pageName;
                 ViewModel.GetClientCompanyVehiclesQueryRequest.ActionName = "Load";
                 ViewModel.GetClientCompanyVehiclesQueryRequest.PageNumber = PageNumber;
-                ViewModel.GetClientCompanyVehiclesQueryRequest.PageSize = Constants.CommonProperty.ConstantVariables.PageSize;
+                ViewModel.GetClientCompanyVehiclesQueryRequest.PageSize = PageSize;
                 ViewModel.GetClientCompanyVehiclesQueryRequest.ManagerAspnetUserId = AspNetUserId;
                 ViewModel.GetClientCompanyVehiclesQueryRequest.OnlyMyVehicles = true;
                 ViewModel.GetClientCompanyVehiclesQueryRequest = WhiteSpaceHelper.RtrimLtrim(ViewModel.GetClientCompanyVehiclesQueryRequest);
@@ -146,6 +146,10 @@ namespace Fleet.Pages.Account
                             var filterColumn = (ObjCom.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await Load();
+                    PageSize = ConstantVariables.PageSize;
                     var result = ViewModel.GetCompanyVehiclesByMangerResponse.ToDataSourceResult(args.Request);
                     args.Data = result.Data;
                     args.Total = result.Total;

@@ -71,7 +71,7 @@ namespace Fleet.Pages.Account
                 searchEmployeeQuery = WhiteSpaceHelper.RtrimLtrim(searchEmployeeQuery);
 
                 searchEmployeeQuery.PageNumber = PageNumber;
-                searchEmployeeQuery.PageSize = ConstantVariables.PageSize;
+                searchEmployeeQuery.PageSize = PageSize;
                 PageProcessing = true;
                 AspNetUserId = await SessionStorage.GetItemAsync<string>("AspNetUserId");
                 searchEmployeeQuery.managerAspnetUserId = AspNetUserId;
@@ -188,6 +188,10 @@ namespace Fleet.Pages.Account
                         }
                     }
 
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await Load();
+                    PageSize = ConstantVariables.PageSize;
                     DataSourceResult result = GetAllEmployees.ToDataSourceResult(args.Request);
                     args.Data = result.Data;
                     args.Total = result.Total;

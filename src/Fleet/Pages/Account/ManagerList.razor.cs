@@ -387,6 +387,11 @@ namespace Fleet.Pages.Account
                         }
                     }
 
+                    ViewModel.PageNumber = 1;
+                    var pageSize = ViewModel.PageSize;
+                    ViewModel.PageSize = Math.Max(ViewModel.TotalRecord, pageSize);
+                    await Load();
+                    ViewModel.PageSize = pageSize;
                     var response = ViewModel.GetAllManagerResponse.AsQueryable<FleetManagerModel>().ToDataSourceResult(args.Request);
                     args.Data = response.Data;
                     args.Total = response.Total;

@@ -232,6 +232,10 @@ namespace Fleet.Pages.Dashboard
                         }
                     }
 
+                    this.PageNumber = 1;
+                    this.PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await this.GetUpcomingServiceReminder();
+                    this.PageSize = ConstantVariables.PageSize;
                     var retailData = upcomingServiceReminderModels.ToDataSourceResult(args.Request);
 
                     args.Data = retailData.Data;

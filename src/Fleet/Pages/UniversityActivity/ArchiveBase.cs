@@ -87,7 +87,7 @@ namespace Fleet.Pages.Configuration
 
                 searchCimmunicationArchiveQuery.ActionName = "Load";
                 searchCimmunicationArchiveQuery.PageName = pageName;
-                searchCimmunicationArchiveQuery.PageSize = ConstantVariables.PageSize;
+                searchCimmunicationArchiveQuery.PageSize = PageSize;
                 searchCimmunicationArchiveQuery.CompanyId = CompanyId;
                 searchCimmunicationArchiveQuery.PageNumber = PageNumber;
                 searchCimmunicationArchiveQuery = WhiteSpaceHelper.RtrimLtrim(searchCimmunicationArchiveQuery);
@@ -126,6 +126,10 @@ namespace Fleet.Pages.Configuration
                             var member = (item.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await Load();
+                    PageSize = ConstantVariables.PageSize;
                     var gridData = archiveModel.ToDataSourceResult(args.Request);
                     args.Data = gridData.Data;
                     args.Total = gridData.Total;

@@ -80,7 +80,7 @@ public class VehicleInformationBase : ComponentBase
       searchEmployeeVehicleQuery.managerAspnetUserId = AspNetUserId;
       searchEmployeeVehicleQuery.PageName = pageName;
       searchEmployeeVehicleQuery.PageNumber = PageNumber;
-      searchEmployeeVehicleQuery.PageSize = ConstantVariables.PageSize;
+      searchEmployeeVehicleQuery.PageSize = PageSize;
       searchEmployeeVehicleQuery.ActionName = "Load";
       searchEmployeeVehicleQuery.carPlateNumber = carPlateNumber;
       searchEmployeeVehicleQuery.CarStatus = CarStatus;
@@ -271,6 +271,10 @@ public class VehicleInformationBase : ComponentBase
           }
         }
 
+        PageNumber = 1;
+        PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+        await Load();
+        PageSize = ConstantVariables.PageSize;
         var data = ViewModel.EmployeeVehicleModels.ToDataSourceResult(args.Request);
 
         args.Data = data.Data;

@@ -204,6 +204,10 @@ public class MessageListBase : ComponentBase
                     }
                 }
 
+                PageNumber = 1;
+                PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                await Load();
+                PageSize = ConstantVariables.PageSize;
                 var data = ((IEnumerable)AllEmailLogResponse).ToDataSourceResult(args.Request);
 
                 args.Data = data.Data;

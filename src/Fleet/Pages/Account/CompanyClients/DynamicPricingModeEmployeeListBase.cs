@@ -92,7 +92,7 @@ namespace Fleet.Pages.Account.CompanyClients
                 ViewModel.GetClientEmployeesQueryRequest.ActionName = "Load";
                 ViewModel.GetClientEmployeesQueryRequest = WhiteSpaceHelper.RtrimLtrim(ViewModel.GetClientEmployeesQueryRequest);
                 ViewModel.GetClientEmployeesQueryRequest.PageNumber = ViewModel.PageNumber;
-                ViewModel.GetClientEmployeesQueryRequest.PageSize = ConstantVariables.PageSize;
+                ViewModel.GetClientEmployeesQueryRequest.PageSize = ViewModel.PageSize;
                 ViewModel.PageProcessing = true;
                 ViewModel.AspNetUserId = await SessionStorage.GetItemAsync<string>("AspNetUserId");
                 ViewModel.GetClientEmployeesQueryRequest.ManagerAspnetUserId = ViewModel.AspNetUserId;
@@ -208,6 +208,10 @@ namespace Fleet.Pages.Account.CompanyClients
                             var filterMember = (compositeFilter.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    ViewModel.PageNumber = 1;
+                    ViewModel.PageSize = Math.Max(ViewModel.TotalRecord, ConstantVariables.PageSize);
+                    await Load();
+                    ViewModel.PageSize = ConstantVariables.PageSize;
                     var response = ViewModel.GetEmployeeResponse.ToDataSourceResult(args.Request);
                     args.Data = response.Data;
                     args.Total = response.Total;

@@ -329,6 +329,10 @@ namespace Fleet.Pages.Account
                             var curMember = (filterd.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await LoadVehicleDocuments();
+                    PageSize = ConstantVariables.PageSize;
                     var dataSourceResult = uploadVehicleDocuments.ToDataSourceResult(args.Request);
                     args.Data = dataSourceResult.Data;
                     args.Total = dataSourceResult.Total;
@@ -366,6 +370,10 @@ namespace Fleet.Pages.Account
                             var curMember = (filterd.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    PageInvoiceNumber = 1;
+                    PageInvoiceSize = Math.Max(TotalInvoiceRecord, ConstantVariables.PageSize);
+                    await LoadInvoiceHistory();
+                    PageInvoiceSize = ConstantVariables.PageSize;
                     var dataSourceResult = bookingInvoiceHistoryModels.ToDataSourceResult(args.Request);
                     args.Data = dataSourceResult.Data;
                     args.Total = dataSourceResult.Total;

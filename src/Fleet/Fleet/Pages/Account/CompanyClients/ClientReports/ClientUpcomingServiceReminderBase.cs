@@ -227,6 +227,10 @@ public class ClientUpcomingServiceReminderBase: ComponentBase
                         var FilterMemeberType = (compositeFilterDescription.FilterDescriptors[0] as FilterDescriptor).Member;
                     }
                 }
+                PageNumber = 1;
+                PageSize = Math.Max(TotalRecord, Fleet.Constants.CommonProperty.ConstantVariables.PageSize);
+                await GetUpcomingServiceReminder();
+                PageSize = Fleet.Constants.CommonProperty.ConstantVariables.PageSize;
                 var resultafterfilter = GetUpcomingServiceReminderForDynamicResponseModels.ToDataSourceResult(args.Request);
                 args.Data = resultafterfilter.Data;
                 args.Total = resultafterfilter.Total;
