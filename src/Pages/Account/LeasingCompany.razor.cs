@@ -153,6 +153,10 @@ namespace Fleet.Pages.Account
                         }
                     }
 
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await Load();
+                    PageSize = ConstantVariables.PageSize;
                     var finalResult = leasingCompanyModels.ToDataSourceResult(args.Request);
 
                     args.Data = finalResult.Data;

@@ -95,6 +95,10 @@ namespace Fleet.Pages.FleetBookings
                             string FilterMemeber = (filterDescriptor.FilterDescriptors[0] as FilterDescriptor).Member;
                         }
                     }
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await GetBookingLinkSharedDetail();
+                    PageSize = ConstantVariables.PageSize;
                     DataSourceResult Result = (BookingLinkSharedDetailResponse as IEnumerable<BookingLinkSharedDetailModel>).ToDataSourceResult(args.Request);
                     args.Data = Result.Data;
                     args.Total = Result.Total;

@@ -119,6 +119,10 @@ namespace Fleet.Pages.Dashboard
                         }
                     }
 
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await GetEmployeeLicenseExpiry();
+                    PageSize = ConstantVariables.PageSize;
                     var result = UpcomingLicenseExpirylist.ToDataSourceResult(args.Request);
                     args.Data = result.Data;
                     args.Total = result.Total;

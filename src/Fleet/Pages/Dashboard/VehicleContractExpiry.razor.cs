@@ -160,6 +160,10 @@ namespace Fleet.Pages.Dashboard
                         }
                     }
 
+                    this.PageNumber = 1;
+                    this.PageSize = Math.Max(this.TotalRecord, ConstantVariables.PageSize);
+                    await this.GetVehicleContractExpiry();
+                    this.PageSize = ConstantVariables.PageSize;
                     var footerInfo = this.UpcomingContractExpiryList.ToDataSourceResult(args.Request);
                     args.Data = footerInfo.Data;
                     args.Total = footerInfo.Total;

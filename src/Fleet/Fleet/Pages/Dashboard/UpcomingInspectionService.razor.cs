@@ -119,6 +119,10 @@ namespace Fleet.Pages.Dashboard
                         }
                     }
 
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await GetUpcomingInspection();
+                    PageSize = ConstantVariables.PageSize;
                     var dataSourceResult = getUpcomingInspectionModels.ToDataSourceResult(args.Request);
                     args.Data = dataSourceResult.Data;
                     args.Total = dataSourceResult.Total;

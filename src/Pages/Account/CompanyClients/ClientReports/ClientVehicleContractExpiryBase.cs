@@ -142,6 +142,10 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
                             var filterName = (compositeFilterDescriptor!.FilterDescriptors[0] as Telerik.DataSource.FilterDescriptor)!.Member;
                         }
                     }
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await GetVehicleContractExpiry();
+                    PageSize = ConstantVariables.PageSize;
                     var DataSourceResult = GetVehicleContractExpiryResponse.ToDataSourceResult(args.Request);
                     args.Data = DataSourceResult.Data;
                     args.Total = DataSourceResult.Total;

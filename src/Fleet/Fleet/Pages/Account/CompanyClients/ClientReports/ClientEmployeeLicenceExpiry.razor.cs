@@ -166,6 +166,10 @@ namespace Fleet.Pages.Account.CompanyClients.ClientReports
                         }
                     }
 
+                    PageNumber = 1;
+                    PageSize = Math.Max(TotalRecord, ConstantVariables.PageSize);
+                    await GetEmployeeLicenseExpiry();
+                    PageSize = ConstantVariables.PageSize;
                     DataSourceResult response = UpcomingLicenseExpirylist.ToDataSourceResult(args.Request);
                     args.Data = response.Data;
                     args.Total = response.Total;
