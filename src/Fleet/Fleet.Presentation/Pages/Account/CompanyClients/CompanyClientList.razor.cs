@@ -174,7 +174,7 @@ namespace Fleet.Pages.Account.CompanyClients
                 {
                     ViewModel.PageNumber = args.Request.Page;
                     await this.Load();
-                    args.Data = ViewModel.GetAllCompanyClientsResponse;
+                    args.Data = ViewModel.GetAllCompanyClientsResponse.Skip((ViewModel.PageNumber - 1) * ViewModel.PageSize).Take(ViewModel.PageSize);
                     args.Total = ViewModel.TotalRecord;
                 }
             }
