@@ -63,6 +63,13 @@ namespace Fleet.Tests
             await page.InvokeAsync(() => page.FindAll("li.nav-item")[1].Click());
             page.WaitForState(() => Rows(page).Contains("FB-2004"), TimeSpan.FromSeconds(10));
             Assert.DoesNotContain("FB-2001", Rows(page));
+
+            // The booking date, a field of the archive tab only, narrows the archive and not the open bookings.
+            await page.InvokeAsync(() => page.Find("input[type=date]").Change("2026-09-01"));
+            await page.InvokeAsync(() => page.FindAll("button").First(b => b.InnerHtml.Contains("bx-search")).Click());
+            page.WaitForState(() => Rows(page).Contains("FB-2004"), TimeSpan.FromSeconds(10));
+            await page.InvokeAsync(() => page.FindAll("li.nav-item")[0].Click());
+            page.WaitForState(() => Rows(page).Contains("FB-2001"), TimeSpan.FromSeconds(10));
         }
 
         [Fact]

@@ -233,7 +233,7 @@ namespace Fleet.Pages.FleetBookings
 					request.ClientId = ClientId;
 				}
 				if (bookingFilterType.ToLower() == "archive") { request.EmployeeName = !string.IsNullOrEmpty(employeeName) ? employeeName.Trim() : null; }
-				request.BookingDate = bookingDate;
+				request.BookingDate = bookingFilterType.ToLower() == "archive" ? bookingDate : null;
 				request = WhiteSpaceHelper.RtrimLtrim(request);
 				var response = await BookingService.GetByFleetManagerId<FleetBooking>(request);
 				if (response.Succeeded && response.Data != null)
