@@ -336,7 +336,7 @@ app.MapPost("/api/bookingleasingreturn/{action:regex(^(smartrepair|returntoleaso
     }
 });
 
-// Shared booking links of a company and of its clients, shared within the date window when one is given.
+// Shared booking links of a company and of its clients, shared within the date window when one is given, a page at a time.
 app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
 {
     var q = request.Query;
@@ -346,8 +346,7 @@ app.MapGet("/api/sharedbookinglink/bydate", (HttpRequest request) =>
     {
         var rows = OfCompany("sharedbookinglink", q).Where(l => (from == null || to == null
             || DateTime.TryParse(Store.Text(l["linkSharedDate"]), CultureInfo.InvariantCulture, out var d) && d.Date >= from && d.Date <= to)).ToList();
-        return Answer(new JsonObject { ["succeeded"] = true, ["messages"] = new JsonArray(), ["totalCount"] = rows.Count,
-            ["data"] = new JsonArray(rows.Select(l => (JsonNode)l.DeepClone()).ToArray()) });
+        return Page(rows, q);
     }
 });
 

@@ -195,6 +195,13 @@ namespace Fleet.Tests
             var page = context.Render<BookingLinkSharedDetail>();
             page.WaitForState(() => page.FindAll("tr.k-master-row").Count == 3, TimeSpan.FromSeconds(10));
             Assert.Contains("Felix FixedClient GammaW-CL-301", page.FindAll("tr.k-master-row").Single(r => r.TextContent.Contains("W-CL-301")).TextContent);
+            // More links than a page holds are shown a page at a time.
+            for (var i = 0; i < 8; i++)
+                await http.PostAsJsonAsync("api/garage/sendbookinglink", new { licensePlateNumber = "W-CL-301", garageName = $"Werkstatt {i}", email = "garage@werkstatt.test" });
+            var paged = context.Render<BookingLinkSharedDetail>();
+            paged.WaitForState(() => paged.FindAll("tr.k-master-row").Count == 10, TimeSpan.FromSeconds(10));
+            await paged.InvokeAsync(() => paged.Find("button[title=\x27Page 2\x27]").Click());
+            paged.WaitForState(() => paged.FindAll("tr.k-master-row").Count == 1, TimeSpan.FromSeconds(10));
 
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-10-25"));
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[1].Change("2026-11-05"));
