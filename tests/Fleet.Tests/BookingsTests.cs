@@ -200,7 +200,7 @@ namespace Fleet.Tests
                 await http.PostAsJsonAsync("api/garage/sendbookinglink", new { licensePlateNumber = "W-CL-301", garageName = $"Werkstatt {i}", email = "garage@werkstatt.test" });
             var paged = context.Render<BookingLinkSharedDetail>();
             paged.WaitForState(() => paged.FindAll("tr.k-master-row").Count == 10, TimeSpan.FromSeconds(10));
-            await paged.InvokeAsync(() => paged.Find("button[title=\x27Page 2\x27]").Click());
+            await paged.InvokeAsync(() => paged.Find("button[title='Page 2']").Click());
             paged.WaitForState(() => paged.FindAll("tr.k-master-row").Count == 1, TimeSpan.FromSeconds(10));
 
             await page.InvokeAsync(() => page.FindAll("input.k-input-inner, input[type=date]")[0].Change("2026-10-25"));

@@ -217,10 +217,10 @@ namespace Fleet.Tests
             list.WaitForAssertion(() => Assert.Contains("Short Lived", list.Find("table").TextContent), Wait);
             // The whole list is loaded; the grid shows it a page at a time.
             Assert.Equal(10, list.FindAll("tbody tr").Count);
-            await list.InvokeAsync(() => list.Find("button[title=\x27Page 2\x27]").Click());
+            await list.InvokeAsync(() => list.Find("button[title='Page 2']").Click());
             list.WaitForAssertion(() => Assert.Equal(4, list.FindAll("tbody tr").Count), Wait);
             Assert.Contains("Paged 10", list.Find("tbody").TextContent);
-            await list.InvokeAsync(() => list.Find("button[title=\x27Page 1\x27]").Click());
+            await list.InvokeAsync(() => list.Find("button[title='Page 1']").Click());
             list.WaitForAssertion(() => Assert.Contains("Short Lived", list.Find("table").TextContent), Wait);
 
             await list.InvokeAsync(() => list.FindAll("tr").Single(row => row.TextContent.Contains("Short Lived")).QuerySelector("button[title='delete']").Click());
